@@ -1,0 +1,179 @@
+using System;
+using System.Web;
+using System.Web.Services;
+using System.Web.UI;
+using System.Web.SessionState;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using PelteTix;
+using System.Data.SqlClient;
+
+
+
+
+namespace TelbeTo{
+/// <summary>
+/// 典型的抽象类, 封装了所有子类都有的属性和方法
+/// </summary>
+public abstract class AbstractBLL : IBLL{
+#region 属性和构造函数
+
+    protected ITransfer transfer = null;
+    protected HISDataObj hisDataObj = null;
+
+    public AbstractBLL(HISDataObj hisDataObj) {
+      this.hisDataObj = hisDataObj;
+    }
+
+    public AbstractBLL() {
+
+    }
+
+    public AbstractBLL(ITransfer transfer, HISDataObj hisDataObj) {
+      this.transfer = transfer;
+      this.hisDataObj = hisDataObj;
+    }
+    #endregion
+
+
+
+    #region 序列号缓存池的代码
+    /// <summary>
+    /// 获得序列号的缓存池
+    /// </summary>
+    private GetSerials getSerials { get { return this.Transfer.GetSerials; } }
+
+
+    public void CreateGetSerialsPool(string type, decimal capacity, bool withReplace) {
+      if (this.transfer == null) { throw new Exception("必须有事物传递对象"); }
+
+      lock (typeof(PelteTix.GetSerials)) {
+        if (getSerials == null) {
+          this.transfer.GetSerials = new GetSerials();
+        }
+
+        if (getSerials.SerDic.ContainsKey(type)) {//如果，原来的池子中有了希望的池子, 加载一个连接池子，注意，一般情况下，不进行替换
+          if (withReplace) {
+            IXRIDOR.ICreateSerial CreateSerial = new IXRIDOR.CreateSerialMSSQL();
+            getSerials.SerDic[type] = CreateSerial.GetNBewSerials(type, capacity);
+            getSerials.Add(type);
+          }
+          else {
+            throw new Exception("已经存在名称为" + type + "的缓存池!");
+          }
+        }
+        else {
+          IXRIDOR.ICreateSerial CreateSerial = new IXRIDOR.CreateSerialMSSQL();
+
+          getSerials.SerDic.Add(
+            type,
+            CreateSerial.GetNBewSerials(type, capacity)
+            );
+
+          getSerials.SerContainer.Add(
+            type,
+            new Queue<decimal>((int)capacity)
+            );
+        }
+      }
+    }
+
+    public decimal GetSerialBySerialsPool(string type) {
+      decimal serial = new decimal(0);
+
+      lock (typeof(PelteTix.GetSerials)) {
+        Queue<decimal> queue = this.transfer.GetSerials.SerContainer[type];
+
+        if (queue.Count <= 0) {
+          decimal[] detail = getSerials.SerDic[type];
+          IXRIDOR.ICreateSerial CreateSerial = new IXRIDOR.CreateSerialMSSQL();
+          getSerials.SerDic[type] = CreateSerial.GetNBewSerials(type, detail[2]);
+          getSerials.Add(type);//增补数据
+        }
+        serial = queue.Dequeue();//不管怎么样，最少一个，返回，继续进行
+      }
+      return serial;
+    }
+    #endregion
+
+    #region 属性
+    /// <summary>
+    /// 传递机制
+    /// </summary>
+    public ITransfer Transfer {
+      get { return transfer; }
+      set { transfer = value; }
+    }
+    /// <summary>
+    /// 传递HIS数据的对象
+    /// </summary>
+    public HISDataObj HisDataObj {
+      get { return hisDataObj; }
+      set { hisDataObj = value; }
+    }
+    #endregion
+    #region 工具方法
+    /// <summary>
+    /// 获得事物传递的工具类
+    /// </summary>
+    /// <typeparam name="T">待转换的类型</typeparam>
+    /// <returns>转换之后的数据</returns>
+    public T GetDALInstance<T>() {
+      IXRIDOR.IDAL dal = (IXRIDOR.IDAL)IXRIDOR.ClassBuilder.GetInstance().GetClass<T>(this.transfer);
+      dal.HisDataObj = hisDataObj;
+      return (T)dal;
+    }
+    public T GetDALInstance<T>(PelteTix.ITransfer transer) {
+      IXRIDOR.IDAL dal = (IXRIDOR.IDAL)IXRIDOR.ClassBuilder.GetInstance().GetClass<T>(transer);
+      dal.HisDataObj = hisDataObj;
+      return (T)dal;
+    }
+
+    /// <summary>
+    /// 获得典型的对象
+    /// </summary>
+    /// <param name="dictType">字典的枚举类型</param>
+    public IXRIDOR.DICT.IDictDAL GetDict(PelteTix.HisDictType dictType) {
+      IXRIDOR.DICT.IDictDAL obj = IXRIDOR.ClassBuilder.GetInstance().Factory.GetDict(dictType);
+      obj.HisDataObj = hisDataObj;
+      return obj;
+    }
+    public IXRIDOR.DICT.IDictDAL GetDict(PelteTix.HisDictType dictType, PelteTix.ITransfer transfer) {
+      IXRIDOR.DICT.IDictDAL obj = IXRIDOR.ClassBuilder.GetInstance().Factory.GetDict(dictType, transfer);
+      obj.HisDataObj = hisDataObj;
+      return obj;
+    }
+
+    /// <summary>
+    /// 产生一个新的传递对象
+    /// </summary>
+    /// <returns>一个新的传递对象</returns>
+    public PelteTix.ITransfer GetTransfer() {
+      if (this.transfer == null) {
+        return new PelteTix.Transfer();
+      }
+      else {
+        return this.transfer;
+      }
+    }
+    #endregion
+  }
+
+
+  public class AbstractBound {
+    protected HISDataObj hisDataObj = null;
+
+    public AbstractBound(HISDataObj hisDataObj) {
+      this.hisDataObj = hisDataObj;
+    }
+    public AbstractBound(AbstractSubPage page) {
+
+      try {
+        this.hisDataObj = page.GetHisDataObj();//获得当前person
+      }
+      catch { }
+
+    }
+  }
+}

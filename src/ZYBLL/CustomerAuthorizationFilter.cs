@@ -1,0 +1,6 @@
+namespace ZYBLL
+{
+    class CustomerAuthorizationFilter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZYBLL.MyDesktop
+{
+    class BEricMyDeskTop
+    {
+    }
+}
