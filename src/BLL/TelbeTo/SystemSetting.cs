@@ -46,7 +46,12 @@ namespace TelbeTo
         /// 查询菜单信息
         /// </summary>
         public void QueryMenuBarXML(HttpRequest request, HttpResponse response)
-        { }
+        {
+            ZYXmlAjaxSend zxas = new ZYXmlAjaxSend();
+            SystemUser sysUser = new SystemUserBL(this.hisDataObj).GetSystemUserById(new ZYXmlAjaxGet(request).GetTextValue("systemuserid"));
+            zxas.AddTextParam("xml", new PopedomBL(this.hisDataObj).GetdhtmlxXML(sysUser.RoleId, ConfigurationManager.AppSettings["SystemID"]).OuterXml);
+            zxas.Send(response);
+        }
 
         /// <summary>
         /// 查询菜单信息--查询快捷菜单
@@ -71,7 +76,12 @@ namespace TelbeTo
         /// 查询右键菜单信息
         /// </summary>
         public void QueryRightMenuBarXML(HttpRequest request, HttpResponse response)
-        { }
+        {
+            ZYXmlAjaxSend zxas = new ZYXmlAjaxSend();
+            SystemUser sysUser = new SystemUserBL(this.hisDataObj).GetSystemUserById(new ZYXmlAjaxGet(request).GetTextValue("systemuserid"));
+            zxas.AddTextParam("xml", new PopedomBL(this.hisDataObj).GetFastdhtmlxXML(sysUser.RoleId, ConfigurationManager.AppSettings["SystemID"]).OuterXml);
+            zxas.Send(response);
+        }
 		
 	}
 }

@@ -34,9 +34,9 @@ namespace TelbeTo
                 password = zxag.GetTextValue("password");
                 string passwordOld = zxag.GetTextValue("passwordOld");
 
-                User userToReturn = new UserBL(this.hisDataObj).GetUserFromUserSysId(userCode);
+                ZYHISModel.User userToReturn = new UserBL(this.hisDataObj).GetUserFromUserSysId(userCode);
 
-                User userOld=new User();
+                ZYHISModel.User userOld=new ZYHISModel.User();
 
                 userOld.Password = StringHelper.GetMD5String(passwordOld);
                  if (userOld.Password != userToReturn.Password)
@@ -76,7 +76,7 @@ namespace TelbeTo
             try
             {
 
-                User userToReturn = new SystemUserBL(this.hisDataObj).GetSystemUserById(systemUserId);
+                ZYHISModel.User userToReturn = new SystemUserBL(this.hisDataObj).GetSystemUserById(systemUserId);
                 return userToReturn.UserName;
             }
             catch
@@ -90,7 +90,7 @@ namespace TelbeTo
             try
             {
 
-                User userToReturn = new SystemUserBL(this.hisDataObj).GetSystemUserById(systemUserId);
+                ZYHISModel.User userToReturn = new SystemUserBL(this.hisDataObj).GetSystemUserById(systemUserId);
                 return userToReturn.UserCode;
             }
             catch

@@ -9,13 +9,9 @@ using ZYUtilTools;
 using System.Data;
 using TelbeTo;
 using System.Xml;
-using ZYModel.BasisConfigVO;
 using ZYUtilTools.JsonTools;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json;
-using ZYModel.ConfigPageVO;
-using ZYModel;
-using ZYModel.Comm;
 using Newtonsoft.Json.Linq;
 
 namespace ZYBLL.ConfigPage

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZYModel;
 using ZYDAL;
 using ZYUtilTools;
 using System.Collections;
 using System.Data;
 using System.Xml;
-using ZYModel.ConfigPageVO;
 using ZYDAL.ConfigPage;
 using Newtonsoft.Json.Linq;
 

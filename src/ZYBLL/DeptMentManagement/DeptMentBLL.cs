@@ -1,8 +1,6 @@
 using System.Data;
 using System.Web;
 using ZYDAL.DeptMentManagement;
-using DataFactory;
-using Model.DeptMentManagement;
 using ZYHISDAL;
 
 namespace ZYBLL.DeptMentManagement

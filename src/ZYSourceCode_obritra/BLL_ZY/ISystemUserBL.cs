@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ZYModel;
 using ZYDAL;
 using System.Data;
 using ZYHISModel;
-using ZYHISModel.MasSun;
+using ZYHISModel.BrariBex;
 namespace TelbeTo
 {
     public interface ISystemUserBL : IBLL

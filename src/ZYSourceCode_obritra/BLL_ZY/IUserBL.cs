@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ZYDAL;
-using ZYModel;
 using System.Data;
 using ZYHISModel.COMM;
 using ZYHISModel;
@@ -17,9 +16,9 @@ namespace TelbeTo
         /// </summary>
         /// <param name="userCode"></param>
         /// <returns></returns>
-        User GetUserFromUserCode(string userCode);
-        User GetUserFromUserId(string userId);
-        string CreateTS(User user);
+        ZYHISModel.User GetUserFromUserCode(string userCode);
+        ZYHISModel.User GetUserFromUserId(string userId);
+        string CreateTS(ZYHISModel.User user);
         string GetCurrentTs(string UserId);
 
         DataSet GetAllUserInfoDs();
@@ -100,21 +99,21 @@ namespace TelbeTo
         /// </summary>
         /// <param name="user"></param>
         /// <returns></returns>
-        bool AddNewUser(User user);
+        bool AddNewUser(ZYHISModel.User user);
 
         /// <summary>
         /// 修改一个用户
         /// </summary>
         /// <param name="user"></param>
         /// <returns></returns>
-        bool ModiUser(User user);
+        bool ModiUser(ZYHISModel.User user);
 
         /// <summary>
         /// 修改用户不涉及密码
         /// </summary>
         /// <param name="user"></param>
         /// <returns></returns>
-        bool ModiUserWithOutPassWord(User user);
+        bool ModiUserWithOutPassWord(ZYHISModel.User user);
     }
     
     /// <summary>
@@ -126,7 +125,8 @@ namespace TelbeTo
         NoUser = 2,
         PasswordWrong = 3,
         UserCodeValid = 4,
-        Warning = 5
+        Warning = 5,
+        UserExist = 6
     }
 
 }

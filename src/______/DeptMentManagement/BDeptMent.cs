@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using ZYUtilTools;
 using System.Web.SessionState;
 using ZYDAL.DeptMentManagement;
-using ZYModel.DeptMentManagement;
 using ZYHISDAL;
 
 namespace ZYBLL.DeptMentManagement

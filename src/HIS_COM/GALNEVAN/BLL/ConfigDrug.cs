@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using IXRIDOR;
+using ZYHISDAL;
 
 namespace TelbeTo
 {

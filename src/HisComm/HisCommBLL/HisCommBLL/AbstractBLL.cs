@@ -6,7 +6,7 @@ using System.Web.SessionState;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using PelteTix;
+using ZYUtilTools;
 using System.Data.SqlClient;
 
 
@@ -48,14 +48,14 @@ public abstract class AbstractBLL : IBLL{
     public void CreateGetSerialsPool(string type, decimal capacity, bool withReplace) {
       if (this.transfer == null) { throw new Exception("必须有事物传递对象"); }
 
-      lock (typeof(PelteTix.GetSerials)) {
+      lock (typeof(ZYUtilTools.GetSerials)) {
         if (getSerials == null) {
           this.transfer.GetSerials = new GetSerials();
         }
 
         if (getSerials.SerDic.ContainsKey(type)) {//如果，原来的池子中有了希望的池子, 加载一个连接池子，注意，一般情况下，不进行替换
           if (withReplace) {
-            IXRIDOR.ICreateSerial CreateSerial = new IXRIDOR.CreateSerialMSSQL();
+            ZYHISDAL.ICreateSerial CreateSerial = new ZYHISDAL.CreateSerialMSSQL();
             getSerials.SerDic[type] = CreateSerial.GetNBewSerials(type, capacity);
             getSerials.Add(type);
           }
@@ -64,7 +64,7 @@ public abstract class AbstractBLL : IBLL{
           }
         }
         else {
-          IXRIDOR.ICreateSerial CreateSerial = new IXRIDOR.CreateSerialMSSQL();
+          ZYHISDAL.ICreateSerial CreateSerial = new ZYHISDAL.CreateSerialMSSQL();
 
           getSerials.SerDic.Add(
             type,
@@ -82,12 +82,12 @@ public abstract class AbstractBLL : IBLL{
     public decimal GetSerialBySerialsPool(string type) {
       decimal serial = new decimal(0);
 
-      lock (typeof(PelteTix.GetSerials)) {
+      lock (typeof(ZYUtilTools.GetSerials)) {
         Queue<decimal> queue = this.transfer.GetSerials.SerContainer[type];
 
         if (queue.Count <= 0) {
           decimal[] detail = getSerials.SerDic[type];
-          IXRIDOR.ICreateSerial CreateSerial = new IXRIDOR.CreateSerialMSSQL();
+          ZYHISDAL.ICreateSerial CreateSerial = new ZYHISDAL.CreateSerialMSSQL();
           getSerials.SerDic[type] = CreateSerial.GetNBewSerials(type, detail[2]);
           getSerials.Add(type);//增补数据
         }
@@ -120,12 +120,12 @@ public abstract class AbstractBLL : IBLL{
     /// <typeparam name="T">待转换的类型</typeparam>
     /// <returns>转换之后的数据</returns>
     public T GetDALInstance<T>() {
-      IXRIDOR.IDAL dal = (IXRIDOR.IDAL)IXRIDOR.ClassBuilder.GetInstance().GetClass<T>(this.transfer);
+      ZYHISDAL.IDAL dal = (ZYHISDAL.IDAL)ZYHISDAL.ClassBuilder.GetInstance().GetClass<T>(this.transfer);
       dal.HisDataObj = hisDataObj;
       return (T)dal;
     }
-    public T GetDALInstance<T>(PelteTix.ITransfer transer) {
-      IXRIDOR.IDAL dal = (IXRIDOR.IDAL)IXRIDOR.ClassBuilder.GetInstance().GetClass<T>(transer);
+    public T GetDALInstance<T>(ZYUtilTools.ITransfer transer) {
+      ZYHISDAL.IDAL dal = (ZYHISDAL.IDAL)ZYHISDAL.ClassBuilder.GetInstance().GetClass<T>(transer);
       dal.HisDataObj = hisDataObj;
       return (T)dal;
     }
@@ -134,13 +134,13 @@ public abstract class AbstractBLL : IBLL{
     /// 获得典型的对象
     /// </summary>
     /// <param name="dictType">字典的枚举类型</param>
-    public IXRIDOR.DICT.IDictDAL GetDict(PelteTix.HisDictType dictType) {
-      IXRIDOR.DICT.IDictDAL obj = IXRIDOR.ClassBuilder.GetInstance().Factory.GetDict(dictType);
+    public ZYHISDAL.DICT.IDictDAL GetDict(ZYUtilTools.HisDictType dictType) {
+      ZYHISDAL.DICT.IDictDAL obj = ZYHISDAL.ClassBuilder.GetInstance().Factory.GetDict(dictType);
       obj.HisDataObj = hisDataObj;
       return obj;
     }
-    public IXRIDOR.DICT.IDictDAL GetDict(PelteTix.HisDictType dictType, PelteTix.ITransfer transfer) {
-      IXRIDOR.DICT.IDictDAL obj = IXRIDOR.ClassBuilder.GetInstance().Factory.GetDict(dictType, transfer);
+    public ZYHISDAL.DICT.IDictDAL GetDict(ZYUtilTools.HisDictType dictType, ZYUtilTools.ITransfer transfer) {
+      ZYHISDAL.DICT.IDictDAL obj = ZYHISDAL.ClassBuilder.GetInstance().Factory.GetDict(dictType, transfer);
       obj.HisDataObj = hisDataObj;
       return obj;
     }
@@ -149,9 +149,9 @@ public abstract class AbstractBLL : IBLL{
     /// 产生一个新的传递对象
     /// </summary>
     /// <returns>一个新的传递对象</returns>
-    public PelteTix.ITransfer GetTransfer() {
+    public ZYUtilTools.ITransfer GetTransfer() {
       if (this.transfer == null) {
-        return new PelteTix.Transfer();
+        return new ZYUtilTools.Transfer();
       }
       else {
         return this.transfer;

@@ -82,6 +82,8 @@ namespace TelbeTo
                 }
             }
             str.Append("</table>");
+            ajaxSend.AddTextParam("html", str.ToString());
+            ajaxSend.Send(this.response);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZYModel;
 using ZYHISModel.COMM;
 using ZYDAL;
 using System.Data;

@@ -16,6 +16,7 @@ namespace TelbeTo
         public EventForDictionary(HISDataObj hisDataObj)
             : base(hisDataObj)
         {
+            Init();
         }
 
         /// <summary>
@@ -26,6 +27,7 @@ namespace TelbeTo
         public EventForDictionary(ITransfer transfer, HISDataObj hisDataObj)
             : base(transfer, hisDataObj)
         {
+            Init();
         }
 
         /// <summary>

@@ -250,10 +250,19 @@ namespace ZYBLL.GetDictData
         }
         public void GetGrade()
         {
+            ZYUtilTools.ZYXmlAjaxSend xmlSend = new ZYUtilTools.ZYXmlAjaxSend();
+            DataSet ds = new GetDictDataBLL(hisDataObj).GetAllGrate();
+            xmlSend.AddTextParam("list", ZYUtilTools.JsonTools.CCSSearch.GetMenuTreeJson(ds, "GRATE_ID", "PARENT_ID"));
+            xmlSend.Send(response);
         }
 
         public void AddHighRisk()
         {
+            ZYUtilTools.ZYXmlAjaxGet ajax = new ZYUtilTools.ZYXmlAjaxGet(request);
+            ZYUtilTools.ZYXmlAjaxSend xmlSend = new ZYUtilTools.ZYXmlAjaxSend();
+            bool operateState = new GetDictDataBLL(hisDataObj).AddBasisDictDataChild(ajax.GetTextValue("selParentId"), ajax.GetTextValue("Name"), ajax.GetTextValue("Pname"), ajax.GetTextValue("SP"));
+            xmlSend.AddTextParam("result", operateState ? "ok" : "notok");
+            xmlSend.Send(response);
         }
         /// <summary>
         /// 名称：查询人员信息（专家查询界面）

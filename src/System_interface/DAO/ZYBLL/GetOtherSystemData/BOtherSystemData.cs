@@ -4,7 +4,6 @@ using System.Web;
 using TelbeTo;
 using ZYHISDAL;
 using ZYUtilTools;
-using JsonTools = ZYUtilTools.JsonTools;
 
 namespace ZYBLL.GetOtherSystemData
 {

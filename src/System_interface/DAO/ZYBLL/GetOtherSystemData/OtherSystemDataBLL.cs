@@ -130,7 +130,7 @@ namespace ZYBLL.GetOtherSystemData
             ZYDAL.GetOtherSystemData.IOtherSystemData data = GetDALInstance<ZYDAL.GetOtherSystemData.IOtherSystemData>(transfer);
             DataTable dt = data.GetOAUserList();//获取用户信息列表
             // 生成插入sql语句，用于传给bll执行
-            string strSql = CCSSearch.GenerateInserSql(dt, "USER_CODE,USER_ID,UESR_NAME,USER_SYS_ID,INPUT_CODE,DEPT_ID,DEPT_NAME,SORTID");
+            string strSql = CCSSearch.GenerateInserSql(dt, "USER_CODE,USER_ID,USER_NAME,USER_SYS_ID,INPUT_CODE,DEPT_ID,DEPT_NAME,SORTID");
             bool result=data.UpdateUserInfoFromHIS(strSql);
             return result;
         }

@@ -1,6 +1,5 @@
 using ZYHISDAL;
 using ZYUtilTools;
-using ZYHISDAL.DAO;
 
 namespace TelbeTo {
     public interface IBLL {

@@ -1,0 +1,6 @@
+namespace ZYHISDAL.DICT
+{
+    public interface IDictDAL : IDAL
+    {
+    }
+}

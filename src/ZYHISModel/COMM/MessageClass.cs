@@ -1,0 +1,9 @@
+namespace ZYHISModel.COMM
+{
+    /// <summary>
+    /// 消息类别
+    /// </summary>
+    public class MessageClass
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZYHISModel.COMM
+{
+    /// <summary>
+    /// 消息记录
+    /// </summary>
+    public class MessageRecord
+    {
+    }
+}

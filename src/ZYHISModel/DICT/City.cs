@@ -1,0 +1,11 @@
+namespace ZYHISModel.DICT
+{
+    /// <summary>
+    /// 城市，表 CITY
+    /// </summary>
+    public class City
+    {
+        public decimal CityId { get; set; }
+        public string CityName { get; set; }
+    }
+}

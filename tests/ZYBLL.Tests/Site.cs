@@ -1,0 +1,66 @@
+using System;
+using System.Net;
+using System.Security;
+using System.Text;
+using System.Xml.Linq;
+using Npgsql;
+
+namespace ZYBLL.Tests
+{
+    /// <summary>
+    /// scripts/start.sh 启动的站点：按浏览器的方式调用 AjaxServer 页面
+    /// </summary>
+    public static class Site
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("ZYAERS_URL") ?? "http://127.0.0.1:8080";
+        public static readonly string ConnectionString = "Host=127.0.0.1;Database=" + (Environment.GetEnvironmentVariable("ZYAERS_DB") ?? "zyaers") + ";Username=zyaers;Password=zyaers";
+
+        /// <summary>
+        /// POST /AjaxServer/{page}?para={para}{query}，请求体为 &lt;root&gt; 下每个字段一个节点
+        /// </summary>
+        public static string Post(string page, string para, string query, params string[] fields)
+        {
+            StringBuilder body = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><root>");
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                body.Append("<" + fields[i] + ">" + SecurityElement.Escape(fields[i + 1]) + "</" + fields[i] + ">");
+            }
+            body.Append("</root>");
+            using (WebClient client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
+                client.Headers[HttpRequestHeader.Referer] = Url + "/";
+                return client.UploadString(Url + "/AjaxServer/" + page + "?para=" + para + query, body.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 返回中某个参数的文本
+        /// </summary>
+        public static string Value(string reply, string name)
+        {
+            XElement node = XDocument.Parse(reply).Root.Element(name);
+            return node == null ? null : node.Value;
+        }
+
+        public static string Get(string path)
+        {
+            using (WebClient client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                client.Headers[HttpRequestHeader.Referer] = Url + "/";
+                return client.DownloadString(Url + path);
+            }
+        }
+
+        public static object Sql(string sql)
+        {
+            using (NpgsqlConnection conn = new NpgsqlConnection(ConnectionString))
+            {
+                conn.Open();
+                return new NpgsqlCommand(sql, conn).ExecuteScalar();
+            }
+        }
+    }
+}
