@@ -15,8 +15,21 @@ namespace ZYBLL.Tests
         public static readonly string Url = Environment.GetEnvironmentVariable("ZYAERS_URL") ?? "http://127.0.0.1:8080";
         public static readonly string ConnectionString = "Host=127.0.0.1;Database=" + (Environment.GetEnvironmentVariable("ZYAERS_DB") ?? "zyaers") + ";Username=zyaers;Password=zyaers";
 
+        private static string csrfToken = "";
+
         /// <summary>
-        /// POST /AjaxServer/{page}?para={para}{query}，请求体为 &lt;root&gt; 下每个字段一个节点
+        /// 以管理员登录（LoginAjax.aspx），返回 "&amp;userSysId=..&amp;tsCheck=.." 供之后的请求使用
+        /// </summary>
+        public static string SignIn()
+        {
+            string reply = Post("LoginAjax.aspx", "ExecCheckLogin", "", "userCode", "admin", "password", "123456");
+            XElement info = XDocument.Parse(reply).Root.Element("info").Element("row");
+            return "&userSysId=" + info.Element("sysid").Value + "&tsCheck=" + info.Element("ts").Value;
+        }
+
+        /// <summary>
+        /// POST /AjaxServer/{page}?para={para}{query}，请求体为 &lt;root&gt; 下每个字段一个节点；
+        /// 带上最近一次返回的 x-csrf-token
         /// </summary>
         public static string Post(string page, string para, string query, params string[] fields)
         {
@@ -31,7 +44,10 @@ namespace ZYBLL.Tests
                 client.Encoding = Encoding.UTF8;
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers[HttpRequestHeader.Referer] = Url + "/";
-                return client.UploadString(Url + "/AjaxServer/" + page + "?para=" + para + query, body.ToString());
+                client.Headers["x-csrf-token"] = csrfToken;
+                string reply = client.UploadString(Url + "/AjaxServer/" + page + "?para=" + para + query, body.ToString());
+                csrfToken = client.ResponseHeaders["x-csrf-token"] ?? csrfToken;
+                return reply;
             }
         }
 
