@@ -14,7 +14,7 @@ INSERT INTO SYSTEM_USER (USERSYSID, USERID, DEPTID, ROLEID) VALUES ('1', '1', '1
 INSERT INTO SYSTEMS (SYSID, SYSNAME, SYSVERSION, STARTTIME, ISSHOW, ORDERNO, SYS_INDEX) VALUES (1, '医疗不良事件上报系统', '1.0.0.0', to_date('2018-03-13', 'yyyy-mm-dd'), 1, 1, '/WebIndex.aspx');
 INSERT INTO ROLE_SYSTEM (ROLESYSID, ROLEID, SYSID) VALUES (1, 10, 1);
 
--- 登录、用户、角色、权限、版本（issue 3）
+-- 登录、用户、角色、权限、版本
 INSERT INTO POPEDOM (POPEDOMID, SYSID, PARENTID, POPEDOMNAME, URL, IMG, ISFAST, POPEDOMTYPE, ORDERNO) VALUES
     (1, 1, 0, '首页', '/WebIndex.aspx', 'home.gif', 1, 1, 1),
     (2, 1, 0, '系统维护', NULL, 'setting.gif', 0, 1, 2),
@@ -119,7 +119,7 @@ INSERT INTO UNPASS_REASON_DICT (UNPASS_REASON_NAME) VALUES ('填写内容不完�
 INSERT INTO PROCESSING_IDEA (IDEA_NAME, PROCESS_IDEA_TEXT, USE_STATE) VALUES ('同意', '情况属实，同意上报。', '1'), ('退回', '内容不完整，请补充后重新上报。', '1');
 INSERT INTO DICT_EXPOSED_TRACE (DISEASE_TYPE, CONTACT_DAYS, SHOW_TABS) VALUES ('乙肝', 180, '1,2,3'), ('艾滋病', 365, '1,2,3,4');
 
--- HIS 字典（issue 4）：民族（GB 3304）、国家、省份（GB/T 2260）、省会城市、籍贯（按省）、费别、病人职业（GB/T 6565）
+-- HIS 字典：民族（GB 3304）、国家、省份（GB/T 2260）、省会城市、籍贯（按省）、费别、病人职业（GB/T 6565）
 INSERT INTO NATION (NATIONID, NATIONNAME, INPUT_CODE) VALUES
     (1, '汉族', 'HZ'), (2, '蒙古族', 'MGZ'), (3, '回族', 'HZ'), (4, '藏族', 'ZZ'), (5, '维吾尔族', 'WWEZ'), (6, '苗族', 'MZ'),
     (7, '彝族', 'YZ'), (8, '壮族', 'ZZ'), (9, '布依族', 'BYZ'), (10, '朝鲜族', 'CXZ'), (11, '满族', 'MZ'), (12, '侗族', 'DZ'),
@@ -168,7 +168,7 @@ FROM generate_series(45217, 55289) G (CODE) WHERE G.CODE % 256 BETWEEN 161 AND 2
 -- 从 HIS 同步来的人员的角色（权限1 普通用户）
 INSERT INTO ROLE (ROLEID, ROLENAME, ROLEGROUPID, ACCEPT_ROLE) VALUES (1, '普通用户', 0, 0);
 
--- 登录后菜单（issue 4）：事件处理、统计分析、系统管理、帮助（帮助的菜单组为 1005000）
+-- 登录后菜单：事件处理、统计分析、系统管理、帮助（帮助的菜单组为 1005000）
 INSERT INTO MENU_LIST (MENU_CODE, PAREN_TMENU_ID, MENU_TITLE, MENU_URL, IMAGE, MENU_FLAG) VALUES
     (1001002, 1001, '事件处理', NULL, 'chuli', '1'),
     (1001002001, 1001002, '待处理事件', 'ProcessPage/ProcessPage.aspx', NULL, '1'),
