@@ -34,7 +34,7 @@ INSERT INTO SYSCONFIG_PAGE (CONFIG_NAME, CONFIG_VALUE, CONFIG_MEMO) VALUES ('Bas
 <FlowVersion>1</FlowVersion><GpExamine>0</GpExamine><NurseTypeProcess>1</NurseTypeProcess><AnalySisAll>1</AnalySisAll><HLBBCNZ>0</HLBBCNZ>
 <MedicalAndNurseType>1</MedicalAndNurseType><SusType>1</SusType><WebDrugBadActionType>1</WebDrugBadActionType><WebSusMedInsBadType>1</WebSusMedInsBadType>
 <SendMessage>0</SendMessage><SendMessageToOa>0</SendMessageToOa><SendMessageToZYHIMS>0</SendMessageToZYHIMS>
-<isOpenDZK>0</isOpenDZK><DZKJKurl/><isOpenYX>0</isOpenYX><YXJKurl/><isOpenWJZ>0</isOpenWJZ><JKUrl/>
+<isOpenDZK>0</isOpenDZK><DZKJKurl>http://127.0.0.1:8080/stubs/DzkService.asmx</DZKJKurl><isOpenYX>0</isOpenYX><YXJKurl>http://127.0.0.1:8080/stubs/YxService.asmx</YXJKurl><isOpenWJZ>0</isOpenWJZ><JKUrl>http://127.0.0.1:8080/stubs/WjzService.asmx</JKUrl>
 <MeRadio>1</MeRadio><MeDeptId/><MeDirector>1</MeDirector><TechnicianRadio>1</TechnicianRadio><TeDeptId/><TeDirector>1</TeDirector>
 <NeRadio>1</NeRadio><NeDeptId/><NeDirector>1</NeDirector><CEERadio>1</CEERadio><CeeDeptId/><CEEDirector>1</CEEDirector>
 <MDERadio>1</MDERadio><MdeDeptId/><MDEDirector>1</MDEDirector><ALRadio>1</ALRadio><AlDeptId/><ALDirector>1</ALDirector>
@@ -190,3 +190,22 @@ INSERT INTO MENU_LIST (MENU_CODE, PAREN_TMENU_ID, MENU_TITLE, MENU_URL, IMAGE, M
     (1005000, 1005, '使用帮助', NULL, 'bangzhu', '1'),
     (1005000001, 1005000, '上报操作说明', 'Help/ReportHelp.html', NULL, '1'),
     (1005000002, 1005000, '管理员操作说明', 'Help/AdminHelp.html', NULL, '1');
+
+-- 报告卡与审核流程
+-- 短信内容：卡片上报、分配处理、退回、关闭、处理完提交质控办时发送（按名称选用）
+INSERT INTO SEND_MESSAGE_CONTENT (MESSAGE_NAME, MESSAGE_CONTENT) VALUES
+    ('上报', '您有新上报的不良事件，请及时登录不良事件系统处理。'),
+    ('分配', '您有分配给贵科室处理的不良事件，请及时登录不良事件系统处理。'),
+    ('退回', '您上报的不良事件被退回，请及时登录不良事件系统修改。'),
+    ('关闭', '您上报的不良事件已处理完毕并关闭。'),
+    ('处理完提交', '有处理完毕提交质控办的不良事件，请及时登录不良事件系统审核。');
+-- 卡号流水号：行政后勤 3、治安 4、其他 5（BALogisticsAdverse），药物不良反应 7（DrugBadActionBLL），可疑医疗器械 8（BSusMedInsBadEvt）
+INSERT INTO SERIAL_LIST (AUTO_ID, SERIAL_NAME) VALUES ('3', '行政后勤'), ('4', '治安事件'), ('5', '其他事件'), ('7', '药物不良反应/事件'), ('8', '可疑医疗器械不良事件');
+-- 药品不良反应名称
+INSERT INTO DRUG_BAD_ACTION_NAME_DICT (INPUT_CODE, ACTION_NAME) VALUES ('PZ', '皮疹'), ('SY', '瘙痒'), ('EX', '恶心'), ('OT', '呕吐'), ('GMXXK', '过敏性休克'), ('TT', '头痛');
+-- 医院感染报告卡卡号的流水号（BHospitaInfection 取 AUTO_ID 6）
+INSERT INTO SERIAL_LIST (AUTO_ID, SERIAL_NAME) VALUES ('6', '医院感染报告卡');
+-- 医院感染字典：病原菌、抗菌药物、感染部位
+INSERT INTO CAUSATIVE_AGENT_DICT (CAUSATIVE_AGENT_NAME, INPUT_CODE, ORDER_NO) VALUES ('金黄色葡萄球菌', 'JHSPTQJ', 1), ('大肠埃希菌', 'DCAXJ', 2), ('铜绿假单胞菌', 'TLJDBJ', 3);
+INSERT INTO ANTIBIOTIC_DICT (ANTIBIOTIC_NAME, INPUT_CODE, ORDER_NO) VALUES ('头孢曲松', 'TBQS', 1), ('左氧氟沙星', 'ZYFSX', 2), ('万古霉素', 'WGMS', 3);
+INSERT INTO INFECT_AREA_DICT (INFECT_AREA_NAME, INPUT_CODE, ORDER_NO) VALUES ('下呼吸道', 'XHXD', 1), ('泌尿道', 'MND', 2), ('手术部位', 'SSBW', 3), ('血液', 'XY', 4);

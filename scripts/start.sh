@@ -25,27 +25,30 @@ as_pg createdb -O zyaers "$DB"
 # public.to_date (db/schema.sql) keeps the time of day as Oracle's does: it must come before pg_catalog's
 as_pg psql -qX -c "ALTER DATABASE \"$DB\" SET search_path = \"\$user\", public, pg_catalog"
 PGPASSWORD=zyaers psql -qX -v ON_ERROR_STOP=1 -h 127.0.0.1 -U zyaers -d "$DB" -f db/schema.sql -f db/seed.sql >/dev/null
+# the seed's addresses of the stand-ins (BasisConfig DZKJKurl, YXJKurl, JKUrl: port 8080) follow ZYAERS_PORT
+PGPASSWORD=zyaers psql -qX -v ON_ERROR_STOP=1 -h 127.0.0.1 -U zyaers -d "$DB" -c "UPDATE SYSCONFIG_PAGE
+    SET CONFIG_VALUE = replace(CONFIG_VALUE, 'http://127.0.0.1:8080/stubs/', 'http://127.0.0.1:$PORT/stubs/')
+    WHERE CONFIG_NAME = 'BasisConfig'" >/dev/null
 
 # Build and copy ZYBLL.dll with the package dlls to web/bin
 dotnet build ZYBLL.csproj -c Release -nologo -v q
 mkdir -p web/bin
 cp bin/Release/net48/*.dll web/bin/
 
-# Web host: Mono's FastCGI server for web/, nginx in front; another database gets a copy of web/
+# Web host: Mono's FastCGI server for web/ and, as the application /stubs, the stand-ins for outside servers
+# (stubs/*.asmx web services); nginx in front; another database gets a copy of web/
 WEB=$ROOT/web
 if [ "$DB" != zyaers ]; then
     WEB=$RUN/web
     rm -rf "$WEB" && cp -r web "$WEB"
     sed -i "s/Database=zyaers;/Database=$DB;/" "$WEB/Web.config"
 fi
-nohup fastcgi-mono-server4 /applications=/:"$WEB/" /socket=tcp:127.0.0.1:"$MONO_PORT" \
+nohup fastcgi-mono-server4 /applications=/:"$WEB/",/stubs:"$ROOT/stubs/" /socket=tcp:127.0.0.1:"$MONO_PORT" \
     /logfile="$RUN/mono.log" >"$RUN/mono.out" 2>&1 &
 echo $! >"$RUN/mono.pid"
 sed -e "s|@RUN@|$RUN|g" -e "s|@WEB@|$WEB|g" -e "s|@PORT@|$PORT|g" -e "s|@MONO_PORT@|$MONO_PORT|g" \
     scripts/nginx.conf >"$RUN/nginx.conf"
 nginx -c "$RUN/nginx.conf" -p "$RUN" -e "$RUN/nginx.log"
-
-# Stand-ins for outside servers (stubs/): start each here in the background, its pid in "$RUN/<name>.pid"
 
 for i in $(seq 60); do
     code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/" || true)

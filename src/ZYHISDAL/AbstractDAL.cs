@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Data.Common;
+using System.Reflection;
 using Npgsql;
 using ZYUtilTools;
 
@@ -137,6 +139,109 @@ namespace ZYHISDAL
                 property.SetValue(model, Convert.ChangeType(row[column], type), null);
             }
             return model;
+        }
+
+        protected static IList<T> DataTableToList<T>(DataTable dt) where T : new()
+        {
+            List<T> list = new List<T>();
+            foreach (DataRow row in dt.Rows)
+            {
+                list.Add(DataRowToModel<T>(row));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 模型中对应列的属性：字符串、数值、日期（集合等子数据不在表中）
+        /// </summary>
+        private static IEnumerable<PropertyInfo> ColumnProperties(object model)
+        {
+            foreach (PropertyInfo property in model.GetType().GetProperties())
+            {
+                Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                if (property.CanRead && (type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)))
+                {
+                    yield return property;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 插入一行：模型中有值的属性写入同名列
+        /// </summary>
+        protected int Insert(string table, object model)
+        {
+            List<string> columns = new List<string>();
+            List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
+            foreach (PropertyInfo property in ColumnProperties(model))
+            {
+                object value = property.GetValue(model, null);
+                if (value != null)
+                {
+                    columns.Add(property.Name);
+                    parameters.Add(P(property.Name, value));
+                }
+            }
+            return ExecuteSql("INSERT INTO " + table + " (" + string.Join(", ", columns) + ") VALUES (:" + string.Join(", :", columns) + ")", parameters.ToArray());
+        }
+
+        /// <summary>
+        /// 按 key 列更新一行：模型中有值的属性写入同名列，没有值的列保持不变
+        /// </summary>
+        protected int Update(string table, object model, string key)
+        {
+            List<string> sets = new List<string>();
+            List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
+            foreach (PropertyInfo property in ColumnProperties(model))
+            {
+                object value = property.GetValue(model, null);
+                if (value != null)
+                {
+                    if (property.Name != key)
+                    {
+                        sets.Add(property.Name + " = :" + property.Name);
+                    }
+                    parameters.Add(P(property.Name, value));
+                }
+            }
+            return ExecuteSql("UPDATE " + table + " SET " + string.Join(", ", sets) + " WHERE " + key + " = :" + key, parameters.ToArray());
+        }
+
+        /// <summary>
+        /// 一个卡号或 'a','b' 形式的多个卡号拆成各卡号
+        /// </summary>
+        protected static string[] CardNoList(string cardNos)
+        {
+            string[] values = (cardNos ?? "").Split(',');
+            for (int i = 0; i < values.Length; i++)
+            {
+                values[i] = values[i].Trim().Trim('\'').Replace("''", "'");
+            }
+            return values;
+        }
+
+        /// <summary>
+        /// 作废报告卡（CANCEL_DATA 置为1）：cardNos 为一个卡号或 'a','b' 形式的多个卡号
+        /// </summary>
+        protected bool CancelCards(string table, string keyColumn, string cardNos)
+        {
+            return ExecuteSql("UPDATE " + table + " SET CANCEL_DATA = 1 WHERE " + keyColumn + " = ANY(:cardNos)", P("cardNos", CardNoList(cardNos))) > 0;
+        }
+
+        /// <summary>
+        /// 修改报告卡状态：oldState 为 null 时不看原状态，否则只改原状态为 oldState 的卡片；
+        /// sets 为同时修改的其他列（如 ", LAST_UPDATE_BY = :updateBy"）；有卡片被修改时返回true
+        /// </summary>
+        protected bool SetCardState(string table, string keyColumn, string stateColumn, string cardNo, decimal? oldState, decimal newState, string sets, params NpgsqlParameter[] parameters)
+        {
+            string sql = "UPDATE " + table + " SET " + stateColumn + " = :newState" + sets + " WHERE " + keyColumn + " = :cardNo";
+            List<NpgsqlParameter> all = new List<NpgsqlParameter>(parameters) { P("newState", newState), P("cardNo", cardNo) };
+            if (oldState != null)
+            {
+                sql += " AND " + stateColumn + " = :oldState";
+                all.Add(P("oldState", oldState));
+            }
+            return ExecuteSql(sql, all.ToArray()) > 0;
         }
 
         /// <summary>

@@ -25,6 +25,14 @@ namespace ZYUtilTools.JsonTools
         }
 
         /// <summary>
+        /// 发给质控平台（电子卡函）的卡片数据 JSON，格式同 GetJsonByDataTable：[{"列名":"值",...}]
+        /// </summary>
+        public static string GetJsonByDataTableDZK(DataTable dt)
+        {
+            return GetJsonByDataTable(dt);
+        }
+
+        /// <summary>
         /// 按 id / 父id 列生成树：每个节点的下级放在 children 中，找不到上级的行为根
         /// </summary>
         public static string GetMenuTreeJson(DataSet ds, string idColumn, string parentIdColumn)

@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using ZYDAL.CosmeticsBadResponse;
-using DataFactory;
+using ZYUtilTools;
 using Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

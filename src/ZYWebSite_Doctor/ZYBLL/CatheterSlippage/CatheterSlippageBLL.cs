@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using ZYModel;
+using ZYUtilTools;
 using System.Data.OleDb;
 
 namespace ZYBLL.CatheterSlippage

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using ZYUtilTools;
 using Newtonsoft.Json;
-using Model.ZYAERS;
 using Model;
 
 

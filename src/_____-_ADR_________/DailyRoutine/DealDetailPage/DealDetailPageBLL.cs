@@ -1,8 +1,6 @@
 using System.Data;
 using System.Web;
 using ZYDAL;
-using DataFactory;
-using Model.ZYAERS;
 using ZYModel.ZYAERS;
 using ZYUtilTools;
 using TelbeTo;

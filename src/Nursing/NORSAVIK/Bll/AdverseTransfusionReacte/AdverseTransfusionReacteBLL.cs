@@ -1,14 +1,14 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using PelteTix;
-using QUAVAREN;
-using QUAVAREN.AdverseTransfusionReacte;
-using QUAVAREN.MedicalNurseEvent;
+using ZYUtilTools;
+using ZYDAL;
+using ZYDAL.AdverseTransfusionReacte;
+using ZYDAL.MedicalNurseEvent;
 using TelbeTo;
-using GALNEVAN.ProcessPage;
+using ZYBLL.ProcessPage;
 
-namespace GALNEVAN.AdverseTransfusionReacte
+namespace ZYBLL.AdverseTransfusionReacte
 {
     public class AdverseTransfusionReacteBLL : AbstractBLL
     {
@@ -25,7 +25,7 @@ namespace GALNEVAN.AdverseTransfusionReacte
 
             //产生一个新卡单
             DateTime creatDate = DataBaseInfo.GetDataBaseNow();
-            string[] CardNO = SelmeVan.GetNewCardNo(ReportCardNameType.不良事件报告卡, GetMaxAndCardNo(), creatDate);
+            string[] CardNO = ZYComm.GetNewCardNo(ReportCardNameType.不良事件报告卡, GetMaxAndCardNo(), creatDate);
 
             model.CARD_ID = Convert.ToDecimal(CardNO[0]);
             model.CARD_NO = CardNO[1];

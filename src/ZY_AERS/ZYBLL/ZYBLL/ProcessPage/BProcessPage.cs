@@ -1472,6 +1472,7 @@ namespace ZYBLL.ProcessPage
 
                     string sendUserSysId=bll.GetFirstId(CardNo);
                     dealDetail.REPORT_USER_SYS_ID = sendUserSysId;
+                    dealDetailPageBll.AddDealDetail(dealDetail);
                     #endregion
                     if (result == false)
                     {

@@ -5,10 +5,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Model;
-using Model.MedicalRecordsEvent;
 using Newtonsoft.Json;
 using ZYBLL.PublicClass;
-using ZYDAL.ConsultationRecordDAL;
 using ZYDAL.PublicClass;
 using TelbeTo;
 using ZYHISDAL;
@@ -348,7 +346,7 @@ namespace ZYBLL.DrugBadAction
             model.DeptId = deptId;
             model.SourceDept = loginUserDeptId;
             model.UserSysId = "";
-            return dal.InsertMessageRecord(model, out cardId);
+            return dal.InsertMessageRecord(model, ref cardId);
 
         }
         /// <summary>

@@ -7,9 +7,6 @@ using Model;
 using ZYDAL;
 using ZYDAL.FallEventNew;
 using Newtonsoft.Json;
-using ZYBLL.ReportCardName;
-using ZYDAL.ReportCardName;
-using ReadAndWriteMedcareXml;
 using ZYBLL.FallEventNew;
 
 namespace ZYBLL.FallEventNew

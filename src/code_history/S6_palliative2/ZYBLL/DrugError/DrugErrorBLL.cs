@@ -3,7 +3,6 @@ using Model;
 using System.Data;
 
 using ZYDAL.DrugError;
-using ZYDAL.SysQuery;
 using ZYUtilTools;
 using TelbeTo;
 using ZYBLL.ProcessPage;

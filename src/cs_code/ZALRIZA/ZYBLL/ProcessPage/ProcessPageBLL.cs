@@ -2801,7 +2801,7 @@ namespace ZYBLL.ProcessPage
                                 ReportDeptId = drCardInfo["DEPT_ID"].ToString();
                                 ReportDeptName = drCardInfo["DEPT_NAME"].ToString();
                                 ReportUserSysId = drCardInfo["USER_SYS_ID"].ToString();
-                                Report = drCardInfo["REPORTR_NAME"].ToString();
+                                Report = drCardInfo["REPORTER_NAME"].ToString();
                                 break;
                            
                             case "TF":
@@ -2810,7 +2810,7 @@ namespace ZYBLL.ProcessPage
                                 ReportDeptId = drCardInfo["CLINICAL_REPORT_DEPT_ID"].ToString();
                                 ReportDeptName = drCardInfo["CLINICAL_REPORT_DEPT_NAME"].ToString();
                                 ReportUserSysId = drCardInfo["CLINICAL_REPORT_USER_SYS_ID"].ToString();
-                                Report = drCardInfo["REPORTR_NAME"].ToString();
+                                Report = drCardInfo["CLINICAL_REPORTER"].ToString();
                                 break;
                             default:
                                 break;

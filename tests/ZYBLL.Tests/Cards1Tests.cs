@@ -1,0 +1,684 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using Model;
+using Xunit;
+using ZYBLL.ALogisticsAdverse;
+using ZYBLL.ProcessPage;
+using ZYBLL.PublicClass;
+using ZYBLL.SusMedInsBadEvt;
+using ZYModel.ZYAERS;
+using ZYUtilTools;
+
+namespace ZYBLL.Tests
+{
+    /// <summary>
+    /// 行政后勤/治安/其他（AL、PS、OE）、药物不良反应（DE）、可疑医疗器械（SM）、投诉（CPE）、门诊不良事件（OPB）报告卡：
+    /// 新增、按卡号查询、查询、修改、状态、作废，以及统计、讨论记录、字典、未报告病人、查询列设置
+    /// </summary>
+    public class Cards1Tests
+    {
+        static Cards1Tests()
+        {
+            ZYHISDAL.PubConstant.ConnectionString = Site.ConnectionString;
+        }
+
+        private readonly HISDataObj data = new HISDataObj(DateTime.Now) { HospitalId = "1", DeptId = "1003", UserSysId = "1" };
+
+        //每个测试用自己的上报人和科室名，查询与统计只看到本测试的卡片
+        private readonly string user = "U" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string dept = "科" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        private static readonly string Today = DateTime.Now.ToString("yyyyMMdd");
+
+        private static object Opinion(string cardNo)
+        {
+            return Site.Sql("SELECT PROCESSE_OPINION FROM DATA_PROCESSING_LOG WHERE CARD_TYPE = 0 AND CARD_NO = '" + cardNo + "'");
+        }
+
+        private static string[] CardNos(DataSet ds, string column)
+        {
+            return ds.Tables[0].Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
+        }
+
+        //DrugBadActionBLL、ComPlaintEventBll、OutPatientBadEventBll 只在程序集内可见，经反射创建、调用
+        private static object Bll(string type, params object[] args)
+        {
+            return Activator.CreateInstance(typeof(ALogisticsAdverseBLL).Assembly.GetType(type, true), args);
+        }
+
+        private static object Call(object bll, string method, params object[] args)
+        {
+            try
+            {
+                return bll.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(bll, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        #region 行政后勤、治安、其他
+
+        private ADMIN_ADVERSE_EVENT NewAdmin(decimal state, string patName, params MEDICAL_ADVERSE_EVENT_PERSON[] persons)
+        {
+            //卡号同页面 SubmitData：前缀 + 日期 + 流水号表 3 的序号
+            DateTime now = DateTime.Now;
+            return new ADMIN_ADVERSE_EVENT
+            {
+                AUTO_ID = Convert.ToDecimal(new ALogisticsAdverseBLL(data).GetMaxIdentityKey()), ADVERSE_EVENT_TYPE = 3, CARD_NAME = "行政后勤", CARD_TYPE = state,
+                CARD_NO = ZYAERSPubClass.GetGetReportNameType(ReportCardNameType.行政后勤) + now.ToString("yyyyMMdd") + ZYAERSPubClass.GetSerialNumberByAutoId(now.ToString("yyyy-MM-dd"), "3"),
+                PAT_NAME = patName, PAT_IN_HOS_CODE = "Z001", ALOGISTICS_EVENT_TYPE = "1", HAPPEN_DATE = now.AddHours(-30), REPORT_DATE = now,
+                REPORT_DEPT_ID = "1003", REPORT_DEPT_NAME = dept, USER_SYS_ID = user, REPORTER = "职工甲", EVENT_PERSONS = persons.ToList()
+            };
+        }
+
+        private string AddAdmin(ADMIN_ADVERSE_EVENT model)
+        {
+            Transfer transfer = new Transfer();
+            Assert.True(new ALogisticsAdverseBLL(transfer, data).AddAlogAndChildData(model, "", ""));
+            Assert.True(transfer.ExecuteAll());
+            return model.CARD_NO;
+        }
+
+        /// <summary>
+        /// 页面 QueryCommonTerm 的条件（行政后勤页），另按上报人
+        /// </summary>
+        private string AdminOfReporter()
+        {
+            return " AND A.USER_SYS_ID='" + user + "' AND A.ADVERSE_EVENT_TYPE=3 AND A.CANCEL_DATA=0 ORDER BY A.AUTO_ID DESC";
+        }
+
+        [Fact]
+        public void LogisticsCardsAreSavedWithTheirPersonsAndLoggedWhenSubmitted()
+        {
+            string first = AddAdmin(NewAdmin(22, "张三", new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "王师傅", PERSON_DEPT_NAME = "总务科" }));
+            string second = AddAdmin(NewAdmin(10, "李四"));
+            Assert.StartsWith("AL" + Today, first);
+            Assert.NotEqual(first, second);
+            Assert.Equal("提交不良事件处理单，请相关职能科室初审", Opinion(first));
+            Assert.Null(Opinion(second));
+
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+            DataRow row = bll.GetList(" AND A.CARD_NO='" + first + "'", "all").Tables[0].Rows[0];
+            Assert.Equal("张三", row["PAT_NAME"]);
+            Assert.Equal(user, row["REPORT_USER_SYS_ID"]);
+            Assert.Equal("Z001", row["PAT_IN_HOS_ID"]);
+            ADMIN_ADVERSE_EVENT_ADAPTER card = bll.GetAdapterAdminAdverseEvent(first);
+            Assert.Equal(22m, card.CARD_TYPE);
+            Assert.Equal("王师傅", card.EVENT_PERSONS.Single().PERSON_NAME);
+            Assert.Null(bll.GetAdapterAdminAdverseEvent("AL-NONE"));
+            DataSet print = bll.PrintALogisticsAdverseEventCardByNo(first);
+            Assert.Equal("张三", print.Tables["ADMIN_ADVERSE_EVENT"].Rows[0]["PAT_NAME"]);
+            Assert.Equal("总务科", print.Tables["MEDICAL_ADVERSE_EVENT_PERSON"].Rows[0]["PERSON_DEPT_NAME"]);
+        }
+
+        [Fact]
+        public void LogisticsSearchFindsTheReportersCardsAndJoinsTheProcessLog()
+        {
+            string first = AddAdmin(NewAdmin(22, "张三"));
+            string second = AddAdmin(NewAdmin(10, "李四"));
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+            Assert.Equal(new[] { second, first }, CardNos(bll.GetList(AdminOfReporter(), ""), "CARD_NO"));
+            //统计查看详细（CheckDetailDataForAllHos）：L 处理记录，上报超过 24 小时（两张都是事发 30 小时后上报）
+            string detail = " AND A.USER_SYS_ID='" + user + "' AND L.PROCESSE_DATE>=to_date('" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')"
+                + " and (ROUND(TO_NUMBER(REPORT_DATE - HAPPEN_DATE) * 24 * 60 * 60))/3600>24   AND A.CANCEL_DATA = 0  ";
+            Assert.Equal(new[] { first }, CardNos(bll.GetList(detail, "all"), "CARD_NO"));
+            //超时处置：没有逾期的处理
+            Assert.Empty(CardNos(bll.GetList(AdminOfReporter(), "1"), "CARD_NO"));
+        }
+
+        [Fact]
+        public void LogisticsUpdateReplacesTheFieldsGivenAndThePersons()
+        {
+            string cardNo = AddAdmin(NewAdmin(10, "张三", new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "王师傅" }));
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+            Assert.True(bll.UpdateAlogAndChildData(new ADMIN_ADVERSE_EVENT
+            {
+                CARD_NO = cardNo, PAT_NAME = "张三丰",
+                EVENT_PERSONS = new List<MEDICAL_ADVERSE_EVENT_PERSON> { new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "赵师傅" }, new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "钱师傅" } }
+            }));
+            ADMIN_ADVERSE_EVENT_ADAPTER card = bll.GetAdapterAdminAdverseEvent(cardNo);
+            Assert.Equal("张三丰", card.PAT_NAME);
+            Assert.Equal("1", card.ALOGISTICS_EVENT_TYPE);
+            Assert.Equal(new[] { "赵师傅", "钱师傅" }, card.EVENT_PERSONS.Select(p => p.PERSON_NAME).ToArray());
+            Assert.False(bll.UpdateAlogAndChildData(new ADMIN_ADVERSE_EVENT { CARD_NO = "AL-NONE", PAT_NAME = "王五", EVENT_PERSONS = new List<MEDICAL_ADVERSE_EVENT_PERSON>() }));
+        }
+
+        [Fact]
+        public void LogisticsStateChangesOnlyFromTheGivenOldState()
+        {
+            string cardNo = AddAdmin(NewAdmin(10, "张三"));
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+            Assert.False(bll.UpdateCardState(cardNo, 2, 22, "审核甲", "", "AL"));
+            Assert.True(bll.UpdateCardState(cardNo, 10, 2, "审核甲", "", "AL"));
+            Assert.True(bll.UpdateCardState(cardNo, null, 6, "审核乙", "", "AL"));
+            DataRow row = bll.GetList(" AND A.CARD_NO='" + cardNo + "'", "all").Tables[0].Rows[0];
+            Assert.Equal(6m, row["CARD_TYPE"]);
+            Assert.Equal("审核乙", row["LAST_UPDATE_BY"]);
+            Assert.False(bll.UpdateCardState("AL-NONE", null, 6, "审核乙", "", "AL"));
+        }
+
+        [Fact]
+        public void CancelledLogisticsCardsLeaveTheSearchButStillLoad()
+        {
+            string first = AddAdmin(NewAdmin(22, "张三"));
+            string second = AddAdmin(NewAdmin(22, "李四"));
+            string third = AddAdmin(NewAdmin(22, "王五"));
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+            //页面传一个卡号，流程页传带引号、逗号分隔的多个卡号
+            Assert.True(bll.DeleteList("'" + first + "'"));
+            Assert.True(bll.DeleteList("'" + second + "','AL-NONE'"));
+            Assert.Equal(new[] { third }, CardNos(bll.GetList(AdminOfReporter(), ""), "CARD_NO"));
+            Assert.Equal(1m, bll.GetList(" AND A.CARD_NO='" + first + "'", "all").Tables[0].Rows[0]["CANCEL_DATA"]);
+            Assert.False(bll.DeleteList("'AL-NONE'"));
+        }
+
+        [Fact]
+        public void LogisticsStatisticsCountCardsByEventTypeAndItem()
+        {
+            AddAdmin(NewAdmin(22, "张三"));
+            AddAdmin(NewAdmin(22, "李四"));
+            ADMIN_ADVERSE_EVENT other = NewAdmin(10, "王五");
+            other.ALOGISTICS_EVENT_TYPE = "2";
+            AddAdmin(other);
+            ADMIN_ADVERSE_EVENT security = NewAdmin(22, "赵六");
+            security.ADVERSE_EVENT_TYPE = 4;
+            security.ALOGISTICS_EVENT_TYPE = null;
+            security.PUBLIC_ORDER_EVENT_TYPE = "31";
+            AddAdmin(security);
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+
+            //ZYAERSPubClass.GetStrWhereByDateType 的条件（按上报科室、上报日期）
+            string period = " AND REPLACE_REPORT_DEPT_NAME='" + dept + "' AND REPLACE_REPORT_DATE_NAME>=to_date('" + DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss') ";
+            DataTable logistics = bll.ALogisticsData(period + " AND ADVERSE_EVENT_TYPE=3", "ALogistics", "0");
+            Assert.Equal(new[] { "水电故障:2", "设施损坏:1" }, logistics.Rows.Cast<DataRow>().Select(r => r["TYPE_NAME"] + ":" + r["ALCOUNT"]).ToArray());
+            DataTable publicOrder = bll.ALogisticsData(period + " AND ADVERSE_EVENT_TYPE=4 AND PARENT_ID= '3'", "PubSecAdverse", "0");
+            Assert.Equal("盗窃:1", publicOrder.Rows.Cast<DataRow>().Select(r => r["TYPE_NAME"] + ":" + r["ALCOUNT"]).Single());
+            Assert.Contains("盗窃", bll.GetPublicOrderEventType().Tables[0].Rows.Cast<DataRow>().Select(r => r["TYPE_NAME"].ToString()));
+
+            //BALogisticsAdverse.TermAssemblage 的条件：按上报科室分项，补记（10）的不计
+            string term = " AND REPORT_DEPT_NAME='" + dept + "' AND ADVERSE_EVENT_TYPE=3  AND T.CANCEL_DATA=0  AND T.CARD_TYPE NOT IN (10,30)";
+            DataRow byDept = bll.LoadingLogisticsData(term, "1ΨALogistics", "0").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(dept, byDept["NAME"]);
+            Assert.Equal(2L, Convert.ToInt64(byDept["NUM"]));
+            DataRow byType = bll.LoadingLogisticsData(term, "7ΨALogistics", "0").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal("水电故障", byType["NAME"]);
+        }
+
+        [Fact]
+        public void LogisticsDiscussionIsSavedOnTheCard()
+        {
+            string cardNo = AddAdmin(NewAdmin(22, "张三"));
+            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
+            Assert.Empty(CardNos(bll.GetCardDataByCardIdTL(cardNo), "CARD_NO"));
+            Transfer transfer = new Transfer();
+            Assert.True(new ALogisticsAdverseBLL(transfer, data).AddData(new ADMIN_ADVERSE_EVENT { CARD_NO = cardNo, DISCUSS_DATE = DateTime.Today, DISCUSS_HOST = "主任甲", DISCUSS_MEASURES = "加强巡查" }));
+            Assert.True(transfer.ExecuteAll());
+            DataRow row = bll.GetCardDataByCardIdTL(cardNo).Tables[0].Rows[0];
+            Assert.Equal("主任甲", row["DISCUSS_HOST"]);
+            Assert.Equal(DateTime.Today, row["DISCUSS_DATE"]);
+            Assert.Equal("张三", bll.PrintTL(cardNo).Tables[0].Rows[0]["PAT_NAME"]);
+        }
+
+        #endregion
+
+        #region 药物不良反应
+
+        private const string DrugBll = "ZYBLL.DrugBadAction.DrugBadActionBLL";
+
+        private static DRUG_BAD_ACTION_USED_DRUG Drug(string type, string name)
+        {
+            return new DRUG_BAD_ACTION_USED_DRUG { USED_DRUG_TYPE = type, GENERIC_NAME = name, TRADE_NAME = name + "片", USAGE_AND_MEASUREMENT = "一日三次" };
+        }
+
+        private DRUG_BAD_ACTION NewDrugCard(decimal state, string patName, string patCode)
+        {
+            return new DRUG_BAD_ACTION
+            {
+                EXAMINE_VERIFY_RESULT = state, PAT_NAME = patName, SEX_NAME = "男", AGE = "45", PAT_IN_HOS_CODE = patCode, PAT_IN_HOS_ID = patCode, INOROUT_PAT = "1",
+                DEPT_ID = "1003", DEPT_NAME = dept, USER_SYS_ID = user, REPORTER_NAME = "医师甲", REPORT_DATE = DateTime.Now, DRUG_BAD_ACTION_NAME = "皮疹",
+                SUSPECTED_DRUG_LIST = new List<DRUG_BAD_ACTION_USED_DRUG> { Drug("怀疑药品", "阿莫西林") },
+                COMBINED_DRUG_LIST = new List<DRUG_BAD_ACTION_USED_DRUG> { Drug("并用药品", "维生素C") }
+            };
+        }
+
+        private string AddDrugCard(DRUG_BAD_ACTION model)
+        {
+            Transfer transfer = new Transfer();
+            Assert.True((bool)Call(Bll(DrugBll, transfer, data), "SaveData", model));
+            Assert.True(transfer.ExecuteAll());
+            return model.CARD_ID;
+        }
+
+        /// <summary>
+        /// 页面 StageOfCommonQuery 中报卡医生（权限0）的条件
+        /// </summary>
+        private string DrugOfReporter()
+        {
+            return " AND A.USER_SYS_ID  IN ('" + user + "')";
+        }
+
+        [Fact]
+        public void DrugCardsGetDeNumbersTheirDrugsAndAProcessLog()
+        {
+            string patCode = "D" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string first = AddDrugCard(NewDrugCard(22, "张三", patCode));
+            DRUG_BAD_ACTION later = NewDrugCard(43, "张三", patCode);
+            later.REPORT_DATE = DateTime.Now.AddMinutes(1);
+            string second = AddDrugCard(later);
+            //卡号前缀 DE：流程页按前缀找到本类卡片
+            Assert.StartsWith("DE" + Today, first);
+            Assert.NotEqual(first, second);
+            Assert.Equal("提交不良事件处理单，请相关职能科室初审", Opinion(first));
+            Assert.Equal("提交不良事件处理单，请科主任/护士长审核", Opinion(second));
+
+            object bll = Bll(DrugBll, data);
+            DataRow row = ((DataSet)Call(bll, "GetCardDataByCardId", first)).Tables[0].Rows[0];
+            Assert.Equal("张三", row["PAT_NAME"]);
+            Assert.Equal(dept, row["DEPT_NAME"]);
+            Assert.Equal(first, row["CARD_NO"]);
+            Assert.Equal(new[] { "怀疑药品:阿莫西林", "并用药品:维生素C" },
+                ((DataSet)Call(bll, "GetDrugBadActionChildData", first)).Tables[0].Rows.Cast<DataRow>().Select(r => r["USED_DRUG_TYPE"] + ":" + r["GENERIC_NAME"]).ToArray());
+            Assert.Equal(second, Call(bll, "GetCardIdByPatInHosId", patCode));
+            Assert.Equal("", Call(bll, "GetCardIdByPatInHosId", "NONE"));
+            Assert.Equal(2, ((DataSet)Call(bll, "Print", first)).Tables["DRUG_BAD_ACTION_USED_DRUG"].Rows.Count);
+        }
+
+        [Fact]
+        public void DrugSearchFindsTheReportersCardsAndDrugDetails()
+        {
+            string first = AddDrugCard(NewDrugCard(22, "张三", "D1"));
+            DRUG_BAD_ACTION later = NewDrugCard(10, "李四", "D2");
+            later.REPORT_DATE = DateTime.Now.AddMinutes(1);
+            later.AGE = "70";
+            string second = AddDrugCard(later);
+            object bll = Bll(DrugBll, data);
+            Assert.Equal(new[] { second, first }, CardNos((DataSet)Call(bll, "IntegratedQuery", DrugOfReporter() + "  AND DB.TRADE_NAME LIKE  '%阿莫西林%'"), "CARD_ID"));
+
+            //统计明细（CheckDetail）：按怀疑药品，年龄段为数值比较
+            string detail = " AND A.DEPT_NAME='" + dept + "' AND A.CANCEL_DATA=0   AND B.GENERIC_NAME IS NOT NULL ";
+            Assert.Equal(new[] { second, first }, CardNos((DataSet)Call(bll, "DetailPageToAskQueryDataTable", detail, ""), "CARD_NO"));
+            Assert.Equal(new[] { first }, CardNos((DataSet)Call(bll, "DetailPageToAskQueryDataTable", detail + "  AND A.AGE>=40 AND  A.AGE<60", "3"), "CARD_NO"));
+
+            //药品明细（CheckDetailDataDrug）：连同同科室的用药错误卡片及其药品
+            string mde = "MDE" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            Site.Sql("INSERT INTO MEDICAL_ADVERSE_EVENT (CARD_ID, CARD_NO, PAGE_TYPE, REPORT_CARD_STATE, REPORT_DEPT_NAME, PAT_NAME, REPORT_DATE) VALUES (nextval('SEQ_MEDICAL_ADVERSE_EVENT'), '" + mde + "', 8, 22, '" + dept + "', '王五', now())");
+            Site.Sql("INSERT INTO ERROR_RELATED_DRUGS (CARD_NO, GENERIC_NAME) VALUES ('" + mde + "', '阿莫西林')");
+            string part = " AND A.DEPT_NAME='" + dept + "' AND A.CANCEL_DATA=0   AND B.GENERIC_NAME LIKE '阿莫西林' ";
+            DataSet drugs = (DataSet)Call(bll, "DetailPageToAskQueryDataTable", part + " AND A.EXAMINE_VERIFY_RESULT not in(10,30)", part, "", "all");
+            Assert.Equal(new[] { first, mde }.OrderBy(c => c), CardNos(drugs, "CARD_NO").OrderBy(c => c));
+        }
+
+        [Fact]
+        public void DrugUpdateReplacesTheDrugsAndKeepsAHistory()
+        {
+            string cardNo = AddDrugCard(NewDrugCard(22, "张三", "D1"));
+            //页面修改时药品带着卡号
+            DRUG_BAD_ACTION_USED_DRUG drug = Drug("怀疑药品", "头孢曲松");
+            drug.CARD_ID = cardNo;
+            Transfer transfer = new Transfer();
+            Assert.True((bool)Call(Bll(DrugBll, transfer, data), "ModifyData", new DRUG_BAD_ACTION
+            {
+                CARD_ID = cardNo, PAT_NAME = "张三丰",
+                SUSPECTED_DRUG_LIST = new List<DRUG_BAD_ACTION_USED_DRUG> { drug }, COMBINED_DRUG_LIST = new List<DRUG_BAD_ACTION_USED_DRUG>()
+            }));
+            Assert.True(transfer.ExecuteAll());
+            object bll = Bll(DrugBll, data);
+            DataRow row = ((DataSet)Call(bll, "GetCardDataByCardId", cardNo)).Tables[0].Rows[0];
+            Assert.Equal("张三丰", row["PAT_NAME"]);
+            Assert.Equal("皮疹", row["DRUG_BAD_ACTION_NAME"]);
+            Assert.Equal(new[] { "头孢曲松" }, CardNos((DataSet)Call(bll, "GetDrugBadActionChildData", cardNo), "GENERIC_NAME"));
+            //页面 SelectData 比较最近两份历史
+            DataTable history = (DataTable)Call(bll, "SelectData", cardNo);
+            Assert.Equal(new[] { "张三丰", "张三" }, history.Rows.Cast<DataRow>().Select(r => r["PAT_NAME"].ToString()).ToArray());
+        }
+
+        [Fact]
+        public void DrugStateChangesOnlyFromTheGivenOldState()
+        {
+            string cardNo = AddDrugCard(NewDrugCard(10, "张三", "D1"));
+            object bll = Bll(DrugBll, data);
+            Assert.False((bool)Call(bll, "UpdateCardState", cardNo, (decimal?)2, 22m, "", ""));
+            Assert.True((bool)Call(bll, "UpdateCardState", cardNo, (decimal?)10, 2m, "", ""));
+            Assert.True((bool)Call(bll, "UpdateCardState", cardNo, null, 6m, "", ""));
+            Assert.Equal(6m, ((DataSet)Call(bll, "GetCardDataByCardId", cardNo)).Tables[0].Rows[0]["EXAMINE_VERIFY_RESULT"]);
+            Assert.False((bool)Call(bll, "UpdateCardState", "DE-NONE", null, 6m, "", ""));
+        }
+
+        [Fact]
+        public void CancelledDrugCardsLeaveTheSearch()
+        {
+            string first = AddDrugCard(NewDrugCard(22, "张三", "D1"));
+            string second = AddDrugCard(NewDrugCard(22, "李四", "D2"));
+            object bll = Bll(DrugBll, data);
+            Assert.True((bool)Call(bll, "CancelData", "'" + first + "'"));
+            Assert.Equal(new[] { second }, CardNos((DataSet)Call(bll, "IntegratedQuery", DrugOfReporter()), "CARD_ID"));
+            Assert.False((bool)Call(bll, "CancelData", "'DE-NONE'"));
+        }
+
+        [Fact]
+        public void DrugFormListsReactionNamesAndHisDrugs()
+        {
+            object bll = Bll(DrugBll, data);
+            Assert.Equal(new[] { "皮疹" }, CardNos((DataSet)Call(bll, "GetDrugBadActionName", "pz"), "ACTION_NAME"));
+            Assert.Contains("过敏性休克", CardNos((DataSet)Call(bll, "GetDrugBadActionName", "休克", "1"), "ACTION_NAME"));
+            Assert.True(((DataSet)Call(bll, "GetDrugBadActionName", "", "0")).Tables[0].Rows.Count >= 6);
+            string code = "Y" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            Site.Sql("INSERT INTO HIS.DRUG_DICT (DRUG_CODE, DRUG_NAME, DRUG_SPEC, INPUT_CODE) VALUES ('" + code + "', '阿司匹林肠溶片" + code + "', '100mg', '" + code + "')");
+            DataSet drugs = (DataSet)Call(bll, "GetDrugName", code, "1");
+            Assert.Equal("阿司匹林肠溶片" + code, drugs.Tables[0].Rows.Cast<DataRow>().Single()[4]);
+            Assert.Single(CardNos((DataSet)Call(bll, "GetMzDrugName", code.ToLower(), "1003"), "DRUG_CODE"));
+        }
+
+        [Fact]
+        public void UnreportedPatientsAreThoseWithDrugOrdersAndNoCard()
+        {
+            string reported = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string unreported = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            foreach (string pat in new[] { reported, unreported })
+            {
+                Site.Sql("INSERT INTO HIS.PATIENT (OUT_PAT_ID, PAT_NAME) VALUES ('" + pat + "', '病人" + pat + "')");
+                Site.Sql("INSERT INTO HIS.PAT_IN_HOSPITAL (PAT_IN_HOS_ID, PAT_IN_HOS_CODE, OUT_PAT_ID, DEPT_ID, DEPT_NAME, IN_HOS_DATE) VALUES ('" + pat + "', '" + pat + "', '" + pat + "', '1003', '内科', now())");
+                Site.Sql("INSERT INTO HIS.DRUG_ORDER (PAT_CODE, DRUG_CODE) VALUES ('" + pat + "', 'X1')");
+            }
+            AddDrugCard(NewDrugCard(22, "已报告", reported));
+            object bll = Bll(DrugBll, data);
+            //页面 SearchNoReport 的条件：入院时间段；管理员、药剂科以外为 1=0
+            string period = " AND PAT_IN_TIME>= '" + DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") + "' AND PAT_IN_TIME< '" + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string[] patients = CardNos((DataSet)Call(bll, "SearchNoReport", period), "PAT_IN_HOS_ID");
+            Assert.Contains(unreported, patients);
+            Assert.DoesNotContain(reported, patients);
+            Assert.Empty(CardNos((DataSet)Call(bll, "SearchNoReport", " AND  1=0 " + period), "PAT_IN_HOS_ID"));
+
+            //提醒科室上报
+            object[] args = { "内科", "1003", "病人" + unreported, unreported, "1", "管理员", "1001", "质控科", 0 };
+            Assert.True((bool)Call(bll, "ReportByRegisterId", args));
+            Assert.Equal("不良事件上报提醒", Site.Sql("SELECT MESSAGE_TITLE FROM MESSAGE_RECORD WHERE AUTO_ID = " + args[8]));
+        }
+
+        [Fact]
+        public void DrugSearchColumnsComeFromColumnCommentsAndAreSavedPerCardType()
+        {
+            object bll = Bll(DrugBll, data);
+            DataTable columns = (DataTable)Call(bll, "SeacrhDrugBadActionColumn");
+            Assert.Equal("CARD_ID", columns.Rows[0]["column_name"]);
+            Assert.Equal("报告卡编号", columns.Rows[0]["comments"]);
+            Assert.Equal("PAT_NAME", columns.Rows[1]["column_name"]);
+
+            string type = "T" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            Assert.True((bool)Call(bll, "SetDrugBadActionColumn", new SEARCH_DICT { CARD_TYPE = type, COLUMN_NAME = "CARD_ID,PAT_NAME" }));
+            Assert.True((bool)Call(bll, "SetDrugBadActionColumn", new SEARCH_DICT { CARD_TYPE = type, COLUMN_NAME = "PAT_NAME" }));
+            DataRow row = ((DataSet)Call(bll, "GetSearchDict")).Tables[0].Rows.Cast<DataRow>().Single(r => r["CARD_TYPE"].ToString() == type);
+            Assert.Equal("PAT_NAME", row["COLUMN_NAME"]);
+        }
+
+        #endregion
+
+        #region 可疑医疗器械
+
+        private SUS_MED_INS_BAD_EVT NewDevice(decimal state, string patName)
+        {
+            //卡号同页面 GetCardId("8")
+            DateTime now = DateTime.Now;
+            return new SUS_MED_INS_BAD_EVT
+            {
+                CARD_ID = ZYAERSPubClass.GetGetReportNameType(ReportCardNameType.SM) + now.ToString("yyyyMMdd") + ZYAERSPubClass.GetSerialNumberByAutoId(now.ToString("yyyy-MM-dd"), "8"),
+                EXAMINE_VERIFY_RESULT = state, PAT_NAME = patName, PAT_IN_HOS_CODE = "Z001", PRODUCT_NAME = "输液泵", EVENT_HAPPEN_DATE = now.AddHours(-1), REPORT_DATE = now,
+                REPORT_DEPT_ID = "1003", REPORT_DEPT_NAME = dept, REPORTER_USER_ID = user, REPORTER = "护士甲", REPORTER_AUTOGRAPH = "护士甲"
+            };
+        }
+
+        private string AddDevice(SUS_MED_INS_BAD_EVT model)
+        {
+            Assert.True(new SusMedInsBadEvtBLL(data).SaveData(model));
+            return model.CARD_ID;
+        }
+
+        /// <summary>
+        /// 页面 JudgeQueryTermForStage 中报卡人（权限0）的条件
+        /// </summary>
+        private string DeviceOfReporter()
+        {
+            return " AND A.REPORTER_USER_ID IN ('" + user + "') ";
+        }
+
+        [Fact]
+        public void DeviceCardsAreSavedAndLoggedWhenSubmitted()
+        {
+            string first = AddDevice(NewDevice(22, "张三"));
+            string second = AddDevice(NewDevice(10, "李四"));
+            Assert.StartsWith("SM" + Today, first);
+            Assert.Equal("提交不良事件处理单，请相关职能科室初审", Opinion(first));
+            Assert.Null(Opinion(second));
+            //流程页读取的上报科室、上报人、住院号
+            DataRow row = new SusMedInsBadEvtBLL(data).GetCardDataByCardId(first).Tables[0].Rows[0];
+            Assert.Equal("输液泵", row["PRODUCT_NAME"]);
+            Assert.Equal(dept, row["REPORT_DAPT_NAME"]);
+            Assert.Equal("1003", row["REPORT_DAPT_ID"]);
+            Assert.Equal("Z001", row["PAT_IN_HOS_ID"]);
+            Assert.Equal(first, row["CARD_NO"]);
+        }
+
+        [Fact]
+        public void DeviceSearchFindsTheReportersCardsAndTheDetailOfADept()
+        {
+            string first = AddDevice(NewDevice(22, "张三"));
+            string second = AddDevice(NewDevice(10, "李四"));
+            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
+            Assert.Equal(new[] { second, first }.OrderBy(c => c), CardNos(bll.IntegratedQuery(DeviceOfReporter() + " AND ( A.PRODUCT_NAME LIKE '%输液%'OR A.GOODS_NAME LIKE '%输液%' )", ""), "CARD_ID").OrderBy(c => c));
+            //统计查看详细（JudgeQueryTermForDetailData）：上报科室或责任科室，不含保存未提交的
+            string detail = DeviceOfReporter() + " AND  (W.DEPT_ID_SYS = '1003' OR A.REPORT_DAPT_ID='1003' )    AND A.EXAMINE_VERIFY_RESULT not in (10,30)";
+            Assert.Equal(new[] { first }, CardNos(bll.IntegratedQuery(detail, "all"), "CARD_ID"));
+        }
+
+        [Fact]
+        public void DeviceUpdateChangesOnlyTheFieldsGiven()
+        {
+            string cardNo = AddDevice(NewDevice(10, "张三"));
+            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
+            Assert.True(bll.ModifyData(new SUS_MED_INS_BAD_EVT { CARD_ID = cardNo, PAT_NAME = "张三丰" }, "10"));
+            DataRow row = bll.GetCardDataByCardId(cardNo).Tables[0].Rows[0];
+            Assert.Equal("张三丰", row["PAT_NAME"]);
+            Assert.Equal("输液泵", row["PRODUCT_NAME"]);
+            Assert.False(bll.ModifyData(new SUS_MED_INS_BAD_EVT { CARD_ID = "SM-NONE", PAT_NAME = "王五" }, "10"));
+        }
+
+        [Fact]
+        public void DeviceStateChangesOnlyFromTheGivenOldState()
+        {
+            string cardNo = AddDevice(NewDevice(10, "张三"));
+            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
+            Assert.False(bll.UpdateCardState(cardNo, 2, 22, "", ""));
+            Assert.True(bll.UpdateCardState(cardNo, 10, 2, "", ""));
+            Assert.True(bll.UpdateCardState(cardNo, null, 6, "", ""));
+            Assert.Equal(6m, bll.GetCardDataByCardId(cardNo).Tables[0].Rows[0]["EXAMINE_VERIFY_RESULT"]);
+        }
+
+        [Fact]
+        public void CancelledDeviceCardsLeaveTheSearch()
+        {
+            string first = AddDevice(NewDevice(22, "张三"));
+            string second = AddDevice(NewDevice(22, "李四"));
+            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
+            Assert.True(bll.CancelData("'" + first + "'"));
+            Assert.Equal(new[] { second }, CardNos(bll.IntegratedQuery(DeviceOfReporter(), ""), "CARD_ID"));
+            Assert.False(bll.CancelData("'SM-NONE'"));
+        }
+
+        #endregion
+
+        #region 投诉、门诊不良事件
+
+        private const string ComplaintBll = "ZYBLL.ComplaintEvent.ComPlaintEventBll";
+        private const string OutPatientBll = "ZYBLL.OutPatientBadEvent.OutPatientBadEventBll";
+
+        private COMPLAINT_EVENT NewComplaint(decimal state, string patName)
+        {
+            return new COMPLAINT_EVENT
+            {
+                REPORT_CARD_STATE = state, PAT_NAME = patName, PAT_IN_HOS_ID = "Z001", PAT_DEPT_ID = "1003", PAT_DEPT_NAME = dept, EVENT_DATE = DateTime.Now.AddHours(-1),
+                EVENT_TYPE = "服务态度", REPORT_DATE = DateTime.Now, REPORT_DEPT_ID = "1003", REPORT_DEPT_NAME = dept, REPORT_USER_SYS_ID = user, REPORTER = "护士甲"
+            };
+        }
+
+        private OUT_PATIENT_BADEVENT NewOutPatient(decimal state, string patName)
+        {
+            return new OUT_PATIENT_BADEVENT
+            {
+                REPORT_CARD_STATE = state, PAT_NAME = patName, PAT_IN_HOS_ID = "M001", PAT_DEPT_ID = "1003", PAT_DEPT_NAME = dept, EVENT_DATE = DateTime.Now.AddHours(-1),
+                EVENT_GRATE = 2, REPORT_DATE = DateTime.Now, REPORT_DEPT_ID = "1003", REPORT_DEPT_NAME = dept, REPORT_USER_SYS_ID = user, REPORTER = "医师甲"
+            };
+        }
+
+        private string Add(string type, object model)
+        {
+            Transfer transfer = new Transfer();
+            Assert.True((bool)Call(Bll(type, transfer, data), "SaveData", model));
+            Assert.True(transfer.ExecuteAll());
+            return (string)model.GetType().GetProperty("CARD_NO").GetValue(model, null);
+        }
+
+        /// <summary>
+        /// 页面 JudgeQueryTermForStage 中报卡人（权限0）的条件
+        /// </summary>
+        private string OfReporter()
+        {
+            return " AND A.REPORT_USER_SYS_ID IN ('" + user + "') ";
+        }
+
+        [Fact]
+        public void ComplaintAndOutPatientCardsGetNumbersAndAProcessLogUnlessOnlySaved()
+        {
+            string complaint = Add(ComplaintBll, NewComplaint(43, "张三"));
+            string savedComplaint = Add(ComplaintBll, NewComplaint(10, "李四"));
+            string outPatient = Add(OutPatientBll, NewOutPatient(22, "王五"));
+            string savedOutPatient = Add(OutPatientBll, NewOutPatient(10, "赵六"));
+            Assert.StartsWith("CPE" + Today, complaint);
+            Assert.NotEqual(complaint, savedComplaint);
+            Assert.StartsWith("OPB" + Today, outPatient);
+            Assert.NotEqual(outPatient, savedOutPatient);
+            Assert.Equal("提交不良事件处理单，请科主任/护士长审核", Opinion(complaint));
+            Assert.Null(Opinion(savedComplaint));
+            Assert.Equal("提交不良事件处理单，请相关职能科室初审", Opinion(outPatient));
+            Assert.Null(Opinion(savedOutPatient));
+
+            DataRow row = ((DataSet)Call(Bll(ComplaintBll, data), "GetReportCardDataByCardNo", complaint)).Tables[0].Rows[0];
+            Assert.Equal("张三", row["PAT_NAME"]);
+            Assert.Equal(user, row["REPORT_USER_SYS_ID"]);
+            row = ((DataSet)Call(Bll(OutPatientBll, data), "GetReportCardDataByCardNo", outPatient)).Tables[0].Rows[0];
+            Assert.Equal("王五", row["PAT_NAME"]);
+            Assert.Equal(2m, row["EVENT_GRATE"]);
+            Assert.Equal("张三", ((DataSet)Call(Bll(ComplaintBll, data), "PrintComplaintEvent", complaint)).Tables[0].Rows[0]["PAT_NAME"]);
+        }
+
+        [Fact]
+        public void ComplaintAndOutPatientSearchFindTheReportersCards()
+        {
+            foreach (string type in new[] { ComplaintBll, OutPatientBll })
+            {
+                object first = type == ComplaintBll ? (object)NewComplaint(22, "张三") : NewOutPatient(22, "张三");
+                object second = type == ComplaintBll ? (object)NewComplaint(10, "李四") : NewOutPatient(10, "李四");
+                string[] cards = { Add(type, first), Add(type, second) };
+                object bll = Bll(type, data);
+                Assert.Equal(cards.OrderBy(c => c), CardNos((DataSet)Call(bll, "IntegratedQuery", OfReporter(), ""), "CARD_NO").OrderBy(c => c));
+                //卡片编号条件按流水号文本匹配；上报科室另名 REPORT_DAPT_ID；统计明细不含保存未提交的
+                string id = first.GetType().GetProperty("CARD_ID").GetValue(first, null).ToString();
+                Assert.Equal(new[] { cards[0] }, CardNos((DataSet)Call(bll, "IntegratedQuery", OfReporter() + " AND CARD_ID LIKE '%" + id + "%'", ""), "CARD_NO"));
+                string detail = OfReporter() + " AND  (W.DEPT_ID_SYS = '1003' OR A.REPORT_DAPT_ID='1003' )    AND A.REPORT_CARD_STATE not in (10,30)";
+                Assert.Equal(new[] { cards[0] }, CardNos((DataSet)Call(bll, "IntegratedQuery", detail, "all"), "CARD_NO"));
+            }
+        }
+
+        [Fact]
+        public void ComplaintAndOutPatientUpdatesChangeOnlyTheFieldsGiven()
+        {
+            string complaint = Add(ComplaintBll, NewComplaint(10, "张三"));
+            string outPatient = Add(OutPatientBll, NewOutPatient(10, "张三"));
+            Transfer transfer = new Transfer();
+            Assert.True((bool)Call(Bll(ComplaintBll, transfer, data), "ModifyComPlaintEventData", new COMPLAINT_EVENT { CARD_NO = complaint, PAT_NAME = "张三丰" }));
+            Assert.True((bool)Call(Bll(OutPatientBll, transfer, data), "ModifyOutPatientEventData", new OUT_PATIENT_BADEVENT { CARD_NO = outPatient, PAT_NAME = "张三丰" }));
+            Assert.False((bool)Call(Bll(OutPatientBll, transfer, data), "ModifyOutPatientEventData", new OUT_PATIENT_BADEVENT { CARD_NO = "OPB-NONE", PAT_NAME = "王五" }));
+            Assert.True(transfer.ExecuteAll());
+            DataRow row = ((DataSet)Call(Bll(ComplaintBll, data), "GetReportCardDataByCardNo", complaint)).Tables[0].Rows[0];
+            Assert.Equal("张三丰", row["PAT_NAME"]);
+            Assert.Equal("服务态度", row["EVENT_TYPE"]);
+            row = ((DataSet)Call(Bll(OutPatientBll, data), "GetReportCardDataByCardNo", outPatient)).Tables[0].Rows[0];
+            Assert.Equal("张三丰", row["PAT_NAME"]);
+            Assert.Equal(2m, row["EVENT_GRATE"]);
+        }
+
+        [Fact]
+        public void ComplaintAndOutPatientStatesChangeOnlyFromTheGivenOldState()
+        {
+            foreach (string type in new[] { ComplaintBll, OutPatientBll })
+            {
+                string cardNo = Add(type, type == ComplaintBll ? (object)NewComplaint(10, "张三") : NewOutPatient(10, "张三"));
+                object bll = Bll(type, data);
+                Assert.False((bool)Call(bll, "UpdateCardState", cardNo, (decimal?)2, 22m, "", ""));
+                Assert.True((bool)Call(bll, "UpdateCardState", cardNo, (decimal?)10, 2m, "", ""));
+                Assert.True((bool)Call(bll, "UpdateCardState", cardNo, null, 6m, "", ""));
+                Assert.Equal(6m, ((DataSet)Call(bll, "GetReportCardDataByCardNo", cardNo)).Tables[0].Rows[0]["REPORT_CARD_STATE"]);
+            }
+        }
+
+        [Fact]
+        public void CancelledComplaintAndOutPatientCardsLeaveTheSearch()
+        {
+            foreach (string type in new[] { ComplaintBll, OutPatientBll })
+            {
+                string first = Add(type, type == ComplaintBll ? (object)NewComplaint(22, "张三") : NewOutPatient(22, "张三"));
+                string second = Add(type, type == ComplaintBll ? (object)NewComplaint(22, "李四") : NewOutPatient(22, "李四"));
+                object bll = Bll(type, data);
+                Assert.True((bool)Call(bll, "CancelData", "'" + first + "'"));
+                Assert.Equal(new[] { second }, CardNos((DataSet)Call(bll, "IntegratedQuery", OfReporter(), ""), "CARD_NO"));
+                Assert.False((bool)Call(bll, "CancelData", "'NONE'"));
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void ProcessPageFindsEachCardByItsNumberPrefix()
+        {
+            string admin = AddAdmin(NewAdmin(22, "张三"));
+            string device = AddDevice(NewDevice(22, "张三"));
+            string complaint = Add(ComplaintBll, NewComplaint(22, "张三"));
+            string outPatient = Add(OutPatientBll, NewOutPatient(22, "张三"));
+            string drug = AddDrugCard(NewDrugCard(22, "张三", "D1"));
+            ProcessPageBLL process = new ProcessPageBLL(data);
+
+            //流程页读取上报科室、上报人：各类卡片的列名不同
+            Assert.Equal(user, process.GetCardDataByCardId(admin, "AL").Tables[0].Rows[0]["USER_SYS_ID"]);
+            Assert.Equal("1003", process.GetCardDataByCardId(device, "SM").Tables[0].Rows[0]["REPORT_DAPT_ID"]);
+            Assert.Equal(user, process.GetCardDataByCardId(complaint, "CPE").Tables[0].Rows[0]["REPORT_USER_SYS_ID"]);
+            Assert.Equal(dept, process.GetCardDataByCardId(outPatient, "OPB").Tables[0].Rows[0]["REPORT_DEPT_NAME"]);
+            Assert.Equal("1003", process.GetCardDataByCardId(drug, "DE").Tables[0].Rows[0]["DEPT_ID"]);
+
+            //处理后卡片改为下一状态，卡片不在该处理的原状态时不改
+            foreach (string cardNo in new[] { admin, device, complaint, outPatient, drug })
+            {
+                Transfer transfer = new Transfer();
+                DATA_PROCESSING_LOG log = new DATA_PROCESSING_LOG
+                {
+                    CARD_NO = cardNo, CARD_NAME = "不良事件", CARD_TYPE = 22, NEXT_STEP_STATE = 2, FIRST_TRIAL_RESULT = "通过并提交", PROCESSE_DATE = DateTime.Now,
+                    PROCESSE_NAME = "质控员", PROCESSE_USER_ID = "1", PROCESSE_DEPTMENT = "质控科", PROCESSE_DEPTMENT_ID = "1001"
+                };
+                Assert.True(new ProcessPageBLL(transfer, data).AddProcessDataAndUpdateCard(log));
+                Assert.True(transfer.ExecuteAll());
+                transfer = new Transfer();
+                Assert.False(new ProcessPageBLL(transfer, data).AddProcessDataAndUpdateCard(log));
+                transfer.RollbackTran();
+            }
+            Assert.Equal(2m, new ALogisticsAdverseBLL(data).GetAdapterAdminAdverseEvent(admin).CARD_TYPE);
+            Assert.Equal(2m, new SusMedInsBadEvtBLL(data).GetCardDataByCardId(device).Tables[0].Rows[0]["EXAMINE_VERIFY_RESULT"]);
+            Assert.Equal(2m, ((DataSet)Call(Bll(ComplaintBll, data), "GetReportCardDataByCardNo", complaint)).Tables[0].Rows[0]["REPORT_CARD_STATE"]);
+            Assert.Equal(2m, ((DataSet)Call(Bll(OutPatientBll, data), "GetReportCardDataByCardNo", outPatient)).Tables[0].Rows[0]["REPORT_CARD_STATE"]);
+            Assert.Equal(2m, ((DataSet)Call(Bll(DrugBll, data), "GetCardDataByCardId", drug)).Tables[0].Rows[0]["EXAMINE_VERIFY_RESULT"]);
+        }
+    }
+}
