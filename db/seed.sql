@@ -209,3 +209,10 @@ INSERT INTO SERIAL_LIST (AUTO_ID, SERIAL_NAME) VALUES ('6', '医院感染报告�
 INSERT INTO CAUSATIVE_AGENT_DICT (CAUSATIVE_AGENT_NAME, INPUT_CODE, ORDER_NO) VALUES ('金黄色葡萄球菌', 'JHSPTQJ', 1), ('大肠埃希菌', 'DCAXJ', 2), ('铜绿假单胞菌', 'TLJDBJ', 3);
 INSERT INTO ANTIBIOTIC_DICT (ANTIBIOTIC_NAME, INPUT_CODE, ORDER_NO) VALUES ('头孢曲松', 'TBQS', 1), ('左氧氟沙星', 'ZYFSX', 2), ('万古霉素', 'WGMS', 3);
 INSERT INTO INFECT_AREA_DICT (INFECT_AREA_NAME, INPUT_CODE, ORDER_NO) VALUES ('下呼吸道', 'XHXD', 1), ('泌尿道', 'MND', 2), ('手术部位', 'SSBW', 3), ('血液', 'XY', 4);
+-- 新版药物不良反应卡片的住院药品联想：1只列病人医嘱中的药品（计费），0列药品目录
+INSERT INTO ZYXT.SYSCONFIG_DRUG (CONFIG_NAME, CONFIG_VALUE, CONFIG_MEMO) VALUES ('MASSUN', '0', '住院药品联想：1只列病人医嘱中的药品 0列药品目录');
+-- 离床坠床事件卡号的流水号
+INSERT INTO SERIAL_LIST (AUTO_ID, SERIAL_NAME) VALUES ('11', '离床坠床事件');
+-- 导管评分表
+INSERT INTO CATHETER_SCORE_DICT (SCORE_ITEM, SCORE_CONTENT, SCORE, ORDER_NO) VALUES
+    ('意识', '清醒', 0, 1), ('意识', '躁动', 2, 2), ('导管种类', 'Ⅰ类导管', 3, 3), ('导管种类', 'Ⅱ类导管', 2, 4), ('活动', '自主活动', 1, 5);

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using ZYModel;
 using ZYDAL;
+using ZYUtilTools;
 using TelbeTo;
 using ZYModel.ZYAERS;
 

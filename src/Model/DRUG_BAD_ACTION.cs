@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Model
 {
     /// <summary>
-    /// 药物不良反应/事件报告卡（旧版），表 DRUG_BAD_ACTION；卡号为 CARD_ID，卡片状态为 EXAMINE_VERIFY_RESULT
+    /// 药物不良反应/事件报告卡（旧版、新版），表 DRUG_BAD_ACTION；卡号为 CARD_ID，卡片状态为 EXAMINE_VERIFY_RESULT
     /// </summary>
     public class DRUG_BAD_ACTION
     {
@@ -90,6 +90,35 @@ namespace Model
         public string REMARKT { get; set; }
         public string BAN_CI { get; set; }
         public decimal? ISQUALIFIED { get; set; }
+
+        //新版卡片：用药史、病程记录注记、附件、出生日期、剂型
+        public string ONLINE_REPORT { get; set; }
+        public string IS_IN_COURSE_RECORD { get; set; }
+        public string DRUG_BAD { get; set; }
+        public string DRUG_BAD1 { get; set; }
+        public string DRUG_EVENT { get; set; }
+        public string DRUG_EVENT1 { get; set; }
+        public string JZ_BAD { get; set; }
+        public string JZ_BAD1 { get; set; }
+        public string JZ_DRUG { get; set; }
+        public string JZ_DRUG1 { get; set; }
+        /// <summary>
+        /// 是否有附件：1有 0无
+        /// </summary>
+        public string IS_HAVE_OTHER { get; set; }
+        public DateTime? BIRTH_TIME { get; set; }
+        public string DOSAGE_TYPE { get; set; }
+
+        //事件讨论记录
+        public string DISCUSS_DEPT { get; set; }
+        public DateTime? DISCUSS_DATE { get; set; }
+        public string DISCUSS_HOST { get; set; }
+        public string DISCUSS_TAKER { get; set; }
+        public string DISCUSS_PARTICIPANTS { get; set; }
+        public string DISCUSS_EVENT_COURSE { get; set; }
+        public string DISCUSS_SCIENTIFIC_COMMITTEE { get; set; }
+        public string DISCUSS_DEPT_OPINIONS { get; set; }
+        public string DISCUSS_MEASURES { get; set; }
 
         /// <summary>
         /// 怀疑药品

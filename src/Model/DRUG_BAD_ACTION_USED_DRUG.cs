@@ -25,5 +25,13 @@ namespace Model
         public DateTime? DRUG_START_DATE { get; set; }
         public DateTime? DRUG_END_DATE { get; set; }
         public string USE_DRUG_REASON { get; set; }
+
+        //新版卡片
+        public string DOSAGE_TYPE { get; set; }
+        public string DOSAGE_FORM { get; set; }
+        public string ADMINISTRATION_ROUTE { get; set; }
+        public string UNIT { get; set; }
+        public string DAY { get; set; }
+        public string SECOND { get; set; }
     }
 }

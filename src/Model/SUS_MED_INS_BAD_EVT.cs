@@ -3,7 +3,8 @@ using System;
 namespace Model
 {
     /// <summary>
-    /// 可疑医疗器械不良事件报告卡，表 SUS_MED_INS_BAD_EVT；卡号为 CARD_ID，卡片状态为 EXAMINE_VERIFY_RESULT
+    /// 可疑医疗器械不良事件报告卡，表 SUS_MED_INS_BAD_EVT；卡号为 CARD_ID，卡片状态为 EXAMINE_VERIFY_RESULT；
+    /// 新版卡片另有 PAGE_TYPE（1 医疗器械，2 卫生材料）和讨论记录 DISCUSS_*
     /// </summary>
     public class SUS_MED_INS_BAD_EVT
     {
@@ -17,6 +18,7 @@ namespace Model
         public string CONTACT_PHONE { get; set; }
         public string SERIOUS_ADVERSE_REACTE { get; set; }
         public string REPORT_TYPE { get; set; }
+        public decimal? PAGE_TYPE { get; set; }
 
         //患者信息
         public string INOROUT_PAT { get; set; }
@@ -24,6 +26,7 @@ namespace Model
         public string PAT_NAME { get; set; }
         public string SEX_NAME { get; set; }
         public string PAT_AGE { get; set; }
+        public string AGE_TYPE { get; set; }
         public DateTime? BIRTH_DATE { get; set; }
         public string PAT_TEL { get; set; }
         public string HEAD_NAME { get; set; }
@@ -56,6 +59,7 @@ namespace Model
         public DateTime? USE_DATE { get; set; }
         public string PLACE_NAME { get; set; }
         public string USE_PROCESS { get; set; }
+        public string COMBINED_MEDICATION { get; set; }
 
         //医疗器械情况
         public string PRODUCT_NAME { get; set; }
@@ -102,5 +106,18 @@ namespace Model
         public string REPORT_POSITION_OTHER { get; set; }
         public string BAN_CI { get; set; }
         public decimal? ISQUALIFIED { get; set; }
+        public string CONTACTS { get; set; }
+        public string CONTACT_NUM { get; set; }
+
+        //讨论记录
+        public string DISCUSS_DEPT { get; set; }
+        public DateTime? DISCUSS_DATE { get; set; }
+        public string DISCUSS_HOST { get; set; }
+        public string DISCUSS_TAKER { get; set; }
+        public string DISCUSS_PARTICIPANTS { get; set; }
+        public string DISCUSS_EVENT_COURSE { get; set; }
+        public string DISCUSS_SCIENTIFIC_COMMITTEE { get; set; }
+        public string DISCUSS_DEPT_OPINIONS { get; set; }
+        public string DISCUSS_MEASURES { get; set; }
     }
 }

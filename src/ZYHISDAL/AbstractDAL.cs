@@ -229,14 +229,14 @@ namespace ZYHISDAL
         }
 
         /// <summary>
-        /// 修改报告卡状态：oldState 为 null 时不看原状态，否则只改原状态为 oldState 的卡片；
+        /// 修改报告卡状态：oldState 为 null 或 0（页面直接改状态时传0）时不看原状态，否则只改原状态为 oldState 的卡片；
         /// sets 为同时修改的其他列（如 ", LAST_UPDATE_BY = :updateBy"）；有卡片被修改时返回true
         /// </summary>
         protected bool SetCardState(string table, string keyColumn, string stateColumn, string cardNo, decimal? oldState, decimal newState, string sets, params NpgsqlParameter[] parameters)
         {
             string sql = "UPDATE " + table + " SET " + stateColumn + " = :newState" + sets + " WHERE " + keyColumn + " = :cardNo";
             List<NpgsqlParameter> all = new List<NpgsqlParameter>(parameters) { P("newState", newState), P("cardNo", cardNo) };
-            if (oldState != null)
+            if (oldState != null && oldState != 0)
             {
                 sql += " AND " + stateColumn + " = :oldState";
                 all.Add(P("oldState", oldState));

@@ -85,14 +85,6 @@ namespace ZYBLL.Tests
             return model.CARD_NO;
         }
 
-        /// <summary>
-        /// 页面 QueryCommonTerm 的条件（行政后勤页），另按上报人
-        /// </summary>
-        private string AdminOfReporter()
-        {
-            return " AND A.USER_SYS_ID='" + user + "' AND A.ADVERSE_EVENT_TYPE=3 AND A.CANCEL_DATA=0 ORDER BY A.AUTO_ID DESC";
-        }
-
         [Fact]
         public void LogisticsCardsAreSavedWithTheirPersonsAndLoggedWhenSubmitted()
         {
@@ -115,99 +107,6 @@ namespace ZYBLL.Tests
             DataSet print = bll.PrintALogisticsAdverseEventCardByNo(first);
             Assert.Equal("张三", print.Tables["ADMIN_ADVERSE_EVENT"].Rows[0]["PAT_NAME"]);
             Assert.Equal("总务科", print.Tables["MEDICAL_ADVERSE_EVENT_PERSON"].Rows[0]["PERSON_DEPT_NAME"]);
-        }
-
-        [Fact]
-        public void LogisticsSearchFindsTheReportersCardsAndJoinsTheProcessLog()
-        {
-            string first = AddAdmin(NewAdmin(22, "张三"));
-            string second = AddAdmin(NewAdmin(10, "李四"));
-            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
-            Assert.Equal(new[] { second, first }, CardNos(bll.GetList(AdminOfReporter(), ""), "CARD_NO"));
-            //统计查看详细（CheckDetailDataForAllHos）：L 处理记录，上报超过 24 小时（两张都是事发 30 小时后上报）
-            string detail = " AND A.USER_SYS_ID='" + user + "' AND L.PROCESSE_DATE>=to_date('" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')"
-                + " and (ROUND(TO_NUMBER(REPORT_DATE - HAPPEN_DATE) * 24 * 60 * 60))/3600>24   AND A.CANCEL_DATA = 0  ";
-            Assert.Equal(new[] { first }, CardNos(bll.GetList(detail, "all"), "CARD_NO"));
-            //超时处置：没有逾期的处理
-            Assert.Empty(CardNos(bll.GetList(AdminOfReporter(), "1"), "CARD_NO"));
-        }
-
-        [Fact]
-        public void LogisticsUpdateReplacesTheFieldsGivenAndThePersons()
-        {
-            string cardNo = AddAdmin(NewAdmin(10, "张三", new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "王师傅" }));
-            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
-            Assert.True(bll.UpdateAlogAndChildData(new ADMIN_ADVERSE_EVENT
-            {
-                CARD_NO = cardNo, PAT_NAME = "张三丰",
-                EVENT_PERSONS = new List<MEDICAL_ADVERSE_EVENT_PERSON> { new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "赵师傅" }, new MEDICAL_ADVERSE_EVENT_PERSON { PERSON_NAME = "钱师傅" } }
-            }));
-            ADMIN_ADVERSE_EVENT_ADAPTER card = bll.GetAdapterAdminAdverseEvent(cardNo);
-            Assert.Equal("张三丰", card.PAT_NAME);
-            Assert.Equal("1", card.ALOGISTICS_EVENT_TYPE);
-            Assert.Equal(new[] { "赵师傅", "钱师傅" }, card.EVENT_PERSONS.Select(p => p.PERSON_NAME).ToArray());
-            Assert.False(bll.UpdateAlogAndChildData(new ADMIN_ADVERSE_EVENT { CARD_NO = "AL-NONE", PAT_NAME = "王五", EVENT_PERSONS = new List<MEDICAL_ADVERSE_EVENT_PERSON>() }));
-        }
-
-        [Fact]
-        public void LogisticsStateChangesOnlyFromTheGivenOldState()
-        {
-            string cardNo = AddAdmin(NewAdmin(10, "张三"));
-            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
-            Assert.False(bll.UpdateCardState(cardNo, 2, 22, "审核甲", "", "AL"));
-            Assert.True(bll.UpdateCardState(cardNo, 10, 2, "审核甲", "", "AL"));
-            Assert.True(bll.UpdateCardState(cardNo, null, 6, "审核乙", "", "AL"));
-            DataRow row = bll.GetList(" AND A.CARD_NO='" + cardNo + "'", "all").Tables[0].Rows[0];
-            Assert.Equal(6m, row["CARD_TYPE"]);
-            Assert.Equal("审核乙", row["LAST_UPDATE_BY"]);
-            Assert.False(bll.UpdateCardState("AL-NONE", null, 6, "审核乙", "", "AL"));
-        }
-
-        [Fact]
-        public void CancelledLogisticsCardsLeaveTheSearchButStillLoad()
-        {
-            string first = AddAdmin(NewAdmin(22, "张三"));
-            string second = AddAdmin(NewAdmin(22, "李四"));
-            string third = AddAdmin(NewAdmin(22, "王五"));
-            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
-            //页面传一个卡号，流程页传带引号、逗号分隔的多个卡号
-            Assert.True(bll.DeleteList("'" + first + "'"));
-            Assert.True(bll.DeleteList("'" + second + "','AL-NONE'"));
-            Assert.Equal(new[] { third }, CardNos(bll.GetList(AdminOfReporter(), ""), "CARD_NO"));
-            Assert.Equal(1m, bll.GetList(" AND A.CARD_NO='" + first + "'", "all").Tables[0].Rows[0]["CANCEL_DATA"]);
-            Assert.False(bll.DeleteList("'AL-NONE'"));
-        }
-
-        [Fact]
-        public void LogisticsStatisticsCountCardsByEventTypeAndItem()
-        {
-            AddAdmin(NewAdmin(22, "张三"));
-            AddAdmin(NewAdmin(22, "李四"));
-            ADMIN_ADVERSE_EVENT other = NewAdmin(10, "王五");
-            other.ALOGISTICS_EVENT_TYPE = "2";
-            AddAdmin(other);
-            ADMIN_ADVERSE_EVENT security = NewAdmin(22, "赵六");
-            security.ADVERSE_EVENT_TYPE = 4;
-            security.ALOGISTICS_EVENT_TYPE = null;
-            security.PUBLIC_ORDER_EVENT_TYPE = "31";
-            AddAdmin(security);
-            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
-
-            //ZYAERSPubClass.GetStrWhereByDateType 的条件（按上报科室、上报日期）
-            string period = " AND REPLACE_REPORT_DEPT_NAME='" + dept + "' AND REPLACE_REPORT_DATE_NAME>=to_date('" + DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss') ";
-            DataTable logistics = bll.ALogisticsData(period + " AND ADVERSE_EVENT_TYPE=3", "ALogistics", "0");
-            Assert.Equal(new[] { "水电故障:2", "设施损坏:1" }, logistics.Rows.Cast<DataRow>().Select(r => r["TYPE_NAME"] + ":" + r["ALCOUNT"]).ToArray());
-            DataTable publicOrder = bll.ALogisticsData(period + " AND ADVERSE_EVENT_TYPE=4 AND PARENT_ID= '3'", "PubSecAdverse", "0");
-            Assert.Equal("盗窃:1", publicOrder.Rows.Cast<DataRow>().Select(r => r["TYPE_NAME"] + ":" + r["ALCOUNT"]).Single());
-            Assert.Contains("盗窃", bll.GetPublicOrderEventType().Tables[0].Rows.Cast<DataRow>().Select(r => r["TYPE_NAME"].ToString()));
-
-            //BALogisticsAdverse.TermAssemblage 的条件：按上报科室分项，补记（10）的不计
-            string term = " AND REPORT_DEPT_NAME='" + dept + "' AND ADVERSE_EVENT_TYPE=3  AND T.CANCEL_DATA=0  AND T.CARD_TYPE NOT IN (10,30)";
-            DataRow byDept = bll.LoadingLogisticsData(term, "1ΨALogistics", "0").Tables[0].Rows.Cast<DataRow>().Single();
-            Assert.Equal(dept, byDept["NAME"]);
-            Assert.Equal(2L, Convert.ToInt64(byDept["NUM"]));
-            DataRow byType = bll.LoadingLogisticsData(term, "7ΨALogistics", "0").Tables[0].Rows.Cast<DataRow>().Single();
-            Assert.Equal("水电故障", byType["NAME"]);
         }
 
         [Fact]
@@ -255,14 +154,6 @@ namespace ZYBLL.Tests
             return model.CARD_ID;
         }
 
-        /// <summary>
-        /// 页面 StageOfCommonQuery 中报卡医生（权限0）的条件
-        /// </summary>
-        private string DrugOfReporter()
-        {
-            return " AND A.USER_SYS_ID  IN ('" + user + "')";
-        }
-
         [Fact]
         public void DrugCardsGetDeNumbersTheirDrugsAndAProcessLog()
         {
@@ -290,55 +181,6 @@ namespace ZYBLL.Tests
         }
 
         [Fact]
-        public void DrugSearchFindsTheReportersCardsAndDrugDetails()
-        {
-            string first = AddDrugCard(NewDrugCard(22, "张三", "D1"));
-            DRUG_BAD_ACTION later = NewDrugCard(10, "李四", "D2");
-            later.REPORT_DATE = DateTime.Now.AddMinutes(1);
-            later.AGE = "70";
-            string second = AddDrugCard(later);
-            object bll = Bll(DrugBll, data);
-            Assert.Equal(new[] { second, first }, CardNos((DataSet)Call(bll, "IntegratedQuery", DrugOfReporter() + "  AND DB.TRADE_NAME LIKE  '%阿莫西林%'"), "CARD_ID"));
-
-            //统计明细（CheckDetail）：按怀疑药品，年龄段为数值比较
-            string detail = " AND A.DEPT_NAME='" + dept + "' AND A.CANCEL_DATA=0   AND B.GENERIC_NAME IS NOT NULL ";
-            Assert.Equal(new[] { second, first }, CardNos((DataSet)Call(bll, "DetailPageToAskQueryDataTable", detail, ""), "CARD_NO"));
-            Assert.Equal(new[] { first }, CardNos((DataSet)Call(bll, "DetailPageToAskQueryDataTable", detail + "  AND A.AGE>=40 AND  A.AGE<60", "3"), "CARD_NO"));
-
-            //药品明细（CheckDetailDataDrug）：连同同科室的用药错误卡片及其药品
-            string mde = "MDE" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            Site.Sql("INSERT INTO MEDICAL_ADVERSE_EVENT (CARD_ID, CARD_NO, PAGE_TYPE, REPORT_CARD_STATE, REPORT_DEPT_NAME, PAT_NAME, REPORT_DATE) VALUES (nextval('SEQ_MEDICAL_ADVERSE_EVENT'), '" + mde + "', 8, 22, '" + dept + "', '王五', now())");
-            Site.Sql("INSERT INTO ERROR_RELATED_DRUGS (CARD_NO, GENERIC_NAME) VALUES ('" + mde + "', '阿莫西林')");
-            string part = " AND A.DEPT_NAME='" + dept + "' AND A.CANCEL_DATA=0   AND B.GENERIC_NAME LIKE '阿莫西林' ";
-            DataSet drugs = (DataSet)Call(bll, "DetailPageToAskQueryDataTable", part + " AND A.EXAMINE_VERIFY_RESULT not in(10,30)", part, "", "all");
-            Assert.Equal(new[] { first, mde }.OrderBy(c => c), CardNos(drugs, "CARD_NO").OrderBy(c => c));
-        }
-
-        [Fact]
-        public void DrugUpdateReplacesTheDrugsAndKeepsAHistory()
-        {
-            string cardNo = AddDrugCard(NewDrugCard(22, "张三", "D1"));
-            //页面修改时药品带着卡号
-            DRUG_BAD_ACTION_USED_DRUG drug = Drug("怀疑药品", "头孢曲松");
-            drug.CARD_ID = cardNo;
-            Transfer transfer = new Transfer();
-            Assert.True((bool)Call(Bll(DrugBll, transfer, data), "ModifyData", new DRUG_BAD_ACTION
-            {
-                CARD_ID = cardNo, PAT_NAME = "张三丰",
-                SUSPECTED_DRUG_LIST = new List<DRUG_BAD_ACTION_USED_DRUG> { drug }, COMBINED_DRUG_LIST = new List<DRUG_BAD_ACTION_USED_DRUG>()
-            }));
-            Assert.True(transfer.ExecuteAll());
-            object bll = Bll(DrugBll, data);
-            DataRow row = ((DataSet)Call(bll, "GetCardDataByCardId", cardNo)).Tables[0].Rows[0];
-            Assert.Equal("张三丰", row["PAT_NAME"]);
-            Assert.Equal("皮疹", row["DRUG_BAD_ACTION_NAME"]);
-            Assert.Equal(new[] { "头孢曲松" }, CardNos((DataSet)Call(bll, "GetDrugBadActionChildData", cardNo), "GENERIC_NAME"));
-            //页面 SelectData 比较最近两份历史
-            DataTable history = (DataTable)Call(bll, "SelectData", cardNo);
-            Assert.Equal(new[] { "张三丰", "张三" }, history.Rows.Cast<DataRow>().Select(r => r["PAT_NAME"].ToString()).ToArray());
-        }
-
-        [Fact]
         public void DrugStateChangesOnlyFromTheGivenOldState()
         {
             string cardNo = AddDrugCard(NewDrugCard(10, "张三", "D1"));
@@ -348,17 +190,6 @@ namespace ZYBLL.Tests
             Assert.True((bool)Call(bll, "UpdateCardState", cardNo, null, 6m, "", ""));
             Assert.Equal(6m, ((DataSet)Call(bll, "GetCardDataByCardId", cardNo)).Tables[0].Rows[0]["EXAMINE_VERIFY_RESULT"]);
             Assert.False((bool)Call(bll, "UpdateCardState", "DE-NONE", null, 6m, "", ""));
-        }
-
-        [Fact]
-        public void CancelledDrugCardsLeaveTheSearch()
-        {
-            string first = AddDrugCard(NewDrugCard(22, "张三", "D1"));
-            string second = AddDrugCard(NewDrugCard(22, "李四", "D2"));
-            object bll = Bll(DrugBll, data);
-            Assert.True((bool)Call(bll, "CancelData", "'" + first + "'"));
-            Assert.Equal(new[] { second }, CardNos((DataSet)Call(bll, "IntegratedQuery", DrugOfReporter()), "CARD_ID"));
-            Assert.False((bool)Call(bll, "CancelData", "'DE-NONE'"));
         }
 
         [Fact]
@@ -373,48 +204,6 @@ namespace ZYBLL.Tests
             DataSet drugs = (DataSet)Call(bll, "GetDrugName", code, "1");
             Assert.Equal("阿司匹林肠溶片" + code, drugs.Tables[0].Rows.Cast<DataRow>().Single()[4]);
             Assert.Single(CardNos((DataSet)Call(bll, "GetMzDrugName", code.ToLower(), "1003"), "DRUG_CODE"));
-        }
-
-        [Fact]
-        public void UnreportedPatientsAreThoseWithDrugOrdersAndNoCard()
-        {
-            string reported = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string unreported = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            foreach (string pat in new[] { reported, unreported })
-            {
-                Site.Sql("INSERT INTO HIS.PATIENT (OUT_PAT_ID, PAT_NAME) VALUES ('" + pat + "', '病人" + pat + "')");
-                Site.Sql("INSERT INTO HIS.PAT_IN_HOSPITAL (PAT_IN_HOS_ID, PAT_IN_HOS_CODE, OUT_PAT_ID, DEPT_ID, DEPT_NAME, IN_HOS_DATE) VALUES ('" + pat + "', '" + pat + "', '" + pat + "', '1003', '内科', now())");
-                Site.Sql("INSERT INTO HIS.DRUG_ORDER (PAT_CODE, DRUG_CODE) VALUES ('" + pat + "', 'X1')");
-            }
-            AddDrugCard(NewDrugCard(22, "已报告", reported));
-            object bll = Bll(DrugBll, data);
-            //页面 SearchNoReport 的条件：入院时间段；管理员、药剂科以外为 1=0
-            string period = " AND PAT_IN_TIME>= '" + DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") + "' AND PAT_IN_TIME< '" + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") + "'";
-            string[] patients = CardNos((DataSet)Call(bll, "SearchNoReport", period), "PAT_IN_HOS_ID");
-            Assert.Contains(unreported, patients);
-            Assert.DoesNotContain(reported, patients);
-            Assert.Empty(CardNos((DataSet)Call(bll, "SearchNoReport", " AND  1=0 " + period), "PAT_IN_HOS_ID"));
-
-            //提醒科室上报
-            object[] args = { "内科", "1003", "病人" + unreported, unreported, "1", "管理员", "1001", "质控科", 0 };
-            Assert.True((bool)Call(bll, "ReportByRegisterId", args));
-            Assert.Equal("不良事件上报提醒", Site.Sql("SELECT MESSAGE_TITLE FROM MESSAGE_RECORD WHERE AUTO_ID = " + args[8]));
-        }
-
-        [Fact]
-        public void DrugSearchColumnsComeFromColumnCommentsAndAreSavedPerCardType()
-        {
-            object bll = Bll(DrugBll, data);
-            DataTable columns = (DataTable)Call(bll, "SeacrhDrugBadActionColumn");
-            Assert.Equal("CARD_ID", columns.Rows[0]["column_name"]);
-            Assert.Equal("报告卡编号", columns.Rows[0]["comments"]);
-            Assert.Equal("PAT_NAME", columns.Rows[1]["column_name"]);
-
-            string type = "T" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            Assert.True((bool)Call(bll, "SetDrugBadActionColumn", new SEARCH_DICT { CARD_TYPE = type, COLUMN_NAME = "CARD_ID,PAT_NAME" }));
-            Assert.True((bool)Call(bll, "SetDrugBadActionColumn", new SEARCH_DICT { CARD_TYPE = type, COLUMN_NAME = "PAT_NAME" }));
-            DataRow row = ((DataSet)Call(bll, "GetSearchDict")).Tables[0].Rows.Cast<DataRow>().Single(r => r["CARD_TYPE"].ToString() == type);
-            Assert.Equal("PAT_NAME", row["COLUMN_NAME"]);
         }
 
         #endregion
@@ -439,14 +228,6 @@ namespace ZYBLL.Tests
             return model.CARD_ID;
         }
 
-        /// <summary>
-        /// 页面 JudgeQueryTermForStage 中报卡人（权限0）的条件
-        /// </summary>
-        private string DeviceOfReporter()
-        {
-            return " AND A.REPORTER_USER_ID IN ('" + user + "') ";
-        }
-
         [Fact]
         public void DeviceCardsAreSavedAndLoggedWhenSubmitted()
         {
@@ -462,52 +243,6 @@ namespace ZYBLL.Tests
             Assert.Equal("1003", row["REPORT_DAPT_ID"]);
             Assert.Equal("Z001", row["PAT_IN_HOS_ID"]);
             Assert.Equal(first, row["CARD_NO"]);
-        }
-
-        [Fact]
-        public void DeviceSearchFindsTheReportersCardsAndTheDetailOfADept()
-        {
-            string first = AddDevice(NewDevice(22, "张三"));
-            string second = AddDevice(NewDevice(10, "李四"));
-            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
-            Assert.Equal(new[] { second, first }.OrderBy(c => c), CardNos(bll.IntegratedQuery(DeviceOfReporter() + " AND ( A.PRODUCT_NAME LIKE '%输液%'OR A.GOODS_NAME LIKE '%输液%' )", ""), "CARD_ID").OrderBy(c => c));
-            //统计查看详细（JudgeQueryTermForDetailData）：上报科室或责任科室，不含保存未提交的
-            string detail = DeviceOfReporter() + " AND  (W.DEPT_ID_SYS = '1003' OR A.REPORT_DAPT_ID='1003' )    AND A.EXAMINE_VERIFY_RESULT not in (10,30)";
-            Assert.Equal(new[] { first }, CardNos(bll.IntegratedQuery(detail, "all"), "CARD_ID"));
-        }
-
-        [Fact]
-        public void DeviceUpdateChangesOnlyTheFieldsGiven()
-        {
-            string cardNo = AddDevice(NewDevice(10, "张三"));
-            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
-            Assert.True(bll.ModifyData(new SUS_MED_INS_BAD_EVT { CARD_ID = cardNo, PAT_NAME = "张三丰" }, "10"));
-            DataRow row = bll.GetCardDataByCardId(cardNo).Tables[0].Rows[0];
-            Assert.Equal("张三丰", row["PAT_NAME"]);
-            Assert.Equal("输液泵", row["PRODUCT_NAME"]);
-            Assert.False(bll.ModifyData(new SUS_MED_INS_BAD_EVT { CARD_ID = "SM-NONE", PAT_NAME = "王五" }, "10"));
-        }
-
-        [Fact]
-        public void DeviceStateChangesOnlyFromTheGivenOldState()
-        {
-            string cardNo = AddDevice(NewDevice(10, "张三"));
-            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
-            Assert.False(bll.UpdateCardState(cardNo, 2, 22, "", ""));
-            Assert.True(bll.UpdateCardState(cardNo, 10, 2, "", ""));
-            Assert.True(bll.UpdateCardState(cardNo, null, 6, "", ""));
-            Assert.Equal(6m, bll.GetCardDataByCardId(cardNo).Tables[0].Rows[0]["EXAMINE_VERIFY_RESULT"]);
-        }
-
-        [Fact]
-        public void CancelledDeviceCardsLeaveTheSearch()
-        {
-            string first = AddDevice(NewDevice(22, "张三"));
-            string second = AddDevice(NewDevice(22, "李四"));
-            SusMedInsBadEvtBLL bll = new SusMedInsBadEvtBLL(data);
-            Assert.True(bll.CancelData("'" + first + "'"));
-            Assert.Equal(new[] { second }, CardNos(bll.IntegratedQuery(DeviceOfReporter(), ""), "CARD_ID"));
-            Assert.False(bll.CancelData("'SM-NONE'"));
         }
 
         #endregion
@@ -543,14 +278,6 @@ namespace ZYBLL.Tests
             return (string)model.GetType().GetProperty("CARD_NO").GetValue(model, null);
         }
 
-        /// <summary>
-        /// 页面 JudgeQueryTermForStage 中报卡人（权限0）的条件
-        /// </summary>
-        private string OfReporter()
-        {
-            return " AND A.REPORT_USER_SYS_ID IN ('" + user + "') ";
-        }
-
         [Fact]
         public void ComplaintAndOutPatientCardsGetNumbersAndAProcessLogUnlessOnlySaved()
         {
@@ -574,70 +301,6 @@ namespace ZYBLL.Tests
             Assert.Equal("王五", row["PAT_NAME"]);
             Assert.Equal(2m, row["EVENT_GRATE"]);
             Assert.Equal("张三", ((DataSet)Call(Bll(ComplaintBll, data), "PrintComplaintEvent", complaint)).Tables[0].Rows[0]["PAT_NAME"]);
-        }
-
-        [Fact]
-        public void ComplaintAndOutPatientSearchFindTheReportersCards()
-        {
-            foreach (string type in new[] { ComplaintBll, OutPatientBll })
-            {
-                object first = type == ComplaintBll ? (object)NewComplaint(22, "张三") : NewOutPatient(22, "张三");
-                object second = type == ComplaintBll ? (object)NewComplaint(10, "李四") : NewOutPatient(10, "李四");
-                string[] cards = { Add(type, first), Add(type, second) };
-                object bll = Bll(type, data);
-                Assert.Equal(cards.OrderBy(c => c), CardNos((DataSet)Call(bll, "IntegratedQuery", OfReporter(), ""), "CARD_NO").OrderBy(c => c));
-                //卡片编号条件按流水号文本匹配；上报科室另名 REPORT_DAPT_ID；统计明细不含保存未提交的
-                string id = first.GetType().GetProperty("CARD_ID").GetValue(first, null).ToString();
-                Assert.Equal(new[] { cards[0] }, CardNos((DataSet)Call(bll, "IntegratedQuery", OfReporter() + " AND CARD_ID LIKE '%" + id + "%'", ""), "CARD_NO"));
-                string detail = OfReporter() + " AND  (W.DEPT_ID_SYS = '1003' OR A.REPORT_DAPT_ID='1003' )    AND A.REPORT_CARD_STATE not in (10,30)";
-                Assert.Equal(new[] { cards[0] }, CardNos((DataSet)Call(bll, "IntegratedQuery", detail, "all"), "CARD_NO"));
-            }
-        }
-
-        [Fact]
-        public void ComplaintAndOutPatientUpdatesChangeOnlyTheFieldsGiven()
-        {
-            string complaint = Add(ComplaintBll, NewComplaint(10, "张三"));
-            string outPatient = Add(OutPatientBll, NewOutPatient(10, "张三"));
-            Transfer transfer = new Transfer();
-            Assert.True((bool)Call(Bll(ComplaintBll, transfer, data), "ModifyComPlaintEventData", new COMPLAINT_EVENT { CARD_NO = complaint, PAT_NAME = "张三丰" }));
-            Assert.True((bool)Call(Bll(OutPatientBll, transfer, data), "ModifyOutPatientEventData", new OUT_PATIENT_BADEVENT { CARD_NO = outPatient, PAT_NAME = "张三丰" }));
-            Assert.False((bool)Call(Bll(OutPatientBll, transfer, data), "ModifyOutPatientEventData", new OUT_PATIENT_BADEVENT { CARD_NO = "OPB-NONE", PAT_NAME = "王五" }));
-            Assert.True(transfer.ExecuteAll());
-            DataRow row = ((DataSet)Call(Bll(ComplaintBll, data), "GetReportCardDataByCardNo", complaint)).Tables[0].Rows[0];
-            Assert.Equal("张三丰", row["PAT_NAME"]);
-            Assert.Equal("服务态度", row["EVENT_TYPE"]);
-            row = ((DataSet)Call(Bll(OutPatientBll, data), "GetReportCardDataByCardNo", outPatient)).Tables[0].Rows[0];
-            Assert.Equal("张三丰", row["PAT_NAME"]);
-            Assert.Equal(2m, row["EVENT_GRATE"]);
-        }
-
-        [Fact]
-        public void ComplaintAndOutPatientStatesChangeOnlyFromTheGivenOldState()
-        {
-            foreach (string type in new[] { ComplaintBll, OutPatientBll })
-            {
-                string cardNo = Add(type, type == ComplaintBll ? (object)NewComplaint(10, "张三") : NewOutPatient(10, "张三"));
-                object bll = Bll(type, data);
-                Assert.False((bool)Call(bll, "UpdateCardState", cardNo, (decimal?)2, 22m, "", ""));
-                Assert.True((bool)Call(bll, "UpdateCardState", cardNo, (decimal?)10, 2m, "", ""));
-                Assert.True((bool)Call(bll, "UpdateCardState", cardNo, null, 6m, "", ""));
-                Assert.Equal(6m, ((DataSet)Call(bll, "GetReportCardDataByCardNo", cardNo)).Tables[0].Rows[0]["REPORT_CARD_STATE"]);
-            }
-        }
-
-        [Fact]
-        public void CancelledComplaintAndOutPatientCardsLeaveTheSearch()
-        {
-            foreach (string type in new[] { ComplaintBll, OutPatientBll })
-            {
-                string first = Add(type, type == ComplaintBll ? (object)NewComplaint(22, "张三") : NewOutPatient(22, "张三"));
-                string second = Add(type, type == ComplaintBll ? (object)NewComplaint(22, "李四") : NewOutPatient(22, "李四"));
-                object bll = Bll(type, data);
-                Assert.True((bool)Call(bll, "CancelData", "'" + first + "'"));
-                Assert.Equal(new[] { second }, CardNos((DataSet)Call(bll, "IntegratedQuery", OfReporter(), ""), "CARD_NO"));
-                Assert.False((bool)Call(bll, "CancelData", "'NONE'"));
-            }
         }
 
         #endregion

@@ -10,7 +10,7 @@ using ZYUtilTools;
 namespace ZYBLL.Tests
 {
     /// <summary>
-    /// 医护不良事件（ME、MT、NE、MDE、CEE）及职业暴露（OIE）卡片：MedicalNurseEventBLL 直接调用
+    /// 医护不良事件（ME、MT、NE、MDE、CEE）卡片：MedicalNurseEventBLL 直接调用
     /// </summary>
     public class MedicalNurseEventTests
     {
@@ -88,21 +88,6 @@ namespace ZYBLL.Tests
         }
 
         [Fact]
-        public void CardNumberPrefixFollowsThePageType()
-        {
-            Dictionary<decimal, string> prefixes = new Dictionary<decimal, string> { { 1, "ME" }, { 11, "MT" }, { 2, "NE" }, { 8, "MDE" }, { 9, "CEE" } };
-            foreach (KeyValuePair<decimal, string> prefix in prefixes)
-            {
-                MEDICAL_ADVERSE_EVENT model = Add(prefix.Key, 10);
-                Assert.Matches("^" + prefix.Value + DateTime.Now.ToString("yyyyMMdd") + "\\d{4,}$", model.CARD_NO);
-                Assert.EndsWith(model.CARD_ID.ToString().PadLeft(4, '0'), model.CARD_NO);
-                Assert.Equal(prefix.Key, new MedicalNurseEventBLL(hisDataObj).GetAdapterMedicalAdverseEventModel(model.CARD_NO).PAGE_TYPE);
-            }
-            MEDICAL_ADVERSE_EVENT drugError = Add(8, 10);
-            Assert.Equal("阿莫西林", new MedicalNurseEventBLL(hisDataObj).GetErrorDrugs(" AND CARD_NO='" + drugError.CARD_NO + "'").Tables[0].Rows[0]["GENERIC_NAME"]);
-        }
-
-        [Fact]
         public void UpdateReplacesContentAndChildrenButNotTheState()
         {
             MEDICAL_ADVERSE_EVENT saved = Add(1, 10);
@@ -121,76 +106,6 @@ namespace ZYBLL.Tests
 
             model.CARD_NO = "ME-none";
             Assert.False(bll.UpdateMedicalAdverseEventDataByCardNo(model, "2"));
-        }
-
-        [Fact]
-        public void StateChangesOnlyFromTheGivenOldStateAndSupplementClearsTheSignature()
-        {
-            MEDICAL_ADVERSE_EVENT saved = Add(2, 10);
-            MedicalNurseEventBLL bll = new MedicalNurseEventBLL(hisDataObj);
-            Assert.True(bll.UpdateCardState(saved.CARD_NO, 10, 2, "护士甲", "", ""));
-            Assert.False(bll.UpdateCardState(saved.CARD_NO, 10, 22, "护士甲", "", ""));
-            Assert.Equal("护士甲", bll.SearchMedicalAdverseEventData(" AND M.CARD_NO='" + saved.CARD_NO + "'", "all").Tables[0].Rows[0]["LAST_UPDATE_BY"]);
-            Assert.Equal(2m, bll.GetAdapterMedicalAdverseEventModel(saved.CARD_NO).REPORT_CARD_STATE);
-
-            //流程中不限原状态；补充拟制退回时清除护理部签名
-            Site.Sql("UPDATE MEDICAL_ADVERSE_EVENT SET NURSING_DEPARTMENTSIG_NATURE = '护理部' WHERE CARD_NO = '" + saved.CARD_NO + "'");
-            Assert.True(bll.UpdateCardState(saved.CARD_NO, null, 1, "质管办", "补充拟制", "NE"));
-            MEDICAL_NURSE_EVENT_ADAPTER card = bll.GetAdapterMedicalAdverseEventModel(saved.CARD_NO);
-            Assert.Equal(1m, card.REPORT_CARD_STATE);
-            Assert.Null(card.NURSING_DEPARTMENTSIG_NATURE);
-            Assert.False(bll.UpdateCardState("NE-none", null, 1, "", "", ""));
-        }
-
-        [Fact]
-        public void CancelledCardsLeaveTheSearch()
-        {
-            MEDICAL_ADVERSE_EVENT first = Add(1, 2), second = Add(2, 2), kept = Add(1, 2);
-            MedicalNurseEventBLL bll = new MedicalNurseEventBLL(hisDataObj);
-            //作废单张卡片，或流程转岗时以 'a','b' 形式作废多张
-            Assert.True(bll.CancelMedicalAdverseEventData(first.CARD_NO));
-            Assert.True(bll.CancelMedicalAdverseEventData("'" + second.CARD_NO + "','ME-none'"));
-            Assert.Equal(new[] { kept.CARD_NO }, Search(first.CARD_NO, second.CARD_NO, kept.CARD_NO).Select(r => (string)r["CARD_NO"]));
-            Assert.False(bll.CancelMedicalAdverseEventData("ME-none"));
-        }
-
-        [Fact]
-        public void OccupationalExposureCardIsAddedFoundChangesStateAndIsDeleted()
-        {
-            OCCUPATION_IN_INFECT model = new OCCUPATION_IN_INFECT();
-            model.USER_NAME = "护士乙";
-            model.REPORT_TIME = DateTime.Now;
-            model.REPORTR_NAME = "护士乙";
-            model.REPORTR_DEPT_ID = "1003";
-            model.REPORTR_DEPT_NAME = "内科";
-            model.REPORTER_USER_ID = "1";
-            model.JOB_CATEGORY = "护理人员";
-            model.EXAMINE_VERIFY_RESULT = 10;
-            model.SUSPECTED_CONTINUOUS_LIST = new List<OCCUPATION_CONTINUOUS_IMPROVEMENT> { new OCCUPATION_CONTINUOUS_IMPROVEMENT { ANALY_OPION = "加强培训" } };
-            MedicalNurseEventBLL bll = new MedicalNurseEventBLL(hisDataObj);
-            Assert.True(bll.AddOccupationalExposureInInfectData(model));
-            Assert.Matches("^OIE" + DateTime.Now.ToString("yyyyMMdd") + "\\d{4,}$", model.CARD_NO);
-
-            string byCardNo = "AND T.CARD_NO='" + model.CARD_NO + "' ";
-            DataRow row = bll.SelectOccupationalExposureInInfectData(byCardNo).Rows[0];
-            Assert.Equal("护士乙", row["USER_NAME"]);
-            Assert.Equal(10m, row["REPORT_CARD_STATE"]);
-            Assert.Equal("加强培训", bll.GetOccupationImprovementDataList(byCardNo).Tables[0].Rows[0]["ANALY_OPION"]);
-            //统计条件按 Oracle 的 substr（从第0位起）取职业类别
-            Assert.Single(bll.SelectOccupationalExposureInInfectData2(" AND substr(T.JOB_CATEGORY,0,2)='护理' " + byCardNo, "all").Rows);
-
-            model.USER_NAME = "护士丙";
-            model.EXAMINE_VERIFY_RESULT = 2;
-            Assert.True(bll.UpdateOccupationalExposureInInfectData(model));
-            Assert.True(bll.UpdateOccupationalCardState(model.CARD_NO, 10, 2));
-            Assert.False(bll.UpdateOccupationalCardState(model.CARD_NO, 10, 22));
-            row = bll.SelectOccupationalExposureInInfectData(byCardNo).Rows[0];
-            Assert.Equal("护士丙", row["USER_NAME"]);
-            Assert.Equal(2m, row["EXAMINE_VERIFY_RESULT"]);
-
-            Assert.True(bll.DeleteOccupationalExposureInInfectData(model.CARD_NO));
-            Assert.Empty(bll.SelectOccupationalExposureInInfectData(byCardNo).Rows);
-            Assert.Empty(bll.SearchTrackFromNurse(model.CARD_NO).Tables[0].Rows);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using ZYDAL.HighRiskPressureUlcers;
-using ZYDAL.PressureUlcers;
 using ZYUtilTools;
 using ZYBLL;
 using TelbeTo;

@@ -268,11 +268,11 @@ namespace ZYBLL.MedicalNurseEvent
             {
                 if (handleResult == "1")
                 {
-                    strSQL.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>24   ");
+                    strSQL.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (handleResult == "2")
                 {
-                    strSQL.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>48   ");
+                    strSQL.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>48   ");
                 }
             }
             //添加不通过原因的查询条件
@@ -352,7 +352,7 @@ namespace ZYBLL.MedicalNurseEvent
             string result = "notok";
             try          
             {
-                if (bll.UpdateCardState(cardNo, 0, cardState, "", "", "") && cardState != -1)
+                if (cardState != -1 && bll.UpdateCardState(cardNo, 0, cardState, "", "", ""))
                 {
                     result = "ok";
                 }

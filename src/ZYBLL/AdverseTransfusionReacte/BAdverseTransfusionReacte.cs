@@ -737,7 +737,7 @@ namespace ZYBLL.AdverseTransfusionReacte
 
             try
             {
-                if (adverseTransfusionReacteBLL.UpdateCardState(cardNo, 0, cardState, "", "") && cardState != -1)
+                if (cardState != -1 && adverseTransfusionReacteBLL.UpdateCardState(cardNo, 0, cardState, "", ""))
                 {
                     result = "ok";
                 }

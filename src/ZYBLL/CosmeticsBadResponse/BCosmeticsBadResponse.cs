@@ -708,7 +708,7 @@ namespace ZYBLL.CosmeticsBadResponse
             string result = "notok";
             try
             {
-                bool flag = bllCall.UpdateCardState(strCardNo, (decimal)0, CardState, string.Empty, string.Empty);
+                bool flag = CardState != (decimal)-1 && bllCall.UpdateCardState(strCardNo, (decimal)0, CardState, string.Empty, string.Empty);
                 if (flag && CardState != (decimal)-1)
                 {
                     result = "ok";

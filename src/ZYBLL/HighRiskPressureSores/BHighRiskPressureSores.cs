@@ -7,9 +7,7 @@ using ZYUtilTools;
 using Newtonsoft.Json;
 using System.Text;
 using System.Linq;
-using ZYUtilTools.Interface;
 using ZYUtilTools.JsonTools;
-using ZYUtilTools.Ticket;
 
 namespace ZYBLL.HighRiskPressureSores
 {
@@ -278,7 +276,7 @@ namespace ZYBLL.HighRiskPressureSores
             string result = "notok";
             try
             {
-                if (bll.UpdateCardState(cardNo, 0, cardStatus, "", "") && cardStatus != -1)
+                if (cardStatus != -1 && bll.UpdateCardState(cardNo, 0, cardStatus, "", ""))
                 {
                     result = "ok";
                 }

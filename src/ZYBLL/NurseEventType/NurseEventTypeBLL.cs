@@ -7,7 +7,6 @@ using ZYModel.ZYAERS;
 using System.Web.Services;
 using System.ServiceModel;
 using ZYModel;
-using ZYBLLHISComm;
 using ZYBLL.NurseTrackRemark;
 
 using Model;

@@ -8,11 +8,8 @@ using System.Data;
 using ZYHISDAL;
 using ZYBLL.ConfigPage;
 using ZYBLL.ProcessPage;
-using ZYBLL.WardStat;
 using ZYUtilTools.JsonTools;
-using ZYBLLReportUtilBLLReportUtil;
 using TelbeTo;
-using ZYConfigBLL;
 using Model;
 
 namespace ZYBLL.OutHosPressureReport
@@ -333,7 +330,7 @@ namespace ZYBLL.OutHosPressureReport
             string result = "notok";
             try
             {
-                if (outHosPressureReportBLL.UpdateCardState(cardNo, 0, cardState, "", "") && cardState != -1)
+                if (cardState != -1 && outHosPressureReportBLL.UpdateCardState(cardNo, 0, cardState, "", ""))
                 {
                     result = "ok";
                 }

@@ -603,7 +603,7 @@ namespace ZYBLL.PressureSkinInjury
             string result = "notok";
             try
             {
-                if (bll.UpdateCardState(CARD_NO, CARD_STATE, "") && CARD_STATE != -1)
+                if (CARD_STATE != -1 && bll.UpdateCardState(CARD_NO, CARD_STATE, ""))
                 {
                     result = "ok";
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Web.UI;
-using ZYDAL.PrickingWoundReport;
 using TelbeTo;
 using ZYModel.ZYAERS;
 using ZYUtilTools;

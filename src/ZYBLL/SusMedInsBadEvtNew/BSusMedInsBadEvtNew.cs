@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using ZYBLL.ConfigPage;
 using ZYBLL.ProcessPage;
 using ZYBLL.PublicClass;
-using ZYBLL.MobilePage;
 using ZYBLL.MedicalNurseEvent;
 
 namespace ZYBLL.SusMedInsBadEvtNew
@@ -754,11 +753,11 @@ namespace ZYBLL.SusMedInsBadEvtNew
             {
                 if (overTimeDeal == "1")
                 {
-                    sbquery_term.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>24   ");
+                    sbquery_term.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (overTimeDeal == "2")
                 {
-                    sbquery_term.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>48   ");
+                    sbquery_term.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>48   ");
                 }
             }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using ZYUtilTools;
-using TelbeTo.HISComm.TableSync;
 using TelbeTo;
 
 namespace ZYBLL.SusMedInsBadEvtNew

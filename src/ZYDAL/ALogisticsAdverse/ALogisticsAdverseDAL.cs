@@ -22,6 +22,10 @@ namespace ZYDAL.ALogisticsAdverse
         /// </summary>
         string GetMaxIdentityKey();
         bool SubmitData(ADMIN_ADVERSE_EVENT model);
+
+        /// <summary>
+        /// 修改卡片中有值的列，卡片状态（CARD_TYPE）不变，由 UpdateCardState 修改
+        /// </summary>
         bool UpdateData(ADMIN_ADVERSE_EVENT model);
 
         /// <summary>
@@ -94,7 +98,11 @@ namespace ZYDAL.ALogisticsAdverse
 
         public bool UpdateData(ADMIN_ADVERSE_EVENT model)
         {
-            return Update("ADMIN_ADVERSE_EVENT", model, "CARD_NO") > 0;
+            decimal? state = model.CARD_TYPE;
+            model.CARD_TYPE = null;
+            int rows = Update("ADMIN_ADVERSE_EVENT", model, "CARD_NO");
+            model.CARD_TYPE = state;
+            return rows > 0;
         }
 
         public DataSet GetList(string strWhere, string OverTimeDeal)

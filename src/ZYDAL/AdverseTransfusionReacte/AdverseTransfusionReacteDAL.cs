@@ -35,7 +35,7 @@ namespace ZYDAL.AdverseTransfusionReacte
         bool CancelData(string CARD_NO);
 
         /// <summary>
-        /// cardOldState 为空时不看原状态
+        /// cardOldState 为空或0时不看原状态
         /// </summary>
         bool UpdateCardState(string CARD_NO, decimal? cardOldState, decimal cardNewState);
         DataSet InFectionDetailData(string card_no);

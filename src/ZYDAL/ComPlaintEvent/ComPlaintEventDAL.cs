@@ -14,6 +14,10 @@ namespace ZYDAL.ComPlaintEvent
         /// </summary>
         string GetMaxAndCardNo();
         bool SaveData(COMPLAINT_EVENT model);
+
+        /// <summary>
+        /// 修改卡片中有值的列，卡片状态（REPORT_CARD_STATE）不变，由 UpdateCardState 修改
+        /// </summary>
         bool ModifyMainTableData(COMPLAINT_EVENT model);
         DataSet GetReportCardDataByCardNo(string cardId);
 
@@ -52,7 +56,11 @@ namespace ZYDAL.ComPlaintEvent
 
         public bool ModifyMainTableData(COMPLAINT_EVENT model)
         {
-            return Update("COMPLAINT_EVENT", model, "CARD_NO") > 0;
+            decimal? state = model.REPORT_CARD_STATE;
+            model.REPORT_CARD_STATE = null;
+            int rows = Update("COMPLAINT_EVENT", model, "CARD_NO");
+            model.REPORT_CARD_STATE = state;
+            return rows > 0;
         }
 
         public DataSet GetReportCardDataByCardNo(string cardId)

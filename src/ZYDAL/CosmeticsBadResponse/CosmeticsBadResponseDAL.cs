@@ -32,7 +32,7 @@ namespace ZYDAL.CosmeticsBadResponse
         bool CancelData(string CARD_NO);
 
         /// <summary>
-        /// cardOldState 为空时不看原状态
+        /// cardOldState 为空或0时不看原状态
         /// </summary>
         bool UpdateCardState(string CARD_NO, decimal? cardOldState, decimal cardNewState);
         DataSet InFectionDetailData(string card_no);

@@ -46,7 +46,7 @@ namespace ZYDAL.MedicalNurseEvent
         bool CancelMedicalAdverseEventData(string CARD_NO);
 
         /// <summary>
-        /// 更新卡片状态，cardOldState 为 null 时不限原状态；补充拟制时先清除表单上的签名信息
+        /// 更新卡片状态，cardOldState 为 null 或 0 时不限原状态；补充拟制时先清除表单上的签名信息
         /// </summary>
         bool UpdateCardState(string CARD_NO, decimal? cardOldState, decimal cardNewState, DateTime lastUpdateDate, string LastUpdateBy, string FIRST_TRIAL_RESULT, string card_no_english);
 

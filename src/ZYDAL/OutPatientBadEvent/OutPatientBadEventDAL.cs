@@ -14,6 +14,10 @@ namespace ZYDAL
         /// </summary>
         string GetMaxAndCardNo();
         bool SaveData(OUT_PATIENT_BADEVENT model);
+
+        /// <summary>
+        /// 修改卡片中有值的列，卡片状态（REPORT_CARD_STATE）不变，由 UpdateCardState 修改
+        /// </summary>
         bool ModifyMainTableData(OUT_PATIENT_BADEVENT model);
         DataSet GetReportCardDataByCardNo(string cardId);
 
@@ -51,7 +55,11 @@ namespace ZYDAL
 
         public bool ModifyMainTableData(OUT_PATIENT_BADEVENT model)
         {
-            return Update("OUT_PATIENT_BADEVENT", model, "CARD_NO") > 0;
+            decimal? state = model.REPORT_CARD_STATE;
+            model.REPORT_CARD_STATE = null;
+            int rows = Update("OUT_PATIENT_BADEVENT", model, "CARD_NO");
+            model.REPORT_CARD_STATE = state;
+            return rows > 0;
         }
 
         public DataSet GetReportCardDataByCardNo(string cardId)

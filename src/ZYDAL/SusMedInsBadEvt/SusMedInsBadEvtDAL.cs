@@ -10,6 +10,10 @@ namespace ZYDAL.SusMedInsBadEvt
     public interface ISusMedInsBadEvt
     {
         bool SaveData(SUS_MED_INS_BAD_EVT model);
+
+        /// <summary>
+        /// 修改卡片内容；卡片状态只经 UpdateCardState 改变，这里不写
+        /// </summary>
         bool ModifyData(SUS_MED_INS_BAD_EVT model);
 
         /// <summary>
@@ -31,6 +35,36 @@ namespace ZYDAL.SusMedInsBadEvt
         /// 更新卡片状态，cardOldState 为 null 时不限原状态
         /// </summary>
         bool UpdateCardState(string CARD_NO, decimal? cardOldState, decimal cardNewState);
+
+        /// <summary>
+        /// 保存讨论记录（DISCUSS_*）
+        /// </summary>
+        bool UpdateData(SUS_MED_INS_BAD_EVT model);
+
+        /// <summary>
+        /// 卡片的讨论记录，没有保存过讨论时为空
+        /// </summary>
+        DataSet GetCardDataByCardIdTL(string cardId);
+
+        /// <summary>
+        /// 打印的卡片，列同 GetCardDataByCardId
+        /// </summary>
+        DataSet Print(string cardNo);
+
+        /// <summary>
+        /// 初审（职能科室）处理人的签名图片 HLB_BLACK_PIC
+        /// </summary>
+        DataSet GETPICHLB(string cardNo);
+
+        /// <summary>
+        /// 科主任/护士长审核处理人的签名图片 HSZ_BLACK_PIC
+        /// </summary>
+        DataSet GETPICHSZ(string cardNo);
+
+        /// <summary>
+        /// HIS 器械目录下拉：按注册证号、名称或输入码前缀查找，注册证号在第五列
+        /// </summary>
+        DataSet GetEquipmentName(string inputStr);
     }
 
     public class SusMedInsBadEvtDAL : AbstractDAL, ISusMedInsBadEvt
@@ -45,7 +79,11 @@ namespace ZYDAL.SusMedInsBadEvt
 
         public bool ModifyData(SUS_MED_INS_BAD_EVT model)
         {
-            return Update("SUS_MED_INS_BAD_EVT", model, "CARD_ID") > 0;
+            decimal? state = model.EXAMINE_VERIFY_RESULT;
+            model.EXAMINE_VERIFY_RESULT = null;
+            bool result = Update("SUS_MED_INS_BAD_EVT", model, "CARD_ID") > 0;
+            model.EXAMINE_VERIFY_RESULT = state;
+            return result;
         }
 
         public DataSet IntegratedQuery(string strSqlT, string OverTimeDeal)
@@ -67,6 +105,40 @@ namespace ZYDAL.SusMedInsBadEvt
         public bool UpdateCardState(string CARD_NO, decimal? cardOldState, decimal cardNewState)
         {
             return SetCardState("SUS_MED_INS_BAD_EVT", "CARD_ID", "EXAMINE_VERIFY_RESULT", CARD_NO, cardOldState, cardNewState, "");
+        }
+
+        public bool UpdateData(SUS_MED_INS_BAD_EVT model)
+        {
+            return Update("SUS_MED_INS_BAD_EVT", model, "CARD_ID") > 0;
+        }
+
+        public DataSet GetCardDataByCardIdTL(string cardId)
+        {
+            return Query("SELECT CARD_ID, CARD_NO, DISCUSS_DEPT, DISCUSS_DATE, DISCUSS_HOST, DISCUSS_TAKER, DISCUSS_PARTICIPANTS, DISCUSS_EVENT_COURSE, DISCUSS_SCIENTIFIC_COMMITTEE,"
+                + " DISCUSS_DEPT_OPINIONS, DISCUSS_MEASURES FROM SUS_MED_INS_BAD_EVT WHERE CARD_ID = :cardId AND DISCUSS_DATE IS NOT NULL", P("cardId", cardId));
+        }
+
+        public DataSet Print(string cardNo)
+        {
+            return GetCardDataByCardId(cardNo);
+        }
+
+        public DataSet GETPICHLB(string cardNo)
+        {
+            return Query("SELECT U.BLACK_PIC AS HLB_BLACK_PIC FROM DATA_PROCESSING_LOG L JOIN USER_BLACK_PIC U ON U.USER_SYS_ID = L.PROCESSE_USER_ID"
+                + " WHERE L.CARD_NO = :cardNo AND L.CARD_TYPE IN (2, 22) ORDER BY L.PROCESSE_DATE DESC LIMIT 1", P("cardNo", cardNo));
+        }
+
+        public DataSet GETPICHSZ(string cardNo)
+        {
+            return Query("SELECT U.BLACK_PIC AS HSZ_BLACK_PIC FROM DATA_PROCESSING_LOG L JOIN USER_BLACK_PIC U ON U.USER_SYS_ID = L.PROCESSE_USER_ID"
+                + " WHERE L.CARD_NO = :cardNo AND L.CARD_TYPE = 43 ORDER BY L.PROCESSE_DATE DESC LIMIT 1", P("cardNo", cardNo));
+        }
+
+        public DataSet GetEquipmentName(string inputStr)
+        {
+            return Query("SELECT DEVICE_NAME, DEVICE_CODE, DEVICE_SPEC, FIRM_NAME, REGISTER_NO FROM HIS.DEVICE_DICT"
+                + " WHERE REGISTER_NO LIKE :str || '%' OR DEVICE_NAME LIKE :str || '%' OR INPUT_CODE LIKE upper(:str) || '%' ORDER BY DEVICE_CODE", P("str", inputStr));
         }
     }
 }

@@ -9,7 +9,6 @@ using Model;
 using ZYDAL.DrugBadActionNew;
 using TelbeTo;
 using ZYUtilTools;
-using ZYDAL.RawReclamation;
 using ZYDAL.PublicClass;
 using ZYHISDAL;
 using System.IO;

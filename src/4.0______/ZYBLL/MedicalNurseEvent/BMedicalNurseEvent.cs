@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ZYMODEL.Inpatient;
 using Newtonsoft.Json;
 using ZYUtilTools;
 using ZYBLL.ProcessPage;
-using ZYBLL.ALLSystem;
 using System.Data;
 
 
@@ -291,11 +289,11 @@ namespace ZYBLL.MedicalNurseEvent
             {
                 if (OverTime == "1")
                 {
-                    sb.Append(" and （ROUND(TO_NUMBER(REPORT_TIME - OPENASSEMBLY_TIME) * 24 * 60 * 60))/3600>24   ");
+                    sb.Append(" and (ROUND(TO_NUMBER(REPORT_TIME - OPENASSEMBLY_TIME) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (OverTime == "2")
                 {
-                    sb.Append(" and （ROUND(TO_NUMBER(REPORT_TIME - OPENASSEMBLY_TIME) * 24 * 60 * 60))/3600>48   ");
+                    sb.Append(" and (ROUND(TO_NUMBER(REPORT_TIME - OPENASSEMBLY_TIME) * 24 * 60 * 60))/3600>48   ");
                 }
             }
             //加入不合格原因统计内容

@@ -7,14 +7,9 @@ using System.Text;
 using TelbeTo;
 using ZYUtilTools;
 using ZYUtilTools.JsonTools;
-using ZYUtilTools.Comm;
 using System.Web;
 using System.Web.SessionState;
-using ZYDAL.IndicRegisterQuery;
 using System.Collections;
-using ZYUtilTools.Security;
-using ZYUtilTools.Log;
-using ZYDAL.PublicQuote;
 using Model;
 
 namespace ZYBLL.FallEventNewHS
@@ -214,7 +209,7 @@ namespace ZYBLL.FallEventNewHS
             fallEventNewHSModel.DEPEND_ACTIVE_ABILITY = ajaxGet.GetTextValue("DependActiveAbility");
             fallEventNewHSModel.DEPEND_ACTIVE_OTHER = ajaxGet.GetTextValue("dependActiveOther"); 
             fallEventNewHSModel.DAILIY_COMPANY_CROWD = ajaxGet.GetTextValue("DailiyCompanyCrowd");
-            fallEventNewHSModel.HAPPEN_EVENT_COMPANY = ajaxGet.GetTextValue("HappenEventCompany ");
+            fallEventNewHSModel.HAPPEN_EVENT_COMPANY = ajaxGet.GetTextValue("HappenEventCompany");
             fallEventNewHSModel.INCIDENT_POSSIBLE_CAUSE = ajaxGet.GetTextValue("IncidentPossibleCause");
             fallEventNewHSModel.HAVE_COMPANY = ajaxGet.GetTextValue("HaveCompany");
             fallEventNewHSModel.HAVE_COMPANY_ILLUSTRATE = ajaxGet.GetTextValue("HaveCompanyIllustrate");

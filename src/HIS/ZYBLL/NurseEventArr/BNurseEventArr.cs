@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using ZYCommon;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -11,15 +10,11 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using ZYUtilTools;
 using System.Text;
-using ZYSysConfigFile;
 using ZYUtilTools.JsonTools;
-using ZYExceptionLog;
 using Model;
 using System.Collections.Generic;
 using System.Transactions;
-using ZYWebIISManger;
 using TelbeTo;
-using ZYLog;
 
 #endregion
 
@@ -184,7 +179,7 @@ namespace ZYBLL.NurseEventArr
                     break;
                 default:
                     //自定义权限
-                    str.Append(" 1=5");
+                    str.Append(" AND 1=5");
                     break;
             }
             str.Append("  AND B.CANCEL_DATA=0  AND A.CANCEL_DATA=0  ORDER BY A.AUTO_ID DESC");

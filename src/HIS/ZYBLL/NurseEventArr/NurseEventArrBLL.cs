@@ -4,12 +4,8 @@ using System;
 using System.Data;
 using System.Transactions;
 using Model;
-using ZYWebIISManger;
-using ZYExceptionLog;
 using ZYUtilTools;
 using TelbeTo;
-using ZYEMRBLL;
-using ZYModel.ZYEMR;
 
 #endregion
 

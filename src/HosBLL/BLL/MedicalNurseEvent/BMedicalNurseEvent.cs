@@ -1,26 +1,20 @@
 using System;
 using Model;
 using TelbeTo;
-using ZYHISDALComm;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.SessionState;
-using ZYHISDALComm.DAO;
 using Newtonsoft.Json;
 using ZYDAL;
 using ZYUtilTools;
-using TelbeTo.ValueType;
 using Newtonsoft.Json.Linq;
-using ZYModel.ErrorLog;
-using ZYModel.DataModel;
 using ZYModel.ZYAERS;
-using Model.OutPatient;
 using ZYBLL.ConfigPage;
 
 
 namespace ZYBLL.MedicalNurseEvent
 {
-    public class BMedicalNurseEvent : AbstractBound
+    public partial class BMedicalNurseEvent : AbstractBound
     {
         /// <summary>
         /// 获取医务人员职业暴露及医院感染事件表

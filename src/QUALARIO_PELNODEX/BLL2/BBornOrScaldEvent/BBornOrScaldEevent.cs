@@ -7,7 +7,6 @@ using ZYDAL;
 using ZYDAL.BornOrScaldEvent;
 using ZYModel.ZYAERS;
 using ZYUtilTools;
-using ZYUtilTools.dbHelper;
 using ZYUtilTools.JsonTools;
 using TelbeTo;
 

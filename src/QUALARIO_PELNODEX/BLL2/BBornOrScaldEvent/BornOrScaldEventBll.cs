@@ -6,7 +6,6 @@ using ZYDAL.BornOrScaldEvent;
 using TelbeTo;
 using ZYModel.ZYAERS;
 using ZYUtilTools;
-using ZYUtilTools.dbHelper;
 using ZYUtilTools.JsonTools;
 
 namespace ZYBLL.BornOrScaldEvent

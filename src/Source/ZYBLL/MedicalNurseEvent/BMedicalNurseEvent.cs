@@ -1,8 +1,6 @@
 using System;
 using ZYUtilTools;
 using System.Web;
-using Commons;
-using ZYBLL.Datasheet;
 using Model;
 using TelbeTo;
 

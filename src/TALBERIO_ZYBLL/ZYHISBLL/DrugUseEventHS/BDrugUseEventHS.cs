@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using ZYUtilTools.JsonTools;
 using System.Web;
-using ZYXTYYModel;
 using ZYUtilTools;
 
 namespace ZYBLL.DrugUseEventHS

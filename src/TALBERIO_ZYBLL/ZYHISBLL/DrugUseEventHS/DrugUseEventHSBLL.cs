@@ -1,8 +1,6 @@
 using System;
 using ZYUtilTools;
 using System.Data;
-using ZYComm;
-using ZYXTYYModel;
 using ZYDAL.DrugUseEventHS;
 
 namespace ZYBLL.DrugUseEventHS

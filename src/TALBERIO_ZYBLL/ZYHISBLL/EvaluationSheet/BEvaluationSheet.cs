@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using ZYUtilTools;
-using ZYXTYYModel;
 
 namespace ZYBLL.EvaluationSheet
 {

@@ -8,11 +8,8 @@ using ZYHISDAL;
 using System.Web;
 using System.Data;
 using ZYUtilTools;
-using Model.MySettingMode;
 using ZYUtilTools.JsonTools;
-using ZYUtilTools.ExceptionModel;
 using System.Resources;
-using ZYUtilTools.InterfaceAccess;
 using ZYModel.ZYAERS;
 using ZYModel;
 

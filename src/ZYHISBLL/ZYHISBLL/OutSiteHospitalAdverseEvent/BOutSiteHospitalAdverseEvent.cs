@@ -108,7 +108,7 @@ namespace ZYBLL.OutSiteHospitalAdverseEvent
             string strResult = "notok";
             try
             {
-                if (rrjBLL.UpdateCardState(CARD_NO, cardState, LAST_UPDATE_BY) && (cardState != -1))
+                if ((cardState != -1) && rrjBLL.UpdateCardState(CARD_NO, cardState, LAST_UPDATE_BY))
                 {
                     strResult = "ok";
                 }

@@ -1,8 +1,5 @@
-using ZYDAL.Out;
-using TelbeTo.TransferSaveData;
 using ZYHISDAL.Out;
 using ZYHISModel;
-using ZYHISModel.Enum;
 
 namespace TelbeTo.Out
 {

@@ -4,6 +4,7 @@ using ZYDAL.FallEvent;
 using Model;
 using ZYModel.ZYAERS;
 using TelbeTo;
+using ZYUtilTools;
 
 namespace ZYBLL.FallEvent
 {

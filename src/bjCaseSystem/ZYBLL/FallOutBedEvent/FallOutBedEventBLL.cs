@@ -4,6 +4,7 @@ using Model;
 using ZYDAL.FallOutBedEvent;
 using TelbeTo;
 using ZYDAL;
+using ZYUtilTools;
 namespace ZYBLL.FallOutBedEvent
 {
     /// <summary>

@@ -1,9 +1,6 @@
 using System;
 using System.Data;
-using IDAL;
 using ZYUtilTools;
-using DALFactory;
-using ZYBLLComm;
 using ZYDAL;
 
 namespace ZYBLL.ProfessionRevealReport

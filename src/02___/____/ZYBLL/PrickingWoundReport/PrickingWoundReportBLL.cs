@@ -1,7 +1,7 @@
 using System;
 using ZYModel.ZYAERS;
 using ZYDAL.IPrickingWoundReport;
-using ZYDAL.IADR;
+using ZYUtilTools;
 namespace ZYBLL.PrickingWoundReport
 {
     /// <summary>

@@ -10,7 +10,7 @@ using System.Web;
 using ZYUtilTools.JsonTools;
 using Model;
 
-namespace GALNEVAN.HighRiskPressureUlcers
+namespace ZYBLL.HighRiskPressureUlcers
 {
     /// <summary>
     /// 高风险压疮BLL
@@ -504,7 +504,7 @@ namespace GALNEVAN.HighRiskPressureUlcers
             try
             {
 
-                if (bll.UpdateCardState(cardNo, cardStatue, "") && cardStatue != -1)
+                if (cardStatue != -1 && bll.UpdateCardState(cardNo, cardStatue, ""))
                 {
                     result = "ok";
                 }

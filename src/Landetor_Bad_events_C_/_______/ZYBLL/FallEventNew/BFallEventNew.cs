@@ -12,7 +12,6 @@ using ZYUtilTools;
 using ZYHISDAL;
 using Model;
 using System.Web.SessionState;
-using HISModel;
 using ZYBLL.FallEvent;
 
 namespace ZYBLL.FallEventNew

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ZYModel;
-using ZYModel.ZYHISDAL;
 using ZYHISDAL;
 using System.Data;
 using ZYDAL;
@@ -12,15 +11,11 @@ using ZYUtilTools;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Data.OleDb;
-using RestSharp;
-using transfer;
-using ZYHISDALComm;
 using ZYBLL.ConfigPage;
 using Model;
 using ZYUtilTools.JsonTools;
 using ZYBLL.ProcessPage;
 using ZYModel.ZYAERS;
-using ZYBLL.MedicalReport;
 using System.Collections;
 
 namespace ZYBLL.MedicalNurseEvent
@@ -376,16 +371,6 @@ namespace ZYBLL.MedicalNurseEvent
             AbstractSubPage.ExcelColumns = ajaxGet.GetTextValue("excelColumns");
             xmlSend.AddTextParam("list", ZYUtilTools.JsonTools.CCSSearch.GetJsonByDataTable(dataTable));
             xmlSend.Send(response);
-        }
-
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         /// <summary>

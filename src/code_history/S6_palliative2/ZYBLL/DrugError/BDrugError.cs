@@ -174,7 +174,7 @@ namespace ZYBLL.DrugError
                     break;
                
                 default:
-                    sbWhereByTime.Append(" 1=5");
+                    sbWhereByTime.Append(" AND 1=5");
                     break;
 
             }

@@ -3,23 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web.UI;
-using GALNEVAN.ConfigPage;
-using GALNEVAN.DeclareManagement;
-using GALNEVAN.PharmacyAdministration;
+using ZYBLL.ConfigPage;
 using TelbeTo;
 using ZYUtilTools;
 using ZYUtilTools.JsonTools;
 using ZYHISDAL;
 using Model;
 using System.Data;
-using GALNEVAN.ProcessPage;
-using GALNEVAN.DrugBadAction.DrugBadActionNew;
-using GALNEVAN.MedicalNurseEvent;
+using ZYBLL.ProcessPage;
+using ZYBLL.MedicalNurseEvent;
 using System.Web;
 using System.Web.Services;
 using System.Collections;
 
-namespace GALNEVAN.DrugBadActionNew
+namespace ZYBLL.DrugBadActionNew
 {
     /// <summary>
     /// 作用：药物不良反应-业务逻辑操作类

@@ -612,11 +612,11 @@ namespace ZYBLL.SusMedInsBadEvt
             {
                 if (overTime == "1")
                 {
-                    sqlTerm.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>24   ");
+                    sqlTerm.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (overTime == "2")
                 {
-                    sqlTerm.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>48   ");
+                    sqlTerm.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>48   ");
                 }
             }
             //不通过原因

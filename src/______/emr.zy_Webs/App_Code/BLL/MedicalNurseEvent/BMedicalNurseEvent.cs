@@ -6,7 +6,6 @@ using ZYDAL;
 using ZYHISDAL;
 using System.Data;
 using ZYUtilTools.JsonTools;
-using ZYUtilTools.EmptyTool;
 using TelbeTo;
 using ZYModel.ZYAERS;
 using Newtonsoft.Json;

@@ -248,7 +248,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             else
@@ -292,7 +292,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             return strWhereSql;
@@ -349,7 +349,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             else
@@ -393,7 +393,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             return strWhereSql;
@@ -472,7 +472,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             else
@@ -531,7 +531,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             return strWhereSql;
@@ -584,7 +584,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             else
@@ -628,7 +628,7 @@ namespace ZYBLL.PublicClass
                 }
                 else
                 {
-                    strWhereSql.Append("1=2");
+                    strWhereSql.Append(" AND 1=2");
                 }
             }
             return strWhereSql;

@@ -6,7 +6,6 @@ using ZYDAL;
 using ZYDAL.OutHosPressureReport;
 using ZYDAL.MedicalNurseEvent;
 using ZYComm = ZYDAL.DBCommon.CommonDAL;
-using ZYUtilTools.UtilTools;
 /// <summary>
 /// 出院病人压疮风险评估单
 /// </summary>

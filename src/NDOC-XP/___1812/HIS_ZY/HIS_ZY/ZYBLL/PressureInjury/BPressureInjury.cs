@@ -8,18 +8,10 @@ using System.Collections.Generic;
 using ZYHISDAL;
 using TelbeTo;
 using ZYUtilTools;
-using ZYHISDAL.Menu;
 
-using ZYUtility.Xml;
-using ZYHISModel.BP.Smd;
-using ZYHISModel.Smd;
-using ZYHISModel.Hemodial;
-using ZYBLL.Hemodial;
-using ZYHISModel.BP.Hemodial;
 using Newtonsoft.Json;
 using System.Data;
 using System.Data.SqlClient;
-using NPOI.HSSF.UserModel;
 using Newtonsoft.Json.Linq;
 
 

@@ -3,15 +3,10 @@ using System;
 using TelbeTo;
 
 using System.Data.SqlClient;
-using RestSharp;
 
 using ZYUtilTools;
 using System.Data;
-using ZYHISModel.Patient;
-using ZYHISModel.Charge;
 using ZYHISDAL;
-using ZYUtility.EncodingExt;
-using ZYHISDAL.Patient;
 
 namespace ZYBLL.PressureInjury
 {

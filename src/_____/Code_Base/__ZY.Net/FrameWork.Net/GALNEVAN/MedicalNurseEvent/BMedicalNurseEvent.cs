@@ -6,14 +6,13 @@ using System.Data;
 using Model;
 using ZYDAL;
 using TelbeTo;
-using GALNEVAN;
+using ZYBLL;
 using ZYUtilTools;
 using ZYUtilTools.JsonTools;
-using ZYUtilTools.ReceData;
-using GALNEVAN.ConfigPage;
-using GALNEVAN.ProcessPage;
+using ZYBLL.ConfigPage;
+using ZYBLL.ProcessPage;
 
-namespace GALNEVAN.MedicalNurseEvent
+namespace ZYBLL.MedicalNurseEvent
 {
     /// <summary>
     /// 医护不良事件业务
@@ -666,7 +665,7 @@ namespace GALNEVAN.MedicalNurseEvent
             ZYXmlAjaxGet xmlAjaxGet = new ZYXmlAjaxGet(this.request);
             ZYXmlAjaxSend xmlAjaxSend = new ZYXmlAjaxSend();
             MedicalNurseEventBLL BLL = new MedicalNurseEventBLL(this.hisDataObj);
-            GALNEVAN.NurseTrackRemark.NurseTrackRemarkBLL BLLnurse = new GALNEVAN.NurseTrackRemark.NurseTrackRemarkBLL(this.hisDataObj);
+            ZYBLL.NurseTrackRemark.NurseTrackRemarkBLL BLLnurse = new ZYBLL.NurseTrackRemark.NurseTrackRemarkBLL(this.hisDataObj);
             string cardNo = xmlAjaxGet.GetTextValue("cardNo");
             string cardNoTerm = EscapeSqlText(cardNo);
             DataSet ds = BLL.SearchMedicalAdverseEventData(" AND M.CARD_NO='" + cardNoTerm + "'", "all");//主表数据
