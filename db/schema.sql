@@ -3814,3 +3814,31 @@ CREATE TABLE OUT_CARDS_LOG (
     OLD_OUT_CARD_NO      varchar(30),
     SIGN_BANK_CARD_CODE  varchar(50)
 );
+
+-- 消息类别：MESSAGE_RECORD.MESSAGE_CLASS_ID 的取值，编号由程序给定
+CREATE TABLE MESSAGE_CLASS (
+    MESSAGE_CLASS_ID    numeric PRIMARY KEY,
+    MESSAGE_CLASS_NAME  varchar(200)
+);
+
+-- 智能抓取的事件种类：IDENTIFICATION 种类编号
+CREATE TABLE INTELLIGENT_CAPTURE_EVENT_TYPE (
+    IDENTIFICATION  varchar(20) PRIMARY KEY,
+    TYPE_NAME       varchar(100),
+    ORDER_NO        numeric
+);
+-- 智能抓取的事件：抓取程序从 HIS 写入（本项目之外）；INSTER_DATE 抓取时间，IS_REPORT_YES 1 已上报（CARD_NO 为上报的卡片）、0 未上报
+CREATE SEQUENCE SEQ_INTELLIGENT_CAPTURE_EVENT;
+CREATE TABLE INTELLIGENT_CAPTURE_EVENT (
+    AUTO_ID          numeric DEFAULT nextval('SEQ_INTELLIGENT_CAPTURE_EVENT') PRIMARY KEY,
+    IDENTIFICATION   varchar(20),
+    PAT_IN_HOS_ID    varchar(50),
+    PAT_NAME         varchar(50),
+    DEPT_ID          varchar(20),
+    DEPT_NAME        varchar(100),
+    CAPTURE_CONTENT  varchar(4000),
+    INSTER_DATE      timestamp,
+    IS_REPORT_YES    numeric(1) DEFAULT 0,
+    CARD_NO          varchar(50)
+);
+CREATE INDEX INTELLIGENT_CAPTURE_EVENT_DATE ON INTELLIGENT_CAPTURE_EVENT (INSTER_DATE);

@@ -216,3 +216,9 @@ INSERT INTO SERIAL_LIST (AUTO_ID, SERIAL_NAME) VALUES ('11', '离床坠床事件
 -- 导管评分表
 INSERT INTO CATHETER_SCORE_DICT (SCORE_ITEM, SCORE_CONTENT, SCORE, ORDER_NO) VALUES
     ('意识', '清醒', 0, 1), ('意识', '躁动', 2, 2), ('导管种类', 'Ⅰ类导管', 3, 3), ('导管种类', 'Ⅱ类导管', 2, 4), ('活动', '自主活动', 1, 5);
+-- 消息类别：程序写入的消息所用的类别
+INSERT INTO MESSAGE_CLASS (MESSAGE_CLASS_ID, MESSAGE_CLASS_NAME) VALUES
+    (50001, 'OA消息'), (80001, '不良事件上报提醒'), (80002, '病人不良事件提醒'), (80003, '不良事件提示消息');
+-- 智能抓取的事件种类
+INSERT INTO INTELLIGENT_CAPTURE_EVENT_TYPE (IDENTIFICATION, TYPE_NAME, ORDER_NO) VALUES
+    ('1', '跌倒/坠床', 1), ('2', '非计划再次手术', 2), ('3', '输血反应', 3), ('4', '压力性损伤', 4), ('5', '非计划拔管', 5);

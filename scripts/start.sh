@@ -36,12 +36,12 @@ mkdir -p web/bin
 cp bin/Release/net48/*.dll web/bin/
 
 # Web host: Mono's FastCGI server for web/ and, as the application /stubs, the stand-ins for outside servers
-# (stubs/*.asmx web services); nginx in front; another database gets a copy of web/
+# (stubs/*.asmx web services); nginx in front; another database or port gets a copy of web/ naming them
 WEB=$ROOT/web
-if [ "$DB" != zyaers ]; then
+if [ "$DB" != zyaers ] || [ "$PORT" != 8080 ]; then
     WEB=$RUN/web
     rm -rf "$WEB" && cp -r web "$WEB"
-    sed -i "s/Database=zyaers;/Database=$DB;/" "$WEB/Web.config"
+    sed -i -e "s/Database=zyaers;/Database=$DB;/" -e "s|http://127.0.0.1:8080/stubs/|http://127.0.0.1:$PORT/stubs/|" "$WEB/Web.config"
 fi
 nohup fastcgi-mono-server4 /applications=/:"$WEB/",/stubs:"$ROOT/stubs/" /socket=tcp:127.0.0.1:"$MONO_PORT" \
     /logfile="$RUN/mono.log" >"$RUN/mono.out" 2>&1 &

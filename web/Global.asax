@@ -16,4 +16,13 @@
             };
         }
     }
+
+    //请求结束时回滚本次请求中没有提交的事务，释放其数据库连接
+    protected void Application_EndRequest(object sender, EventArgs e)
+    {
+        foreach (ZYUtilTools.ITransfer transfer in ZYHISDAL.AbstractDAL.OpenTransfers)
+        {
+            transfer.RollbackTran();
+        }
+    }
 </script>

@@ -242,7 +242,7 @@ namespace ZYBLL.BOtherStatistical
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
 
-            xmlSend.AddTextParam("list", CCSSearch.GetProfessionMenuTreeJson(ds, "HOSPITAL_PROFESSION_ID", "PARENT_ID"));//将数据表转换成JSON数
+            xmlSend.AddTextParam("list", CCSSearch.GetMenuTreeJson(ds, "HOSPITAL_PROFESSION_ID", "PARENT_ID"));//将数据表转换成JSON数
             if (dt != null)
             {
                 dt.Dispose();

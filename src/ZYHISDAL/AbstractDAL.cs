@@ -3,6 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Reflection;
+using System.Web;
 using Npgsql;
 using ZYUtilTools;
 
@@ -15,6 +16,28 @@ namespace ZYHISDAL
     {
         public HISDataObj HisDataObj { get; set; }
         public ITransfer Transfer { get; set; }
+
+        /// <summary>
+        /// 本次请求中打开了连接的事务传递对象：请求结束时（Global.asax）回滚未提交的，释放连接
+        /// </summary>
+        public static List<ITransfer> OpenTransfers
+        {
+            get
+            {
+                HttpContext context = HttpContext.Current;
+                if (context == null)
+                {
+                    return new List<ITransfer>();
+                }
+                List<ITransfer> transfers = context.Items["ZYAERS.Transfers"] as List<ITransfer>;
+                if (transfers == null)
+                {
+                    transfers = new List<ITransfer>();
+                    context.Items["ZYAERS.Transfers"] = transfers;
+                }
+                return transfers;
+            }
+        }
 
         /// <summary>
         /// 参数，SQL中写作 :name
@@ -36,6 +59,7 @@ namespace ZYHISDAL
                     conn.Open();
                     Transfer.Connection = conn;
                     Transfer.Transaction = conn.BeginTransaction();
+                    OpenTransfers.Add(Transfer);
                 }
                 conn = (NpgsqlConnection)Transfer.Connection;
                 tran = (NpgsqlTransaction)Transfer.Transaction;
@@ -92,7 +116,13 @@ namespace ZYHISDAL
                 {
                     foreach (DataColumn column in dt.Columns)
                     {
-                        column.ColumnName = column.ColumnName.ToUpper();
+                        //Mono 中列名只改大小写时 DataSet.Merge 认不出同名的列，先改为别的名称
+                        string name = column.ColumnName.ToUpper();
+                        if (name != column.ColumnName)
+                        {
+                            column.ColumnName = "_" + name;
+                            column.ColumnName = name;
+                        }
                     }
                 }
                 return ds;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using ZYDAL;
 using ZYModel;
-using ZYModel.JXKHSystemModels.EventAccoutRegisterModel;
 using NPOI.HPSF;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;

@@ -1266,33 +1266,33 @@ namespace ZYBLL.MyDesktop
             switch (card_name)
             {
                 case "ME":
-                    unfinisDataTable = UnFinishedEventForMedicalAndNurseEvent(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type, "1");
+                    unfinisDataTable = UnFinishedEventForMedicalAndNurseEvent(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type, "1");
                     break;
                 case "AL":
-                    unfinisDataTable = UnFinishedEventForOtherEvent(userBelongToDept, card_name, hidPermissionId, userBelongToDept, type);
+                    unfinisDataTable = UnFinishedEventForOtherEvent(userBelongToDept, LoginDeptId, hidPermissionId, userBelongToDept, type);
                     break;
                 case "HI":
-                    unfinisDataTable = UnFinishedEventForInFectionEvent(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type);
+                    unfinisDataTable = UnFinishedEventForInFectionEvent(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type);
                     break;
                 case "TF":
-                    unfinisDataTable = UnFinishedEventForTransfusionEvent(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type);
+                    unfinisDataTable = UnFinishedEventForTransfusionEvent(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type);
                     break;
                 case "DE":
-                    unfinisDataTable = UnFinishedEventForDrugEvent(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type);
-                    DataTable medical_dt = UnFinishedEventForMedicalAndNurseEvent(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type, "2");
+                    unfinisDataTable = UnFinishedEventForDrugEvent(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type);
+                    DataTable medical_dt = UnFinishedEventForMedicalAndNurseEvent(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type, "2");
                     if (medical_dt != null && medical_dt.Rows.Count > 0)
                     {
                         unfinisDataTable = GetDrugDataAndMedicalDataForNewDataTable(unfinisDataTable, medical_dt, type);//获取关联的待办数据合并
                     }
                     break;
                 case "SM":
-                    unfinisDataTable = UnFinishedEventForSusMedinsBadEvent(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type);
+                    unfinisDataTable = UnFinishedEventForSusMedinsBadEvent(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type);
                     break;
                 case "OIE":
-                    unfinisDataTable = UnFinishedEventForOccupationalExposureInInfect(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type);
+                    unfinisDataTable = UnFinishedEventForOccupationalExposureInInfect(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type);
                     break;
                 case "CM":
-                    unfinisDataTable = UnFinishedEventForCosmeticsDateTable(hidLoginUserSysId, card_name, hidPermissionId, userBelongToDept, type);
+                    unfinisDataTable = UnFinishedEventForCosmeticsDateTable(hidLoginUserSysId, LoginDeptId, hidPermissionId, userBelongToDept, type);
                     break;
             }
             return unfinisDataTable;

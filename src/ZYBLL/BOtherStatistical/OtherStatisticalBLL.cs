@@ -4,9 +4,6 @@ using System.Text;
 using System.Data;
 using TelbeTo;
 using ZYUtilTools;
-using ZYModel.BIReport;
-using ZYModel.BIReport.NewStatistics;
-using ZYModel.NC.Context;
 using System.Data.SqlClient;
 using ZYBLL.GetOtherSystemData;
 

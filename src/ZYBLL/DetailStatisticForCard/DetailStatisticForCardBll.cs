@@ -56,7 +56,7 @@ namespace ZYBLL.DetailStatisticForCard
             dtAll.Columns.Add("NURSELEVENT");
             dtAll.Columns.Add("PARENT_ID");
             dtAll.Columns.Add("MECOUNT");
-            dtAll = SetDataTable(dtAll, hisDal.GetNurseLevenData(strWhere), "TYPE_ID", null);
+            dtAll = SetDataTable(dtAll, hisDal.GetNurseLevenData(strWhere), "NURSELEVENT", null);
             DataView dv = dtAll.DefaultView;
             //根据新增不良事件个数进行排序  
             dv.Sort = "MECOUNT DESC";

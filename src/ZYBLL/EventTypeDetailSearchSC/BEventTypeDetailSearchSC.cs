@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
+using System.Data;
 
 using TelbeTo;
 using ZYModel;
@@ -144,7 +145,7 @@ namespace ZYBLL.EventTypeDetailSearchSC
                     strWhere.Append(" AND 1=1 ");
                     break;
                 default:
-                    strWhere.Append(" 1=5");
+                    strWhere.Append(" AND 1=5");
                     break;
             }
 
@@ -235,7 +236,7 @@ namespace ZYBLL.EventTypeDetailSearchSC
                     strWhere.Append(" AND 1=1 ");
                     break;
                 default:
-                    strWhere.Append(" 1=5");
+                    strWhere.Append(" AND 1=5");
                     break;
             }
 
@@ -334,7 +335,7 @@ namespace ZYBLL.EventTypeDetailSearchSC
                     strWhere.Append(" AND 1=1 ");
                     break;
                 default:
-                    strWhere.Append(" 1=5");
+                    strWhere.Append(" AND 1=5");
                     break;
             }
 
@@ -425,7 +426,7 @@ namespace ZYBLL.EventTypeDetailSearchSC
                     strWhere.Append(" AND 1=1 ");
                     break;
                 default:
-                    strWhere.Append(" 1=5");
+                    strWhere.Append(" AND 1=5");
                     break;
             }
 

@@ -5,7 +5,6 @@ using ZYDAL.SummaryStatistics;
 using System.Data;
 using ZYUtilTools;
 using System.Data.Common;
-using ZYDAL.BTKComm;
 
 namespace ZYBLL.SummaryStatistics
 {

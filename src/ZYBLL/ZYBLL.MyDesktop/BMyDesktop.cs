@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using TelbeTo;
 using System.Web;
-using ZYModel.MyDesktop;
 using ZYDAL.MyDesktop;
 using ZYDAL;
 using ZYUtilTools;
@@ -16,9 +15,7 @@ using ZYBLL.ZYAERS;
 using ZYUtilTools.JsonTools;
 using NPOI.HSSF.UserModel;
 using Newtonsoft.Json;
-using ZYModel.ProcessPage;
 using ZYBLL.ProcessPage;
-using ZYDAL.ZYSearch;
 using NPOI.SS.UserModel;
 
 namespace ZYBLL.MyDesktop

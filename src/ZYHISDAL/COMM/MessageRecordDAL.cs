@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Text;
 using Npgsql;
 using ZYHISModel.COMM;
 using ZYHISModel.Message;
@@ -7,7 +9,7 @@ using ZYHISModel.Message;
 namespace ZYHISDAL.COMM
 {
     /// <summary>
-    /// 消息记录：MESSAGE_RECORD 表（OA消息也在此表，带 COMM_AUTO_ID 等列）；消息接收人；待发送短信 PHONE_MESSAGE 表
+    /// 消息记录：MESSAGE_RECORD 表（MESSAGE_STATUS 1未读 2已读，两者都是未处理；OA消息也在此表，带 COMM_AUTO_ID 等列）；消息接收人；待发送短信 PHONE_MESSAGE 表
     /// </summary>
     public interface IMessageRecordDAL
     {
@@ -62,6 +64,105 @@ namespace ZYHISDAL.COMM
         DataTable GetmessageContent(string messageName);
 
         bool insertPhoneMessage(PhoneMessageModel model);
+
+        /// <summary>
+        /// 按 AUTO_ID 修改一条消息（全部列）
+        /// </summary>
+        bool UpdateMessageRecord(MessageRecord model);
+
+        /// <summary>
+        /// idList（逗号分隔）中该类别、状态为 oraStatus 的消息改为 Modstatus，记下阅读人 userSysId 和阅读时间
+        /// </summary>
+        bool UpdateMessageRecordByUserSysIdAndIdList(string idList, string userSysId, string messageClassId, string oraStatus, string Modstatus);
+
+        /// <summary>
+        /// 发给科室（病区）deptOrWardId 的该类别、状态为 oraStatus 的消息改为 Modstatus
+        /// </summary>
+        bool UpdateMessageRecordStatusByMessageClassId(int messageClassId, string deptOrWardId, string oraStatus, string Modstatus);
+
+        bool UpdateMessageRecordStatusById(decimal id, string oraStatus, string Modstatus);
+
+        /// <summary>
+        /// 同 UpdateMessageRecordStatusByMessageClassId，且 MESSAGE_CONTENT_ID_VARCHAR 等于 paramId
+        /// </summary>
+        bool UpdateMessageRecordStatusByMessageClassIdWardIdPara(int messageClassId, string wardId, string paramId, string oraStatus, string Modstatus);
+
+        /// <summary>
+        /// 同 UpdateMessageRecordStatusByMessageClassId，且 MESSAGE_CONTENT_ID_VARCHAR 中含有 paramId
+        /// </summary>
+        bool UpdateMessageRecordStatusByMessageClassIdWardIdAndWhereSql(int messageClassId, string wardId, string paramId, string oraStatus, string Modstatus);
+
+        bool DeleteMessageRecordById(decimal id);
+        bool DeleteMessageRecordByDeptIdMessageClassId(int messageClassId, string deptOrWardId);
+
+        /// <summary>
+        /// 删除该类别、MESSAGE_CONTENT_ID_VARCHAR 为 ContentId 的消息
+        /// </summary>
+        bool DeleteMessageRecordByWhere(int messageClassId, string ContentId);
+
+        MessageRecord SelectMessageRecordById(decimal id);
+        DataSet SelectMessageRecordsByMessageClassId(int messageClassId);
+
+        /// <summary>
+        /// 按 limitModel 中给出的条件查消息（-1、空串、DateTime 默认值为不限）：AUTO_ID、MESSAGE_CLASS_ID（或 messageClassIdList 逗号分隔）、
+        /// MESSAGE_STATUS（逗号分隔）、MESSAGE_TO_TYPE、DEPT_ID（科室为其中之一）、UserSysId 为查看人（发给个人的消息须发给他），标题、内容等相等；
+        /// isLimitCreateTime 时 CREATE_TIME 从 limitModel.CreateTime 到 endCreateTime（不包含），ReadTime 同
+        /// </summary>
+        DataSet SelectMessageRecordsByCompare(MessageRecord limitModel, string messageClassIdList, bool isLimitCreateTime, DateTime endCreateTime, bool isLimitReadTime, DateTime endReadTime);
+
+        DataSet SelectAllMessageRecords();
+
+        /// <summary>
+        /// 消息列表（表别名 recode），strWhere 为条件（可带 order by）
+        /// </summary>
+        DataSet GetList(string strWhere);
+
+        /// <summary>
+        /// AutoIds（逗号分隔）的消息状态改为 Status，记下阅读时间
+        /// </summary>
+        bool ReadMsgByAutoIds(string AutoIds, int Status);
+
+        /// <summary>
+        /// 病区 wardId 该类别的未读（1）消息改为已读（2）
+        /// </summary>
+        bool UpdateCopyedDocOrderToReaded(int messageClassId, string wardId);
+
+        /// <summary>
+        /// 删除该类别、MESSAGE_CONTENT_ID_VARCHAR 为住院流水号 patInHosId 的消息
+        /// </summary>
+        bool DeleteMessageRecordByPatInHosId(decimal patInHosId, int messageClassId);
+
+        /// <summary>
+        /// 类别、状态为逗号分隔的列表；发给 uSysId 或科室 deptId 的消息；contentIdVarchar 不为空时 MESSAGE_CONTENT_ID_VARCHAR 相等；CREATE_TIME 在 startDate 与 endDate 之间
+        /// </summary>
+        DataTable GetMessgaeBySomeWhere(string msgClassId, string msgStatus, string uSysId, string deptId, string contentIdVarchar, DateTime startDate, DateTime endDate);
+
+        /// <summary>
+        /// 同 GetMessgaeBySomeWhere（不限内容和时间），otherWhere 自带 and 或 or 接在条件后
+        /// </summary>
+        DataTable GetMessgaeBySomeWhereInZYYSZ(string msgClassId, string msgStatus, string uSysId, string deptId, string otherWhere);
+
+        /// <summary>
+        /// 消息 msgAutoId 置为已读（2），记下阅读人和阅读时间
+        /// </summary>
+        bool ReadMzEmrQualityMessge(string msgAutoId, string readerId, DateTime readTime);
+
+        bool ReadInMessge(string msgAutoId, string readerId, DateTime readTime);
+
+        /// <summary>
+        /// 病区 wardId 近 limitHour 小时标题为 msgTitle 的未读消息的住院流水号（MESSAGE_CONTENT_ID_VARCHAR）：PAT_IN_HOS_ID
+        /// </summary>
+        DataSet GetLISMsgPatInHosId(string wardId, string msgTitle, int limitHour);
+
+        /// <summary>
+        /// 未处理（1）的OA消息：类别 messageClassId（空为 50001），接收科室中有 deptId 或接收人中有 userSysId
+        /// </summary>
+        DataSet SelectOAMessageDs(string messageClassId, string deptId, string userSysId);
+
+        /// <summary>
+        /// 接收科室中有 deptId 或接收人中有 userSysId、MESSAGE_CONTENT_ID_VARCHAR 为 paramId50001 的OA消息，状态 oraStatus 改为 modStatus
+        /// </summary>
+        bool UpdateOAMsgStatus(int messageClassId, string deptId, string userSysId, string paramId50001, string oraStatus, string modStatus);
     }
 
     public class MessageRecordDAL : AbstractDAL, IMessageRecordDAL
@@ -150,6 +251,250 @@ namespace ZYHISDAL.COMM
                 + " VALUES (:phone, :content, :flag, :send_time, :create_time, :expect_time, :sourse)",
                 P("phone", model.SendPhonenum), P("content", model.MessageContent), P("flag", model.SendFlag), P("send_time", model.SendTime),
                 P("create_time", model.CreateTime), P("expect_time", model.ExpectTime), P("sourse", model.Sourse)) > 0;
+        }
+
+        /// <summary>
+        /// 消息记录的列，别名为 MessageRecord 的属性名（转为模型用）
+        /// </summary>
+        private const string ModelColumns = "AUTO_ID AS AUTOID, MESSAGE_CLASS_ID AS MESSAGECLASSID, MESSAGE_TITLE AS MESSAGETITLE, MESSAGE_CONTENT AS MESSAGECONTENT,"
+            + " MESSAGE_CONTENT_ID_VARCHAR AS MESSAGECONTENTIDVARCHAR, MESSAGE_STATUS AS MESSAGESTATUS, MESSAGE_TO_TYPE AS MESSAGETOTYPE, USER_SYS_ID AS USERSYSID,"
+            + " DEPT_ID AS DEPTID, CREATE_TIME AS CREATETIME, READER, READ_TIME AS READTIME, SOURCE_USER AS SOURCEUSER, SOURCE_DEPT AS SOURCEDEPT, USER_ID,"
+            + " COMM_AUTO_ID, FLAG_AUDIT, CLEAR_STATUS, MESSAGE_KEYWORD, MESSAGE_KEYID, MESSAGE_RESULT, MESSAGE_RELA_ID, DELFLAG";
+
+        /// <summary>
+        /// 科室（病区）为 DEPT_ID 中的一个
+        /// </summary>
+        private const string InDept = " AND :dept = ANY(string_to_array(DEPT_ID, ','))";
+
+        public bool UpdateMessageRecord(MessageRecord model)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_CLASS_ID = :class_id, MESSAGE_TITLE = :title, MESSAGE_CONTENT = :content, MESSAGE_CONTENT_ID_VARCHAR = :content_id,"
+                + " MESSAGE_STATUS = :status, MESSAGE_TO_TYPE = :to_type, USER_SYS_ID = :user_sys_id, DEPT_ID = :dept_id, CREATE_TIME = :create_time, READER = :reader,"
+                + " READ_TIME = :read_time, SOURCE_USER = :source_user, SOURCE_DEPT = :source_dept, USER_ID = :user_id, COMM_AUTO_ID = :comm_auto_id, FLAG_AUDIT = :flag_audit,"
+                + " CLEAR_STATUS = :clear_status, MESSAGE_KEYWORD = :keyword, MESSAGE_KEYID = :keyid, MESSAGE_RESULT = :result, MESSAGE_RELA_ID = :rela_id, DELFLAG = :delflag"
+                + " WHERE AUTO_ID = :auto_id", Parameters(model, model.AutoId ?? 0)) > 0;
+        }
+
+        public bool UpdateMessageRecordByUserSysIdAndIdList(string idList, string userSysId, string messageClassId, string oraStatus, string Modstatus)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :mod, READER = :reader, READ_TIME = now()"
+                + " WHERE CAST(AUTO_ID AS varchar) = ANY(:ids) AND CAST(MESSAGE_CLASS_ID AS varchar) = :class AND MESSAGE_STATUS = :ora",
+                P("mod", Modstatus), P("reader", userSysId), P("ids", CardNoList(idList)), P("class", messageClassId), P("ora", oraStatus)) > 0;
+        }
+
+        public bool UpdateMessageRecordStatusByMessageClassId(int messageClassId, string deptOrWardId, string oraStatus, string Modstatus)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :mod WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_STATUS = :ora" + InDept,
+                P("mod", Modstatus), P("class", messageClassId), P("ora", oraStatus), P("dept", deptOrWardId)) > 0;
+        }
+
+        public bool UpdateMessageRecordStatusById(decimal id, string oraStatus, string Modstatus)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :mod WHERE AUTO_ID = :id AND MESSAGE_STATUS = :ora",
+                P("mod", Modstatus), P("id", id), P("ora", oraStatus)) > 0;
+        }
+
+        public bool UpdateMessageRecordStatusByMessageClassIdWardIdPara(int messageClassId, string wardId, string paramId, string oraStatus, string Modstatus)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :mod WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_STATUS = :ora" + InDept
+                + " AND MESSAGE_CONTENT_ID_VARCHAR = :param",
+                P("mod", Modstatus), P("class", messageClassId), P("ora", oraStatus), P("dept", wardId), P("param", paramId)) > 0;
+        }
+
+        public bool UpdateMessageRecordStatusByMessageClassIdWardIdAndWhereSql(int messageClassId, string wardId, string paramId, string oraStatus, string Modstatus)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :mod WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_STATUS = :ora" + InDept
+                + " AND strpos(MESSAGE_CONTENT_ID_VARCHAR, :param) > 0",
+                P("mod", Modstatus), P("class", messageClassId), P("ora", oraStatus), P("dept", wardId), P("param", paramId)) > 0;
+        }
+
+        public bool DeleteMessageRecordById(decimal id)
+        {
+            return ExecuteSql("DELETE FROM MESSAGE_RECORD WHERE AUTO_ID = :id", P("id", id)) > 0;
+        }
+
+        public bool DeleteMessageRecordByDeptIdMessageClassId(int messageClassId, string deptOrWardId)
+        {
+            return ExecuteSql("DELETE FROM MESSAGE_RECORD WHERE MESSAGE_CLASS_ID = :class" + InDept, P("class", messageClassId), P("dept", deptOrWardId)) > 0;
+        }
+
+        public bool DeleteMessageRecordByWhere(int messageClassId, string ContentId)
+        {
+            return ExecuteSql("DELETE FROM MESSAGE_RECORD WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_CONTENT_ID_VARCHAR = :content_id",
+                P("class", messageClassId), P("content_id", ContentId)) > 0;
+        }
+
+        public MessageRecord SelectMessageRecordById(decimal id)
+        {
+            return GetModel<MessageRecord>(Query("SELECT " + ModelColumns + " FROM MESSAGE_RECORD WHERE AUTO_ID = :id", P("id", id)));
+        }
+
+        public DataSet SelectMessageRecordsByMessageClassId(int messageClassId)
+        {
+            return Query("SELECT * FROM MESSAGE_RECORD WHERE MESSAGE_CLASS_ID = :class ORDER BY CREATE_TIME DESC, AUTO_ID DESC", P("class", messageClassId));
+        }
+
+        public DataSet SelectMessageRecordsByCompare(MessageRecord limitModel, string messageClassIdList, bool isLimitCreateTime, DateTime endCreateTime, bool isLimitReadTime, DateTime endReadTime)
+        {
+            StringBuilder sql = new StringBuilder("SELECT * FROM MESSAGE_RECORD WHERE 1 = 1");
+            List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
+            if (limitModel.AutoId != null && limitModel.AutoId != -1)
+            {
+                sql.Append(" AND AUTO_ID = :auto_id");
+                parameters.Add(P("auto_id", limitModel.AutoId));
+            }
+            if (limitModel.MessageClassId != null && limitModel.MessageClassId != -1)
+            {
+                sql.Append(" AND MESSAGE_CLASS_ID = :class_id");
+                parameters.Add(P("class_id", limitModel.MessageClassId));
+            }
+            if (!string.IsNullOrEmpty(messageClassIdList))
+            {
+                sql.Append(" AND CAST(MESSAGE_CLASS_ID AS varchar) = ANY(:classes)");
+                parameters.Add(P("classes", CardNoList(messageClassIdList)));
+            }
+            if (!string.IsNullOrEmpty(limitModel.MessageStatus))
+            {
+                sql.Append(" AND MESSAGE_STATUS = ANY(:status)");
+                parameters.Add(P("status", CardNoList(limitModel.MessageStatus)));
+            }
+            if (limitModel.MessageToType != null && limitModel.MessageToType != -1)
+            {
+                sql.Append(" AND MESSAGE_TO_TYPE = :to_type");
+                parameters.Add(P("to_type", limitModel.MessageToType));
+            }
+            if (!string.IsNullOrEmpty(limitModel.DeptId))
+            {
+                sql.Append(InDept);
+                parameters.Add(P("dept", limitModel.DeptId));
+            }
+            if (!string.IsNullOrEmpty(limitModel.UserSysId))
+            {
+                sql.Append(" AND (MESSAGE_TO_TYPE <> 1 OR :user_sys_id = ANY(string_to_array(USER_SYS_ID, ',')))");
+                parameters.Add(P("user_sys_id", limitModel.UserSysId));
+            }
+            string[,] texts = { { "MESSAGE_TITLE", limitModel.MessageTitle }, { "MESSAGE_CONTENT", limitModel.MessageContent },
+                { "MESSAGE_CONTENT_ID_VARCHAR", limitModel.MessageContentIdVarchar }, { "READER", limitModel.Reader },
+                { "SOURCE_USER", limitModel.SourceUser }, { "SOURCE_DEPT", limitModel.SourceDept } };
+            for (int i = 0; i < texts.GetLength(0); i++)
+            {
+                if (!string.IsNullOrEmpty(texts[i, 1]))
+                {
+                    sql.Append(" AND " + texts[i, 0] + " = :" + texts[i, 0]);
+                    parameters.Add(P(texts[i, 0], texts[i, 1]));
+                }
+            }
+            if (isLimitCreateTime)
+            {
+                sql.Append(" AND CREATE_TIME >= :create_begin AND CREATE_TIME < :create_end");
+                parameters.Add(P("create_begin", limitModel.CreateTime));
+                parameters.Add(P("create_end", endCreateTime));
+            }
+            if (isLimitReadTime)
+            {
+                sql.Append(" AND READ_TIME >= :read_begin AND READ_TIME < :read_end");
+                parameters.Add(P("read_begin", limitModel.ReadTime));
+                parameters.Add(P("read_end", endReadTime));
+            }
+            sql.Append(" ORDER BY CREATE_TIME DESC, AUTO_ID DESC");
+            return Query(sql.ToString(), parameters.ToArray());
+        }
+
+        public DataSet SelectAllMessageRecords()
+        {
+            return Query("SELECT * FROM MESSAGE_RECORD ORDER BY AUTO_ID");
+        }
+
+        public DataSet GetList(string strWhere)
+        {
+            string sql = "SELECT recode.* FROM MESSAGE_RECORD recode";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return Query(sql);
+        }
+
+        public bool ReadMsgByAutoIds(string AutoIds, int Status)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :status, READ_TIME = now() WHERE CAST(AUTO_ID AS varchar) = ANY(:ids)",
+                P("status", Status.ToString()), P("ids", CardNoList(AutoIds))) > 0;
+        }
+
+        public bool UpdateCopyedDocOrderToReaded(int messageClassId, string wardId)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = '2', READ_TIME = now() WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_STATUS = '1'" + InDept,
+                P("class", messageClassId), P("dept", wardId)) > 0;
+        }
+
+        public bool DeleteMessageRecordByPatInHosId(decimal patInHosId, int messageClassId)
+        {
+            return ExecuteSql("DELETE FROM MESSAGE_RECORD WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_CONTENT_ID_VARCHAR = :pat_in_hos_id",
+                P("class", messageClassId), P("pat_in_hos_id", patInHosId.ToString())) > 0;
+        }
+
+        /// <summary>
+        /// 类别、状态在列表中，发给用户 uSysId 或科室 deptId 的消息的条件
+        /// </summary>
+        private static string SomeWhere(string msgClassId, string msgStatus, string uSysId, string deptId, List<NpgsqlParameter> parameters)
+        {
+            parameters.Add(P("classes", CardNoList(msgClassId)));
+            parameters.Add(P("status", CardNoList(msgStatus)));
+            parameters.Add(P("user_sys_id", uSysId ?? ""));
+            parameters.Add(P("dept", deptId ?? ""));
+            return "SELECT * FROM MESSAGE_RECORD WHERE CAST(MESSAGE_CLASS_ID AS varchar) = ANY(:classes) AND MESSAGE_STATUS = ANY(:status)"
+                + " AND (:user_sys_id = ANY(string_to_array(USER_SYS_ID, ',')) OR :dept = ANY(string_to_array(DEPT_ID, ',')))";
+        }
+
+        public DataTable GetMessgaeBySomeWhere(string msgClassId, string msgStatus, string uSysId, string deptId, string contentIdVarchar, DateTime startDate, DateTime endDate)
+        {
+            List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
+            string sql = SomeWhere(msgClassId, msgStatus, uSysId, deptId, parameters) + " AND CREATE_TIME BETWEEN :start_date AND :end_date";
+            parameters.Add(P("start_date", startDate));
+            parameters.Add(P("end_date", endDate));
+            if (!string.IsNullOrEmpty(contentIdVarchar))
+            {
+                sql += " AND MESSAGE_CONTENT_ID_VARCHAR = :content_id";
+                parameters.Add(P("content_id", contentIdVarchar));
+            }
+            return Query(sql + " ORDER BY CREATE_TIME DESC, AUTO_ID DESC", parameters.ToArray()).Tables[0];
+        }
+
+        public DataTable GetMessgaeBySomeWhereInZYYSZ(string msgClassId, string msgStatus, string uSysId, string deptId, string otherWhere)
+        {
+            List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
+            return Query(SomeWhere(msgClassId, msgStatus, uSysId, deptId, parameters) + " " + otherWhere + " ORDER BY CREATE_TIME DESC, AUTO_ID DESC", parameters.ToArray()).Tables[0];
+        }
+
+        public bool ReadMzEmrQualityMessge(string msgAutoId, string readerId, DateTime readTime)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = '2', READER = :reader, READ_TIME = :read_time WHERE CAST(AUTO_ID AS varchar) = :id",
+                P("reader", readerId), P("read_time", readTime), P("id", msgAutoId)) > 0;
+        }
+
+        public bool ReadInMessge(string msgAutoId, string readerId, DateTime readTime)
+        {
+            return ReadMzEmrQualityMessge(msgAutoId, readerId, readTime);
+        }
+
+        public DataSet GetLISMsgPatInHosId(string wardId, string msgTitle, int limitHour)
+        {
+            return Query("SELECT DISTINCT MESSAGE_CONTENT_ID_VARCHAR AS PAT_IN_HOS_ID FROM MESSAGE_RECORD WHERE MESSAGE_STATUS = '1' AND MESSAGE_TITLE = :title"
+                + " AND CREATE_TIME >= now() - make_interval(hours => :hours)" + InDept, P("title", msgTitle), P("hours", limitHour), P("dept", wardId));
+        }
+
+        public DataSet SelectOAMessageDs(string messageClassId, string deptId, string userSysId)
+        {
+            return Query("SELECT * FROM MESSAGE_RECORD WHERE CAST(MESSAGE_CLASS_ID AS varchar) = :class AND MESSAGE_STATUS = '1'"
+                + " AND (:dept = ANY(string_to_array(DEPT_ID, ',')) OR :user_sys_id = ANY(string_to_array(USER_SYS_ID, ','))) ORDER BY CREATE_TIME DESC, AUTO_ID DESC",
+                P("class", messageClassId == "" ? "50001" : messageClassId), P("dept", deptId ?? ""), P("user_sys_id", userSysId ?? ""));
+        }
+
+        public bool UpdateOAMsgStatus(int messageClassId, string deptId, string userSysId, string paramId50001, string oraStatus, string modStatus)
+        {
+            return ExecuteSql("UPDATE MESSAGE_RECORD SET MESSAGE_STATUS = :mod, READ_TIME = now() WHERE MESSAGE_CLASS_ID = :class AND MESSAGE_STATUS = :ora"
+                + " AND (:dept = ANY(string_to_array(DEPT_ID, ',')) OR :user_sys_id = ANY(string_to_array(USER_SYS_ID, ','))) AND MESSAGE_CONTENT_ID_VARCHAR = :param",
+                P("mod", modStatus), P("class", messageClassId), P("ora", oraStatus), P("dept", deptId), P("user_sys_id", userSysId), P("param", paramId50001)) > 0;
         }
     }
 }

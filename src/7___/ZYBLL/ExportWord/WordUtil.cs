@@ -227,7 +227,7 @@ namespace ZYBLL.ExportWord
             xwpfRun6.SetText("由上图可以看出：");
             for (int k = 0; k < DataSet.Tables[1].Rows.Count; k++)
             {
-                xwpfRun6.SetText(DataSet.Tables[1].Rows[k]["TYPE_NAME"] + " 有" + DataSet.Tables[1].Rows[k]["COUNTS"] + " 例。");
+                xwpfRun6.AppendText(DataSet.Tables[1].Rows[k]["TYPE_NAME"] + " 有" + DataSet.Tables[1].Rows[k]["COUNTS"] + " 例。");
             }
             xwpfRun6.FontSize = 12;
 
@@ -284,7 +284,7 @@ namespace ZYBLL.ExportWord
             xwpfRun8.SetText("由上图可以看出：");
             for (int k = 0; k < DataSet.Tables[3].Rows.Count; k++)
             {
-                xwpfRun8.SetText(DataSet.Tables[3].Rows[k]["GRATE_TITLE_NAME"] + " 有" + DataSet.Tables[3].Rows[k]["NECOUNT"] + " 例。");
+                xwpfRun8.AppendText(DataSet.Tables[3].Rows[k]["GRATE_TITLE_NAME"] + " 有" + DataSet.Tables[3].Rows[k]["NECOUNT"] + " 例。");
             }
             xwpfRun8.FontSize = 12;
 
@@ -355,7 +355,7 @@ namespace ZYBLL.ExportWord
             XWPFRun xwpfRun13 = paragraph13.CreateRun();
             for (int j = 0; j < DataSet.Tables[1].Rows.Count; j++)
             {
-                xwpfRun13.SetText(DataSet.Tables[1].Rows[j]["TYPE_NAME"] + ":");
+                xwpfRun13.AppendText(DataSet.Tables[1].Rows[j]["TYPE_NAME"] + ":");
             }
 
 

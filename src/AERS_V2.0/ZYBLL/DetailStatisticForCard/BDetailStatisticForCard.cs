@@ -263,7 +263,7 @@ namespace ZYBLL.DetailStatisticForCard
 
             DataSet dtSource = new DataSet();
             dtSource.Tables.Add(dt);
-            sendData.AddTextParam("list", JsonTools.CCSSearch.GetMenuTreeJsonCase(dtSource, "CASE_ID", "PARENT_ID"));
+            sendData.AddTextParam("list", JsonTools.CCSSearch.GetMenuTreeJson(dtSource, "CASE_ID", "PARENT_ID"));
             if (dt != null)
             {
                 dt.Dispose();
@@ -636,7 +636,7 @@ namespace ZYBLL.DetailStatisticForCard
                 SummaryStatisticsBLL sumData = new SummaryStatisticsBLL(hisDataObj);
                 if (!string.IsNullOrEmpty(dosageType))
                 {
-                    sendData.AddTextParam("drugCount", sumData.GetSummaryStatisticForDrugs("", "", strWhere.ToString(), "", "", ageStage).Rows[0][0].ToString());
+                    sendData.AddTextParam("drugCount", sumData.GetSummaryStatisticForDrug("", "", strWhere.ToString(), "", "", ageStage).Rows[0][0].ToString());
                 }
                 else
                 {

@@ -65,7 +65,7 @@ namespace ZYBLL.ExportWord
 
         private static void SaveToFile(MemoryStream ms, string fileName)
         {
-            using (FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+            using (FileStream fs = new FileStream(fileName.Replace('\\', Path.DirectorySeparatorChar), FileMode.Create, FileAccess.Write))
             {
                 byte[] data = ms.ToArray();
                 fs.Write(data, 0, data.Length);

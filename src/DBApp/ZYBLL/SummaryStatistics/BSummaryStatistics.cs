@@ -138,7 +138,9 @@ namespace ZYBLL.SummaryStatistics
                 int num;
                 string Message;
                 bool flag = bll.SendDrug(deptCode, out num, out Message);
+                send.AddTextParam("result", flag ? "ok" : "notok");
             }
+            send.Send(_response);
         }
 
         private void SearchDrugBadActually()
@@ -162,7 +164,7 @@ namespace ZYBLL.SummaryStatistics
                     pat_no = pat_no + "'" + ds.Tables[0].Rows[i][2] + "',";
                 }
             }
-            string strPatno = pat_no.Substring(0, pat_no.Length - 1);
+            string strPatno = pat_no.TrimEnd(',');
             DataSet dsdeptCount = sta.GetDeptCount(str.ToString(), strPatno);
 
             DataTable dt = new DataTable();

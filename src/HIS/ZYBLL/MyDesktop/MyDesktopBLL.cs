@@ -3,8 +3,6 @@
 using System.Data;
 using System.Transactions;
 using Model;
-using ZYWebIISManger;
-using ZYExceptionLog;
 using ZYUtilTools;
 using TelbeTo;
 

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using ZYUtilTools;
 using System.Data;
-using ZYDAL.AdverseEvents;
 
 namespace ZYBLL.SummaryStatistics
 {

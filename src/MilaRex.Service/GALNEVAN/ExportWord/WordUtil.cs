@@ -4,7 +4,7 @@ using System.Data;
 using NPOI.XWPF.UserModel;
 using NPOI.OpenXmlFormats.Wordprocessing;
 
-namespace GALNEVAN.ExportWord
+namespace ZYBLL.ExportWord
 {
     public partial class WordUtil
     {
@@ -629,7 +629,7 @@ namespace GALNEVAN.ExportWord
 
                 for (int i = 0; i < DataSet.Tables[6].Rows.Count; i++)
                 {
-                    run10.SetText(DataSet.Tables[6].Rows[i]["REPORT_DEPT_NAME"].ToString() + " " + DataSet.Tables[6].Rows[i]["MECOUNT"].ToString() + " 例,");
+                    run10.AppendText(DataSet.Tables[6].Rows[i]["REPORT_DEPT_NAME"].ToString() + " " + DataSet.Tables[6].Rows[i]["MECOUNT"].ToString() + " 例,");
                 }
                 run10.SetText("科室分布见图10。");
                 run10.FontSize = 14;
@@ -846,7 +846,7 @@ namespace GALNEVAN.ExportWord
                 XWPFRun runTypes = paragraphTypes.CreateRun();
                 for (int i = 0; i < tableB.Rows.Count; i++)
                 {
-                    runTypes.SetText(tableB.Rows[i]["TYPE_NAME"] + ":" + tableB.Rows[i]["MECOUNT"] + "例,");
+                    runTypes.AppendText(tableB.Rows[i]["TYPE_NAME"] + ":" + tableB.Rows[i]["MECOUNT"] + "例,");
                     if (Convert.ToString(tableB.Rows[i]["PARENT_ID"]) == "0")
                     {
                         runTypes.AddCarriageReturn();

@@ -1,6 +1,7 @@
 using NPOI.OpenXmlFormats.Dml;
 using NPOI.OpenXmlFormats.Dml.Chart;
 using NPOI.SS.UserModel;
+using ICell = NPOI.SS.UserModel.ICell;
 using NPOI.XSSF.UserModel;
 using NPOI.XWPF.UserModel;
 using System;
@@ -340,10 +341,10 @@ namespace ZYBLL.ExportWord
                 //给图添加分类轴标签数据
                 ctBarSer.cat = new CT_AxDataSource();
                 ctBarSer.cat.strRef = new CT_StrRef();
-                ctBarSer.cat.strRef.f = string.Format("Sheet1!$A$2:$A${0}", allDatas.Count + 1);
+                ctBarSer.cat.strRef.f = string.Format("Sheet1!$A$2:$A${0}", head.Count + 1);
                 ctBarSer.cat.strRef.strCache = new CT_StrData();
                 ctBarSer.cat.strRef.strCache.ptCount = new CT_UnsignedInt();
-                ctBarSer.cat.strRef.strCache.ptCount.val = (uint)allDatas.Count;
+                ctBarSer.cat.strRef.strCache.ptCount.val = (uint)head.Count;
                 ctBarSer.cat.strRef.strCache.pt = new List<CT_StrVal>();
                 //遍历cat数据
                 for (int j = 0; j < head.Count; j++)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 
-using transfer;
 using NPOI.HPSF;
 using NPOI.HSSF.UserModel;
 using NPOI.XWPF.UserModel;

@@ -5,10 +5,8 @@ using System.Text;
 using Newtonsoft.Json;
 using ZYUtilTools;
 using TelbeTo;
-using ZYModel.ExcelSetPage;
 using Newtonsoft.Json.Linq;
 using System.Linq;
-using ZYUtilTools.PublicMothord;
 namespace ZYBLL.SummaryStatistics
 {
      public partial class SummaryStatisticsBLL : AbstractBLL

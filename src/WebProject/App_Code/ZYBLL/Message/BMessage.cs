@@ -37,7 +37,8 @@ namespace ZYBLL.Message
             ZYXmlAjaxSend zyXmlAjaxSend = new ZYXmlAjaxSend();
             MessageBll messageBll = new MessageBll(hisDataObj);
             DataTable Messages= messageBll.LoadingMyDesktopInFo();
-            
+            zyXmlAjaxSend.AddCollectParam("list", Messages);
+            zyXmlAjaxSend.Send(response);
         }
     }
 }

@@ -1,0 +1,90 @@
+namespace ZYDAL.SummaryStatistics
+{
+    /// <summary>
+    /// 统计用的各类报告卡，列名统一：CARD_NO、CARD_KIND（卡号前缀：ME 医疗 MT 医技 NE 护理 MDE 用药错误 CEE 用药临界差错
+    /// AL 行政后勤 PS 治安 OE 其他 DE 药物不良反应 SM 医疗器械 ES 医疗卫材 TF 输血 HI 医院感染 OIE 职业暴露 CPE 投诉 OPB 门诊 CM 化妆品）、
+    /// REPORT_CARD_STATE、REPORT_DATE、EVENT_DATE、REPORT_DEPT_ID、REPORT_DEPT_NAME、REPORT_POSITION（文本）、EVENT_GRATE、EVENT_GRATE_CHILD、
+    /// REPORT_USER_ID、REPORT_NAME、CANCEL_DATA（职业暴露卡没有作废标志，为0）、HOSPITAL_ID、EVENT_TYPE（医护卡片的一级事件类型）、BAN_CI、PAT_IN_HOS_CODE
+    /// </summary>
+    internal static class StatisticCards
+    {
+        public const string All = "SELECT CARD_NO, CASE PAGE_TYPE WHEN 1 THEN 'ME' WHEN 11 THEN 'MT' WHEN 2 THEN 'NE' WHEN 8 THEN 'MDE' WHEN 9 THEN 'CEE' END AS CARD_KIND,"
+            + " REPORT_CARD_STATE, REPORT_DATE, EVENT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CAST(REPORT_POSITION AS varchar) AS REPORT_POSITION, EVENT_GRATE, EVENT_GRATE_CHILD,"
+            + " REPORT_USER_SYS_ID AS REPORT_USER_ID, REPORTER AS REPORT_NAME, CANCEL_DATA, HOSPITAL_ID, EVENT_TYPE_PARENT_ID AS EVENT_TYPE, BAN_CI, PAT_IN_HOS_ID AS PAT_IN_HOS_CODE FROM MEDICAL_ADVERSE_EVENT"
+            + " UNION ALL SELECT CARD_NO, CASE ADVERSE_EVENT_TYPE WHEN 3 THEN 'AL' WHEN 4 THEN 'PS' ELSE 'OE' END, CARD_TYPE, REPORT_DATE, HAPPEN_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME,"
+            + " REPORT_POSITION, EVENT_LEVEL, EVENT_GRATE_CHILD, USER_SYS_ID, REPORTER, CANCEL_DATA, HOSPITAL_ID, NULL, BAN_CI, PAT_IN_HOS_CODE FROM ADMIN_ADVERSE_EVENT"
+            + " UNION ALL SELECT CARD_NO, 'DE', EXAMINE_VERIFY_RESULT, REPORT_DATE, DRUG_BAD_ACTION_TIME, DEPT_ID, DEPT_NAME, CAST(REPORT_POSITION AS varchar), EVENT_GRATE, EVENT_GRATE_CHILD,"
+            + " USER_SYS_ID, REPORTER_NAME, CANCEL_DATA, HOSPITAL_ID, NULL, BAN_CI, PAT_IN_HOS_CODE FROM DRUG_BAD_ACTION"
+            + " UNION ALL SELECT CARD_NO, CASE WHEN PAGE_TYPE = 2 THEN 'ES' ELSE 'SM' END, EXAMINE_VERIFY_RESULT, REPORT_DATE, EVENT_HAPPEN_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME,"
+            + " CAST(REPORT_POSITION AS varchar), EVENT_GRATE, EVENT_GRATE_CHILD, REPORTER_USER_ID, REPORTER, CANCEL_DATA, HOSPITAL_ID, NULL, BAN_CI, PAT_IN_HOS_CODE FROM SUS_MED_INS_BAD_EVT"
+            + " UNION ALL SELECT CARD_NO, 'TF', REPORT_CARD_STATE, CLINICAL_REPORT_TIME, REACTER_TIME, CLINICAL_REPORT_DEPT_ID, CLINICAL_REPORT_DEPT_NAME, CAST(REPORT_POSITION AS varchar),"
+            + " EVENT_GRATE, EVENT_GRATE_CHILD, CLINICAL_REPORT_USER_SYS_ID, CLINICAL_REPORTER, CANCEL_DATA, HOSPITAL_ID, NULL, BAN_CI, NULL FROM ADVERSE_TRANSFUSION_REACTER"
+            + " UNION ALL SELECT CARD_NO, 'HI', CARD_TYPE, REPORT_DATA, INFECT_DATE, DEPT_ID, DEPT_NAME, NULL, EVENT_GRATE, EVENT_GRATE_CHILD, USER_SYS_ID, REPORT_NAME, CANCEL_DATA,"
+            + " HOSPITAL_ID, NULL, BAN_CI, PAT_IN_HOS_CODE FROM HOSPITAL_INFECTION_MODEL"
+            + " UNION ALL SELECT CARD_NO, 'OIE', COALESCE(REPORT_CARD_STATE, 0), REPORT_TIME, OPENASSEMBLY_TIME, REPORTR_DEPT_ID, REPORTR_DEPT_NAME, NULL,"
+            + " CASE WHEN EVENT_GRATE ~ '^[0-9]+$' THEN CAST(EVENT_GRATE AS numeric) END, CASE WHEN EVENT_GRATE_CHILD ~ '^[0-9]+$' THEN CAST(EVENT_GRATE_CHILD AS numeric) END,"
+            + " REPORTER_USER_ID, REPORTR_NAME, 0, HOSPITAL_ID, NULL, BAN_CI, PAT_IN_HOS_CODE FROM OCCUPATION_IN_INFECT"
+            + " UNION ALL SELECT CARD_NO, 'CPE', REPORT_CARD_STATE, REPORT_DATE, EVENT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CAST(REPORT_POSITION AS varchar), NULL, NULL,"
+            + " REPORT_USER_SYS_ID, REPORTER, CANCEL_DATA, HOSPITAL_ID, NULL, NULL, NULL FROM COMPLAINT_EVENT"
+            + " UNION ALL SELECT CARD_NO, 'OPB', REPORT_CARD_STATE, REPORT_DATE, EVENT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CAST(REPORT_POSITION AS varchar), EVENT_GRATE, EVENT_GRATE_CHILD,"
+            + " REPORT_USER_SYS_ID, REPORTER, CANCEL_DATA, HOSPITAL_ID, NULL, NULL, NULL FROM OUT_PATIENT_BADEVENT"
+            + " UNION ALL SELECT CARD_NO, 'CM', REPORT_CARD_STATE, REPORT_DATE, DATE_HAPPEN, REPORT_DEPT_ID, REPORT_DEPT_NAME, CAST(REPORT_POSITION AS varchar), EVENT_GRATE, EVENT_GRATE_CHILD,"
+            + " REPORT_USER_SYS_ID, REPORTER, CANCEL_DATA, HOSPITAL_ID, NULL, NULL, NULL FROM COSMETICS_BAD_RESPONSE";
+
+        /// <summary>
+        /// 药物不良反应卡片（明细统计的条件用 A.SEX_NAME、A.AGE（数值）、A.REPORTER_PROFESSION、A.EXAMINE_VERIFY_RESULT），列同 All
+        /// </summary>
+        public const string Drug = "SELECT CARD_NO, 'DE' AS CARD_KIND, EXAMINE_VERIFY_RESULT AS REPORT_CARD_STATE, EXAMINE_VERIFY_RESULT, REPORT_DATE, DRUG_BAD_ACTION_TIME AS EVENT_DATE,"
+            + " DEPT_ID AS REPORT_DEPT_ID, DEPT_NAME AS REPORT_DEPT_NAME, CAST(REPORT_POSITION AS varchar) AS REPORT_POSITION, EVENT_GRATE, EVENT_GRATE_CHILD, USER_SYS_ID AS REPORT_USER_ID,"
+            + " REPORTER_NAME AS REPORT_NAME, CANCEL_DATA, HOSPITAL_ID, SEX_NAME, CASE WHEN AGE ~ '^[0-9]+(\\.[0-9]+)?$' THEN CAST(AGE AS numeric) END AS AGE, REPORTER_PROFESSION,"
+            + " REPORT_TYPE, PAT_IN_HOS_CODE FROM DRUG_BAD_ACTION";
+
+        /// <summary>
+        /// 有效的卡片：未作废，状态不是暂存（10）、30
+        /// </summary>
+        public const string Valid = " A.CANCEL_DATA = 0 AND A.REPORT_CARD_STATE NOT IN (10, 30)";
+
+        /// <summary>
+        /// 全部卡片（别名 A）及流程记录的 L、X
+        /// </summary>
+        public static string From(string cards)
+        {
+            return " FROM (" + cards + ") A" + ProcessLogJoin.L("A.CARD_NO") + ProcessLogJoin.X("A.CARD_NO");
+        }
+
+        /// <summary>
+        /// 查询条件中的 REPLACE_REPORT_DATE_NAME、REPLACE_REPORT_DEPT_NAME：selectType 为 0 或空时换为卡片的上报日期、上报科室，否则为流程记录的处理日期、责任科室
+        /// </summary>
+        public static string Where(string strWhere, string selectType)
+        {
+            bool report = string.IsNullOrEmpty(selectType) || selectType == "0";
+            return (strWhere ?? "").Replace("REPLACE_REPORT_DATE_NAME", report ? "A.REPORT_DATE" : "L.PROCESSE_DATE")
+                .Replace("REPLACE_REPORT_DEPT_NAME", report ? "A.REPORT_DEPT_NAME" : "L.DUTY_DEPTMENT");
+        }
+
+        /// <summary>
+        /// 卡片状态条件：空为不限，6 为待处理（3、6），其他数字为该状态
+        /// </summary>
+        public static string State(string cardState)
+        {
+            decimal state;
+            if (cardState == "6")
+            {
+                return " AND A.REPORT_CARD_STATE IN (3,6)";
+            }
+            if (decimal.TryParse(cardState, out state))
+            {
+                return " AND A.REPORT_CARD_STATE = " + state;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// 某类卡片的计数列：COUNT(*) FILTER (WHERE A.CARD_KIND IN (...)) AS name
+        /// </summary>
+        public static string Count(string name, params string[] kinds)
+        {
+            return "COUNT(*) FILTER (WHERE A.CARD_KIND IN ('" + string.Join("','", kinds) + "')) AS " + name;
+        }
+    }
+}

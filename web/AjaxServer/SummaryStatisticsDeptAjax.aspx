@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="TelbeTo.AbstractSubPage" %>
+<script runat="server">
+    protected override void OnLoad(EventArgs e)
+    {
+        base.OnLoad(e);
+        new ZYBLL.BSummaryStatisticsDept.BSummaryStatisticsDept(this);
+    }
+</script>
