@@ -496,27 +496,7 @@ namespace ZYDAL.MyDesktop
         public DataTable EricUrgentImportanceEvent(string cardName, string userCode, string userDeptCode, string userPremission, string type, string page_type,
             string MeDeptId, string NeDeptId, string MdeDeptId, string CeeDeptId, string TeDeptId)
         {
-            string term;
-            switch (userPremission)
-            {
-                case "0":
-                case "1":
-                    term = "A.REPORT_USER_SYS_ID = ANY(:users)";
-                    break;
-                case "2":
-                case "11":
-                case "7":
-                    term = "A.REPORT_DEPT_ID = ANY(:depts) OR A.CARD_NO IN (SELECT CARD_NO FROM DATA_PROCESSING_LOG"
-                        + " WHERE PROCESSE_DEPTMENT_ID = ANY(:depts) OR HEAD_PROCESSE_DEPTMENT_ID = ANY(:depts) OR DUTY_DEPTMENT_ID = ANY(:depts))";
-                    break;
-                case "9":
-                case "10":
-                    term = "TRUE";
-                    break;
-                default:
-                    term = "FALSE";
-                    break;
-            }
+            string term = UrgentImportance.UrgentImportanceDAL.Visible(userPremission);
             List<NpgsqlParameter> parameters = Params(userCode, userDeptCode);
             parameters.Add(P("kinds", ManagedKinds(userDeptCode, MeDeptId, NeDeptId, MdeDeptId, CeeDeptId, TeDeptId)));
             parameters.Add(P("emergency", DesktopCard.Names[cardName]));

@@ -27,8 +27,10 @@ namespace ZYDAL.UrgentImportance
 
     public class UrgentImportanceDAL : AbstractDAL, IUrgentImportance
     {
-        public DataTable EricUIForMedicalAndNurseEvent(string strSqlT, string userCode, string userDeptCode, string userPremission, string page_type,
-            string MeDeptId, string NeDeptId, string MdeDeptId, string CeeDeptId, string TeDeptId)
+        /// <summary>
+        /// 按权限可见的卡片（A 为卡片）：0、1 本人上报；2、11、7 本科室上报或处理过；9、10 全部（我的桌面的重点关注同此）
+        /// </summary>
+        internal static string Visible(string userPremission)
         {
             string term;
             switch (userPremission)
@@ -51,6 +53,13 @@ namespace ZYDAL.UrgentImportance
                     term = "FALSE";
                     break;
             }
+            return term;
+        }
+
+        public DataTable EricUIForMedicalAndNurseEvent(string strSqlT, string userCode, string userDeptCode, string userPremission, string page_type,
+            string MeDeptId, string NeDeptId, string MdeDeptId, string CeeDeptId, string TeDeptId)
+        {
+            string term = Visible(userPremission);
             //托管科室可见的卡片类型（PAGE_TYPE）
             string[] depts = CardNoList(userDeptCode);
             List<decimal> pageTypes = new List<decimal>();
