@@ -255,7 +255,15 @@ namespace ZYHISDAL
         /// </summary>
         protected bool CancelCards(string table, string keyColumn, string cardNos)
         {
-            return ExecuteSql("UPDATE " + table + " SET CANCEL_DATA = 1 WHERE " + keyColumn + " = ANY(:cardNos)", P("cardNos", CardNoList(cardNos))) > 0;
+            return CancelCards(table, keyColumn, cardNos, "CANCEL_DATA");
+        }
+
+        /// <summary>
+        /// 同上，作废标志为 flagColumn 列（有的卡片写作 CANCLE_DATA）
+        /// </summary>
+        protected bool CancelCards(string table, string keyColumn, string cardNos, string flagColumn)
+        {
+            return ExecuteSql("UPDATE " + table + " SET " + flagColumn + " = 1 WHERE " + keyColumn + " = ANY(:cardNos)", P("cardNos", CardNoList(cardNos))) > 0;
         }
 
         /// <summary>

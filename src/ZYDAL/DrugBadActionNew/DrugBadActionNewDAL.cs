@@ -144,6 +144,14 @@ namespace ZYDAL.DrugBadActionNew
 
     public class DrugBadActionNewDAL : AbstractDAL, IDrugBadActionNew
     {
+        /// <summary>
+        /// 与旧版卡片同表（DRUG_BAD_ACTION）同样的增加、作废、查询由旧版卡片的DAL做
+        /// </summary>
+        private DrugBadAction.DrugBadActionDAL OldCard
+        {
+            get { return new DrugBadAction.DrugBadActionDAL { Transfer = Transfer, HisDataObj = HisDataObj }; }
+        }
+
         //明细查询中的 A：本卡片（PAT_AGE 转为数值）
         private const string DrugCard = " FROM (SELECT CARD_ID, CARD_NO, PAT_NAME, SEX_NAME, CASE WHEN PAT_AGE ~ '^[0-9]+(\\.[0-9]+)?$' THEN CAST(PAT_AGE AS numeric) END AS PAT_AGE,"
             + " DEPT_ID, DEPT_NAME, USER_SYS_ID, REPORTER_NAME, REPORT_DATE, DRUG_BAD_ACTION_NAME, DRUG_BAD_ACTION_TIME, EVENT_GRATE, EVENT_GRATE_CHILD, REPORT_POSITION,"
@@ -169,12 +177,12 @@ namespace ZYDAL.DrugBadActionNew
 
         public bool SaveData(DRUG_BAD_ACTION model)
         {
-            return Insert("DRUG_BAD_ACTION", model) > 0;
+            return OldCard.SaveData(model);
         }
 
         public bool SaveData(DRUG_BAD_ACTION_USED_DRUG model)
         {
-            return Insert("DRUG_BAD_ACTION_USED_DRUG", model) > 0;
+            return OldCard.SaveData(model);
         }
 
         public bool ModifyData(DRUG_BAD_ACTION model)
@@ -199,12 +207,12 @@ namespace ZYDAL.DrugBadActionNew
 
         public bool CancelData(string strCardId)
         {
-            return CancelCards("DRUG_BAD_ACTION", "CARD_ID", strCardId);
+            return OldCard.CancelData(strCardId);
         }
 
         public DataSet GetCardDataByCardId(string cardId)
         {
-            return Query("SELECT A.* FROM DRUG_BAD_ACTION A WHERE A.CARD_ID = :cardId", P("cardId", cardId));
+            return OldCard.GetCardDataByCardId(cardId);
         }
 
         public DataSet GetCardDataByCardIdTL(string cardId)
@@ -216,19 +224,17 @@ namespace ZYDAL.DrugBadActionNew
 
         public DataSet GetDrugBadActionChildData(string CARD_NO)
         {
-            return Query("SELECT B.* FROM DRUG_BAD_ACTION_USED_DRUG B WHERE B.CARD_ID = :cardId ORDER BY B.ID", P("cardId", CARD_NO));
+            return OldCard.GetDrugBadActionChildData(CARD_NO);
         }
 
         public string GetCardIdByPatInHosId(string patInHosCode)
         {
-            return Convert.ToString(GetSingle("SELECT CARD_ID FROM DRUG_BAD_ACTION WHERE PAT_IN_HOS_CODE = :code AND CANCEL_DATA = 0 ORDER BY REPORT_DATE DESC LIMIT 1",
-                P("code", patInHosCode)));
+            return OldCard.GetCardIdByPatInHosId(patInHosCode);
         }
 
         public DataSet IntegratedQuery(string strSqlT)
         {
-            return Query("SELECT A.* FROM DRUG_BAD_ACTION A LEFT JOIN (SELECT CARD_ID, string_agg(TRADE_NAME, ',') AS TRADE_NAME FROM DRUG_BAD_ACTION_USED_DRUG GROUP BY CARD_ID) DB"
-                + " ON DB.CARD_ID = A.CARD_ID WHERE A.CANCEL_DATA = 0 " + strSqlT + " ORDER BY A.REPORT_DATE DESC");
+            return OldCard.IntegratedQuery(strSqlT);
         }
 
         public DataSet DetailPageToAskQueryDataTable(string strSqlT, string SelectAge)
@@ -247,14 +253,12 @@ namespace ZYDAL.DrugBadActionNew
 
         public DataSet GetDrugBadActionName(string inputStr)
         {
-            return GetDrugBadActionName(inputStr, "1");
+            return OldCard.GetDrugBadActionName(inputStr);
         }
 
         public DataSet GetDrugBadActionName(string inputStr, string strWhere)
         {
-            return Query("SELECT ACTION_ID, INPUT_CODE, ACTION_NAME FROM DRUG_BAD_ACTION_NAME_DICT WHERE FLAG_INVALID = 0"
-                + " AND (:strWhere = '0' OR upper(INPUT_CODE) LIKE upper(:code) || '%' OR ACTION_NAME LIKE '%' || :code || '%') ORDER BY ACTION_ID",
-                P("code", inputStr), P("strWhere", strWhere));
+            return OldCard.GetDrugBadActionName(inputStr, strWhere);
         }
 
         public DataSet GetMzDrugName(string inputStr, string PatId)

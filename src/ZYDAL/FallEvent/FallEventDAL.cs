@@ -141,7 +141,7 @@ namespace ZYDAL.FallEvent
 
         public bool CancelVteEventData(string str_cardNo)
         {
-            return ExecuteSql("UPDATE VTE_EVENT SET CANCLE_DATA = '1' WHERE CARD_NO = ANY(:cardNos)", P("cardNos", CardNoList(str_cardNo))) > 0;
+            return CancelCards("VTE_EVENT", "CARD_NO", str_cardNo, "CANCLE_DATA");
         }
     }
 }

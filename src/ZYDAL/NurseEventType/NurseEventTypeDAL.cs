@@ -197,7 +197,7 @@ namespace ZYDAL.NurseEventType
 
         public bool CancelDataTR(string CardNo)
         {
-            return SetCardState("TRANSFUSION_REACTION_REPORT", "CARD_NO", "CANCLE_DATA", CardNo, null, 1, "");
+            return CancelCards("TRANSFUSION_REACTION_REPORT", "CARD_NO", CardNo, "CANCLE_DATA");
         }
 
         public DataSet SearchDataTR(string strWhere)
@@ -234,7 +234,7 @@ namespace ZYDAL.NurseEventType
 
         public bool CancelData(string CardNo)
         {
-            return SetCardState("UNPLANNED_REOPERATION_REPORT", "CARD_NO", "CANCLE_DATA", CardNo, null, 1, "");
+            return CancelCards("UNPLANNED_REOPERATION_REPORT", "CARD_NO", CardNo, "CANCLE_DATA");
         }
         #endregion
 
@@ -298,7 +298,7 @@ namespace ZYDAL.NurseEventType
 
         public bool CancelAccidentalData(string CardNo)
         {
-            return SetCardState("ACCIDENTAL_INJURY_REPORT", "CARD_NO", "CANCLE_DATA", CardNo, null, 1, "");
+            return CancelCards("ACCIDENTAL_INJURY_REPORT", "CARD_NO", CardNo, "CANCLE_DATA");
         }
         #endregion
 
@@ -330,7 +330,7 @@ namespace ZYDAL.NurseEventType
 
         public bool CancelNursingErrorData(string CardNo)
         {
-            return ExecuteSql("UPDATE NURSING_ERROR_REPORT SET CANCLE_DATA = '1' WHERE CARD_NO = :cardNo", P("cardNo", CardNo)) > 0;
+            return CancelCards("NURSING_ERROR_REPORT", "CARD_NO", CardNo, "CANCLE_DATA");
         }
         #endregion
 
