@@ -41,16 +41,6 @@ namespace ZYBLL.Tests
             return Site.Value(Post(page, para, fields), "result");
         }
 
-        private static JArray Rows(string reply, string name)
-        {
-            JArray rows = new JArray();
-            foreach (System.Xml.Linq.XElement row in System.Xml.Linq.XDocument.Parse(reply).Root.Element(name).Elements("row"))
-            {
-                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
-            }
-            return rows;
-        }
-
         /// <summary>
         /// 返回的 list（JSON）中 column 列的值
         /// </summary>
@@ -112,16 +102,16 @@ namespace ZYBLL.Tests
             Assert.Equal("提交不良事件处理单，请质管办初审", Opinion(first));
 
             string card = Post("DrugBadAction", "GetCardDataByCardId", "cardId", first);
-            Assert.Equal("张三", (string)Rows(card, "list").Single()["PAT_NAME"]);
-            Assert.Equal(new[] { "怀疑药品:阿莫西林", "并用药品:维生素C" }, Rows(card, "list_child").Select(r => r["USED_DRUG_TYPE"] + ":" + r["GENERIC_NAME"]));
+            Assert.Equal("张三", (string)Site.Rows(card, "list").Single()["PAT_NAME"]);
+            Assert.Equal(new[] { "怀疑药品:阿莫西林", "并用药品:维生素C" }, Site.Rows(card, "list_child").Select(r => r["USED_DRUG_TYPE"] + ":" + r["GENERIC_NAME"]));
             Assert.Equal(second, Site.Value(Post("DrugBadAction", "GetCardIdByPatInHosId", "patInHosCode", patCode), "cardId"));
             Assert.Equal("0", Result("DrugBadAction", "GetCardDataByCardId", "cardId", "DE-NONE"));
 
             //修改：页面带卡号和卡片状态，药品整体替换；每次保存留一份历史，SelectData 比较最近两份
             Assert.Equal("ok", Result("DrugBadAction", "ModifyData", OldCard("张三丰", patCode, "45", "头孢曲松", "2", "cardId", first)));
             card = Post("DrugBadAction", "GetCardDataByCardId", "cardId", first);
-            Assert.Equal("张三丰", (string)Rows(card, "list").Single()["PAT_NAME"]);
-            Assert.Equal(new[] { "头孢曲松", "维生素C" }, Rows(card, "list_child").Select(r => (string)r["GENERIC_NAME"]));
+            Assert.Equal("张三丰", (string)Site.Rows(card, "list").Single()["PAT_NAME"]);
+            Assert.Equal(new[] { "头孢曲松", "维生素C" }, Site.Rows(card, "list_child").Select(r => (string)r["GENERIC_NAME"]));
             Assert.Equal("1", Result("DrugBadAction", "SelectData", "cardNo", first));
             Assert.Equal(2L, Sql("SELECT count(*) FROM DRUG_BAD_ACTION_HISTORY WHERE CARD_ID = '" + first + "'"));
             //没有卡号不能修改
@@ -164,7 +154,7 @@ namespace ZYBLL.Tests
         {
             string reply = Post("DrugBadAction", "GetDrugBadActionName", "inputstr", "pz");
             Assert.Equal("2", Site.Value(reply, "showIndex"));
-            Assert.Equal("皮疹", (string)Rows(reply, "list").Single()["ACTION_NAME"]);
+            Assert.Equal("皮疹", (string)Site.Rows(reply, "list").Single()["ACTION_NAME"]);
             Assert.Contains("过敏性休克", Found("DrugBadAction", "GetDrugBadActionNameList", "ACTION_NAME", "txtKey", "休克"));
 
             string code = "Y" + Tag();
@@ -174,7 +164,7 @@ namespace ZYBLL.Tests
             {
                 reply = Post("DrugBadAction", para, "inputstr", code.ToLower());
                 Assert.Equal("4", Site.Value(reply, "showIndex"));
-                Assert.Equal("阿司匹林" + code, (string)Rows(reply, "list").Single()["DRUG_NAME"]);
+                Assert.Equal("阿司匹林" + code, (string)Site.Rows(reply, "list").Single()["DRUG_NAME"]);
             }
         }
 
@@ -205,7 +195,7 @@ namespace ZYBLL.Tests
         [Fact]
         public void SearchColumnsComeFromTheColumnCommentsAndAreSavedPerCardType()
         {
-            JArray columns = Rows(Post("DrugBadAction", "SeacrhDrugBadActionColumn"), "list");
+            JArray columns = Site.Rows(Post("DrugBadAction", "SeacrhDrugBadActionColumn"), "list");
             Assert.Equal("CARD_ID", (string)columns[0]["column_name"]);
             Assert.Equal("报告卡编号", (string)columns[0]["comments"]);
             Assert.Equal("PAT_NAME", (string)columns[1]["column_name"]);
@@ -213,7 +203,7 @@ namespace ZYBLL.Tests
             string type = "T" + Tag();
             Assert.Equal("ok", Result("DrugBadAction", "SetDrugBadActionColumn", "columns", "CARD_ID,PAT_NAME", "card_type", type));
             Assert.Equal("ok", Result("DrugBadAction", "SetDrugBadActionColumn", "columns", "PAT_NAME", "card_type", type));
-            Assert.Equal("PAT_NAME", (string)Rows(Post("DrugBadAction", "GetSearchDict"), "list").Single(r => (string)r["CARD_TYPE"] == type)["COLUMN_NAME"]);
+            Assert.Equal("PAT_NAME", (string)Site.Rows(Post("DrugBadAction", "GetSearchDict"), "list").Single(r => (string)r["CARD_TYPE"] == type)["COLUMN_NAME"]);
         }
 
         #endregion
@@ -251,10 +241,10 @@ namespace ZYBLL.Tests
             Assert.Equal("提交不良事件处理单，请质管办初审", Opinion(submitted));
 
             string card = Post("DrugBadActionNew", "GetCardDataByCardId", "cardId", submitted);
-            Assert.Equal("李四", (string)Rows(card, "list").Single()["PAT_NAME"]);
-            JToken drug = Rows(card, "list_child").Single();
+            Assert.Equal("李四", (string)Site.Rows(card, "list").Single()["PAT_NAME"]);
+            JToken drug = Site.Rows(card, "list_child").Single();
             Assert.Equal(new[] { "头孢曲松", "g", "3", "静滴", "针剂" }, new[] { "GENERIC_NAME", "UNIT", "DAY", "ADMINISTRATION_ROUTE", "DOSAGE_TYPE" }.Select(c => (string)drug[c]));
-            Assert.Empty(Rows(card, "articleOtherReportDtList"));
+            Assert.Empty(Site.Rows(card, "articleOtherReportDtList"));
             Assert.Equal(submitted, Site.Value(Post("DrugBadActionNew", "GetCardIdByPatInHosId", "patInHosCode", patCode), "cardId"));
 
             //保存未提交（10）的卡片修改时提交：改为2并记录流程；只能从10提交
@@ -314,7 +304,7 @@ namespace ZYBLL.Tests
             string first = Upload("病历.txt", "病历内容");
             string second = Upload("检查单.txt", "检查");
             string cardNo = SaveNew("张三", "Z1", "30", "Submit", "strOtherId", first + "," + second, "isHaveOther", "yes");
-            Func<JArray> files = () => Rows(Post("DrugBadActionNew", "GetCardDataByCardId", "cardId", cardNo), "articleOtherReportDtList");
+            Func<JArray> files = () => Site.Rows(Post("DrugBadActionNew", "GetCardDataByCardId", "cardId", cardNo), "articleOtherReportDtList");
             JToken file = files().Single(f => (string)f["ID"] == first);
             Assert.Equal(new[] { first, second }, files().Select(f => (string)f["ID"]));
             Assert.Equal(cardNo.Substring(2), (string)file["ARTICLE_REPORT_ID"]);
@@ -344,7 +334,7 @@ namespace ZYBLL.Tests
             string cardNo = SaveNew("张三", "Z1", "30", "Submit");
             Assert.Equal("ok," + cardNo, Result("DrugBadActionNew", "Save", "CARD_NO", cardNo, "DiscussDept", "药剂科", "DiscussDate", "2024-05-01", "DiscussHost", "主任甲",
                 "DiscussParticipants", "药师甲,医师乙", "DiscussMeasures", "用药前询问过敏史"));
-            JToken discussion = Rows(Post("DrugBadActionNew", "GetCardDataByCardIdTL", "cardNo", cardNo), "list").Single();
+            JToken discussion = Site.Rows(Post("DrugBadActionNew", "GetCardDataByCardIdTL", "cardNo", cardNo), "list").Single();
             Assert.Equal(new[] { "张三", "主任甲", "药师甲,医师乙", "用药前询问过敏史" },
                 new[] { "PAT_NAME", "DISCUSS_HOST", "DISCUSS_PARTICIPANTS", "DISCUSS_MEASURES" }.Select(c => (string)discussion[c]));
             Assert.StartsWith("2024-05-01", (string)discussion["DISCUSS_DATE"]);
@@ -355,14 +345,14 @@ namespace ZYBLL.Tests
         [Fact]
         public void NewFormLooksUpReactionNamesAndDrugsOfTheCatalogueOrOfThePatientsOrders()
         {
-            Assert.Equal("皮疹", (string)Rows(Post("DrugBadActionNew", "GetDrugBadActionName", "inputstr", "PZ"), "list").Single()["ACTION_NAME"]);
+            Assert.Equal("皮疹", (string)Site.Rows(Post("DrugBadActionNew", "GetDrugBadActionName", "inputstr", "PZ"), "list").Single()["ACTION_NAME"]);
             Assert.Contains("瘙痒", Found("DrugBadActionNew", "GetDrugBadActionNameList", "ACTION_NAME", "txtKey", "sy"));
 
             string code = "Y" + Tag();
             string patCode = "P" + Tag();
             Sql("INSERT INTO HIS.DRUG_DICT (DRUG_CODE, DRUG_NAME, INPUT_CODE) VALUES ('" + code + "1', '布洛芬', '" + code + "'), ('" + code + "2', '对乙酰氨基酚', '" + code + "')");
             Sql("INSERT INTO HIS.DRUG_ORDER (PAT_CODE, DRUG_CODE) VALUES ('" + patCode + "', '" + code + "2')");
-            Func<string, string[]> drugs = para => Rows(Post("DrugBadActionNew", para, "inputstr", code), "list").Select(r => (string)r["DRUG_NAME"]).ToArray();
+            Func<string, string[]> drugs = para => Site.Rows(Post("DrugBadActionNew", para, "inputstr", code), "list").Select(r => (string)r["DRUG_NAME"]).ToArray();
             Assert.Equal(new[] { "布洛芬", "对乙酰氨基酚" }, drugs("GetDrugName|1_" + patCode));
             //MASSUN 为1时住院药品只列病人医嘱中的
             Sql("UPDATE ZYXT.SYSCONFIG_DRUG SET CONFIG_VALUE = '1' WHERE CONFIG_NAME = 'MASSUN'");
@@ -408,7 +398,7 @@ namespace ZYBLL.Tests
 
             string card = Post("DrugError", "GetDataByCardNo", "cardNo", first);
             Assert.Equal("1", Site.Value(card, "result"));
-            Assert.Equal("剂量错误", (string)Rows(card, "list").Single()["DRUGE_RROR_TYPE"]);
+            Assert.Equal("剂量错误", (string)Site.Rows(card, "list").Single()["DRUGE_RROR_TYPE"]);
 
             //报卡人（权限0）的卡片、药剂科等（权限7）上报科室的卡片，新的在前；明天起的查不到；未知权限查不到
             Assert.Equal(new[] { second, first }, Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "0", "LoginUserId", user));

@@ -39,16 +39,6 @@ namespace ZYBLL.Tests
             return Site.Value(Post(page, para, fields), "result");
         }
 
-        private static JArray Rows(string reply, string name)
-        {
-            JArray rows = new JArray();
-            foreach (System.Xml.Linq.XElement row in System.Xml.Linq.XDocument.Parse(reply).Root.Element(name).Elements("row"))
-            {
-                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
-            }
-            return rows;
-        }
-
         /// <summary>
         /// SearchData 返回的 list（JSON）中 column 列的值，排序后
         /// </summary>
@@ -83,7 +73,7 @@ namespace ZYBLL.Tests
 
         private JArray DrugUse(string cardNo)
         {
-            return Rows(Post("DrugUseEventHS", "GetDataByCardNo", "cardNo", cardNo), "list");
+            return Site.Rows(Post("DrugUseEventHS", "GetDataByCardNo", "cardNo", cardNo), "list");
         }
 
         [Fact]
@@ -140,8 +130,8 @@ namespace ZYBLL.Tests
             string second = AddAbuse("赵六");
             Assert.Matches(Today + "\\d{4}$", first);
             string reply = Post("DrugAbuseSurveyNew", "GetDataByCardNo", "cardNo", first);
-            Assert.Equal("王五", (string)Rows(reply, "list").Single()["P_NAME"]);
-            Assert.Equal(new[] { "曲马多", "氯胺酮" }, Rows(reply, "list_CosmeticsBadChild").Select(r => (string)r["DRUG_NAME"]));
+            Assert.Equal("王五", (string)Site.Rows(reply, "list").Single()["P_NAME"]);
+            Assert.Equal(new[] { "曲马多", "氯胺酮" }, Site.Rows(reply, "list_CosmeticsBadChild").Select(r => (string)r["DRUG_NAME"]));
             Assert.Equal(new[] { "曲马多", "氯胺酮" }, AbuseDrugs(first));
 
             string date = day.ToString("yyyy-MM-dd");
@@ -168,7 +158,7 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Result("DrugAbuseSurveyNew", "CancelData", "cardNo", first));
             string date = day.ToString("yyyy-MM-dd");
             Assert.Equal(new[] { "赵六改" }, Found("DrugAbuseSurveyNew", "P_NAME", "text_begin_date", date, "text_end_date", date));
-            Assert.Empty(Rows(Post("DrugAbuseSurveyNew", "GetDataByCardNo", "cardNo", first), "list"));
+            Assert.Empty(Site.Rows(Post("DrugAbuseSurveyNew", "GetDataByCardNo", "cardNo", first), "list"));
         }
 
         private string AddAbuseList(string name)
@@ -184,7 +174,7 @@ namespace ZYBLL.Tests
             string second = AddAbuseList("孙八");
             //填写的编号不作卡号
             Assert.Matches(Today + "\\d{4}$", first);
-            Assert.Equal("海洛因", (string)Rows(Post("DrugAbuseSurveyList", "GetDataByCardNo", "cardNo", first), "list").Single()["MAIN_ABUSE_DRUG_ONE"]);
+            Assert.Equal("海洛因", (string)Site.Rows(Post("DrugAbuseSurveyList", "GetDataByCardNo", "cardNo", first), "list").Single()["MAIN_ABUSE_DRUG_ONE"]);
 
             //管理者（9、10）按填表日期查询；其他用户只查本科室的，登记表不记科室
             string date = day.ToString("yyyy-MM-dd");
@@ -251,7 +241,7 @@ namespace ZYBLL.Tests
             Assert.Equal(0L, Logs(second));
 
             //流程页读取的上报科室、住院号
-            JObject card = (JObject)Rows(Post(Old, "GetCardDataByCardId", "cardId", first), "list").Single();
+            JObject card = (JObject)Site.Rows(Post(Old, "GetCardDataByCardId", "cardId", first), "list").Single();
             Assert.Equal("输液泵", (string)card["PRODUCT_NAME"]);
             Assert.Equal("1003", (string)card["REPORT_DAPT_ID"]);
             Assert.Equal(dept, (string)card["REPORT_DAPT_NAME"]);
@@ -283,7 +273,7 @@ namespace ZYBLL.Tests
             string draft = SaveDevice(Old, "SaveNotSubmit", "李四");
             string[] submit = new[] { "cardId", saved, "CardState", "2" }.Concat(DeviceFields("张三丰")).ToArray();
             Assert.Equal("ok", Result(Old, "ModifyData", submit));
-            JObject card = (JObject)Rows(Post(Old, "GetCardDataByCardId", "cardId", saved), "list").Single();
+            JObject card = (JObject)Site.Rows(Post(Old, "GetCardDataByCardId", "cardId", saved), "list").Single();
             Assert.Equal("张三丰", (string)card["PAT_NAME"]);
             //页面没有给的日期不变
             Assert.NotEqual("", (string)card["REPORT_DATE"]);
@@ -319,7 +309,7 @@ namespace ZYBLL.Tests
             string sanitary = SaveDevice(New, "Submit", "李四", "pageName", "ES");
             string saved = SaveDevice(New, "SaveNotSubmit", "王五", "pageName", "ES");
             Assert.Matches("^SM" + Today + "\\d{4}$", sanitary);
-            Assert.Equal("2", (string)Rows(Post(New, "GetCardDataByCardId", "cardId", sanitary), "list").Single()["PAGE_TYPE"]);
+            Assert.Equal("2", (string)Site.Rows(Post(New, "GetCardDataByCardId", "cardId", sanitary), "list").Single()["PAGE_TYPE"]);
             Assert.Equal(2m, DeviceState(device));
             Assert.Equal(1L, Logs(sanitary));
             Assert.Equal(0L, Logs(saved));
@@ -333,7 +323,7 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Result(New, "ModifyData", new[] { "cardId", saved, "CardState", "2", "pageName", "ES", "UDI", "UDI-01" }.Concat(DeviceFields("王五")).ToArray()));
             Assert.Equal(2m, DeviceState(saved));
             Assert.Equal(1L, Logs(saved));
-            Assert.Equal("UDI-01", (string)Rows(Post(New, "GetCardDataByCardId", "cardId", saved), "list").Single()["UDI"]);
+            Assert.Equal("UDI-01", (string)Site.Rows(Post(New, "GetCardDataByCardId", "cardId", saved), "list").Single()["UDI"]);
             Assert.Equal(Sorted(sanitary, saved), Reported(New, "PageTypeSelect", "2"));
             Assert.Equal("notok", Result(New, "ModifyData", new[] { "cardId", "SM-NONE", "CardState", "2" }.Concat(DeviceFields("王五")).ToArray()));
         }
@@ -345,11 +335,11 @@ namespace ZYBLL.Tests
             Assert.Equal("0", Result(New, "GetCardDataByCardIdTL", "cardNo", cardNo));
             Assert.Equal("ok," + cardNo, Result(New, "Save", "CARD_NO", cardNo, "DiscussDept", "设备科", "DiscussDate", "2026-01-05", "DiscussHost", "主任甲",
                 "DiscussParticipants", "护士甲,工程师乙", "DiscussMeasures", "停用该批次"));
-            JObject discussion = (JObject)Rows(Post(New, "GetCardDataByCardIdTL", "cardNo", cardNo), "list").Single();
+            JObject discussion = (JObject)Site.Rows(Post(New, "GetCardDataByCardIdTL", "cardNo", cardNo), "list").Single();
             Assert.Equal("设备科", (string)discussion["DISCUSS_DEPT"]);
             Assert.Equal("停用该批次", (string)discussion["DISCUSS_MEASURES"]);
             //讨论不改变卡片内容
-            Assert.Equal("输液泵", (string)Rows(Post(New, "GetCardDataByCardId", "cardId", cardNo), "list").Single()["PRODUCT_NAME"]);
+            Assert.Equal("输液泵", (string)Site.Rows(Post(New, "GetCardDataByCardId", "cardId", cardNo), "list").Single()["PRODUCT_NAME"]);
             Assert.Equal("notok", Result(New, "Save", "CARD_NO", "SM-NONE", "DiscussDate", "2026-01-05"));
         }
 
@@ -362,9 +352,9 @@ namespace ZYBLL.Tests
                 + " ('B" + tag + "', '输液器" + tag + "', 'B型', '乙厂', 'SYQ" + tag.ToUpper() + "', '国械注准" + tag + "2')");
             string reply = Post(New, "GetEquipmentName", "inputstr", "国械注准" + tag);
             Assert.Equal("4", Site.Value(reply, "showIndex"));
-            Assert.Equal(new[] { "国械注准" + tag + "1", "国械注准" + tag + "2" }, Rows(reply, "list").Select(r => (string)r["REGISTER_NO"]));
-            Assert.Equal("乙厂", (string)Rows(Post(New, "GetEquipmentName", "inputstr", "输液器" + tag), "list").Single()["FIRM_NAME"]);
-            Assert.Equal("A" + tag, (string)Rows(Post(New, "GetEquipmentName", "inputstr", "syb" + tag), "list").Single()["DEVICE_CODE"]);
+            Assert.Equal(new[] { "国械注准" + tag + "1", "国械注准" + tag + "2" }, Site.Rows(reply, "list").Select(r => (string)r["REGISTER_NO"]));
+            Assert.Equal("乙厂", (string)Site.Rows(Post(New, "GetEquipmentName", "inputstr", "输液器" + tag), "list").Single()["FIRM_NAME"]);
+            Assert.Equal("A" + tag, (string)Site.Rows(Post(New, "GetEquipmentName", "inputstr", "syb" + tag), "list").Single()["DEVICE_CODE"]);
         }
 
         /// <summary>

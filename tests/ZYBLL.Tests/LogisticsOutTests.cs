@@ -44,16 +44,6 @@ namespace ZYBLL.Tests
             return Site.Value(Post(page, para, fields), "result");
         }
 
-        private static JArray Rows(string reply, string name)
-        {
-            JArray rows = new JArray();
-            foreach (System.Xml.Linq.XElement row in System.Xml.Linq.XDocument.Parse(reply).Root.Element(name).Elements("row"))
-            {
-                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
-            }
-            return rows;
-        }
-
         /// <summary>
         /// 查询返回的 list（JSON）中卡号，排序后
         /// </summary>
@@ -116,8 +106,8 @@ namespace ZYBLL.Tests
             Assert.Equal("notok", Result("ALogisticsAdverse", "SubmitData", "pageName", "", "CardState", "Submit"));
 
             string reply = Post("ALogisticsAdverse", "SearchDataById", "cardId", first);
-            Assert.Equal("张三", (string)Rows(reply, "list").Single()["PAT_NAME"]);
-            Assert.Equal("王师傅", (string)Rows(reply, "list_client").Single()["PERSON_NAME"]);
+            Assert.Equal("张三", (string)Site.Rows(reply, "list").Single()["PAT_NAME"]);
+            Assert.Equal("王师傅", (string)Site.Rows(reply, "list_client").Single()["PERSON_NAME"]);
             Assert.Equal("0", Result("ALogisticsAdverse", "SearchDataById", "cardId", "AL-NONE"));
 
             //按上报日期、页面；统计明细按发生地点、按填卡人，逾期为事发 24 小时后上报；超时处置为超过要求日期未处理完的
@@ -146,8 +136,8 @@ namespace ZYBLL.Tests
             Assert.Equal(2m, LogisticsState(saved));
             Assert.Equal("职工乙", State("ADMIN_ADVERSE_EVENT", "LAST_UPDATE_BY", saved));
             string reply = Post("ALogisticsAdverse", "SearchDataById", "cardId", saved);
-            Assert.Equal("张三丰", (string)Rows(reply, "list").Single()["PAT_NAME"]);
-            Assert.Equal(new[] { "赵师傅", "钱师傅" }, Rows(reply, "list_client").Select(r => (string)r["PERSON_NAME"]).ToArray());
+            Assert.Equal("张三丰", (string)Site.Rows(reply, "list").Single()["PAT_NAME"]);
+            Assert.Equal(new[] { "赵师傅", "钱师傅" }, Site.Rows(reply, "list_client").Select(r => (string)r["PERSON_NAME"]).ToArray());
             Assert.Equal("ok", Result("ALogisticsAdverse", "UpdateData", edit));
             Assert.Equal(1L, Logs(saved));
             Assert.Equal("notok", Result("ALogisticsAdverse", "UpdateData", "pageName", "ALogistics", "cardId", "AL-NONE", "CardState", "10"));
@@ -155,7 +145,7 @@ namespace ZYBLL.Tests
             //作废的卡片不再被查到，仍可按卡号读取
             Assert.Equal("ok", Result("ALogisticsAdverse", "CancelData", "cardId", saved));
             Assert.DoesNotContain(saved, Found("ALogisticsAdverse", "SearchData", "pageName", "ALogistics", "text_begin_date", Day));
-            Assert.Equal("1", (string)Rows(Post("ALogisticsAdverse", "SearchDataById", "cardId", saved), "list").Single()["CANCEL_DATA"]);
+            Assert.Equal("1", (string)Site.Rows(Post("ALogisticsAdverse", "SearchDataById", "cardId", saved), "list").Single()["CANCEL_DATA"]);
             Assert.Equal("notok", Result("ALogisticsAdverse", "CancelData", "cardId", "AL-NONE"));
         }
 
@@ -173,7 +163,7 @@ namespace ZYBLL.Tests
             Assert.Equal(new[] { "水电故障:2", "设施损坏:1" }, types.Select(r => r["TYPE_NAME"] + ":" + r["ALCOUNT"]).ToArray());
             JArray child = JArray.Parse(Site.Value(Post("ALogisticsAdverse", "GetChildEventType", period.Concat(new[] { "pageType", "PubSecAdverse", "parentId", "3" }).ToArray()), "list"));
             Assert.Equal("盗窃:1", child.Select(r => r["TYPE_NAME"] + ":" + r["ALCOUNT"]).Single());
-            Assert.Contains("盗窃", Rows(Post("ALogisticsAdverse", "GetPublicOrderEventType"), "list").Select(r => (string)r["TYPE_NAME"]));
+            Assert.Contains("盗窃", Site.Rows(Post("ALogisticsAdverse", "GetPublicOrderEventType"), "list").Select(r => (string)r["TYPE_NAME"]));
 
             //分项统计（按年）：保存未提交的不计
             string[] item = { "page_name", "ALogistics", "selectType", "0", "ReportDeptName", dept, "query_type", "4", "query_year", Year };
@@ -190,7 +180,7 @@ namespace ZYBLL.Tests
             string cardNo = SubmitLogistics("Submit", 1);
             Assert.Equal("0", Result("ALogisticsAdverse", "GetCardDataByCardIdTL", "cardNo", cardNo));
             Assert.Equal("ok," + cardNo, Result("ALogisticsAdverse", "Save", "CARD_NO", cardNo, "DiscussDate", Day, "DiscussHost", "主任甲", "DiscussMeasures", "加强巡查"));
-            JToken row = Rows(Post("ALogisticsAdverse", "GetCardDataByCardIdTL", "cardNo", cardNo), "list").Single();
+            JToken row = Site.Rows(Post("ALogisticsAdverse", "GetCardDataByCardIdTL", "cardNo", cardNo), "list").Single();
             Assert.Equal("主任甲", (string)row["DISCUSS_HOST"]);
             Assert.Equal("加强巡查", (string)row["DISCUSS_MEASURES"]);
             Assert.Equal("notok", Result("ALogisticsAdverse", "Save", "CARD_NO", "AL-NONE", "DiscussDate", Day));
@@ -244,7 +234,7 @@ namespace ZYBLL.Tests
                 Assert.Equal(10m, State(page[4], "REPORT_CARD_STATE", second));
                 Assert.Equal(0L, Logs(second));
 
-                Assert.Equal("张三", (string)Rows(Post(page[0], "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["PAT_NAME"]);
+                Assert.Equal("张三", (string)Site.Rows(Post(page[0], "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["PAT_NAME"]);
                 Assert.Equal("0", Result(page[0], "GetReportCardDataByCardNo", "cardNo", "NONE"));
 
                 //报卡人（权限0）查自己的卡片，按流水号、上报日期；统计明细按上报科室，不含保存未提交的
@@ -262,7 +252,7 @@ namespace ZYBLL.Tests
                 string saved = AddPatientCard(page, "SaveNotSubmit");
                 //只修改内容时状态不变；保存未提交的卡片修改后提交：状态随之改变并记流程；已提交的不能再提交
                 Assert.Equal("ok", Result(page[0], page[2], Patient("", "CARD_NO", saved, "patName", "张三丰")));
-                Assert.Equal("张三丰", (string)Rows(Post(page[0], "GetReportCardDataByCardNo", "cardNo", saved), "list").Single()["PAT_NAME"]);
+                Assert.Equal("张三丰", (string)Site.Rows(Post(page[0], "GetReportCardDataByCardNo", "cardNo", saved), "list").Single()["PAT_NAME"]);
                 Assert.Equal(10m, State(page[4], "REPORT_CARD_STATE", saved));
                 Assert.Equal("ok", Result(page[0], page[2], Patient("2", "CARD_NO", saved)));
                 Assert.Equal(2m, State(page[4], "REPORT_CARD_STATE", saved));
@@ -331,7 +321,7 @@ namespace ZYBLL.Tests
             Assert.Empty(OutSite(name, "text_begin_date", DateTime.Now.AddDays(1).ToString("yyyy-MM-dd")));
             Assert.Empty(OutSite(name, "text_end_date", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd")));
 
-            JToken row = Rows(Post("OutSiteHospitalAdverseEvent", "GetReportCardDataByCardNo", "CardNo", first), "list").Single();
+            JToken row = Site.Rows(Post("OutSiteHospitalAdverseEvent", "GetReportCardDataByCardNo", "CardNo", first), "list").Single();
             Assert.Equal("门口", (string)row["EVENT_PLACE_NAME"]);
             Assert.Equal("1", (string)row["REPORT_STATE"]);
         }

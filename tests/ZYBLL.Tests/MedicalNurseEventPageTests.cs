@@ -34,16 +34,6 @@ namespace ZYBLL.Tests
             return Site.Value(Post(para, fields), "result");
         }
 
-        private static JArray Rows(string reply, string name)
-        {
-            JArray rows = new JArray();
-            foreach (System.Xml.Linq.XElement row in System.Xml.Linq.XDocument.Parse(reply).Root.Element(name).Elements("row"))
-            {
-                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
-            }
-            return rows;
-        }
-
         /// <summary>
         /// 返回中 list 的 JSON 的卡号，按卡号排序
         /// </summary>
@@ -114,11 +104,11 @@ namespace ZYBLL.Tests
             Assert.Equal(0L, Logs(nurse));
 
             string reply = Post("GetReportCardDataByCardNo", "cardNo", nurse);
-            Assert.Equal("病人乙", (string)Rows(reply, "list_MedicalEventData").Single()["PAT_NAME"]);
-            Assert.Equal("11", (string)Rows(reply, "list_PatStateData").Single()["PAT_STATE_CHILD"]);
-            Assert.Equal("11,12", (string)Rows(reply, "list_EventCaseData").Single()["EVENT_CASE_CHILD"]);
-            Assert.Equal("张三", (string)Rows(reply, "list_EventPersonData").Single()["PERSON_NAME"]);
-            Assert.Equal("已随访", (string)Rows(reply, "listNurse").Single()["REMARK_CONTENT"]);
+            Assert.Equal("病人乙", (string)Site.Rows(reply, "list_MedicalEventData").Single()["PAT_NAME"]);
+            Assert.Equal("11", (string)Site.Rows(reply, "list_PatStateData").Single()["PAT_STATE_CHILD"]);
+            Assert.Equal("11,12", (string)Site.Rows(reply, "list_EventCaseData").Single()["EVENT_CASE_CHILD"]);
+            Assert.Equal("张三", (string)Site.Rows(reply, "list_EventPersonData").Single()["PERSON_NAME"]);
+            Assert.Equal("已随访", (string)Site.Rows(reply, "listNurse").Single()["REMARK_CONTENT"]);
             Assert.Equal("0", Site.Value(reply, "resultError"));
 
             //按阶段查询：上报日期和页面类型
@@ -149,7 +139,7 @@ namespace ZYBLL.Tests
                 string cardNo = Submit(page.Key, "Submit", "病人甲");
                 Assert.Matches("^" + page.Value[0] + DateTime.Now.ToString("yyyyMMdd") + "\\d{4,}$", cardNo);
                 string reply = Post("GetReportCardDataByCardNo", "cardNo", cardNo);
-                Assert.Equal(page.Value[1], (string)Rows(reply, "list_MedicalEventData").Single()["PAGE_TYPE"]);
+                Assert.Equal(page.Value[1], (string)Site.Rows(reply, "list_MedicalEventData").Single()["PAGE_TYPE"]);
                 Assert.Equal(page.Value[0] == "MDE" ? "1" : "0", Site.Value(reply, "resultError"));
             }
         }
@@ -163,9 +153,9 @@ namespace ZYBLL.Tests
                 "personCount", "2", "personName0", "李四", "personName1", "王五", "tableObjectlength", "0", "SuspectedDrugNum", "0" };
             Assert.Equal("ok", Result("UpdateMedicalAdverseEventData", edit));
             string reply = Post("GetReportCardDataByCardNo", "cardNo", cardNo);
-            Assert.Equal("病人乙", (string)Rows(reply, "list_MedicalEventData").Single()["PAT_NAME"]);
-            Assert.Equal(new[] { "李四", "王五" }, Rows(reply, "list_EventPersonData").Select(r => (string)r["PERSON_NAME"]));
-            Assert.Empty(Rows(reply, "list_EventCaseData"));
+            Assert.Equal("病人乙", (string)Site.Rows(reply, "list_MedicalEventData").Single()["PAT_NAME"]);
+            Assert.Equal(new[] { "李四", "王五" }, Site.Rows(reply, "list_EventPersonData").Select(r => (string)r["PERSON_NAME"]));
+            Assert.Empty(Site.Rows(reply, "list_EventCaseData"));
             Assert.Equal(2m, State(cardNo));
             Assert.Equal(1L, Logs(cardNo));
 
@@ -274,8 +264,8 @@ namespace ZYBLL.Tests
             Assert.Equal(1L, Logs(submitted));
 
             string reply = Post("SelectOccupationalExposureInInfectDataByCardNo", "card_no", submitted);
-            Assert.Equal("护士乙", (string)Rows(reply, "list").Single()["USER_NAME"]);
-            Assert.Equal("加强培训", (string)Rows(reply, "listNurse").Single()["ANALY_OPION"]);
+            Assert.Equal("护士乙", (string)Site.Rows(reply, "list").Single()["USER_NAME"]);
+            Assert.Equal("加强培训", (string)Site.Rows(reply, "listNurse").Single()["ANALY_OPION"]);
 
             //列表：填报人只看到自己的，保存未提交的不列出
             Assert.Equal(new[] { submitted }, Found("SelectOccupationalExposureInInfectData", "hidPermissionId", "1", "LoginUserSysName", user));
@@ -322,17 +312,17 @@ namespace ZYBLL.Tests
         {
             string cardNo = Submit("Nurse", "Submit", "病人甲");
             Assert.Equal("ok," + cardNo, Result("Save", "CARD_NO", cardNo, "DiscussDept", dept, "DiscussDate", "2024-05-10", "DiscussHost", "主任甲", "DiscussMeasures", "加强查对"));
-            Assert.Equal("主任甲", (string)Rows(Post("GetCardDataByCardId", "cardNo", cardNo), "list").Single()["DISCUSS_HOST"]);
+            Assert.Equal("主任甲", (string)Site.Rows(Post("GetCardDataByCardId", "cardNo", cardNo), "list").Single()["DISCUSS_HOST"]);
             Assert.Equal("notok", Result("Save", "CARD_NO", "NE-none", "DiscussDate", "2024-05-10"));
             Assert.Equal("0", Result("GetCardDataByCardId", "cardNo", "0"));
 
             Assert.Equal("ok," + cardNo, Result("SaveDealContent", "CARD_NO", cardNo, "TraceDept", "质控办", "TraceMan", "质控员", "TraceDate", "2024-05-11", "IsDeal", "1", "DealContent", "已整改"));
-            Assert.Equal("已整改", (string)Rows(Post("GetDealContent", "cardNo", cardNo), "list").Single()["DEAL_CONTENT"]);
+            Assert.Equal("已整改", (string)Site.Rows(Post("GetDealContent", "cardNo", cardNo), "list").Single()["DEAL_CONTENT"]);
 
             //连续质量改进：再次保存时替换原有的
             Assert.Equal("ok," + cardNo, Result("SaveMedicalTrack", "CARD_NO", cardNo, "SuspectedDrugNum", "2", "AnalyDate0", "2024-05-12", "AnalyOpion0", "意见一", "AnalyOpion1", "意见二"));
             Assert.Equal("ok," + cardNo, Result("SaveMedicalTrack", "CARD_NO", cardNo, "SuspectedDrugNum", "1", "AnalyOpion0", "意见三"));
-            Assert.Equal("意见三", (string)Rows(Post("SearchMedicalTrack", "cardNo", cardNo), "listNurse").Single()["ANALY_OPION"]);
+            Assert.Equal("意见三", (string)Site.Rows(Post("SearchMedicalTrack", "cardNo", cardNo), "listNurse").Single()["ANALY_OPION"]);
         }
 
         [Fact]
@@ -363,7 +353,7 @@ namespace ZYBLL.Tests
             Site.Sql("INSERT INTO HIS.PAT_IN_HOSPITAL (PAT_IN_HOS_ID, DEPT_ID, DEPT_NAME, OUT_HOS_DATE) VALUES ('A" + ward + "', '" + ward + "', '一病区', NULL),"
                 + " ('B" + ward + "', '" + ward + "', '一病区', NULL), ('C" + ward + "', '" + ward + "', '一病区', now())");
             string reply = Post("GetNumberPatients", "deptCode", ward);
-            Assert.Equal("2", (string)Rows(reply, "list").Single()["PAT_NUM"]);
+            Assert.Equal("2", (string)Site.Rows(reply, "list").Single()["PAT_NUM"]);
             Assert.Equal("0", Result("GetNumberPatients", "deptCode", "W-none"));
         }
     }

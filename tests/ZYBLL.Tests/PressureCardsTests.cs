@@ -45,16 +45,6 @@ namespace ZYBLL.Tests
             return result.Substring(3);
         }
 
-        private static JArray Rows(string reply, string name)
-        {
-            JArray rows = new JArray();
-            foreach (XElement row in XDocument.Parse(reply).Root.Element(name).Elements("row"))
-            {
-                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
-            }
-            return rows;
-        }
-
         /// <summary>
         /// 返回中 list 的 JSON 的卡号，按卡号排序
         /// </summary>
@@ -110,7 +100,7 @@ namespace ZYBLL.Tests
 
         private string[] Sites(string reply)
         {
-            return Rows(reply, "ChildSite").Select(r => (string)r["PRESSURE_SKIN_SITE"]).ToArray();
+            return Site.Rows(reply, "ChildSite").Select(r => (string)r["PRESSURE_SKIN_SITE"]).ToArray();
         }
 
         [Fact]
@@ -125,9 +115,9 @@ namespace ZYBLL.Tests
             Assert.Equal(0L, Sql("SELECT count(*) FROM PRESSURE_SKIN_INJURY_CHILD WHERE CARD_NO_CHILD = '" + second + "'"));
 
             string reply = Post(Skin, "GetPressureSkinInjuryDataByCardNo", "CARD_NO", first);
-            Assert.Equal("王" + tag, (string)Rows(reply, "list").Single()["PAT_NAME"]);
+            Assert.Equal("王" + tag, (string)Site.Rows(reply, "list").Single()["PAT_NAME"]);
             Assert.Equal(new[] { "骶尾部", "足跟" }, Sites(reply));
-            Assert.Equal("每2小时翻身", (string)Rows(reply, "listNurse").Single()["REMARK_CONTENT"]);
+            Assert.Equal("每2小时翻身", (string)Site.Rows(reply, "listNurse").Single()["REMARK_CONTENT"]);
             Assert.Equal("枕部", Sql("SELECT PRESSURE_SKIN_SITE FROM OUT_PRESSURE_SKIN_INJURY_CHILD WHERE CARD_NO_CHILD = '" + first + "'"));
 
             string[] window = { "hidLoginPermissionId", "10", "text_begin_date", Day, "text_end_date", Day };
@@ -139,9 +129,9 @@ namespace ZYBLL.Tests
             Assert.Equal("ok," + first, Result(Skin, "UpdatePressureSkinInjuryData", With(SkinCard("4", "王改" + tag), "CARD_NO", first, "AditorOption", "符合",
                 "tableObjectlength", "0", "tableObjectlengthSite", "1", "UlcerSites0", "髋部")));
             reply = Post(Skin, "GetPressureSkinInjuryDataByCardNo", "CARD_NO", first);
-            Assert.Equal("王改" + tag, (string)Rows(reply, "list").Single()["PAT_NAME"]);
+            Assert.Equal("王改" + tag, (string)Site.Rows(reply, "list").Single()["PAT_NAME"]);
             Assert.Equal(new[] { "髋部" }, Sites(reply));
-            Assert.Empty(Rows(reply, "listNurse"));
+            Assert.Empty(Site.Rows(reply, "listNurse"));
             Assert.Equal(1L, Sql("SELECT count(*) FROM OUT_PRESSURE_SKIN_INJURY_CHILD WHERE CARD_NO_CHILD = '" + first + "'"));
             Assert.Equal(new[] { first }, Found(Skin, "SearchEventData", With(window, "Shenhe", "符合")));
 
@@ -202,7 +192,7 @@ namespace ZYBLL.Tests
             //转科：登记表归到转入科室
             Assert.Equal("ok," + cardNo, Result(Skin, "SavetransferDepartment", "cardNo", cardNo, "transferDepartment", "外科" + tag,
                 "departmentRemark", "转外科手术", "transferDepartmentTime", Day + " 16:00:00"));
-            JObject transfer = (JObject)Rows(Post(Skin, "GetTransferDepartmentByCardNo", "cardNo", cardNo), "list").Single();
+            JObject transfer = (JObject)Site.Rows(Post(Skin, "GetTransferDepartmentByCardNo", "cardNo", cardNo), "list").Single();
             Assert.Equal("科" + tag, (string)transfer["TRANSFER_DEPARTMENT"]);
             Assert.Equal("外科" + tag, (string)transfer["REPORT_DEPT_NAME"]);
             Assert.Equal("转外科手术", (string)transfer["DEPARTMENT_REMARK"]);
@@ -211,16 +201,16 @@ namespace ZYBLL.Tests
             Assert.Equal("notok", Result(Skin, "SavetransferDepartment", "cardNo", "NONE" + tag, "transferDepartment", "外科"));
 
             string cardId = Sql("SELECT CARD_ID FROM PRESSURE_SKIN_INJURY WHERE CARD_NO = '" + cardNo + "'").ToString();
-            Assert.Equal("王" + tag, (string)Rows(Post(Skin, "GetPatMessageByRptId", "reportCardId", cardId), "list").Single()["PAT_NAME"]);
+            Assert.Equal("王" + tag, (string)Site.Rows(Post(Skin, "GetPatMessageByRptId", "reportCardId", cardId), "list").Single()["PAT_NAME"]);
         }
 
         [Fact]
         public void SkinInjuryLookupsComeFromTheDictionariesAndPreviewIsCached()
         {
-            Assert.Contains("定时翻身", Rows(Post(Skin, "GetNursingManagement"), "list").Select(r => (string)r["NURSING_NAME"]));
-            Assert.Contains("长期卧床", Rows(Post(Skin, "GetPatientState"), "list").Select(r => (string)r["NURSING_NAME"]));
-            Assert.DoesNotContain("定时翻身", Rows(Post(Skin, "GetPatientState"), "list").Select(r => (string)r["NURSING_NAME"]));
-            Assert.Contains(Rows(Post(Skin, "GetCatheterScore"), "list"), r => (string)r["SCORE_CONTENT"] == "躁动" && (string)r["SCORE"] == "2");
+            Assert.Contains("定时翻身", Site.Rows(Post(Skin, "GetNursingManagement"), "list").Select(r => (string)r["NURSING_NAME"]));
+            Assert.Contains("长期卧床", Site.Rows(Post(Skin, "GetPatientState"), "list").Select(r => (string)r["NURSING_NAME"]));
+            Assert.DoesNotContain("定时翻身", Site.Rows(Post(Skin, "GetPatientState"), "list").Select(r => (string)r["NURSING_NAME"]));
+            Assert.Contains(Site.Rows(Post(Skin, "GetCatheterScore"), "list"), r => (string)r["SCORE_CONTENT"] == "躁动" && (string)r["SCORE"] == "2");
             Assert.Matches("^ok,[0-9]{14}$", Result(Skin, "ReviewPage", SkinCard("4", "王" + tag)));
             Assert.Matches("^ok,[0-9]{14}$", Result("HighRiskPressureUlcers", "ReviewPage", "patName", "钱" + tag));
         }
@@ -232,15 +222,15 @@ namespace ZYBLL.Tests
             string cardNo = Added(Child, "AddPressureSkinInjuryChild", "PlssureUlcersSite", "肘部", "Stages", "1期", "Sizes", "2x2");
             Assert.StartsWith("PressureSkin" + DateTime.Now.ToString("yyyyMMdd"), cardNo);
             Assert.Equal("ok,", Result(Child, "UpdatePressureSkinInjuryChildData", "cardNo", cardNo, "PlssureUlcersSite", "肘部", "Stages", "2期", "Sizes", "3x3"));
-            JObject site = (JObject)Rows(Post(Child, "GetPressureSkinInjuryChildDataByCardNo", "cardNO", cardNo, "PlssureUlcersSite", "肘部"), "list").Single();
+            JObject site = (JObject)Site.Rows(Post(Child, "GetPressureSkinInjuryChildDataByCardNo", "cardNO", cardNo, "PlssureUlcersSite", "肘部"), "list").Single();
             Assert.Equal("2期", (string)site["STAGES"]);
             Assert.Equal("3x3", (string)site["SIZES"]);
             Assert.Equal("notok", Result(Child, "UpdatePressureSkinInjuryChildData", "cardNo", cardNo, "PlssureUlcersSite", "足跟"));
 
             //登记表的部位：不给部位时取全部
             string card = Added(Skin, "AddPressureSkinInjuryDate", SkinCard("4", "王" + tag));
-            Assert.Equal(2, Rows(Post(Child, "GetPressureSkinInjuryChildDataByCardNo", "cardNO", card), "list").Count);
-            Assert.Equal("2期", (string)Rows(Post(Child, "GetPressureSkinInjuryChildDataByCardNo", "cardNO", card, "PlssureUlcersSite", "骶尾部"), "list").Single()["STAGES"]);
+            Assert.Equal(2, Site.Rows(Post(Child, "GetPressureSkinInjuryChildDataByCardNo", "cardNO", card), "list").Count);
+            Assert.Equal("2期", (string)Site.Rows(Post(Child, "GetPressureSkinInjuryChildDataByCardNo", "cardNO", card, "PlssureUlcersSite", "骶尾部"), "list").Single()["STAGES"]);
         }
 
         #endregion
@@ -263,7 +253,7 @@ namespace ZYBLL.Tests
 
             string reply = Post(Page, "GetDataByCardNo", "cardNo", first);
             Assert.Equal("1", Site.Value(reply, "result"));
-            Assert.Equal("14", (string)Rows(reply, "list").Single()["PRESSURE_SCORE"]);
+            Assert.Equal("14", (string)Site.Rows(reply, "list").Single()["PRESSURE_SCORE"]);
 
             Assert.Equal("ok", Result(Page, "UpdateData", With(card, "cardNo", first, "PressureScore", "16")));
             Assert.Equal("16", Sql("SELECT PRESSURE_SCORE FROM PRESSURE_INJURY WHERE CARD_NO = '" + first + "'"));
@@ -289,7 +279,7 @@ namespace ZYBLL.Tests
             string second = Added(Ulcers, "AddHighRiskPressureUlcers", With(card, "CardState", "SaveNotSubmit", "patDeptId", "1001", "Declarant", "护士乙"));
             Assert.StartsWith("高风险压疮登记卡" + DateTime.Now.ToString("yyyyMMdd"), first);
             Assert.Equal(10m, Sql("SELECT REPORT_CARD_STATE FROM HIGH_RISK_PRESSURE_ULCERS WHERE CARD_NO = '" + second + "'"));
-            Assert.Equal("11", (string)Rows(Post(Ulcers, "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["BRADEN_SOCE"]);
+            Assert.Equal("11", (string)Site.Rows(Post(Ulcers, "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["BRADEN_SOCE"]);
 
             string[] window = { "Permission", "10", "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Ulcers, "SearchEventData", window));
@@ -310,7 +300,7 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Result(Ulcers, "CancelEventData", "str_cardNo", second));
             Assert.Equal(new[] { first }, Found(Ulcers, "SearchEventData", window));
 
-            Assert.Equal("2", (string)Rows(Post(Ulcers, "SearchDeptClassId", "deptId", "1003"), "list").Single()["DEPT_CLASS_ID"]);
+            Assert.Equal("2", (string)Site.Rows(Post(Ulcers, "SearchDeptClassId", "deptId", "1003"), "list").Single()["DEPT_CLASS_ID"]);
         }
 
         [Fact]
@@ -323,7 +313,7 @@ namespace ZYBLL.Tests
             Assert.StartsWith("医疗器械相关性压力性损伤" + DateTime.Now.ToString("yyyyMMdd"), first);
 
             Assert.Equal("ok," + first, Result(Ulcers, "ModifyMedicalDeviceInjury", With(card, "CARD_NO", first, "PressureOpnion", "符合压力性损伤")));
-            Assert.Equal("符合压力性损伤", (string)Rows(Post(Ulcers, "GetReportCardDataByCardNoMDI", "cardNo", first), "list").Single()["PRESSURE_OPNION"]);
+            Assert.Equal("符合压力性损伤", (string)Site.Rows(Post(Ulcers, "GetReportCardDataByCardNoMDI", "cardNo", first), "list").Single()["PRESSURE_OPNION"]);
 
             string[] window = { "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Ulcers, "SearchEventDataMDI", window));
@@ -351,7 +341,7 @@ namespace ZYBLL.Tests
             string second = Added(Page, "AddHighRiskPressureSores", With(SoreCard("郑" + tag, "B" + tag), "hidLoginUserDeptId", "1001"));
             Assert.StartsWith("高危压力性损伤记录" + DateTime.Now.ToString("yyyyMMdd"), first);
             Assert.Equal(43m, Sql("SELECT REPORT_CARD_STATE FROM HIGH_RISK_PRESSURE_SORES WHERE CARD_NO = '" + first + "'"));
-            Assert.Equal("10", (string)Rows(Post(Page, "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["BRADON_SORE"]);
+            Assert.Equal("10", (string)Site.Rows(Post(Page, "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["BRADON_SORE"]);
 
             string[] window = { "Permission", "2", "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Page, "SearchEventData", window));
@@ -389,7 +379,7 @@ namespace ZYBLL.Tests
                 "inPatId", "", "PressureSource", "养老院", "HappenTime", day.AddDays(-5).ToString("yyyy-MM-dd"), "PressurePlace1", "足跟", "PressureClass1", "3期", "BradonSore", "12"));
             Assert.StartsWith("OutHosPressureReport" + DateTime.Now.ToString("yyyyMMdd"), first);
             Assert.Equal(10m, Sql("SELECT REPORT_CARD_STATE FROM OUT_HOS_PRESSURE_REPORT WHERE CARD_NO = '" + second + "'"));
-            Assert.Equal("家中", (string)Rows(Post(Page, "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["PRESSURE_SOURCE"]);
+            Assert.Equal("家中", (string)Site.Rows(Post(Page, "GetReportCardDataByCardNo", "cardNo", first), "list").Single()["PRESSURE_SOURCE"]);
 
             string[] window = { "Permission", "2", "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Page, "SearchEventData", window));
@@ -416,7 +406,7 @@ namespace ZYBLL.Tests
             Site.Sql("INSERT INTO HIS.PAT_IN_HOSPITAL (PAT_IN_HOS_ID, PAT_IN_HOS_CODE, DEPT_ID, DEPT_NAME, IN_HOS_DATE) VALUES ('" + tag + "', '" + tag + "', 'D" + tag + "', '病区" + tag + "', now())");
             string reply = Post(Page, "GetAllInHospitalDeptMentForNurse");
             Assert.Equal("1", Site.Value(reply, "result"));
-            Assert.Contains("病区" + tag, Rows(reply, "list").Select(r => (string)r["DEPT_NAME"]));
+            Assert.Contains("病区" + tag, Site.Rows(reply, "list").Select(r => (string)r["DEPT_NAME"]));
         }
 
         #endregion
@@ -432,13 +422,13 @@ namespace ZYBLL.Tests
             string cardNo = Added(Page, "SaveData", card);
             Assert.StartsWith("灼烫事件报告" + DateTime.Now.ToString("yyyyMMdd"), cardNo);
             string reply = Post(Page, "GetBornScaldDataByCardNo", "CARD_NO", cardNo);
-            Assert.Equal("热水袋", (string)Rows(reply, "list").Single()["HEAT_SOURCE"]);
-            Assert.Equal(new[] { "左足", "右足" }, Rows(reply, "list_child").Select(r => (string)r["INJURY_PART"]));
+            Assert.Equal("热水袋", (string)Site.Rows(reply, "list").Single()["HEAT_SOURCE"]);
+            Assert.Equal(new[] { "左足", "右足" }, Site.Rows(reply, "list_child").Select(r => (string)r["INJURY_PART"]));
 
             Assert.Equal("ok," + cardNo, Result(Page, "UpdateData", With(card, "CARD_NO", cardNo, "cardNo", cardNo, "HeatSource", "开水", "SuspectedDrugNum", "1", "InjuryPart0", "左手")));
             reply = Post(Page, "GetBornScaldDataByCardNo", "CARD_NO", cardNo);
-            Assert.Equal("开水", (string)Rows(reply, "list").Single()["HEAT_SOURCE"]);
-            Assert.Equal("左手", (string)Rows(reply, "list_child").Single()["INJURY_PART"]);
+            Assert.Equal("开水", (string)Site.Rows(reply, "list").Single()["HEAT_SOURCE"]);
+            Assert.Equal("左手", (string)Site.Rows(reply, "list_child").Single()["INJURY_PART"]);
             Assert.Equal("0", Result(Page, "GetBornScaldDataByCardNo", "CARD_NO", "NONE" + tag));
             //没有部位数：不回应，也不保存
             Assert.Equal("", Post(Page, "SaveData", "HighDangerPerson", "无部位" + tag));
@@ -447,7 +437,7 @@ namespace ZYBLL.Tests
             string catheter = Added(Page, "SaveDataCatheter", "Catheter", "胃管", "PutSlipeDate", Day, "ScoreTool", "导管评分表", "Score", "8");
             Assert.StartsWith("置管滑脱事件报告" + DateTime.Now.ToString("yyyyMMdd"), catheter);
             Assert.Equal("ok," + catheter, Result(Page, "UpdateCatheter", "CARD_NO", catheter, "Catheter", "导尿管", "PutSlipeDate", Day, "Score", "9"));
-            JObject row = (JObject)Rows(Post(Page, "GetCatheterDataByCardNo", "CARD_NO", catheter), "list").Single();
+            JObject row = (JObject)Site.Rows(Post(Page, "GetCatheterDataByCardNo", "CARD_NO", catheter), "list").Single();
             Assert.Equal("导尿管", (string)row["CATHETER"]);
             Assert.Equal("9", (string)row["SCORE"]);
             Assert.Equal("0", Result(Page, "GetCatheterDataByCardNo", "CARD_NO", "NONE" + tag));

@@ -326,7 +326,7 @@ namespace ZYBLL.Tests
 
             Assert.Equal("ok", Site.Value(Post("AddProcessDataOpnion", "CardNo", cardNo, "txtDeptCollaborationOpnion", "同意护理部意见",
                 "hidDeptName", "内科", "hidDeptId", "1003", "hidLoginUserName", "主任甲", "UserSysId", "1"), "result"));
-            JArray collaboration = Rows(Post("SelectDeptCollaboration", "cardNo", cardNo), "DeptCollaborationm");
+            JArray collaboration = Site.Rows(Post("SelectDeptCollaboration", "cardNo", cardNo), "DeptCollaborationm");
             Assert.Equal(new[] { "0", "58" }, collaboration.Select(r => (string)r["IS_COLLABORATION"] == "0" ? "0" : (string)r["CARD_TYPE"]).ToArray());
             Assert.Equal("同意护理部意见", (string)collaboration[1]["TXT_DEPTCOLLABORATION_OPNION"]);
             Assert.Equal("1002", (string)collaboration[1]["HEAD_PROCESSE_DEPTMENT_ID"]);
@@ -334,14 +334,14 @@ namespace ZYBLL.Tests
             Assert.Equal("notok", Site.Value(Post("AddProcessDataOpnion", "CardNo", AddCard("ME", 22), "txtDeptCollaborationOpnion", "x"), "result"));
 
             //最后一条处理记录是分配，不是协作意见
-            JArray last = Rows(Post("FindLastData", "cardNo", cardNo), "LastData");
+            JArray last = Site.Rows(Post("FindLastData", "cardNo", cardNo), "LastData");
             Assert.Equal("相关部门处理", (string)last.Single()["FIRST_TRIAL_RESULT"]);
 
             //改为通过并完成：卡片状态随之改变，相关部门清空
             Assert.Equal("ok", Site.Value(Post("UpdateProcessData", "CardState", "2", "CARD_NO", cardNo, "fristExaminResult", "通过并完成",
                 "FirstExaminOption", "直接完成", "div_DutyDeptment", "内科;1003"), "result"));
             Assert.Equal(3m, State(cardNo));
-            last = Rows(Post("FindLastData", "cardNo", cardNo), "LastData");
+            last = Site.Rows(Post("FindLastData", "cardNo", cardNo), "LastData");
             Assert.Equal("通过并完成", (string)last.Single()["FIRST_TRIAL_RESULT"]);
             Assert.Equal("3", (string)last.Single()["NEXT_STEP_STATE"]);
             Assert.Equal("", (string)last.Single()["HEAD_PROCESSE_DEPTMENT_ID"]);
@@ -351,16 +351,6 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Site.Value(Post("UpdateDutyDeptMentByCardNo", "actionCustomerCardNo", cardNo, "dept_name_array", "护理部", "dept_id_array", "1002"), "result"));
             Assert.Equal("1002", Sql("SELECT DUTY_DEPTMENT_ID FROM DATA_PROCESSING_LOG WHERE CARD_NO = '" + cardNo + "' AND FIRST_TRIAL_RESULT = '通过并完成'"));
             Assert.Equal("notok", Site.Value(Post("UpdateDutyDeptMentByCardNo", "actionCustomerCardNo", "ME-NONE", "dept_name_array", "护理部", "dept_id_array", "1002"), "result"));
-        }
-
-        private static JArray Rows(string reply, string name)
-        {
-            JArray rows = new JArray();
-            foreach (System.Xml.Linq.XElement row in System.Xml.Linq.XDocument.Parse(reply).Root.Element(name).Elements("row"))
-            {
-                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
-            }
-            return rows;
         }
 
         #endregion
@@ -453,7 +443,7 @@ namespace ZYBLL.Tests
             string[] classic = CardNos(Post("GetClassicCasesList", "TrackEvent", "1", "dept_name", dept, "card_type", "ME", "text_begin_date", Begin, "text_end_date", End), "CARD_NO");
             Assert.Equal(new[] { cardNo }, classic);
             Assert.Equal(new[] { cardNo }, CardNos(Post("GetClassicCasesList", "TrackEvent", "0", "dept_name", dept), "CARD_NO"));
-            Assert.Equal("提交不良事件处理单，请相关职能科室初审", (string)Rows(Post("GetClassicCasesDiscussTheRecordList", "cardNo", cardNo, "cardType", "ME"), "list")[0]["PROCESSE_OPINION"]);
+            Assert.Equal("提交不良事件处理单，请相关职能科室初审", (string)Site.Rows(Post("GetClassicCasesDiscussTheRecordList", "cardNo", cardNo, "cardType", "ME"), "list")[0]["PROCESSE_OPINION"]);
 
             Assert.Equal("ok,", Site.Value(Post("CancelClassic", "id", cardNo, "cardType", "ME"), "result"));
             Assert.Empty(CardNos(Post("GetClassicCasesList", "TrackEvent", "1", "dept_name", dept), "CARD_NO"));
@@ -474,10 +464,10 @@ namespace ZYBLL.Tests
             Assert.StartsWith("ok,MS", result);
             string messageNo = result.Substring(3);
 
-            Assert.Equal(new[] { "1001", "1003" }, Rows(Post("selectMessageRecord", "messageNo", messageNo), "list")
+            Assert.Equal(new[] { "1001", "1003" }, Site.Rows(Post("selectMessageRecord", "messageNo", messageNo), "list")
                 .Where(r => (string)r["MESSAGE_CONTENT"] == content).Select(r => (string)r["RECEIVE_DEPT_ID"]).ToArray());
             //管理员在信息科
-            Assert.Contains(content, Rows(Post("GetMyPendingMessage", "UserCode", "admin"), "list").Select(r => (string)r["MESSAGE_CONTENT"]));
+            Assert.Contains(content, Site.Rows(Post("GetMyPendingMessage", "UserCode", "admin"), "list").Select(r => (string)r["MESSAGE_CONTENT"]));
             Assert.Equal(2, JArray.Parse(Site.Value(Post("SearchMessageList", "text_begin_date", Begin, "text_end_date", End, "DeptName", "'" + dept + "'"), "list")).Count);
 
             Assert.Equal("ok", Site.Value(Post("CancelMessageData", "str_cardNo", messageNo), "result"));

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Security;
 using System.Text;
 using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
 using Npgsql;
 
 namespace ZYBLL.Tests
@@ -58,6 +60,19 @@ namespace ZYBLL.Tests
         {
             XElement node = XDocument.Parse(reply).Root.Element(name);
             return node == null ? null : node.Value;
+        }
+
+        /// <summary>
+        /// 返回中某个表（AddCollectParam）的各行
+        /// </summary>
+        public static JArray Rows(string reply, string name)
+        {
+            JArray rows = new JArray();
+            foreach (XElement row in XDocument.Parse(reply).Root.Element(name).Elements("row"))
+            {
+                rows.Add(new JObject(row.Elements().Select(e => new JProperty(e.Name.LocalName, e.Value))));
+            }
+            return rows;
         }
 
         public static string Get(string path)
