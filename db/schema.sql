@@ -9,6 +9,11 @@ $$ SELECT to_timestamp($1, $2)::timestamp $$ LANGUAGE sql IMMUTABLE;
 
 CREATE OR REPLACE FUNCTION nvl(anyelement, anyelement) RETURNS anyelement AS
 $$ SELECT coalesce($1, $2) $$ LANGUAGE sql IMMUTABLE;
+-- 字符与数字、字符与字符（年龄条件中的 nvl(a.pat_age, 10000)）：Oracle 中空串即 NULL
+CREATE OR REPLACE FUNCTION nvl(text, integer) RETURNS text AS
+$$ SELECT coalesce(nullif($1, ''), $2::text) $$ LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION nvl(text, text) RETURNS text AS
+$$ SELECT coalesce(nullif($1, ''), $2) $$ LANGUAGE sql IMMUTABLE;
 
 CREATE OR REPLACE FUNCTION instr(text, text) RETURNS integer AS
 $$ SELECT strpos($1, $2) $$ LANGUAGE sql IMMUTABLE;
@@ -38,6 +43,11 @@ $$ SELECT NULLIF($1, '')::numeric <= $2 $$ LANGUAGE sql IMMUTABLE;
 CREATE OPERATOR = (LEFTARG = text, RIGHTARG = integer, FUNCTION = text_eq_integer);
 CREATE OPERATOR >= (LEFTARG = text, RIGHTARG = integer, FUNCTION = text_ge_integer);
 CREATE OPERATOR <= (LEFTARG = text, RIGHTARG = integer, FUNCTION = text_le_integer);
+
+-- Oracle 的 || 把 NULL 当空串（年龄条件中 substr(...) || substr(...)，其中一个为 NULL）
+CREATE OR REPLACE FUNCTION oracle_concat(varchar, varchar) RETURNS varchar AS
+$$ SELECT nullif(coalesce($1::text, '') || coalesce($2::text, ''), '') $$ LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR || (LEFTARG = varchar, RIGHTARG = varchar, FUNCTION = oracle_concat);
 
 -- 错误日志
 CREATE TABLE ERROR_LOG (

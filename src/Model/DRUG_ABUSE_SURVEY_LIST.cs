@@ -70,6 +70,7 @@ namespace Model
         //报告人
         public string REPORTER { get; set; }
         public string REPORT_UNIT { get; set; }
+        public string REPORT_DEPT_CODE { get; set; }
 
         //“其他”选项的文字
         public string TEXT { get; set; }

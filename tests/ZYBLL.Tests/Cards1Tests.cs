@@ -109,20 +109,6 @@ namespace ZYBLL.Tests
             Assert.Equal("总务科", print.Tables["MEDICAL_ADVERSE_EVENT_PERSON"].Rows[0]["PERSON_DEPT_NAME"]);
         }
 
-        [Fact]
-        public void LogisticsDiscussionIsSavedOnTheCard()
-        {
-            string cardNo = AddAdmin(NewAdmin(22, "张三"));
-            ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(data);
-            Assert.Empty(CardNos(bll.GetCardDataByCardIdTL(cardNo), "CARD_NO"));
-            Transfer transfer = new Transfer();
-            Assert.True(new ALogisticsAdverseBLL(transfer, data).AddData(new ADMIN_ADVERSE_EVENT { CARD_NO = cardNo, DISCUSS_DATE = DateTime.Today, DISCUSS_HOST = "主任甲", DISCUSS_MEASURES = "加强巡查" }));
-            Assert.True(transfer.ExecuteAll());
-            DataRow row = bll.GetCardDataByCardIdTL(cardNo).Tables[0].Rows[0];
-            Assert.Equal("主任甲", row["DISCUSS_HOST"]);
-            Assert.Equal(DateTime.Today, row["DISCUSS_DATE"]);
-            Assert.Equal("张三", bll.PrintTL(cardNo).Tables[0].Rows[0]["PAT_NAME"]);
-        }
 
         #endregion
 
@@ -192,19 +178,6 @@ namespace ZYBLL.Tests
             Assert.False((bool)Call(bll, "UpdateCardState", "DE-NONE", null, 6m, "", ""));
         }
 
-        [Fact]
-        public void DrugFormListsReactionNamesAndHisDrugs()
-        {
-            object bll = Bll(DrugBll, data);
-            Assert.Equal(new[] { "皮疹" }, CardNos((DataSet)Call(bll, "GetDrugBadActionName", "pz"), "ACTION_NAME"));
-            Assert.Contains("过敏性休克", CardNos((DataSet)Call(bll, "GetDrugBadActionName", "休克", "1"), "ACTION_NAME"));
-            Assert.True(((DataSet)Call(bll, "GetDrugBadActionName", "", "0")).Tables[0].Rows.Count >= 6);
-            string code = "Y" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            Site.Sql("INSERT INTO HIS.DRUG_DICT (DRUG_CODE, DRUG_NAME, DRUG_SPEC, INPUT_CODE) VALUES ('" + code + "', '阿司匹林肠溶片" + code + "', '100mg', '" + code + "')");
-            DataSet drugs = (DataSet)Call(bll, "GetDrugName", code, "1");
-            Assert.Equal("阿司匹林肠溶片" + code, drugs.Tables[0].Rows.Cast<DataRow>().Single()[4]);
-            Assert.Single(CardNos((DataSet)Call(bll, "GetMzDrugName", code.ToLower(), "1003"), "DRUG_CODE"));
-        }
 
         #endregion
 
@@ -228,22 +201,6 @@ namespace ZYBLL.Tests
             return model.CARD_ID;
         }
 
-        [Fact]
-        public void DeviceCardsAreSavedAndLoggedWhenSubmitted()
-        {
-            string first = AddDevice(NewDevice(22, "张三"));
-            string second = AddDevice(NewDevice(10, "李四"));
-            Assert.StartsWith("SM" + Today, first);
-            Assert.Equal("提交不良事件处理单，请相关职能科室初审", Opinion(first));
-            Assert.Null(Opinion(second));
-            //流程页读取的上报科室、上报人、住院号
-            DataRow row = new SusMedInsBadEvtBLL(data).GetCardDataByCardId(first).Tables[0].Rows[0];
-            Assert.Equal("输液泵", row["PRODUCT_NAME"]);
-            Assert.Equal(dept, row["REPORT_DAPT_NAME"]);
-            Assert.Equal("1003", row["REPORT_DAPT_ID"]);
-            Assert.Equal("Z001", row["PAT_IN_HOS_ID"]);
-            Assert.Equal(first, row["CARD_NO"]);
-        }
 
         #endregion
 

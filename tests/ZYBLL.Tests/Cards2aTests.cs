@@ -57,14 +57,6 @@ namespace ZYBLL.Tests
             return model.CARD_NO;
         }
 
-        /// <summary>
-        /// 页面 SearchEventData 中报卡医生（权限0）的条件
-        /// </summary>
-        private string TransfusionOfReporter()
-        {
-            return " AND a.CLINICAL_REPORT_USER_SYS_ID IN('" + user + "') ";
-        }
-
         [Fact]
         public void TransfusionStateChangesOnlyFromTheGivenOldState()
         {
@@ -77,20 +69,6 @@ namespace ZYBLL.Tests
             Assert.False(bll.UpdateCardState("TF-NONE", null, 6, "", ""));
         }
 
-        [Fact]
-        public void CancelledTransfusionCardsLeaveTheSearch()
-        {
-            string first = AddTransfusion(NewTransfusion(2, "张三"));
-            string second = AddTransfusion(NewTransfusion(2, "李四"));
-            AdverseTransfusionReacteBLL bll = new AdverseTransfusionReacteBLL(data);
-            Assert.True(bll.CancelAdverseTransfusionReacteData(first));
-            Assert.Equal(new[] { second }, CardNos(bll.SearchAdverseTransfusionReacteData(TransfusionOfReporter(), ""), "CARD_NO"));
-            //处理页面批量作废：'卡号',
-            Assert.True(new ProcessPageBLL(data).DeleteTFData("'" + second + "',"));
-            Assert.Empty(CardNos(bll.SearchAdverseTransfusionReacteData(TransfusionOfReporter(), ""), "CARD_NO"));
-            Assert.Equal(1m, bll.GetAdverseTransfusionReacteDataByCardNo(second).Tables[0].Rows[0]["CANCEL_DATA"]);
-            Assert.False(bll.CancelAdverseTransfusionReacteData("TF-NONE"));
-        }
 
         #endregion
 

@@ -112,7 +112,9 @@ namespace ZYBLL.Tests
             card = Post("DrugBadAction", "GetCardDataByCardId", "cardId", first);
             Assert.Equal("张三丰", (string)Site.Rows(card, "list").Single()["PAT_NAME"]);
             Assert.Equal(new[] { "头孢曲松", "维生素C" }, Site.Rows(card, "list_child").Select(r => (string)r["GENERIC_NAME"]));
-            Assert.Equal("1", Result("DrugBadAction", "SelectData", "cardNo", first));
+            string versions = Post("DrugBadAction", "SelectData", "cardNo", first);
+            Assert.Equal("1", Site.Value(versions, "result"));
+            Assert.Equal(new[] { "张三丰", "张三" }, JArray.Parse(Site.Value(versions, "list")).Select(r => (string)r["PAT_NAME"]));
             Assert.Equal(2L, Sql("SELECT count(*) FROM DRUG_BAD_ACTION_HISTORY WHERE CARD_ID = '" + first + "'"));
             //没有卡号不能修改
             Assert.Equal("notok", Result("DrugBadAction", "ModifyData", OldCard("王五", patCode, "45", "头孢曲松", "2")));

@@ -161,25 +161,25 @@ namespace ZYBLL.Tests
             Assert.Empty(Site.Rows(Post("DrugAbuseSurveyNew", "GetDataByCardNo", "cardNo", first), "list"));
         }
 
-        private string AddAbuseList(string name)
+        private string AddAbuseList(string name, string deptCode)
         {
             return CardNo(Result("DrugAbuseSurveyList", "AddData", "FormNum", "手填号", "FillFormDate", day.ToString("yyyy-MM-dd"), "patName", name, "patSex", "男",
-                "Brithday", "1990-01-01", "AbuseDuge1", "海洛因", "FristAbuseAge1", "20", "Reporter", "医师甲"));
+                "Brithday", "1990-01-01", "AbuseDuge1", "海洛因", "FristAbuseAge1", "20", "Reporter", "医师甲", "hidDeptCode", deptCode));
         }
 
         [Fact]
         public void DrugAbuseListCardsAreNumberedSearchedEditedAndVoided()
         {
-            string first = AddAbuseList("钱七");
-            string second = AddAbuseList("孙八");
+            string first = AddAbuseList("钱七", "1003");
+            string second = AddAbuseList("孙八", "1002");
             //填写的编号不作卡号
             Assert.Matches(Today + "\\d{4}$", first);
             Assert.Equal("海洛因", (string)Site.Rows(Post("DrugAbuseSurveyList", "GetDataByCardNo", "cardNo", first), "list").Single()["MAIN_ABUSE_DRUG_ONE"]);
 
-            //管理者（9、10）按填表日期查询；其他用户只查本科室的，登记表不记科室
+            //管理者（9、10）按填表日期查询；其他用户只查本科室（填表时的 hidDeptCode）的
             string date = day.ToString("yyyy-MM-dd");
             Assert.Equal(Sorted(first, second), Found("DrugAbuseSurveyList", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "10"));
-            Assert.Empty(Found("DrugAbuseSurveyList", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "2", "hidDeptCode", "1003"));
+            Assert.Equal(new[] { first }, Found("DrugAbuseSurveyList", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "2", "hidDeptCode", "1003"));
 
             Assert.Equal("ok", Result("DrugAbuseSurveyList", "UpdateData", "cardNo", first, "FillFormDate", date, "patName", "钱七改"));
             Assert.Equal("notok", Result("DrugAbuseSurveyList", "UpdateData", "cardNo", "NONE", "patName", "钱七改"));

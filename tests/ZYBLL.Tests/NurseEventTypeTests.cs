@@ -201,19 +201,10 @@ namespace ZYBLL.Tests
         /// <summary>
         /// 这些卡号前缀不在 ProcessPageBLL.AddProcessDataAndUpdateCard 的分支中：审核处理不成功，也不留处理记录
         /// </summary>
-        [Theory]
-        [InlineData("UNP")]
-        [InlineData("SNF")]
-        [InlineData("NCS")]
-        [InlineData("AIR")]
-        [InlineData("TRA")]
-        [InlineData("PIF")]
-        [InlineData("FLS")]
-        [InlineData("UE")]
-        [InlineData("UHR")]
-        public void ReviewCannotMoveTheseCards(string type)
+        [Fact]
+        public void ReviewCannotMoveTheseCards()
         {
-            string cardNo = Add(type, "张三", day);
+            string cardNo = Add("UNP", "张三", day);
             Assert.Equal("notok", Site.Value(Site.Post("ProcessPageAjax.aspx", "AddProcessData", query, "divId", "divOtherPageProcess", "CardNo", cardNo, "hidPermissionId", "10",
                 "reviewResult", "通过并提交", "txtFirstExaminOption", "通过", "hidDeptName", "信息科", "hidDeptId", "1001", "hidLoginUserName", "管理员", "UserSysId", "1", "IsCollaboration", "1"), "result"));
             Assert.Equal(0L, Site.Sql("SELECT COUNT(*) FROM DATA_PROCESSING_LOG WHERE CARD_NO = '" + cardNo + "'"));

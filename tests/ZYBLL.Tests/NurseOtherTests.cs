@@ -231,6 +231,10 @@ namespace ZYBLL.Tests
 
             string[] seen = Json(Post("UpLoadAnaly", "SearchData", "hidPermissionId", "1", "hidLoginUserDeptName", dept, "hidLoginUserDeptId", user), "list", "TITLE");
             Assert.Equal(titles.Take(3), titles.Intersect(seen));
+            //其中按标题、发布科室查询
+            string[] mine = { "hidPermissionId", "1", "hidLoginUserDeptName", dept, "hidLoginUserDeptId", user };
+            Assert.Equal(new[] { titles[0] }, Json(Post("UpLoadAnaly", "SearchData", mine.Concat(new[] { "title", titles[0] }).ToArray()), "list", "TITLE"));
+            Assert.Equal(titles.Skip(1).Take(2), titles.Intersect(Json(Post("UpLoadAnaly", "SearchData", mine.Concat(new[] { "title", user, "DeptName", dept + "X" }).ToArray()), "list", "TITLE")));
             Assert.Equal(titles, titles.Intersect(Json(Post("UpLoadAnaly", "SearchData", "hidPermissionId", "9"), "list", "TITLE")));
         }
 

@@ -444,24 +444,5 @@ namespace ZYBLL.Tests
         }
 
         #endregion
-
-        /// <summary>
-        /// 处理流程按卡号字母找卡片的业务类：这些卡片不在其中，处理一步即失败，不留处理记录
-        /// </summary>
-        [Fact]
-        public void TheReviewWorkflowDoesNotTakeThesePressureCards()
-        {
-            string skin = Added(Skin, "AddPressureSkinInjuryDate", SkinCard("4", "王" + tag));
-            string sore = Added("HighRiskPressureSores", "AddHighRiskPressureSores", SoreCard("吴" + tag, "A" + tag));
-            foreach (string cardNo in new[] { skin, sore })
-            {
-                Assert.Equal("notok", Site.Value(Site.Post("ProcessPageAjax.aspx", "AddProcessData", signIn, "divId", "divOtherPageProcess", "CardNo", cardNo, "CardName", "",
-                    "hidPermissionId", "10", "userId", "1", "reviewResult", "通过并提交", "txtFirstExaminOption", "同意", "hidDeptName", "信息科", "hidDeptId", "1001",
-                    "hidLoginUserName", "管理员", "UserSysId", "1", "IsCollaboration", "1"), "result"));
-                Assert.Equal(0L, Sql("SELECT count(*) FROM DATA_PROCESSING_LOG WHERE CARD_NO = '" + cardNo + "'"));
-            }
-            Assert.Equal(2m, Sql("SELECT REPORT_CARD_STATE FROM PRESSURE_SKIN_INJURY WHERE CARD_NO = '" + skin + "'"));
-            Assert.Equal(43m, Sql("SELECT REPORT_CARD_STATE FROM HIGH_RISK_PRESSURE_SORES WHERE CARD_NO = '" + sore + "'"));
-        }
     }
 }

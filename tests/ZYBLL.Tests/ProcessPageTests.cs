@@ -381,6 +381,21 @@ namespace ZYBLL.Tests
             Assert.Empty(CardNos(Post("QueryData", "hidPermissionId", "4", "CardNoToQuery", medical), "CARD_NO"));
         }
 
+        [Fact]
+        public void StageQueryFiltersByPatientAge()
+        {
+            //带“岁”的取其数，带“月”的为0岁，没有年龄的按10000岁
+            string[] cards = new[] { "47", "45岁", "3月", "" }.Select(age =>
+            {
+                MEDICAL_ADVERSE_EVENT card = NewMedical(22, "1003", 1, 1);
+                card.PAT_AGE = age;
+                return AddMedical(card);
+            }).ToArray();
+            string[] mine = { "hidPermissionId", "0", "LoginUserSysId", user, "select_pat_age" };
+            Assert.Equal(new[] { cards[0], cards[1], cards[3] }.OrderBy(c => c), CardNos(Post("QueryData", mine.Concat(new[] { ">", "pat_age_num", "40" }).ToArray()), "CARD_NO").OrderBy(c => c));
+            Assert.Equal(new[] { cards[2] }, CardNos(Post("QueryData", mine.Concat(new[] { "<", "pat_age_num", "10" }).ToArray()), "CARD_NO"));
+        }
+
         private static string Today()
         {
             return DateTime.Now.ToString("yyyyMMdd");
@@ -395,7 +410,8 @@ namespace ZYBLL.Tests
 
             AddMedical(NewMedical(22, "1003", eventType, 1));
             string returned = AddMedical(NewMedical(22, "1003", eventType, 1));
-            string unclear = AddMedical(NewMedical(22, "1003", null, 1));
+            //页面未选事件类型时存0
+            string unclear = AddMedical(NewMedical(22, "1003", 0, 1));
             Assert.Equal("ok", Review(returned, "退回修改"));
 
             JToken warning = JArray.Parse(Site.Value(Post("WarningList", dates.Concat(new[] { "EventType", "医疗医技不良", "EventHappendNum", "2" }).ToArray()), "list"))
@@ -407,6 +423,7 @@ namespace ZYBLL.Tests
             Assert.Equal(new[] { returned }, CardNos(Post("IsQualifiedList", dates.Concat(mine).Concat(new[] { "isAlter", "1" }).ToArray()), "CARD_NO"));
             Assert.Equal(2, CardNos(Post("IsQualifiedList", dates.Concat(mine).Concat(new[] { "isAlter", "0" }).ToArray()), "CARD_NO").Length);
             Assert.Equal(new[] { unclear }, CardNos(Post("EventIndeterminary", dates.Concat(mine).Concat(new[] { "EventClass", "0" }).ToArray()), "CARD_NO"));
+            Assert.Equal(2, CardNos(Post("EventIndeterminary", dates.Concat(mine).Concat(new[] { "EventClass", "1" }).ToArray()), "CARD_NO").Except(new[] { unclear }).Count());
 
             Assert.Contains(silentDept, CardNos(Post("NoReportDept", dates.Concat(new[] { "EventType", "医疗医技不良" }).ToArray()), "DEPT_ID"));
             AddMedical(NewMedical(22, silentDept, eventType, 1));
@@ -428,7 +445,12 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Site.Value(Post("DeleteInvalidFectiousDataById", "cancel_data_id", medical + "," + admin), "result"));
             Assert.Equal(1m, Sql("SELECT CANCEL_DATA FROM MEDICAL_ADVERSE_EVENT WHERE CARD_NO = '" + medical + "'"));
             Assert.Equal(1m, Sql("SELECT CANCEL_DATA FROM ADMIN_ADVERSE_EVENT WHERE CARD_NO = '" + admin + "'"));
-            //只作废医疗、公共类卡片
+            //药物不良反应、器械、输血、感染卡片各自作废；有一类没有作废即为 notok
+            string[] others = { AddCard("DE", 22), AddCard("SM", 22), AddCard("TF", 22), AddCard("HI", 22) };
+            Assert.Equal("ok", Site.Value(Post("DeleteInvalidFectiousDataById", "cancel_data_id", string.Join(",", others)), "result"));
+            Assert.All(others, c => Assert.Equal(1m, Sql("SELECT CANCEL_DATA FROM " + Cards[c.Substring(0, 2)][0] + " WHERE " + Cards[c.Substring(0, 2)][1] + " = '" + c + "'")));
+            Assert.Equal("notok", Site.Value(Post("DeleteInvalidFectiousDataById", "cancel_data_id", medical + ",DE000"), "result"));
+            //只作废以上几类卡片
             string fall = AddCard("FEN", 22);
             Assert.Equal("notok", Site.Value(Post("DeleteInvalidFectiousDataById", "cancel_data_id", fall), "result"));
             Assert.Equal(0m, Sql("SELECT CANCEL_DATA FROM FALL_EVENT_NEW WHERE CARD_NO = '" + fall + "'"));

@@ -294,7 +294,8 @@ namespace ZYBLL.Tests
         private string[] InfectionFields(string patName)
         {
             return new[] { "HospitalId", "1", "patName", patName, "sexName", "男", "infectTime", DateTime.Today.ToString("yyyy-MM-dd"), "infectDept", dept,
-                "reporterName", "医师甲", "reporterUserSysId", user, "reporterDeptId", "1003", "reporterDeptName", "内科" };
+                "reporterName", "医师甲", "reporterUserSysId", user, "reporterDeptId", "1003", "reporterDeptName", "内科",
+                "infectAreaAndTimeTextArea", "部位" + dept + "_" + DateTime.Today.ToString("yyyy-MM-dd") + ";泌尿道_;" };
         }
 
         /// <summary>
@@ -353,10 +354,9 @@ namespace ZYBLL.Tests
         [Fact]
         public void InfectionStatisticsAreasAndDictionaries()
         {
+            //感染部位及日期随卡片保存
             string[] cards = AddTwoInfections();
-            string area = "部位" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Site.Sql("INSERT INTO HOS_INFECT_AREA_DATE (CARD_NO, HOS_INFECT_AREA, HOS_INFECT_DATE, ORDER_INDEX) VALUES ('" + cards[0] + "', '" + area + "', now(), 1), ('"
-                + cards[1] + "', '" + area + "', now(), 1), ('" + cards[1] + "', '泌尿道', now(), 2)");
+            string area = "部位" + dept;
             string reply = Post(Hi, "GetInfectAreaAndDate", "cardId", cards[1]);
             Assert.Equal("1", Result(reply));
             Assert.Equal(new[] { area, "泌尿道" }, Rows(reply, "list").Select(r => r.Element("HOS_INFECT_AREA").Value));
@@ -368,6 +368,12 @@ namespace ZYBLL.Tests
             Assert.Equal("2", (string)Json(reply).Single(r => (string)r["INFECT_DEPT"] == dept)["NUM"]);
             reply = Post(Hi, "LoadingHosInfectData", thisYear.Concat(new[] { "Query_HosType", "2" }).ToArray());
             Assert.Equal("2", (string)Json(reply).Single(r => (string)r["HOS_INFECT_AREA"] == area)["NUM"]);
+            Assert.Equal(Json(reply).Sum(r => (int)r["NUM"]).ToString(), Site.Value(reply, "sum_infect_area"));
+            //同一期间（出院日期）的出院人数
+            int year = 1700 + new Random(Guid.NewGuid().GetHashCode()).Next(100);
+            Site.Sql("INSERT INTO HIS.PAT_IN_HOSPITAL (PAT_IN_HOS_ID, OUT_HOS_DATE) SELECT left(md5(random()::text), 20), d FROM unnest(ARRAY['" + year + "-03-01', '"
+                + year + "-12-31 23:00', '" + (year + 1) + "-01-01']::timestamp[]) d");
+            Assert.Equal("2", Site.Value(Post(Hi, "LoadingHosInfectData", "query_type", "4", "query_year", year.ToString(), "Query_HosType", "2"), "pat_out_hos_count"));
             reply = Post(Hi, "LoadingHosInfectData", thisYear.Concat(new[] { "Query_HosType", "1", "CardState", "6" }).ToArray());
             Assert.DoesNotContain(Json(reply), r => (string)r["INFECT_DEPT"] == dept);
 

@@ -156,9 +156,9 @@ namespace ZYBLL.Tests
         [Fact]
         public void YearReportCountsTheYearCardsBySeriesMonthAndDepartment()
         {
-            //六个科室各一种事件类型（前五位要有六行），护理卡片两个班次
+            //五个科室各一种事件类型，科一、诊疗事件最多；护理卡片两个班次
             Submit("Medical", new DateTime(year, 1, 8, 9, 0, 0), "科一", "1");
-            Submit("Medical", new DateTime(year, 1, 9, 9, 0, 0), "科二", "2");
+            Submit("Medical", new DateTime(year, 1, 9, 9, 0, 0), "科一", "1");
             Submit("Medical", new DateTime(year, 2, 3, 9, 0, 0), "科三", "3");
             Submit("Nurse", new DateTime(year, 2, 4, 9, 0, 0), "科四", "4", "BanCi", "白班");
             Submit("Nurse", new DateTime(year, 3, 1, 9, 0, 0), "科五", "5", "BanCi", "大夜班");
@@ -170,6 +170,9 @@ namespace ZYBLL.Tests
             string text = Text(document);
             Assert.Contains(year + "年医疗（安全）不良事件汇总分析报告", text);
             Assert.Contains("（一）上报例数：" + year + "年全年全院共上报不良事件6例,与" + (year - 1) + " 年全年相比增加5例。", text);
+            //前五位从最多的一行起
+            Assert.Contains("上报前五位科室（按上报数从高向低排序）依次为科一,", text);
+            Assert.Contains("前五位（按从高向低排序）类型分别是诊疗事件、", text);
             //表1：各系列1-12月份
             string[][] months = Cells(document.Tables[0]);
             Assert.Equal(new[] { "1月", "2", "0", "0", "0", "0", "0", "0", "2" }, months[1]);

@@ -1,10 +1,11 @@
 using System.Data;
+using ZYDAL.SummaryStatistics;
 using ZYHISDAL;
 
 namespace ZYDAL.ISummaryStatisticsDept
 {
     /// <summary>
-    /// 科室月报：所选科室上报的各类报告卡（作废的不计）按上报日期的月份、季度计数；
+    /// 科室月报：所选科室上报的各类报告卡（作废的、暂存的不计）按上报日期的月份、季度计数；
     /// reportDeptSelDels 为 'a','b' 形式的上报科室ID，FcCardType 为卡号前缀（如 ME、NE，逗号分隔，空为全部），
     /// FcCardTypeChild 为护理不良事件所带分类明细卡（NURSE_EVENT_CHILD_CARD_NO）的卡号前缀（如 FEN，空为不限）
     /// </summary>
@@ -59,21 +60,21 @@ namespace ZYDAL.ISummaryStatisticsDept
     public class SummaryStatisticsDeptDAL : AbstractDAL, ISummaryStatisticsDept
     {
         /// <summary>
-        /// 各类报告卡的卡号、分类明细卡卡号（CHILD_NO）、上报日期、上报科室、作废标志（职业暴露卡没有作废标志，为0）
+        /// 各类报告卡的卡号、分类明细卡卡号（CHILD_NO）、上报日期、上报科室、作废标志（职业暴露卡没有作废标志，为0）、卡片状态
         /// </summary>
-        private const string Cards = "SELECT CARD_NO, NURSE_EVENT_CHILD_CARD_NO AS CHILD_NO, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA FROM MEDICAL_ADVERSE_EVENT"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA FROM ADMIN_ADVERSE_EVENT"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, DEPT_ID, DEPT_NAME, CANCEL_DATA FROM DRUG_BAD_ACTION"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA FROM SUS_MED_INS_BAD_EVT"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA FROM COMPLAINT_EVENT"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA FROM OUT_PATIENT_BADEVENT"
-            + " UNION ALL SELECT CARD_NO, NULL, CREAT_DATE, CLINICAL_REPORT_DEPT_ID, CLINICAL_REPORT_DEPT_NAME, CANCEL_DATA FROM ADVERSE_TRANSFUSION_REACTER"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA FROM COSMETICS_BAD_RESPONSE"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATA, DEPT_ID, DEPT_NAME, CANCEL_DATA FROM HOSPITAL_INFECTION_MODEL"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_TIME, REPORTR_DEPT_ID, REPORTR_DEPT_NAME, 0 FROM OCCUPATION_IN_INFECT"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_CODE, REPORT_DEPT_NAME, CANCEL_DATA FROM FALL_EVENT_NEW"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_CODE, REPORT_DEPT_NAME, CANCEL_DATA FROM CATHETER_SLIPPAGE"
-            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_CODE, REPORT_DEPT_NAME, CANCEL_DATA FROM DRUG_ERROR";
+        private const string Cards = "SELECT CARD_NO, NURSE_EVENT_CHILD_CARD_NO AS CHILD_NO, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM MEDICAL_ADVERSE_EVENT"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA, CARD_TYPE FROM ADMIN_ADVERSE_EVENT"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, DEPT_ID, DEPT_NAME, CANCEL_DATA, EXAMINE_VERIFY_RESULT FROM DRUG_BAD_ACTION"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA, EXAMINE_VERIFY_RESULT FROM SUS_MED_INS_BAD_EVT"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM COMPLAINT_EVENT"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM OUT_PATIENT_BADEVENT"
+            + " UNION ALL SELECT CARD_NO, NULL, CREAT_DATE, CLINICAL_REPORT_DEPT_ID, CLINICAL_REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM ADVERSE_TRANSFUSION_REACTER"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_ID, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM COSMETICS_BAD_RESPONSE"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATA, DEPT_ID, DEPT_NAME, CANCEL_DATA, CARD_TYPE FROM HOSPITAL_INFECTION_MODEL"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_TIME, REPORTR_DEPT_ID, REPORTR_DEPT_NAME, 0, COALESCE(REPORT_CARD_STATE, 0) FROM OCCUPATION_IN_INFECT"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_CODE, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM FALL_EVENT_NEW"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_CODE, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM CATHETER_SLIPPAGE"
+            + " UNION ALL SELECT CARD_NO, NULL, REPORT_DATE, REPORT_DEPT_CODE, REPORT_DEPT_NAME, CANCEL_DATA, REPORT_CARD_STATE FROM DRUG_ERROR";
 
         public DataTable GetReportDept()
         {
@@ -86,11 +87,11 @@ namespace ZYDAL.ISummaryStatisticsDept
         /// </summary>
         private DataTable Count(int year, int firstMonth, int lastMonth, string column, string depts, string FcCardTypeChild, string FcCardType)
         {
-            return Query("SELECT :year AS YEAR, COUNT(*) AS " + column + " FROM (" + Cards + ") C"
-                + " WHERE C.CANCEL_DATA = 0 AND C.REPORT_DEPT_ID = ANY(:depts)"
-                + " AND EXTRACT(YEAR FROM C.REPORT_DATE) = :year AND EXTRACT(MONTH FROM C.REPORT_DATE) BETWEEN :firstMonth AND :lastMonth"
-                + " AND (:cardType = '' OR substring(C.CARD_NO from '^[A-Za-z]+') = ANY(regexp_split_to_array(:cardType, '\\s*,\\s*')))"
-                + " AND (:childType = '' OR substring(C.CHILD_NO from '^[A-Za-z]+') = ANY(regexp_split_to_array(:childType, '\\s*,\\s*')))",
+            return Query("SELECT :year AS YEAR, COUNT(*) AS " + column + " FROM (" + Cards + ") A"
+                + " WHERE" + StatisticCards.Valid + " AND A.REPORT_DEPT_ID = ANY(:depts)"
+                + " AND EXTRACT(YEAR FROM A.REPORT_DATE) = :year AND EXTRACT(MONTH FROM A.REPORT_DATE) BETWEEN :firstMonth AND :lastMonth"
+                + " AND (:cardType = '' OR substring(A.CARD_NO from '^[A-Za-z]+') = ANY(regexp_split_to_array(:cardType, '\\s*,\\s*')))"
+                + " AND (:childType = '' OR substring(A.CHILD_NO from '^[A-Za-z]+') = ANY(regexp_split_to_array(:childType, '\\s*,\\s*')))",
                 P("year", year), P("firstMonth", firstMonth), P("lastMonth", lastMonth), P("depts", CardNoList(depts)),
                 P("cardType", (FcCardType ?? "").Trim()), P("childType", (FcCardTypeChild ?? "").Trim())).Tables[0];
         }

@@ -1,4 +1,5 @@
 using System.Data;
+using ZYDAL.SummaryStatistics;
 using ZYHISDAL;
 
 namespace ZYDAL.NurseLevenAnaly
@@ -9,7 +10,7 @@ namespace ZYDAL.NurseLevenAnaly
     public interface INurseLevenAnaly
     {
         /// <summary>
-        /// NURSE_LEVEL、COUNT，按层级排列，未填层级的不计，作废的不计；PageType 为卡号前缀：FEN 跌倒坠床、CS 导管滑脱（NURSE_RANK），
+        /// NURSE_LEVEL、COUNT，按层级排列，未填层级的不计，作废的、暂存的不计；PageType 为卡号前缀：FEN 跌倒坠床、CS 导管滑脱（NURSE_RANK），
         /// 其他为护理不良事件（医护不良事件中 PAGE_TYPE 2 的，NURSE_LEVENT_PY）；条件中 A 为卡片
         /// </summary>
         DataSet SearchData(string strSql, string PageType);
@@ -36,7 +37,7 @@ namespace ZYDAL.NurseLevenAnaly
                     level = "A.NURSE_LEVENT_PY";
                     break;
             }
-            return Query("SELECT " + level + " AS NURSE_LEVEL, COUNT(*) AS COUNT FROM " + cards + " A WHERE A.CANCEL_DATA = 0 AND " + level + " <> '' " + strSql
+            return Query("SELECT " + level + " AS NURSE_LEVEL, COUNT(*) AS COUNT FROM " + cards + " A WHERE" + StatisticCards.Valid + " AND " + level + " <> '' " + strSql
                 + " GROUP BY " + level + " ORDER BY " + level);
         }
     }

@@ -1,12 +1,13 @@
 using System.Data;
 using System.Text;
+using ZYDAL.SummaryStatistics;
 using ZYHISDAL;
 
 namespace ZYDAL.OtherStatistical
 {
     /// <summary>
     /// 其他统计分析：事件发生场所、上报人职称、事件发生时间段、药品不良反应结果、职业暴露方式及护理不良事件分项统计；
-    /// 作废的卡片不计。条件中的 REPLACE_REPORT_DATE_NAME、REPLACE_REPORT_DEPT_NAME 在 selectType 为 0（或没有 selectType）时换为卡片的上报日期、上报科室，
+    /// 作废的、暂存的卡片不计。条件中的 REPLACE_REPORT_DATE_NAME、REPLACE_REPORT_DEPT_NAME 在 selectType 为 0（或没有 selectType）时换为卡片的上报日期、上报科室，
     /// 否则为流程记录的处理日期、责任科室；REPLACE_EVENT_DATE 换为卡片的事件发生时间
     /// </summary>
     public interface IOtherStatistical
@@ -220,7 +221,7 @@ namespace ZYDAL.OtherStatistical
         {
             return "(SELECT A.CARD_NO, A.PAGE_TYPE, A.EVENT_PLACE_PARENT_ID, A.EVENT_PLACE_CHILD, A.REPORT_TITLE_PARENT_ID, A.REPORT_TITLE_CHILD,"
                 + " A.REPORT_DATE, A.REPORT_DEPT_NAME, L.PROCESSE_DATE, L.DUTY_DEPTMENT FROM MEDICAL_ADVERSE_EVENT A" + ProcessLogJoin.L("A.CARD_NO")
-                + " WHERE A.CANCEL_DATA = 0" + (string.IsNullOrEmpty(eventTypeId) ? "" : " AND A.EVENT_TYPE_PARENT_ID::text = :eventTypeId")
+                + " WHERE" + StatisticCards.Valid + (string.IsNullOrEmpty(eventTypeId) ? "" : " AND A.EVENT_TYPE_PARENT_ID::text = :eventTypeId")
                 + (string.IsNullOrEmpty(CardState) ? "" : " AND A.REPORT_CARD_STATE::text = :cardState") + ") C";
         }
 
@@ -256,7 +257,7 @@ namespace ZYDAL.OtherStatistical
 
         /// <summary>
         /// 一个表中各类卡片按时段的卡片数，一行：kinds 为 前缀、该类卡片的条件 成对；cards 为表及其条件（别名 A），time 为事件发生时间列，
-        /// state 为卡片状态列，CardState 不为空时只计该状态的
+        /// state 为卡片状态列（暂存的 10、30 不计），CardState 不为空时只计该状态的
         /// </summary>
         private DataTable EventTimes(string cards, string time, string state, string CardState, string sqlWhere, string[] bands, params string[] kinds)
         {
@@ -269,7 +270,7 @@ namespace ZYDAL.OtherStatistical
                     sql.Append(", COUNT(*) FILTER (WHERE " + kinds[i + 1] + " AND " + bands[j + 1].Replace("h", "EXTRACT(HOUR FROM " + time + ")") + ") AS " + kinds[i] + bands[j]);
                 }
             }
-            sql.Append(" FROM " + cards);
+            sql.Append(" FROM " + cards + " AND " + state + " NOT IN (10, 30)");
             if (!string.IsNullOrEmpty(CardState))
             {
                 sql.Append(" AND " + state + "::text = :cardState");
@@ -288,7 +289,7 @@ namespace ZYDAL.OtherStatistical
 
         public DataTable GetEventTimeStatisticForMedicalAndNurseWd(string sqlWhere)
         {
-            return EventTimes("MEDICAL_ADVERSE_EVENT A WHERE A.CANCEL_DATA = 0 AND A.PAGE_TYPE = 2", "A.EVENT_DATE", null, null, sqlWhere,
+            return EventTimes("MEDICAL_ADVERSE_EVENT A WHERE A.CANCEL_DATA = 0 AND A.PAGE_TYPE = 2", "A.EVENT_DATE", "A.REPORT_CARD_STATE", null, sqlWhere,
                 new[] { "DYB", "h < 8", "ZCB", "(h >= 8 AND h < 12 OR h >= 14 AND h < 17)", "ZWB", "h >= 12 AND h < 14", "XYB", "h >= 17" }, "", "TRUE");
         }
 
@@ -324,32 +325,32 @@ namespace ZYDAL.OtherStatistical
 
         public DataTable GetNewEventTimeStatisticForMedicalAndNurse(string sqlWhere)
         {
-            return EventTimes("MEDICAL_ADVERSE_EVENT A WHERE A.CANCEL_DATA = 0", "A.EVENT_DATE", null, null, sqlWhere, NewBands, MedicalKinds.Split('|'));
+            return EventTimes("MEDICAL_ADVERSE_EVENT A WHERE A.CANCEL_DATA = 0", "A.EVENT_DATE", "A.REPORT_CARD_STATE", null, sqlWhere, NewBands, MedicalKinds.Split('|'));
         }
 
         public DataTable GetNewEventTimeStatisticForAdminAdverse(string sqlWhere)
         {
-            return EventTimes("ADMIN_ADVERSE_EVENT A WHERE A.CANCEL_DATA = 0", "A.HAPPEN_DATE", null, null, sqlWhere, NewBands, AdminKinds.Split('|'));
+            return EventTimes("ADMIN_ADVERSE_EVENT A WHERE A.CANCEL_DATA = 0", "A.HAPPEN_DATE", "A.CARD_TYPE", null, sqlWhere, NewBands, AdminKinds.Split('|'));
         }
 
         public DataTable GetNewEventTimeStatisticForDrug(string sqlWhere)
         {
-            return EventTimes("DRUG_BAD_ACTION A WHERE A.CANCEL_DATA = 0", "A.DRUG_BAD_ACTION_TIME", null, null, sqlWhere, NewBands, "DE", "TRUE");
+            return EventTimes("DRUG_BAD_ACTION A WHERE A.CANCEL_DATA = 0", "A.DRUG_BAD_ACTION_TIME", "A.EXAMINE_VERIFY_RESULT", null, sqlWhere, NewBands, "DE", "TRUE");
         }
 
         public DataTable GetNewEventTimeStatisticForSusMedical(string sqlWhere)
         {
-            return EventTimes("SUS_MED_INS_BAD_EVT A WHERE A.CANCEL_DATA = 0", "A.EVENT_HAPPEN_DATE", null, null, sqlWhere, NewBands, "SM", "TRUE");
+            return EventTimes("SUS_MED_INS_BAD_EVT A WHERE A.CANCEL_DATA = 0", "A.EVENT_HAPPEN_DATE", "A.EXAMINE_VERIFY_RESULT", null, sqlWhere, NewBands, "SM", "TRUE");
         }
 
         public DataTable GetNewEventTimeStatisticForOccupational(string sqlWhere)
         {
-            return EventTimes("OCCUPATION_IN_INFECT A WHERE 1=1", "A.OPENASSEMBLY_TIME", null, null, sqlWhere, NewBands, "OIE", "TRUE");
+            return EventTimes("OCCUPATION_IN_INFECT A WHERE 1=1", "A.OPENASSEMBLY_TIME", "A.EXAMINE_VERIFY_RESULT", null, sqlWhere, NewBands, "OIE", "TRUE");
         }
 
         public DataTable GetNewEventTimeStatisticForTranFustionReacte(string sqlWhere)
         {
-            return EventTimes("ADVERSE_TRANSFUSION_REACTER A WHERE A.CANCEL_DATA = 0", "A.REACTER_TIME", null, null, sqlWhere, NewBands, "TF", "TRUE");
+            return EventTimes("ADVERSE_TRANSFUSION_REACTER A WHERE A.CANCEL_DATA = 0", "A.REACTER_TIME", "A.REPORT_CARD_STATE", null, sqlWhere, NewBands, "TF", "TRUE");
         }
 
         #endregion
@@ -371,7 +372,7 @@ namespace ZYDAL.OtherStatistical
         {
             return Sc("SELECT A.EVENT_TYPE_PARENT_ID::text AS EVENT_TYPE_PARENT_ID, E.TYPE_NAME, COUNT(*) AS " + column
                 + " FROM MEDICAL_ADVERSE_EVENT A LEFT JOIN EVENT_TYPE_DICT E ON E.TYPE_ID = A.EVENT_TYPE_PARENT_ID"
-                + " WHERE A.CANCEL_DATA = 0 AND " + page + " AND " + term + " " + sqlWhere + " GROUP BY A.EVENT_TYPE_PARENT_ID, E.TYPE_NAME", EventTypeSc);
+                + " WHERE" + StatisticCards.Valid + " AND " + page + " AND " + term + " " + sqlWhere + " GROUP BY A.EVENT_TYPE_PARENT_ID, E.TYPE_NAME", EventTypeSc);
         }
 
         /// <summary>
@@ -411,20 +412,20 @@ namespace ZYDAL.OtherStatistical
         public DataTable GetNewEventTimeStatisticSc3(string sqlWhere, string EventTypeSc)
         {
             return Sc("SELECT 'AL' || A.ALOGISTICS_EVENT_TYPE AS EVENT_TYPE_PARENT_ID, E.TYPE_NAME, COUNT(*) AS ALCOUNT FROM ADMIN_ADVERSE_EVENT A"
-                + " LEFT JOIN ALOGISTICS_EVENT_TYPE E ON E.TYPE_ID::text = A.ALOGISTICS_EVENT_TYPE WHERE A.CANCEL_DATA = 0 AND A.ADVERSE_EVENT_TYPE = 3 " + sqlWhere
+                + " LEFT JOIN ALOGISTICS_EVENT_TYPE E ON E.TYPE_ID::text = A.ALOGISTICS_EVENT_TYPE WHERE A.CANCEL_DATA = 0 AND A.CARD_TYPE NOT IN (10, 30) AND A.ADVERSE_EVENT_TYPE = 3 " + sqlWhere
                 + " GROUP BY A.ALOGISTICS_EVENT_TYPE, E.TYPE_NAME", EventTypeSc);
         }
 
         public DataTable GetNewEventTimeStatisticSc4(string sqlWhere, string EventTypeSc)
         {
             return Sc("SELECT 'PS' || A.PUBLIC_ORDER_EVENT_TYPE AS EVENT_TYPE_PARENT_ID, E.TYPE_NAME, COUNT(*) AS PSCOUNT FROM ADMIN_ADVERSE_EVENT A"
-                + " LEFT JOIN ALOGISTICS_EVENT_TYPE E ON E.TYPE_ID::text = A.PUBLIC_ORDER_EVENT_TYPE WHERE A.CANCEL_DATA = 0 AND A.ADVERSE_EVENT_TYPE = 4 " + sqlWhere
+                + " LEFT JOIN ALOGISTICS_EVENT_TYPE E ON E.TYPE_ID::text = A.PUBLIC_ORDER_EVENT_TYPE WHERE A.CANCEL_DATA = 0 AND A.CARD_TYPE NOT IN (10, 30) AND A.ADVERSE_EVENT_TYPE = 4 " + sqlWhere
                 + " GROUP BY A.PUBLIC_ORDER_EVENT_TYPE, E.TYPE_NAME", EventTypeSc);
         }
 
         public DataTable GetNewEventTimeStatisticSc5(string sqlWhere, string EventTypeSc)
         {
-            return Sc("SELECT 'DE' AS EVENT_TYPE_PARENT_ID, '药品不良反应' AS TYPE_NAME, COUNT(*) AS DECOUNT FROM DRUG_BAD_ACTION A WHERE A.CANCEL_DATA = 0 " + sqlWhere
+            return Sc("SELECT 'DE' AS EVENT_TYPE_PARENT_ID, '药品不良反应' AS TYPE_NAME, COUNT(*) AS DECOUNT FROM DRUG_BAD_ACTION A WHERE A.CANCEL_DATA = 0 AND A.EXAMINE_VERIFY_RESULT NOT IN (10, 30) " + sqlWhere
                 + " HAVING COUNT(*) > 0", EventTypeSc);
         }
 

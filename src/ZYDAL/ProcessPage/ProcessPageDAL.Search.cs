@@ -128,18 +128,18 @@ namespace ZYDAL.ProcessPage
         }
 
         /// <summary>
-        /// 未明确事件：EventClass 0 未明确事件类型，1 已明确，其他不限；isAlter 同合格上报
+        /// 未明确事件：EventClass 0 未明确事件类型（没有或为0），1 已明确，其他不限；isAlter 同合格上报
         /// </summary>
         public DataSet SelectEventIndeterminary(string strWhere, string EventType, string EventClass, string isAlter)
         {
             string classTerm = "";
             if (EventClass == "0")
             {
-                classTerm = " AND a.EVENT_CLASS_ID IS NULL";
+                classTerm = " AND coalesce(a.EVENT_CLASS_ID::text, '0') = '0'";
             }
             else if (EventClass == "1")
             {
-                classTerm = " AND a.EVENT_CLASS_ID IS NOT NULL";
+                classTerm = " AND coalesce(a.EVENT_CLASS_ID::text, '0') <> '0'";
             }
             return Query("SELECT " + CardColumns + ", a.EVENT_CLASS_ID FROM " + CardSource(EventType) + " a" + GrateJoin
                 + " WHERE a.CANCEL_DATA = 0 " + strWhere + classTerm + AlterTerm(isAlter) + " ORDER BY a.REPORT_DATE DESC");

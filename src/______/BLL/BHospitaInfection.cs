@@ -736,7 +736,7 @@ namespace ZYBLL.HospitaInfection
         public IList<Model.HOS_INFECT_AREA_DATE> GetObjectModels(ZYXmlAjaxGet ajaxGet)
         {
             IList<Model.HOS_INFECT_AREA_DATE> dateIList = new List<Model.HOS_INFECT_AREA_DATE>();
-            string infectArea = "";//发生日期
+            string infectArea = ajaxGet.GetTextValue("infectAreaAndTimeTextArea");//发生日期
             if (infectArea == "")
             {
 
@@ -814,6 +814,13 @@ namespace ZYBLL.HospitaInfection
 
             DataSet ds = Query_HosType == "1" ? tmp.LoadingHosInfectData(sql_searchterm) : tmp.LoadingHosInfectAreaData(sql_searchterm);
             string stJson = ZYUtilTools.JsonTools.CCSSearch.GetJsonByDataTable(ds.Tables[0]);
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+            {
+                sum_infect_area += Convert.ToInt32(ds.Tables[0].Rows[i]["NUM"]);
+            }
+            //同一期间的出院人数：期间条件（卡片状态条件之前）中的日期列换为出院日期
+            string outHosWhere = System.Text.RegularExpressions.Regex.Replace(sql_searchterm.Split(new[] { "  AND CARD_TYPE" }, StringSplitOptions.None)[0], @"(T\.)?(REPORT_DATA|CREATE_TIME)", "OUT_HOS_DATE");
+            pat_out_hos_count = Convert.ToInt32(bllOtherSystem.GetPatOutHosCount(outHosWhere));
 
             ajaxSend.AddTextParam("sum_infect_area", sum_infect_area.ToString());
             ajaxSend.AddTextParam("pat_out_hos_count", pat_out_hos_count.ToString());

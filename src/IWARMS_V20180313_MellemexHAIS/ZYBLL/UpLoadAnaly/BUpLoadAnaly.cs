@@ -225,7 +225,7 @@ namespace ZYBLL.UpLoadAnaly
                     //SQL语句没有加条件
                 }
                 else 
-                    strWhereBuilder.Append(" AND REPORT_DEPT_NAME = '" + SqlEscape(LoginDept) + "' OR PERMISSON = 'All' OR AAPPOINT_DEPT='" + SqlEscape(LoginDeptID)+"'");
+                    strWhereBuilder.Append(" AND (REPORT_DEPT_NAME = '" + SqlEscape(LoginDept) + "' OR PERMISSON = 'All' OR AAPPOINT_DEPT='" + SqlEscape(LoginDeptID)+"')");
             }
             
             #endregion

@@ -523,7 +523,7 @@ namespace ZYBLL.ExportWord
                 XWPFParagraph paragraph8 = m_Docx.CreateParagraph();
                 XWPFRun run8 = paragraph8.CreateRun();
                 run8.SetText(txtYear + "年全年共有" + tExtbs + "个科室参与上报。上报前五位科室（按上报数从高向低排序）依次为" +
-                    DataSet.Tables[2].Rows[1]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[2]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[3]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[4]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[5]["REPORT_DEPT_NAME"] + "。具体见图6。");
+                    DataSet.Tables[2].Rows[0]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[1]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[2]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[3]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[4]["REPORT_DEPT_NAME"] + "。具体见图6。");
                 run8.FontSize = 14;
 
                 ////插入表格标题
@@ -546,8 +546,8 @@ namespace ZYBLL.ExportWord
 
                 XWPFParagraph paragraph12 = m_Docx.CreateParagraph();
                 XWPFRun run12 = paragraph12.CreateRun();
-                run12.SetText("前五位（按从高向低排序）类型分别是" + DataSet.Tables[4].Rows[1]["TYPE_NAME"]
-                    + "、" + DataSet.Tables[4].Rows[2]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[3]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[4]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[5]["TYPE_NAME"] + "。");
+                run12.SetText("前五位（按从高向低排序）类型分别是" + DataSet.Tables[4].Rows[0]["TYPE_NAME"]
+                    + "、" + DataSet.Tables[4].Rows[1]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[2]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[3]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[4]["TYPE_NAME"] + "。");
                 run12.FontSize = 14;
 
                 XWPFParagraph paragraph68 = m_Docx.CreateParagraph();

@@ -261,6 +261,7 @@ namespace ZYBLL.DrugAbuseSurveyList
            model.IS_FIRST_TREATMENT = ajaxGet.GetTextValue("IsFristTreatment");//是否首次治疗
            model.REPORTER = ajaxGet.GetTextValue("Reporter");//报告人
            model.REPORT_UNIT = ajaxGet.GetTextValue("ReportCompany");//报告单位
+           model.REPORT_DEPT_CODE = ajaxGet.GetTextValue("hidDeptCode");//操作员科室编码
            model.DRUG_ABUSE_HISTORY = ajaxGet.GetTextValue("DrugAbuseHistory");//药物滥用史
            model.DIAGNOSTIC_BASIS = ajaxGet.GetTextValue("DiagnosticBasis");//诊断依据
            model.DRUG_DEPENDENCE = ajaxGet.GetTextValue("DrugDependence");//药物依赖

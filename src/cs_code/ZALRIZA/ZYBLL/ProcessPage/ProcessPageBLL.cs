@@ -2215,6 +2215,11 @@ namespace ZYBLL.ProcessPage
         /// <returns></returns>
         public bool DeleteInvalidFectiousDataById(string me_ne_data, string al_ps_data, string hi_data, string de_data, string sm_data, string tf_data)
         {
+            if ((!string.IsNullOrEmpty(hi_data) && !DeleteHIData(hi_data)) || (!string.IsNullOrEmpty(de_data) && !DeleteDEData(de_data))
+                || (!string.IsNullOrEmpty(sm_data) && !DeleteSMData(sm_data)) || (!string.IsNullOrEmpty(tf_data) && !DeleteTFData(tf_data)))
+            {
+                return false;
+            }
             if (!string.IsNullOrEmpty(me_ne_data) && !string.IsNullOrEmpty(al_ps_data))
             {
                 if (DeleteMeNeData(me_ne_data) && DeleteAlPsOeData(al_ps_data))
@@ -2236,7 +2241,7 @@ namespace ZYBLL.ProcessPage
                     return true;
                 }
             }
-            return false;
+            return string.IsNullOrEmpty(me_ne_data + al_ps_data) && !string.IsNullOrEmpty(hi_data + de_data + sm_data + tf_data);
         }
 
         /// <summary>

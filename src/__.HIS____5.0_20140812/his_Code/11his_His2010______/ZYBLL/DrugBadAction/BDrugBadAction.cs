@@ -350,7 +350,7 @@ namespace ZYBLL.DrugBadAction
                 }
             }
             ajaxSend.AddTextParam("result", "1");
-            ajaxSend.AddTextParam("list", dt.ToString());
+            ajaxSend.AddTextParam("list", JsonTools.CCSSearch.GetJsonByDataTable(dt));
             dt.Dispose();
             ajaxSend.Send(response);
         }
