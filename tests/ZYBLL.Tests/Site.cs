@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Security;
@@ -17,7 +18,8 @@ namespace ZYBLL.Tests
         public static readonly string Url = Environment.GetEnvironmentVariable("ZYAERS_URL") ?? "http://127.0.0.1:8080";
         public static readonly string ConnectionString = "Host=127.0.0.1;Database=" + (Environment.GetEnvironmentVariable("ZYAERS_DB") ?? "zyaers") + ";Username=zyaers;Password=zyaers";
 
-        private static string csrfToken = "";
+        //各页面、各用户自己的 x-csrf-token
+        private static readonly Dictionary<string, string> csrfTokens = new Dictionary<string, string>();
 
         /// <summary>
         /// 以管理员登录（LoginAjax.aspx），返回 "&amp;userSysId=..&amp;tsCheck=.." 供之后的请求使用
@@ -31,7 +33,7 @@ namespace ZYBLL.Tests
 
         /// <summary>
         /// POST /AjaxServer/{page}?para={para}{query}，请求体为 &lt;root&gt; 下每个字段一个节点；
-        /// 带上最近一次返回的 x-csrf-token
+        /// 带上本页对本用户最近一次返回的 x-csrf-token
         /// </summary>
         public static string Post(string page, string para, string query, params string[] fields)
         {
@@ -46,9 +48,11 @@ namespace ZYBLL.Tests
                 client.Encoding = Encoding.UTF8;
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers[HttpRequestHeader.Referer] = Url + "/";
-                client.Headers["x-csrf-token"] = csrfToken;
+                string key = page + query.Split('&').FirstOrDefault(p => p.StartsWith("userSysId="));
+                string csrfToken;
+                client.Headers["x-csrf-token"] = csrfTokens.TryGetValue(key, out csrfToken) ? csrfToken : "";
                 string reply = client.UploadString(Url + "/AjaxServer/" + page + "?para=" + para + query, body.ToString());
-                csrfToken = client.ResponseHeaders["x-csrf-token"] ?? csrfToken;
+                csrfTokens[key] = client.ResponseHeaders["x-csrf-token"] ?? csrfToken;
                 return reply;
             }
         }

@@ -116,6 +116,7 @@ namespace TelbeTo
             }
             catch (Exception ex)
             {
+                throw;
              
             }
 
@@ -399,6 +400,8 @@ namespace TelbeTo
                 ZYXmlAjaxSend doc = new ZYXmlAjaxSend();
                 string filePath = Request.FilePath;//path
                 //首次访问记录
+                lock (_token)
+                {
                 if (!_token.ContainsKey(filePath + UserSysId))
                 {
                     //将csrf的Guid令牌写入这个页面的响应头中
@@ -426,7 +429,7 @@ namespace TelbeTo
                                 Is_ExitToken = false;
                                 foreach (var dic in _token)
                                 {
-                                    if (dic.Value.Equals(cookieAspt[0]))
+                                    if (dic.Key == filePath + UserSysId && dic.Value.Equals(cookieAspt[0]))
                                     {
                                         Is_ExitToken = true;
                                     }
@@ -451,6 +454,7 @@ namespace TelbeTo
                         _token[filePath + UserSysId] = token;//刷新记录
                         Response.AddHeader("x-csrf-token", token);//刷新写入
                     }
+                }
                 }
             }
             catch (Exception ex)
@@ -576,6 +580,8 @@ namespace TelbeTo
 
         protected void SecurityCommon_Init()
         {
+            lock (_securityInitLock)
+            {
             if (!_referrers.Contains("127.0.0.1"))
             {
                 _referrers.Add("127.0.0.1");
@@ -583,7 +589,7 @@ namespace TelbeTo
             }
             ZYBLL.ConfigPage.ConfigPageBLL configBLL = new ZYBLL.ConfigPage.ConfigPageBLL(_hisDataObj);
             IDictionary<string, string> list = configBLL.GetConfigValue("SecureContrl");
-            if (_specialChars.Count <= 0)
+            if (!_securityInited)
             {
                 try
                 {
@@ -619,6 +625,7 @@ namespace TelbeTo
                                 _referrers.Add(str);
                             }
                         }
+                        _securityInited = true;
                     }
                 }
                 catch (Exception ex)
@@ -626,7 +633,10 @@ namespace TelbeTo
                     throw ex;
                 }
             }
+            }
         }
+        private static readonly object _securityInitLock = new object();
+        private static bool _securityInited = false;
         public static List<string> _referrers = new List<string>();//referrer域名及白名单的合法IP
         public static List<string> _specialChars = new List<string>();//特殊字符
         public static List<string> _urls = new List<string>();//特殊请求页面
