@@ -610,7 +610,7 @@ namespace ZYBLL.MedicalNurseEvent
 
 
 
-            if (resultInsert == true && resultAddCardStatus == true)
+            if (resultInsert == true && (resultAddCardStatus == true || !(cardState == "23" || cardState == "2")))
             {
                 strResult = "ok";
             }
