@@ -155,7 +155,7 @@ namespace ZYBLL.ExportWord
             XWPFRun xwpfRun1 = paragraph.CreateRun();
             xwpfRun1.FontFamily = "宋体";
             xwpfRun1.FontSize = 14;
-            xwpfRun1.SetText("为加强我院护理安全管理，提高护理质量，确保患者安全，减少护理不良事件的发生，现将我院2020年第四季度护理不良事件报告统计分析如下：");
+            xwpfRun1.SetText("为加强我院护理安全管理，提高护理质量，确保患者安全，减少护理不良事件的发生，现将我院" + selQuarter + "护理不良事件报告统计分析如下：");
             XWPFParagraph paragraph2 = m_Docx.CreateParagraph();
             paragraph2.Alignment = ParagraphAlignment.LEFT;
             XWPFRun xwpfRun2 = paragraph2.CreateRun();
@@ -295,7 +295,7 @@ namespace ZYBLL.ExportWord
             XWPFParagraph paragraph10 = m_Docx.CreateParagraph();
             paragraph10.Alignment = ParagraphAlignment.LEFT;
             XWPFRun xwpfRun10 = paragraph10.CreateRun();
-            xwpfRun10.SetText("由事件类型统计来看，" + DataSet.Tables[1].Rows[1]["type_name"]+"类事件最多。由此,按照发生科室、发生地点、伤害级别等方面进行具体分析");
+            xwpfRun10.SetText("由事件类型统计来看，" + DataSet.Tables[1].Rows[0]["type_name"]+"类事件最多。由此,按照发生科室、发生地点、伤害级别等方面进行具体分析");
 
 
 
@@ -343,7 +343,8 @@ namespace ZYBLL.ExportWord
             XWPFParagraph paragraph11 = m_Docx.CreateParagraph();
             paragraph11.Alignment = ParagraphAlignment.LEFT;
             XWPFRun xwpfRun11 = paragraph11.CreateRun();
-            xwpfRun11.SetText("从上图表看出，跌倒高发地点是" + DataSet.Tables[4].Rows[0]["FALL_PLACE"] + ",跌倒伤害以" + DataSet.Tables[6].Rows[0]["INJURY_LEVEL"] + "为主。");
+            if (DataSet.Tables[4].Rows.Count > 0 && DataSet.Tables[6].Rows.Count > 0)
+                xwpfRun11.SetText("从上图表看出，跌倒高发地点是" + DataSet.Tables[4].Rows[0]["FALL_PLACE"] + ",跌倒伤害以" + DataSet.Tables[6].Rows[0]["INJURY_LEVEL"] + "为主。");
 
 
             XWPFParagraph paragraph12 = m_Docx.CreateParagraph();
