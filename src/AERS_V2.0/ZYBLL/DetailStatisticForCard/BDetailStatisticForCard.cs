@@ -177,7 +177,7 @@ namespace ZYBLL.DetailStatisticForCard
 
             string roleId = getData.GetTextValue("Permission").Trim();
             string loginUserCode = getData.GetTextValue("hidLoginUserCode");
-            string loginUserDeptId = getData.GetTextValue("hidLoginUserDeptId");
+            string loginUserDeptId = EscapeSqlText(getData.GetTextValue("hidLoginUserDeptId"));
             StringBuilder strWhere = ZYAERSPubClass.GetStrWhereByDateType(getData);
             //护理部用户获取登陆用户权限只能看见与自己有关的卡片
             if (roleId == "7")
@@ -319,7 +319,7 @@ namespace ZYBLL.DetailStatisticForCard
 
             string roleId = getData.GetTextValue("Permission").Trim();
             string loginUserCode = getData.GetTextValue("hidLoginUserCode");
-            string loginUserDeptId = getData.GetTextValue("hidLoginUserDeptId");
+            string loginUserDeptId = EscapeSqlText(getData.GetTextValue("hidLoginUserDeptId"));
             string cardState = getData.GetTextValue("CardState");
             string nurseTypeProcess = getData.GetTextValue("NurseTypeProcess");
             StringBuilder strWhere = ZYAERSPubClass.GetStrWhereByDateType(getData);
@@ -395,7 +395,7 @@ namespace ZYBLL.DetailStatisticForCard
             string roleId = getData.GetTextValue("Permission").Trim();
             string cardState = getData.GetTextValue("CardState");
             string loginUserCode = getData.GetTextValue("hidLoginUserCode");
-            string loginUserDeptId = getData.GetTextValue("hidLoginUserDeptId");
+            string loginUserDeptId = EscapeSqlText(getData.GetTextValue("hidLoginUserDeptId"));
             //护理部用户获取登陆用户权限只能看见与自己有关的卡片
             if (roleId == "7")
             {
@@ -509,19 +509,19 @@ namespace ZYBLL.DetailStatisticForCard
             switch (ageStage)
             {
                 case "0":
-                    strWhere.Append("  AND A.AGE<=1 ");
+                    strWhere.Append("  AND A.AGE<1 ");
                     break;
                 case "5":
-                    strWhere.Append("  AND A.AGE>=1 AND  A.AGE<4 ");
+                    strWhere.Append("  AND A.AGE>=1 AND  A.AGE<5 ");
                     break;
                 case "6":
-                    strWhere.Append("  AND  A.AGE>=5 AND  A.AGE<14 ");
+                    strWhere.Append("  AND  A.AGE>=5 AND  A.AGE<15 ");
                     break;
                 case "7":
-                    strWhere.Append("  AND  A.AGE>=15 AND  A.AGE<44 ");
+                    strWhere.Append("  AND  A.AGE>=15 AND  A.AGE<45 ");
                     break;
                 case "8":
-                    strWhere.Append("  AND A.AGE>=45 AND  A.AGE<64 ");
+                    strWhere.Append("  AND A.AGE>=45 AND  A.AGE<65 ");
                     break;
                 case "9":
                     strWhere.Append("  AND  A.AGE>=65  ");
@@ -746,7 +746,7 @@ namespace ZYBLL.DetailStatisticForCard
                 }
                 if (!string.IsNullOrEmpty(enddate))
                 {
-                    strWhere.Append(" AND a.REPORT_DATE<('" + EscapeSqlText(enddate) +
+                    strWhere.Append(" AND a.REPORT_DATE<('" + Convert.ToDateTime(enddate).AddDays(1).ToString("yyyy-MM-dd") +
                                     "') ");
                 }
             }
