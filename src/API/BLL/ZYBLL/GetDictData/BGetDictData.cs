@@ -1871,8 +1871,8 @@ namespace ZYBLL.GetDictData
             string resultArr_ChargeDeptment_name;
             resultArr_Duty_id = resultArr_DutyDeptment[0];
             resultArr_Charge_id = resultArr_ChargeDeptment[0];
-            resultArr_DutyDeptment_name = resultArr_DutyDeptment[1];
-            resultArr_ChargeDeptment_name = resultArr_ChargeDeptment[1];
+            resultArr_DutyDeptment_name = resultArr_DutyDeptment.Length > 1 ? resultArr_DutyDeptment[1] : string.Empty;
+            resultArr_ChargeDeptment_name = resultArr_ChargeDeptment.Length > 1 ? resultArr_ChargeDeptment[1] : string.Empty;
 
             GetDictDataBLL getDictDataBLL = new GetDictDataBLL(hisDataObj);
             bool operateState = true;
