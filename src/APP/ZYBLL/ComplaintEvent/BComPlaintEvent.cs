@@ -228,8 +228,6 @@ namespace ZYBLL.ComplaintEvent
                                 {
                                     model.REPORT_CARD_STATE = Convert.ToDecimal(ReportCardState.ReportFillInOK);
                                 }
-
-                                model.REPORT_CARD_STATE = Convert.ToDecimal(ReportCardState.ReportFillInOK);
                             }
                             //修改卡片状态
                             rs1 = comb.UpdateCardState(model.CARD_NO, 10, Convert.ToDecimal(model.REPORT_CARD_STATE), string.Empty, string.Empty);
@@ -607,11 +605,11 @@ namespace ZYBLL.ComplaintEvent
             {
                 if (OverTime == "1")//超24小时
                 {
-                    conditions.Append(@" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>24   ");
+                    conditions.Append(@" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (OverTime == "2")//超48小时
                 {
-                    conditions.Append(@" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>48   ");
+                    conditions.Append(@" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_HAPPEN_DATE) * 24 * 60 * 60))/3600>48   ");
                 }
             }
             //审核未通过的原因
