@@ -52,8 +52,9 @@ namespace ZYBLL.ComplaintEvent
             else
             {
                 //操作数据库保存主表数据
-                if (SaveMainTableData(model))
+                if (!SaveMainTableData(model))
                 {
+                    return false;
                 }
 
                 if (model.REPORT_CARD_STATE != Convert.ToDecimal("10"))
