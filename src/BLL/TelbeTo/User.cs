@@ -62,6 +62,9 @@ namespace TelbeTo
             }
             catch (Exception e)
             {
+                ZYXmlAjaxSend zxasError = new ZYXmlAjaxSend();
+                zxasError.AddTextParam("result", "0");
+                zxasError.Send(response);
                
             }
         }
