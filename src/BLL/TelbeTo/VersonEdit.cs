@@ -122,7 +122,7 @@ namespace TelbeTo
             result = bl.UpdateVerson(entityEvent, id, version, createTime);
 
 
-            zxas.AddTextParam("result", "1");
+            zxas.AddTextParam("result", result ? "1" : "0");
             zxas.Send(response);
         }
 
