@@ -23,11 +23,13 @@ namespace TelbeTo.Age
             double age1 = 0;
             string unit1 = "";
             double age2 = 0;
-            if (r.TotalDays / 365 >= 1)
+            int years = RefDay.Year - BirthDay.Year;
+            if (RefDay < BirthDay.AddYears(years)) years--;
+            if (years >= 1)
             {
                 //年龄
                 unit = "岁";
-                age1 = r.TotalDays / 365;
+                age1 = years + RefDay.Subtract(BirthDay.AddYears(years)).TotalDays / BirthDay.AddYears(years + 1).Subtract(BirthDay.AddYears(years)).TotalDays;
                 if (age == "1")
                 {
                     age2 = Math.Abs(age1) - (Math.Abs(Math.Truncate(age1)));
