@@ -457,13 +457,13 @@ namespace ZYBLL.SummaryStatistics
             {
                 if (get.GetTextValue("OverTime") == "1")
                 {
-                    str.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>24   ");
-                    strTb.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>24   ");
+                    str.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>24   ");
+                    strTb.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (get.GetTextValue("OverTime") == "2")
                 {
-                    str.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>48   ");
-                    strTb.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>48   ");
+                    str.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>48   ");
+                    strTb.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - EVENT_DATE) * 24 * 60 * 60))/3600>48   ");
                 }
             }
 
