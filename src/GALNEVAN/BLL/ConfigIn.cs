@@ -47,6 +47,7 @@ namespace TelbeTo
             }
             catch ( Exception ex )
             {
+                configKeyValues = null;
                 System.Threading.Monitor.Exit(lockObj);
                 throw ex ;
             }
