@@ -326,7 +326,7 @@ namespace TelbeTo
                 _builder.Append("<option value=\"");
                 _builder.Append(_Addreslist[i].AddressId.ToString());
                 _builder.Append("\">");
-                _builder.Append(_Addreslist[i].AddressName);
+                _builder.Append(HttpUtility.HtmlEncode(_Addreslist[i].AddressName));
                 _builder.Append("</option>");
             }
             _builder.Append("</complete>");
