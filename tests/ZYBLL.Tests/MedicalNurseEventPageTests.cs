@@ -186,7 +186,7 @@ namespace ZYBLL.Tests
 
             //打印预览：未保存的卡片缓存起来，返回其键；预览页按键取回卡片（XML）
             string review = Result("ReviewPage", "CardState", "Submit", "pageName", "Medical", "patName", "病人丁", "tableObjectlength", "0", "SuspectedDrugNum", "0");
-            Assert.Matches("^ok,\\d{14,}$", review);
+            Assert.Matches("^ok,\\d{14}[0-9a-f]{32}$", review);
             XElement card = XElement.Parse(Site.Value(Site.Post("ReviewPageAjax.aspx", "", signIn, "key", review.Substring(3)), "result"));
             Assert.Equal("病人丁", card.Elements().Single(e => e.Name.LocalName == "PAT_NAME").Value);
             Assert.Equal("notok", Site.Value(Site.Post("ReviewPageAjax.aspx", "", signIn, "key", "none"), "result"));

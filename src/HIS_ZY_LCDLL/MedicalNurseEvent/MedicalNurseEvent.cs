@@ -329,7 +329,7 @@ namespace ZYBLL.MedicalNurseEvent
             Model.MEDICAL_ADVERSE_EVENT m = GetMedicalAdverseModel(ajaxGet);
             if (m != null)
             {
-                string key = DateTime.Now.ToString("yyyyMMddHHmmsss");
+                string key = DateTime.Now.ToString("yyyyMMddHHmmsss") + Guid.NewGuid().ToString("N");
                 System.Web.HttpRuntime.Cache.Add(key, m, null, DateTime.Now.AddSeconds(30), System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, null);
                 ajaxSend.AddTextParam("result", "ok," + key);
             }
