@@ -475,7 +475,7 @@ namespace ZYBLL.HighRiskPressureUlcers
 
             if (model != null)
             {
-                string backStr = System.DateTime.Now.ToString("yyyyMMddHHmmsss");
+                string backStr = System.DateTime.Now.ToString("yyyyMMddHHmmsss") + System.Guid.NewGuid().ToString("N");
                 System.Web.HttpRuntime.Cache.Add(backStr,
                                                                                        model,
                                                                                        null,
