@@ -21,7 +21,10 @@ namespace TelbeTo
         public static bool CheckSysUser(string userSysId, string tss)
         {
             string cTss = "";
-            if (!sysUserTsDIc.ContainsKey(userSysId))
+            bool cached;
+            lock (sysUserTsDIc)
+                cached = sysUserTsDIc.ContainsKey(userSysId);
+            if (!cached)
             {
                 cTss = GetCurrentTssFromDB(userSysId);
             }
@@ -30,7 +33,8 @@ namespace TelbeTo
                 //如果不匹配尝试最后获取数据库最新时间戳
                 if (!tss.Equals(cTss))
                     GetCurrentTssFromDBSecondtime(userSysId);
-                cTss = sysUserTsDIc[userSysId];
+                lock (sysUserTsDIc)
+                    cTss = sysUserTsDIc[userSysId];
             }
             return tss.Equals(cTss);
         }
@@ -47,7 +51,8 @@ namespace TelbeTo
 
             try
             {
-                sysUserTsDIc.Add(userSysId, tss);
+                lock (sysUserTsDIc)
+                    sysUserTsDIc.Add(userSysId, tss);
             }
             catch
             { }
@@ -63,7 +68,8 @@ namespace TelbeTo
 
             try
             {
-                sysUserTsDIc[userSysId] = tss;
+                lock (sysUserTsDIc)
+                    sysUserTsDIc[userSysId] = tss;
             }
             catch
             { }
@@ -79,13 +85,16 @@ namespace TelbeTo
         {
             ISystemUserDAL systemUserDal = ZYHISDAL.ClassBuilder.GetInstance().GetClass<ISystemUserDAL>();
             string ty = systemUserDal.CreateTSS(userSysId);
-            if (!sysUserTsDIc.ContainsKey(userSysId))
+            lock (sysUserTsDIc)
             {
-                sysUserTsDIc.Add(userSysId, ty);
-            }
-            else
-            {
-                sysUserTsDIc[userSysId] = ty;
+                if (!sysUserTsDIc.ContainsKey(userSysId))
+                {
+                    sysUserTsDIc.Add(userSysId, ty);
+                }
+                else
+                {
+                    sysUserTsDIc[userSysId] = ty;
+                }
             }
             return ty;
         }
