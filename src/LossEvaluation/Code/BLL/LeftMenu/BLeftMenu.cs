@@ -181,9 +181,8 @@ namespace ZYBLL
                 OAMenuTree.Clear();
                 ErrorLog.AddErrorLog("", ex, this.GetType().FullName);
             }
-            if (OAMenuTree.Length > 1)
-                OAMenuTree = OAMenuTree.Remove(OAMenuTree.Length - 1, 1);
-            else OAMenuTree.Clear();
+            if (OAMenuTree.Length <= 1)
+                OAMenuTree.Clear();
             return OAMenuTree.ToString();
         }
      
@@ -202,7 +201,6 @@ namespace ZYBLL
                         OAMenuTree = GetMenuTreeJson1(ds, drs2, OAMenuTree);
 
                     }
-                    OAMenuTree.Length -= 1;
                 }
             }
             catch (Exception ex)
