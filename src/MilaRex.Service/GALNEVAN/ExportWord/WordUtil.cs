@@ -342,7 +342,8 @@ namespace ZYBLL.ExportWord
 
                 XWPFParagraph paragraph4 = m_Docx.CreateParagraph();
                 XWPFRun run4 = paragraph4.CreateRun();
-                run4.SetText("从表2可以看出：" + monthdelist[11] + "上报例数较少，" + monthdelist[1] + "上报例数较多，出院病人量（工作负荷）与不良事件上报数不完全呈正相关。");
+                int[] monthCounts = { month1, month2, month3, month4, month5, month6, month7, month8, month9, month10, month11, month12 };
+                run4.SetText("从表2可以看出：" + (Array.IndexOf(monthCounts, monthdelist[11]) + 1) + "月上报例数较少，" + (Array.IndexOf(monthCounts, monthdelist[0]) + 1) + "月上报例数较多，出院病人量（工作负荷）与不良事件上报数不完全呈正相关。");
                 run4.FontSize = 14;
 
                 XWPFParagraph paragraph13 = m_Docx.CreateParagraph();
@@ -467,11 +468,11 @@ namespace ZYBLL.ExportWord
                     }
                     else
                     {
-                        dic.Add((DataSet.Tables[1].Rows[0].ItemArray[i].ToString()), "");
+                        dic[DataSet.Tables[1].Rows[i]["GRATE_TITLE_NAME"].ToString()] = "";
                     }
                     if (DataSet.Tables[1].Rows[i]["GRATE_TITLE_NAME"].ToString() == "")
                     {
-                        datalst.Add(new ChartData() { head = DataSet.Tables[i].Rows[i].ItemArray[i].ToString(), value = 0 });
+                        datalst.Add(new ChartData() { head = DataSet.Tables[1].Rows[i]["GRATE_TITLE_NAME"].ToString(), value = 0 });
                     }
                     else
                     {
@@ -495,7 +496,7 @@ namespace ZYBLL.ExportWord
 
                 XWPFParagraph paragraph6 = m_Docx.CreateParagraph();
                 XWPFRun run6 = paragraph6.CreateRun();
-                run6.SetText("从图5可以看出," + DataSet.Tables[1].Rows[1]["GRATE_TITLE_NAME"].ToString() + "数量最多,总体各等级不良事件上报比例合理。");
+                run6.SetText("从图5可以看出," + DataSet.Tables[1].Select("", "[COUNT] DESC")[0]["GRATE_TITLE_NAME"].ToString() + "数量最多,总体各等级不良事件上报比例合理。");
                 run6.FontSize = 14;
                 int tExtbs = DataSet.Tables[2].Rows.Count;
                 #endregion
@@ -523,7 +524,7 @@ namespace ZYBLL.ExportWord
                 XWPFParagraph paragraph8 = m_Docx.CreateParagraph();
                 XWPFRun run8 = paragraph8.CreateRun();
                 run8.SetText(txtYear + "年全年共有" + tExtbs + "个科室参与上报。上报前五位科室（按上报数从高向低排序）依次为" +
-                    DataSet.Tables[2].Rows[0]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[1]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[2]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[3]["REPORT_DEPT_NAME"] + "," + DataSet.Tables[2].Rows[4]["REPORT_DEPT_NAME"] + "。具体见图6。");
+                    JoinTopFive(DataSet.Tables[2], "REPORT_DEPT_NAME", ",") + "。具体见图6。");
                 run8.FontSize = 14;
 
                 ////插入表格标题
@@ -546,8 +547,8 @@ namespace ZYBLL.ExportWord
 
                 XWPFParagraph paragraph12 = m_Docx.CreateParagraph();
                 XWPFRun run12 = paragraph12.CreateRun();
-                run12.SetText("前五位（按从高向低排序）类型分别是" + DataSet.Tables[4].Rows[0]["TYPE_NAME"]
-                    + "、" + DataSet.Tables[4].Rows[1]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[2]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[3]["TYPE_NAME"] + "、" + DataSet.Tables[4].Rows[4]["TYPE_NAME"] + "。");
+                run12.SetText("前五位（按从高向低排序）类型分别是" + JoinTopFive(DataSet.Tables[4], "TYPE_NAME", "、")
+                    + "。");
                 run12.FontSize = 14;
 
                 XWPFParagraph paragraph68 = m_Docx.CreateParagraph();
@@ -572,7 +573,7 @@ namespace ZYBLL.ExportWord
 
                 List<ChartData> pieDepart = new List<ChartData>();
                 List<ChartData> piedatasss = new List<ChartData>();
-                for (int i = 0; i < DataSet.Tables[1].Rows.Count; i++)
+                for (int i = 0; i < DataSet.Tables[5].Rows.Count; i++)
                 {
                     if (DataSet.Tables[5].Rows[i]["GRATE_TITLE_NAME"].ToString() != "")
                     {
@@ -706,7 +707,7 @@ namespace ZYBLL.ExportWord
                 for (int i = 0; i < DataSet.Tables[0].Rows.Count; i++)
                 {
                     dic.Add(DataSet.Tables[0].Rows[i].ItemArray[0].ToString(), DataSet.Tables[0].Rows[i].ItemArray[2].ToString());
-                    dates.Add(new ChartData() { head = DataSet.Tables[0].Rows[i].ItemArray[0].ToString(), value = double.Parse(DataSet.Tables[0].Rows[i].ItemArray[2].ToString()) });
+                    dates.Add(new ChartData() { head = DataSet.Tables[0].Rows[i].ItemArray[0].ToString(), value = double.Parse(DataSet.Tables[0].Rows[i].ItemArray[2].ToString() == "" ? "0" : DataSet.Tables[0].Rows[i].ItemArray[2].ToString()) });
                 }
                 chartdatas.datas = dates;
                 chartdatas.title = txtYear + "年全年不良事件类型统计";
@@ -892,7 +893,12 @@ namespace ZYBLL.ExportWord
 
                 XWPFParagraph paragraph244 = m_Docx.CreateParagraph();
                 XWPFRun run244 = paragraph244.CreateRun();
-                run244.SetText("①由图中可以看出不良事件发生时间段以'" + DataSet.Tables[11].Rows[0]["BAN_CI"] + "'发生最多，共发生'" + DataSet.Tables[11].Rows[0]["counts"] + "'例，占41%。");
+                int shiftTotal = 0;
+                for (int i = 0; i < DataSet.Tables[11].Rows.Count; i++)
+                {
+                    shiftTotal += int.Parse(DataSet.Tables[11].Rows[i]["counts"].ToString() == "" ? "0" : DataSet.Tables[11].Rows[i]["counts"].ToString());
+                }
+                run244.SetText("①由图中可以看出不良事件发生时间段以'" + DataSet.Tables[11].Rows[0]["BAN_CI"] + "'发生最多，共发生'" + DataSet.Tables[11].Rows[0]["counts"] + "'例，占" + (double.Parse(DataSet.Tables[11].Rows[0]["counts"].ToString() == "" ? "0" : DataSet.Tables[11].Rows[0]["counts"].ToString()) / shiftTotal * 100).ToString("0.00") + "%。");
                 run244.FontSize = 14;
 
 
@@ -921,7 +927,7 @@ namespace ZYBLL.ExportWord
                 }
                 XWPFParagraph paragraph255 = m_Docx.CreateParagraph();
                 XWPFRun run255 = paragraph255.CreateRun();
-                run255.SetText("②" + DataSet.Tables[11].Rows[1]["BAN_CI"] + "发生不良事件居第二位，共发生" + DataSet.Tables[11].Rows[1]["COUNTS"] + "例，占37%。");
+                run255.SetText("②" + DataSet.Tables[11].Rows[1]["BAN_CI"] + "发生不良事件居第二位，共发生" + DataSet.Tables[11].Rows[1]["COUNTS"] + "例，占" + (double.Parse(DataSet.Tables[11].Rows[1]["COUNTS"].ToString() == "" ? "0" : DataSet.Tables[11].Rows[1]["COUNTS"].ToString()) / shiftTotal * 100).ToString("0.00") + "%。");
                 run255.FontSize = 14;
 
                 if (DataSet.Tables[11].Rows[1]["BAN_CI"].ToString() == "夜班")
@@ -964,6 +970,16 @@ namespace ZYBLL.ExportWord
 
                 #endregion
             }
+        }
+
+        private static string JoinTopFive(DataTable table, string column, string separator)
+        {
+            List<string> names = new List<string>();
+            for (int i = 0; i < table.Rows.Count && i < 5; i++)
+            {
+                names.Add(table.Rows[i][column].ToString());
+            }
+            return string.Join(separator, names.ToArray());
         }
     }
 }
