@@ -318,10 +318,10 @@ namespace ZYBLL.ExportWord
             {
                 CT_BarSer ctBarSer = new CT_BarSer();
                 ctBarSer.idx = new CT_UnsignedInt();
-                ctBarSer.idx.val = 0;
+                ctBarSer.idx.val = (uint)i;
                 ctBarSer.order = new CT_UnsignedInt();
                 //设置位置
-                ctBarSer.order.val = 0;
+                ctBarSer.order.val = (uint)i;
                 //设置图列名
                 ctBarSer.tx = new CT_SerTx();
                 ctBarSer.tx.strRef = new CT_StrRef();
@@ -394,7 +394,7 @@ namespace ZYBLL.ExportWord
             ctCatAx1.tickLblPos = new CT_TickLblPos();
             ctCatAx1.tickLblPos.val = ST_TickLblPos.nextTo;
             ctCatAx1.crossAx = new CT_UnsignedInt();
-            ctCatAx1.crossAx.val = 57733120;
+            ctCatAx1.crossAx.val = 57734656;
             ctCatAx1.crosses = new CT_Crosses();
             ctCatAx1.crosses.val = ST_Crosses.autoZero;
             ctCatAx1.auto = new CT_Boolean();
