@@ -153,7 +153,10 @@ namespace ZYBLL.BornOrScaldEvent
                 ajaxSend.AddTextParam("result", "0");
             }
 
-            ds.Dispose();
+            if (ds != null)
+            {
+                ds.Dispose();
+            }
             ajaxSend.Send(response);
 
         }
