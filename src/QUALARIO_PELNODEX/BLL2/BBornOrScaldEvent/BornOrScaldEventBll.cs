@@ -53,6 +53,10 @@ namespace ZYBLL.BornOrScaldEvent
                     return false;
 
             }
+            else
+            {
+                return false;
+            }
             //并返回结果
             return true;
         }
