@@ -77,7 +77,7 @@ namespace ZYBLL.ExportWord
             CreateBar("护理不良事件护理人员职称统计", "人员职称", dataDir, groups, ref m_Docx);
             string max="";
             double sum = 0;
-            for (int i = 1; i < 6; i++)
+            for (int i = 1; i < 5; i++)
             {
                 if ((dateTable.Rows[dataCount].ItemArray[i + 1].ToString()) != "")
                 {
@@ -445,7 +445,7 @@ namespace ZYBLL.ExportWord
             {
                 CreatTable(word, wordName, dateTable);
             }
-            else if (wordName == "护理事件分类统计")
+            else if (wordName == "护理事件级别统计")
             {
                 CreatTableForEventGrate(word, wordName, dateTable);
             }
