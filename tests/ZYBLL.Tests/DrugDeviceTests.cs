@@ -138,9 +138,9 @@ namespace ZYBLL.Tests
             Assert.Equal(Sorted(first, second), Found("DrugAbuseSurveyNew", "CARD_NO", "text_begin_date", date, "text_end_date", date));
             Assert.Empty(Found("DrugAbuseSurveyNew", "CARD_NO", "text_begin_date", day.AddDays(1).ToString("yyyy-MM-dd"), "text_end_date", day.AddDays(1).ToString("yyyy-MM-dd")));
 
-            //缺出生日期：不保存，不回复
-            Assert.Equal("", Post("DrugAbuseSurveyNew", "AddData", "FillFormDate", date, "PName", "缺生日" + user));
-            Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM DRUG_ABUSE_SURVEY_NEW WHERE P_NAME = '缺生日" + user + "'")));
+            //缺出生日期、首次用药时间也保存
+            CardNo(Result("DrugAbuseSurveyNew", "AddData", "FillFormDate", date, "PName", "缺生日" + user, "CoseCount", "1", "DrugName0", "美沙酮", "FirstUseTime0", ""));
+            Assert.Equal(1L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM DRUG_ABUSE_SURVEY_NEW WHERE P_NAME = '缺生日" + user + "' AND BIRTH_DATE IS NULL")));
         }
 
         [Fact]

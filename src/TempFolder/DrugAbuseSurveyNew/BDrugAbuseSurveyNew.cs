@@ -88,7 +88,7 @@ namespace ZYBLL.DrugAbuseSurveyNew
             DRUG_ABUSE_SURVEY_NEW drugAbuseSurveyNewModel = GetDrugAbuseSurveyNewModel(ajaxget);
             drugAbuseSurveyNewModel.CARD_NO = ajaxget.GetTextValue("cardNo");
             ZYUtilTools.Transfer transfer = new ZYUtilTools.Transfer();
-            DrugAbuseSurveyNewBLL drugAbuseSurveyNewBLL = new DrugAbuseSurveyNewBLL(hisDataObj);
+            DrugAbuseSurveyNewBLL drugAbuseSurveyNewBLL = new DrugAbuseSurveyNewBLL(transfer, hisDataObj);
             string result = string.Empty;
             try
             {
@@ -243,7 +243,10 @@ namespace ZYBLL.DrugAbuseSurveyNew
             drugAbuseSurveyNewModel.OUTPATIENT_NUM = ajaxGet.GetTextValue("OutpatientNum");
             drugAbuseSurveyNewModel.P_NAME = ajaxGet.GetTextValue("PName");
             drugAbuseSurveyNewModel.P_SEX = ajaxGet.GetTextValue("PSex");
-            drugAbuseSurveyNewModel.BIRTH_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("Brithday"));
+            if (!String.IsNullOrEmpty(ajaxGet.GetTextValue("Brithday")))
+            {
+                drugAbuseSurveyNewModel.BIRTH_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("Brithday"));
+            }
             drugAbuseSurveyNewModel.HOUSE_REGIST_PROVINCE = ajaxGet.GetTextValue("Province");
             drugAbuseSurveyNewModel.HOUSE_REGIST_CITY = ajaxGet.GetTextValue("City");
             drugAbuseSurveyNewModel.HOUSE_REGIST_COUNTY = ajaxGet.GetTextValue("County");
@@ -300,7 +303,10 @@ namespace ZYBLL.DrugAbuseSurveyNew
             {
                 DRUG_ABUSE_SURVEY_NEW_CHILD drugAbuse = new DRUG_ABUSE_SURVEY_NEW_CHILD();
                 drugAbuse.DRUG_NAME = ajaxGet.GetTextValue("DrugName" + i);
-                drugAbuse.FIRST_USE_DRUG_TIME = Convert.ToDateTime(ajaxGet.GetTextValue("FirstUseTime" + i));
+                if (!String.IsNullOrEmpty(ajaxGet.GetTextValue("FirstUseTime" + i)))
+                {
+                    drugAbuse.FIRST_USE_DRUG_TIME = Convert.ToDateTime(ajaxGet.GetTextValue("FirstUseTime" + i));
+                }
                 drugAbuse.DOSAGE_FORM = ajaxGet.GetTextValue("DosageForm" + i);
                 drugAbuse.SPECIFICATIONS = ajaxGet.GetTextValue("Specifications" + i);
                 drugAbuse.ADMINISTRATION_DOSE = ajaxGet.GetTextValue("AdministrationDose" + i);
