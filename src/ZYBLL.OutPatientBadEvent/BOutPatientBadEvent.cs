@@ -234,7 +234,6 @@ namespace ZYBLL.OutPatientBadEvent
                                     {
                                        bodEventModel.REPORT_CARD_STATE = Convert.ToDecimal((int)ReportCardState.审核中);  
                                     }
-                                    bodEventModel.REPORT_CARD_STATE = Convert.ToDecimal(22);
                                 }
                             }
                             updateState = outBadEventBll.UpdateCardState(bodEventModel.CARD_NO, 10, Convert.ToDecimal(bodEventModel.REPORT_CARD_STATE), "", "");
