@@ -656,12 +656,12 @@ namespace ZYBLL.AdverseTransfusionReacte
                 //--判断是否超时处理 --超过24小时处理
                 if (overTime == "1")
                 {
-                    query.Append(" and （ROUND(TO_NUMBER(CLINICAL_REPORT_TIME - REACTER_TIME) * 24 * 60 * 60))/3600>24   ");
+                    query.Append(" and (ROUND(TO_NUMBER(CLINICAL_REPORT_TIME - REACTER_TIME) * 24 * 60 * 60))/3600>24   ");
                 }
                 //--超过48小时处理
                 if (overTime == "2")
                 {
-                    query.Append(" and （ROUND(TO_NUMBER(CLINICAL_REPORT_TIME - REACTER_TIME) * 24 * 60 * 60))/3600>48   ");
+                    query.Append(" and (ROUND(TO_NUMBER(CLINICAL_REPORT_TIME - REACTER_TIME) * 24 * 60 * 60))/3600>48   ");
                 }
             }
             if (!string.IsNullOrEmpty(unPassReason) && unPassReason != "undefined" && unPassReason != "null")
@@ -707,7 +707,7 @@ namespace ZYBLL.AdverseTransfusionReacte
             if (adverseTransfusionReacte != null)
             {
                 //将卡片信息存储在cache中 
-                string cacheKey = DateTime.Now.ToString("yyyyMMddHHmmsss");
+                string cacheKey = DateTime.Now.ToString("yyyyMMddHHmmsss") + Guid.NewGuid().ToString("N");
                 HttpRuntime.Cache.Add(cacheKey, adverseTransfusionReacte, null, DateTime.Now.AddSeconds(30), System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, null);
 
 
