@@ -84,8 +84,10 @@ namespace ZYBLL.Tests
             Assert.Contains(oa.ToString(), Ids(rows));
             Assert.DoesNotContain(oaRead.ToString(), Ids(rows));
 
-            //医生站、住院日志不查消息
-            Assert.Equal("0", Site.Value(Site.Post("MessageWarningAjax.aspx", "CheckIsHaveMsgComm", query, "ReqSource", "2", "WardId", ward), "result"));
+            //医生站、住院日志不查病区消息，只有 OA 消息
+            string[] doctor = Ids(Rows(Site.Post("MessageWarningAjax.aspx", "CheckIsHaveMsgComm", query, "ReqSource", "2", "WardId", ward)));
+            Assert.Contains(oa.ToString(), doctor);
+            Assert.DoesNotContain(pending.ToString(), doctor);
             Assert.Equal("错误的参数", Site.Post("MessageWarningAjax.aspx", "NoSuchCommand", query));
         }
 

@@ -84,7 +84,10 @@ namespace TelbeTo
             oaMsgDs = facMsg.GetOAMessageDs("", hisDataObj.DeptId, hisDataObj.UserSysId);
             try
             {
-                ds.Merge(oaMsgDs);
+                if (ds == null)
+                    ds = oaMsgDs;
+                else
+                    ds.Merge(oaMsgDs);
             }
             catch
             {
