@@ -153,6 +153,7 @@ namespace ZYBLL.CatheterSlippage
                     {
                         sUserSysId = sAllUserSysId;
                     }                        
+                    sUserSysId = string.IsNullOrEmpty(sAllUserSysId) ? EscapeSql(sUserSysId) : sUserSysId;
                     sqlWhere.Append(" AND B.REPORT_USER_SYS_ID  IN ('" + sUserSysId + "')");
                     break;
 
@@ -179,6 +180,7 @@ namespace ZYBLL.CatheterSlippage
                     {
                         sDeptCode = sDeptCodeh;
                     }    
+                    sDeptCode = string.IsNullOrEmpty(sDeptCodeh) ? EscapeSql(sDeptCode) : sDeptCode;
                     sqlWhere.Append(" AND (B.REPORT_DEPT_ID IN('" + sDeptCode + "')" + " OR B.CARD_NO IN (SELECT DISTINCT CARD_NO  FROM DATA_PROCESSING_LOG  WHERE (PROCESSE_DEPTMENT_ID IN ('" + sDeptCode + "') OR  HEAD_PROCESSE_DEPTMENT_ID IN ('" + sDeptCode + "') OR  DUTY_DEPTMENT_ID IN ('" + sDeptCode + "'))  AND CARD_TYPE >= 2) " + ")");
                     break;
 
@@ -241,6 +243,7 @@ namespace ZYBLL.CatheterSlippage
                     {
                         sUserSysId = sAllUserSysId;
                     }                        
+                    sUserSysId = string.IsNullOrEmpty(sAllUserSysId) ? EscapeSql(sUserSysId) : sUserSysId;
                     sqlWhere.Append(" AND A.REPORT_USER_SYS_ID  IN ('" + sUserSysId + "')");
                     break;
 
@@ -730,6 +733,7 @@ namespace ZYBLL.CatheterSlippage
                     {
                         hidLoginUserDeptId = sDeptCodeh;
                     }    
+                    hidLoginUserDeptId = string.IsNullOrEmpty(sDeptCodeh) ? EscapeSql(hidLoginUserDeptId) : hidLoginUserDeptId;
                     sbsqlWhere.Append(" AND (A.REPORT_DEPT_CODE IN('" + hidLoginUserDeptId + "')" + " OR A.CARD_NO IN (SELECT DISTINCT CARD_NO  FROM DATA_PROCESSING_LOG  WHERE (PROCESSE_DEPTMENT_ID IN ('" + hidLoginUserDeptId + "') OR  HEAD_PROCESSE_DEPTMENT_ID IN ('" + hidLoginUserDeptId + "') OR  DUTY_DEPTMENT_ID IN ('" + hidLoginUserDeptId + "'))  AND CARD_TYPE >= 2) " + ")");
                     break;
 
