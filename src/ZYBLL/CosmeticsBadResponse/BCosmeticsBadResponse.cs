@@ -677,7 +677,7 @@ namespace ZYBLL.CosmeticsBadResponse
             Model.COSMETICS_BAD_RESPONSE cosmeticsBadResponseModel = GetCosmeticsBadResponseModel(ajaxGet);
             if (cosmeticsBadResponseModel != null)
             {
-                string cacheKey = DateTime.Now.ToString("yyyyMMddHHmmsss");
+                string cacheKey = DateTime.Now.ToString("yyyyMMddHHmmsss") + Guid.NewGuid().ToString("N");
                 HttpRuntime.Cache.Add(cacheKey, cosmeticsBadResponseModel, null, DateTime.Now.AddSeconds(30),
                     System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, null);
                 ajaxSend.AddTextParam("result", "ok," + cacheKey);
@@ -832,7 +832,7 @@ namespace ZYBLL.CosmeticsBadResponse
             cosmeticsBadResponseModel.REPORTER = ajaxGet.GetTextValue("ReportName");
 
             //是否合格
-            cosmeticsBadResponseModel.ISQUALIFIED = Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
+            cosmeticsBadResponseModel.ISQUALIFIED = string.IsNullOrEmpty(ajaxGet.GetTextValue("isqualified")) ? 0 : Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
 
             //首次报告|跟踪报告
             cosmeticsBadResponseModel.REPORT_TYPE = ajaxGet.GetTextValue("ReportType");
