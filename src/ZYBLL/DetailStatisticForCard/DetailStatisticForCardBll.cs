@@ -36,7 +36,7 @@ namespace ZYBLL.DetailStatisticForCard
             dtAll.Columns.Add("TYPE_ID");
             dtAll.Columns.Add("TYPE_NAME");
             dtAll.Columns.Add("PARENT_ID");
-            dtAll.Columns.Add("MECOUNT");
+            dtAll.Columns.Add("MECOUNT", typeof(decimal));
             dtAll = SetDataTable(dtAll, hisDal.GetMedicalAndNurseDataByDetailEventType(strWhere, selectType), "TYPE_ID", null);
             DataView dv = dtAll.DefaultView;
             //根据新增不良事件个数进行排序  
@@ -55,7 +55,7 @@ namespace ZYBLL.DetailStatisticForCard
             DataTable dtAll = new DataTable();
             dtAll.Columns.Add("NURSELEVENT");
             dtAll.Columns.Add("PARENT_ID");
-            dtAll.Columns.Add("MECOUNT");
+            dtAll.Columns.Add("MECOUNT", typeof(decimal));
             dtAll = SetDataTable(dtAll, hisDal.GetNurseLevenData(strWhere), "NURSELEVENT", null);
             DataView dv = dtAll.DefaultView;
             //根据新增不良事件个数进行排序  
@@ -439,7 +439,7 @@ namespace ZYBLL.DetailStatisticForCard
             dt.Columns.Add("CASE_ID");
             dt.Columns.Add("CASE_NAME");
             dt.Columns.Add("PARENT_ID");
-            dt.Columns.Add("ECCOUNT");
+            dt.Columns.Add("ECCOUNT", typeof(decimal));
             //列字段名可多个以逗号隔开 判断行是否存在的方式
             dt = SetDataTable(dt, hisDal.GetEventCauseData(strWhere, CardType, CardState, flag, FcCardTypeChild), "CASE_ID", null);
             DataView dv = dt.DefaultView;
@@ -461,7 +461,7 @@ namespace ZYBLL.DetailStatisticForCard
             dt.Columns.Add("CASE_ID");
             dt.Columns.Add("CASE_NAME");
             dt.Columns.Add("PARENT_ID");
-            dt.Columns.Add("ECCOUNT");
+            dt.Columns.Add("ECCOUNT", typeof(decimal));
             //列字段名可多个以逗号隔开 判断行是否存在的方式
             dt = SetDataTable(dt, hisDal.GetEventCauseData(strWhere, CardType, CardState, "0", ""), "CASE_ID", null);
             DataView dv = dt.DefaultView;
