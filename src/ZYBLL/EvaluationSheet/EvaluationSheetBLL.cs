@@ -57,6 +57,10 @@ namespace ZYBLL.EvaluationSheet
                     return false;
                 }
             }
+            else
+            {
+                return false;
+            }
 
             return true;
 
