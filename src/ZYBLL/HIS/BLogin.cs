@@ -332,7 +332,7 @@ namespace TelbeTo
 
                     }
                     DataRow[] drs = reInfo.Select("", "orderNo, systemName, roleName, deptName ");
-                    xmlajaxsend.AddCollectParam("info", drs.CopyToDataTable<DataRow>());
+                    xmlajaxsend.AddCollectParam("info", drs.Length > 0 ? drs.CopyToDataTable<DataRow>() : reInfo.Clone());
                 }
                 else
                 {
