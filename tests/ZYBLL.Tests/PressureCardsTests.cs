@@ -211,7 +211,7 @@ namespace ZYBLL.Tests
             Assert.Contains("长期卧床", Site.Rows(Post(Skin, "GetPatientState"), "list").Select(r => (string)r["NURSING_NAME"]));
             Assert.DoesNotContain("定时翻身", Site.Rows(Post(Skin, "GetPatientState"), "list").Select(r => (string)r["NURSING_NAME"]));
             Assert.Contains(Site.Rows(Post(Skin, "GetCatheterScore"), "list"), r => (string)r["SCORE_CONTENT"] == "躁动" && (string)r["SCORE"] == "2");
-            Assert.Matches("^ok,[0-9]{14}$", Result(Skin, "ReviewPage", SkinCard("4", "王" + tag)));
+            Assert.Matches("^ok,[0-9]{14}[0-9a-f]{32}$", Result(Skin, "ReviewPage", SkinCard("4", "王" + tag)));
             Assert.Matches("^ok,[0-9]{14}[0-9a-f]{32}$", Result("HighRiskPressureUlcers", "ReviewPage", "patName", "钱" + tag));
         }
 

@@ -576,7 +576,7 @@ namespace ZYBLL.PressureSkinInjury
             Model.PRESSURE_SKIN_INJURY pressureSkin = GetHighRiskPressureUlcersModel(ajaxGet);
             if (pressureSkin != null)
             {
-                string key = DateTime.Now.ToString("yyyyMMddHHmmsss");
+                string key = DateTime.Now.ToString("yyyyMMddHHmmsss") + Guid.NewGuid().ToString("N");
                 System.Web.HttpRuntime.Cache.Add(key, pressureSkin, null, DateTime.Now.AddSeconds(30), System.Web.Caching.Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.NotRemovable, null);
                 ajaxSend.AddTextParam("result", "ok," + key);
             }
