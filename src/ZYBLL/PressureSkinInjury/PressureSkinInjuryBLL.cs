@@ -200,6 +200,14 @@ namespace ZYBLL.PressureSkinInjury
                                 }
                             }
                         }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        return false;
                     }
                 }
                 //如果是新版
@@ -218,6 +226,10 @@ namespace ZYBLL.PressureSkinInjury
                                 return false;
                             }
                         }
+                    }
+                    else
+                    {
+                        return false;
                     }
                 }
 
