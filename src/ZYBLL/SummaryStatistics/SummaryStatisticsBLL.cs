@@ -175,7 +175,7 @@ namespace ZYBLL.SummaryStatistics
             dt.Columns.Add("TYPE_ID");
             dt.Columns.Add("TYPE_NAME");
             dt.Columns.Add("PARENT_ID");
-            dt.Columns.Add("MECOUNT");
+            dt.Columns.Add("MECOUNT", typeof(Int32));
             dt.Columns.Add("REPORT_DEPT_NAME");
 
             dt = SetDataTable(dt, isummaryStatistics.GetDeptEventTypeSummaryStatistic(strWhere), "TYPE_ID", null);
