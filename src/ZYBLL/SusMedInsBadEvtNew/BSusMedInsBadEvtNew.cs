@@ -214,13 +214,12 @@ namespace ZYBLL.SusMedInsBadEvtNew
                         {
                             modelDiscuss.EXAMINE_VERIFY_RESULT = Convert.ToDecimal(ReportCardState.待科室主管处理);
                         }
-                        modelDiscuss.EXAMINE_VERIFY_RESULT = Convert.ToDecimal(ReportCardState.待科室主管处理);
                     }
 
                     cjState = bll.UpdateCardState(modelDiscuss.CARD_ID, 10, Convert.ToDecimal(modelDiscuss.EXAMINE_VERIFY_RESULT), "", "");
                 }
 
-                if (isUpdate && cjState && (CardState == "23" || CardState == "2"))
+                if (isUpdate && (cjState || CardState == "23") && (CardState == "23" || CardState == "2"))
                 {
                     cjAdd = bll.AddProcessDataWhenAddCard(modelDiscuss);
 
@@ -472,7 +471,7 @@ namespace ZYBLL.SusMedInsBadEvtNew
                     }
                     else
                     {
-                        sbquery_term.Append("  AND A.EXAMINE_VERIFY_RESULT='" + CardState + "'");
+                        sbquery_term.Append("  AND A.EXAMINE_VERIFY_RESULT='" + EscapeSqlText(CardStateTj) + "'");
                     }
                 }
             }
@@ -1119,7 +1118,10 @@ namespace ZYBLL.SusMedInsBadEvtNew
             ZYMODEL.SUS_MED_INS_BAD_EVT modelDiscuss = new ZYMODEL.SUS_MED_INS_BAD_EVT();
 
             modelDiscuss.DISCUSS_DEPT = ajaxGet.GetTextValue("DiscussDept");
-            modelDiscuss.DISCUSS_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate"));
+            if (ajaxGet.GetTextValue("DiscussDate") != "")
+            {
+                modelDiscuss.DISCUSS_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate"));
+            }
             modelDiscuss.DISCUSS_HOST = ajaxGet.GetTextValue("DiscussHost");
             modelDiscuss.DISCUSS_TAKER = ajaxGet.GetTextValue("DiscussTaker");
             modelDiscuss.DISCUSS_PARTICIPANTS = ajaxGet.GetTextValue("DiscussParticipants");
