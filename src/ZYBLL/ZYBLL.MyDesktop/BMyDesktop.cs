@@ -301,8 +301,8 @@ namespace ZYBLL.MyDesktop
             {
                 DataTable dt_me = eric.ReturnUnfinishedEventsDataTableByCardNameAndType(cardType[i], enterSysId, enterDeptId, perId, belong_to_dept, type, enterCode);
 
+                if (dt_me == null || dt_me.Rows.Count == 0) continue;
                 dt = DataTableAddDt(dt, dt_me);
-                if (dt == null) return;
             }
 
             ajaxSend.AddCollectParam("list", dt);
