@@ -11,7 +11,7 @@ namespace ZYBLL.OccupationExposoureAnaly
 
         }
         public OccupationExposoureAnalyBll(ITransfer transfer, HISDataObj hisDataObj)
-            : base(hisDataObj)
+            : base(transfer, hisDataObj)
         {
 
         }
