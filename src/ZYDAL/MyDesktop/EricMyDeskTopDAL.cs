@@ -182,7 +182,7 @@ namespace ZYDAL.MyDesktop
         /// </summary>
         private static string Belong(string userPremission, string userDeptName, string belongToDept)
         {
-            return userPremission == "2" && userDeptName == belongToDept ? " OR A.CARD_STATE = 22" : "";
+            return (userPremission == "2" || userPremission == "11") && userDeptName == belongToDept ? " OR A.CARD_STATE = 22" : "";
         }
 
         /// <summary>
