@@ -320,7 +320,7 @@ namespace ZYDAL.NurseEventType
 
         public DataSet GetNursingErrorReportByCardNo(string strWhere)
         {
-            return Query("SELECT * FROM NURSING_ERROR_REPORT WHERE 1=1 " + strWhere);
+            return Query("SELECT A.* FROM NURSING_ERROR_REPORT A WHERE 1=1 " + strWhere);
         }
 
         public bool UpdateNursingErrorReportByCardNo(NURSING_ERROR_REPORT model)
