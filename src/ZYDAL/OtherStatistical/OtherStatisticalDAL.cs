@@ -227,8 +227,8 @@ namespace ZYDAL.OtherStatistical
 
         private static string ReplaceReportNames(string strWhere, string selectType)
         {
-            return strWhere.Replace("REPLACE_REPORT_DATE_NAME", selectType == "0" ? "C.REPORT_DATE" : "C.PROCESSE_DATE")
-                .Replace("REPLACE_REPORT_DEPT_NAME", selectType == "0" ? "C.REPORT_DEPT_NAME" : "C.DUTY_DEPTMENT");
+            return strWhere.Replace("REPLACE_REPORT_DATE_NAME", string.IsNullOrEmpty(selectType) || selectType == "0" ? "C.REPORT_DATE" : "C.PROCESSE_DATE")
+                .Replace("REPLACE_REPORT_DEPT_NAME", string.IsNullOrEmpty(selectType) || selectType == "0" ? "C.REPORT_DEPT_NAME" : "C.DUTY_DEPTMENT");
         }
 
         public DataTable GetEventPlaceStatistical(string strWhere, string selectType, string eventTypeId, string CardState)
@@ -645,7 +645,7 @@ namespace ZYDAL.OtherStatistical
         {
             string where = strWhere.Replace("REPLACE_REPORT_DATE_NAME", "A.REPORT_DATE").Replace("REPLACE_REPORT_DEPT_NAME", "A.DEPT_NAME");
             return Query("SELECT CASE A.DRUG_BAD_ACTION_RESULT WHEN '痊愈' THEN 1 WHEN '好转' THEN 2 WHEN '未好转' THEN 3 WHEN '不详' THEN 4 WHEN '有后遗症' THEN 5 WHEN '死亡' THEN 6 ELSE 9 END AS RESULT_TYPE,"
-                + " A.DRUG_BAD_ACTION_RESULT, COUNT(*) AS COUNT FROM DRUG_BAD_ACTION A WHERE A.CANCEL_DATA = 0 AND A.DRUG_BAD_ACTION_RESULT <> '' " + where
+                + " A.DRUG_BAD_ACTION_RESULT, COUNT(*) AS COUNT FROM DRUG_BAD_ACTION A WHERE A.CANCEL_DATA = 0 AND A.EXAMINE_VERIFY_RESULT NOT IN (10, 30) AND A.DRUG_BAD_ACTION_RESULT <> '' " + where
                 + " GROUP BY A.DRUG_BAD_ACTION_RESULT").Tables[0];
         }
 
@@ -659,7 +659,7 @@ namespace ZYDAL.OtherStatistical
 
         private static string ExposureWhere(string sqlWhere)
         {
-            return sqlWhere.Replace("REPLACE_REPORT_DATE_NAME", "A.REPORT_TIME").Replace("REPLACE_REPORT_DEPT_NAME", "A.REPORTR_DEPT_NAME");
+            return " AND A.EXAMINE_VERIFY_RESULT NOT IN (10, 30) " + sqlWhere.Replace("REPLACE_REPORT_DATE_NAME", "A.REPORT_TIME").Replace("REPLACE_REPORT_DEPT_NAME", "A.REPORTR_DEPT_NAME");
         }
 
         public DataTable GetExposureModeStatisticalJCBL(string sqlWhere)
