@@ -109,7 +109,11 @@ namespace ZYDAL.SusMedInsBadEvt
 
         public bool UpdateData(SUS_MED_INS_BAD_EVT model)
         {
-            return Update("SUS_MED_INS_BAD_EVT", model, "CARD_ID") > 0;
+            decimal? state = model.EXAMINE_VERIFY_RESULT;
+            model.EXAMINE_VERIFY_RESULT = null;
+            bool result = Update("SUS_MED_INS_BAD_EVT", model, "CARD_ID") > 0;
+            model.EXAMINE_VERIFY_RESULT = state;
+            return result;
         }
 
         public DataSet GetCardDataByCardIdTL(string cardId)
