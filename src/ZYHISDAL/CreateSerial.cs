@@ -19,7 +19,7 @@ namespace ZYHISDAL
     {
         public decimal[] GetNBewSerials(string type, decimal capacity)
         {
-            decimal end = Convert.ToDecimal(GetSingle("SELECT setval('" + type + "', nextval('" + type + "') + :capacity - 1)", P("capacity", (long)capacity)));
+            decimal end = Convert.ToDecimal(GetSingle("SELECT setval('" + type + "', nextval('" + type + "') + :capacity - 1) FROM (SELECT pg_advisory_xact_lock(hashtext('" + type + "'))) l", P("capacity", (long)capacity)));
             return new decimal[] { end - capacity + 1, end, capacity };
         }
 
