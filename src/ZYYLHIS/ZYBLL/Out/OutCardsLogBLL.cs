@@ -34,7 +34,8 @@ namespace TelbeTo.Out
         }
         public ZYHISModel.OutCardsLog GetModel(string strWhere)
         {
-            return GetModelList(strWhere)[0];
+            var list = GetModelList(strWhere);
+            return list.Count > 0 ? list[0] : null;
         }
 
         public DataSet GetList(string strWhere)
