@@ -38,7 +38,7 @@ namespace ZYBLL.OutPatientBadEvent
                 return false;
             }
 
-            SaveMainTableData(model);
+            if (!SaveMainTableData(model)) return false;
             if (model.REPORT_CARD_STATE != Convert.ToDecimal("10"))
             {
                 if (!AddProcessDataWhenAddCard(model)) return false;
