@@ -142,6 +142,27 @@ namespace ZYBLL.ProcessPage
             return value == null ? null : value.Replace("'", "''");
         }
 
+        private static string SqlValue(string value)
+        {
+            return "'" + SqlText(value.Trim().Trim('\'')) + "'";
+        }
+
+        private static string SqlInList(string value)
+        {
+            string[] items = value.Split(',');
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i] = SqlValue(items[i]);
+            }
+            return string.Join(",", items);
+        }
+
+        private static bool IsCompareOperator(string value)
+        {
+            string op = value.Trim();
+            return op == "=" || op == "<" || op == ">" || op == "<=" || op == ">=" || op == "<>" || op == "!=";
+        }
+
         public void CancelMessageData()
         {
             ZYXmlAjaxGet ajaxGet = new ZYXmlAjaxGet(request);
@@ -186,7 +207,7 @@ namespace ZYBLL.ProcessPage
             }
             if (!string.IsNullOrEmpty(DeptName))
             {
-                where.Append(" AND SENDER_DEPT_NAME=" + DeptName);
+                where.Append(" AND SENDER_DEPT_NAME=" + SqlValue(DeptName));
             }
 
             DataSet ds = processPageBLL.SearchMessageList(where.ToString());
@@ -268,7 +289,7 @@ namespace ZYBLL.ProcessPage
             string SenderCode = ajaxGet.GetTextValue("SenderCode");
 
             string MessageContent = ajaxGet.GetTextValue("MessageContent");
-            string messageNo = "MS" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + DateTime.Now.Hour + DateTime.Now.Minute;
+            string messageNo = "MS" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
 
             bool result = false;
             try
@@ -781,38 +802,38 @@ namespace ZYBLL.ProcessPage
                 string _cardType = ajaxGet.GetTextValue("cardType");
                 if (!string.IsNullOrEmpty(_cardType))
                 {
-                    _whereFisrt.Append(" AND PAGE_TYPE IN (" + _cardType + ")");
-                    _whereSceond.Append(" AND ADVERSE_EVENT_TYPE IN (" + ajaxGet.GetTextValue("cardType") + ")");
+                    _whereFisrt.Append(" AND PAGE_TYPE IN (" + SqlInList(_cardType) + ")");
+                    _whereSceond.Append(" AND ADVERSE_EVENT_TYPE IN (" + SqlInList(_cardType) + ")");
                 }
             }//默认为医疗医技不良事件
             {
                 string _EventTypeKind = ajaxGet.GetTextValue("EventTypeKind");
                 if (!string.IsNullOrEmpty(_EventTypeKind))
                 {
-                    _whereFisrt.Append(" AND EVENT_TYPE_PARENT_ID IN (" + ajaxGet.GetTextValue("EventTypeKind") + ")");
+                    _whereFisrt.Append(" AND EVENT_TYPE_PARENT_ID IN (" + SqlInList(_EventTypeKind) + ")");
                     _whereSceond.Append(" AND 1=5");
                 }
             }
             string _eventLevel = ajaxGet.GetTextValue("eventLevel");
             if (!string.IsNullOrEmpty(_eventLevel))
             {
-                _whereFisrt.Append(" AND EVENT_GRATE IN (" + ajaxGet.GetTextValue("eventLevel") + ")");
-                _whereSceond.Append(" AND EVENT_LEVEL IN (" + ajaxGet.GetTextValue("eventLevel") + ")");
+                _whereFisrt.Append(" AND EVENT_GRATE IN (" + SqlInList(_eventLevel) + ")");
+                _whereSceond.Append(" AND EVENT_LEVEL IN (" + SqlInList(_eventLevel) + ")");
             }
             {
                 string eventLevelChild = ajaxGet.GetTextValue("eventLevelChild");
                 if (_eventLevel == "'2'" && !String.IsNullOrEmpty(eventLevelChild))
                 {
-                    _whereFisrt.Append(" AND EVENT_GRATE_CHILD = " + eventLevelChild);
-                    _whereSceond.Append(" AND EVENT_GRATE_CHILD = " + eventLevelChild);
+                    _whereFisrt.Append(" AND EVENT_GRATE_CHILD = " + SqlValue(eventLevelChild));
+                    _whereSceond.Append(" AND EVENT_GRATE_CHILD = " + SqlValue(eventLevelChild));
                 }
             }
             {
                 string _HasMedicalTangle = ajaxGet.GetTextValue("HasMedicalTangle");
                 if (_HasMedicalTangle != "" && _HasMedicalTangle != null)
                 {
-                    _whereFisrt.Append(" AND MEDICAL_ISSUE=" + _HasMedicalTangle);
-                    _whereSceond.Append(" AND MDEICAL_TANGLE =" + _HasMedicalTangle);
+                    _whereFisrt.Append(" AND MEDICAL_ISSUE=" + SqlValue(_HasMedicalTangle));
+                    _whereSceond.Append(" AND MDEICAL_TANGLE =" + SqlValue(_HasMedicalTangle));
                 }
             }
             {
@@ -894,7 +915,7 @@ namespace ZYBLL.ProcessPage
             string _reportCardArea = ajaxGet.GetTextValue("report_card_area");
             string _user_sys_id = ajaxGet.GetTextValue("LoginUserSysId");
             string _permissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string _departsId = ajaxGet.GetTextValue("LoginDeptId");
+            string _departsId = SqlText(ajaxGet.GetTextValue("LoginDeptId"));
             string _departCode = ajaxGet.GetTextValue("LoginDeptCode");
             string _userCode = ajaxGet.GetTextValue("LoginUserCode");
             if (_permissionId == "9" || _permissionId == "10" || _permissionId == "11")
@@ -909,6 +930,10 @@ namespace ZYBLL.ProcessPage
                     if (!string.IsNullOrEmpty(dept_list))
                     {
                         _user_sys_id = dept_list;
+                    }
+                    else
+                    {
+                        _user_sys_id = SqlText(_user_sys_id);
                     }
                     _whereSceond.Append(" AND  A.USER_SYS_ID IN ('" + _user_sys_id + "')");
                     _whereFisrt.Append(" AND  A.REPORT_USER_SYS_ID IN('" + _user_sys_id + "')");
@@ -1040,8 +1065,9 @@ namespace ZYBLL.ProcessPage
                 string _select_pat_age = ajaxGet.GetTextValue("select_pat_age");
                 string _pat_age_num = ajaxGet.GetTextValue("pat_age_num");
 
-                if (!String.IsNullOrEmpty(_select_pat_age) && !string.IsNullOrEmpty(_pat_age_num))
+                if (!String.IsNullOrEmpty(_select_pat_age) && !string.IsNullOrEmpty(_pat_age_num) && IsCompareOperator(_select_pat_age))
                 {
+                    _pat_age_num = SqlValue(_pat_age_num);
                     _whereSceond.Append(" AND (case when instr(a.pat_age, '岁') > 1 or instr(a.pat_age, 'y') > 1 " +
                                         "then to_number(substr(a.pat_age, 1, instr(a.pat_age, '岁') - 1) || substr(a.pat_age, 1, instr(a.pat_age, 'y') - 1)) " +
                                         "when (instr(a.pat_age, '岁') < 1 and instr(a.pat_age, 'y') < 1) and ((instr(a.pat_age, '月') > 1 or instr(a.pat_age, 'm') > 1) " +
@@ -1111,13 +1137,13 @@ namespace ZYBLL.ProcessPage
                 {
                     if (IsFinishOntime == "1")
                     {
-                        _whereSceond.Append(" AND CC.USER_DATE_W - 1 < BB.USER_DATE_D or ee.user_date_w-1<dd.user_date_d AND (a.CARD_TYPE=6 OR a.CARD_TYPE=3)");//药品不良反应抄送及时 
-                        _whereFisrt.Append(" AND CC.USER_DATE_W - 1 < BB.USER_DATE_D or ee.user_date_w-1<dd.user_date_d AND (REPORT_CARD_STATE=6 OR REPORT_CARD_STATE=3)");
+                        _whereSceond.Append(" AND (CC.USER_DATE_W - 1 < BB.USER_DATE_D or ee.user_date_w-1<dd.user_date_d) AND (a.CARD_TYPE=6 OR a.CARD_TYPE=3)");//药品不良反应抄送及时 
+                        _whereFisrt.Append(" AND (CC.USER_DATE_W - 1 < BB.USER_DATE_D or ee.user_date_w-1<dd.user_date_d) AND (REPORT_CARD_STATE=6 OR REPORT_CARD_STATE=3)");
                     }
                     else
                     {
-                        _whereSceond.Append(" AND CC.USER_DATE_W - 1 > BB.USER_DATE_D or ee.user_date_w-1>dd.user_date_d AND (a.CARD_TYPE=6 OR a.CARD_TYPE=3)");//药品不良反应抄送及时 
-                        _whereFisrt.Append(" AND CC.USER_DATE_W - 1 > BB.USER_DATE_D or ee.user_date_w-1>dd.user_date_d AND (REPORT_CARD_STATE=6 OR REPORT_CARD_STATE=3)");
+                        _whereSceond.Append(" AND (CC.USER_DATE_W - 1 > BB.USER_DATE_D or ee.user_date_w-1>dd.user_date_d) AND (a.CARD_TYPE=6 OR a.CARD_TYPE=3)");//药品不良反应抄送及时 
+                        _whereFisrt.Append(" AND (CC.USER_DATE_W - 1 > BB.USER_DATE_D or ee.user_date_w-1>dd.user_date_d) AND (REPORT_CARD_STATE=6 OR REPORT_CARD_STATE=3)");
                     }
                 }
 
@@ -1464,11 +1490,11 @@ namespace ZYBLL.ProcessPage
                     #region 站内消息发送接口20150108
                     MESSAGE_DEAL_DETAIL dealDetail = new MESSAGE_DEAL_DETAIL();
                     ZYBLL.DealDetailPage.DealDetailPageBll dealDetailPageBll = new DealDetailPage.DealDetailPageBll(myTransfer, hisDataObj);
-                    dealDetail.CARD_NO = ajaxGet.GetTextValue("CardNo");
+                    dealDetail.CARD_NO = cardNoArray[i];
                     dealDetail.CARD_NAME = ajaxGet.GetTextValue("CardName");
                     dealDetail.CARD_STATE = Convert.ToString(model.NEXT_STEP_STATE);
                     dealDetail.CARD_TYPE = Convert.ToString(model.CARD_TYPE);
-                    string CardNo = ajaxGet.GetTextValue("CardNo");
+                    string CardNo = cardNoArray[i];
 
                     string sendUserSysId=bll.GetFirstId(CardNo);
                     dealDetail.REPORT_USER_SYS_ID = sendUserSysId;
@@ -1576,7 +1602,7 @@ namespace ZYBLL.ProcessPage
                             string strJson;
                             if (_strCfacdType != "OI")
                             {
-                                DataTable dtJson = _ds.Tables[0];
+                                DataTable dtJson = _ds.Tables.Count > 0 ? _ds.Tables[0] : null;
                                 strJson = "";
                                 if (dtJson != null)
                                 {
@@ -2722,7 +2748,7 @@ namespace ZYBLL.ProcessPage
             string _eventType = ajaxGet.GetTextValue("EventType");
             string _alter = ajaxGet.GetTextValue("isAlter");//用于修改后按条件查询  0:自己 1：本科室及下级科室  2：科室负责人
             string _userSysId = ajaxGet.GetTextValue("reportUserSysId");
-            string _deptId = ajaxGet.GetTextValue("reportDeptId");
+            string _deptId = SqlText(ajaxGet.GetTextValue("reportDeptId"));
             string _permissionId = ajaxGet.GetTextValue("permissionId");
             string _userCode = ajaxGet.GetTextValue("userCode");
             switch (_eventType)
