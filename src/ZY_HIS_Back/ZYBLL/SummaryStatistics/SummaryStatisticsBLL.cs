@@ -220,11 +220,11 @@ namespace ZYBLL.SummaryStatistics
                 //卡片状态为6是待审核卡片，包含未审核和待审核(卡片状态为3,6)
                 if (CardState == "6")
                 {
-                    sbSql.Append(" AND A.REPORT_CARD_STATE IN (3,6) ");
+                    sbSql.Append(" AND A.EXAMINE_VERIFY_RESULT IN (3,6) ");
                 }
                 else
                 {
-                    sbSql.Append(" AND A.REPORT_CARD_STATE='" + EscapeSqlValue(CardState) + "' ");
+                    sbSql.Append(" AND A.EXAMINE_VERIFY_RESULT='" + EscapeSqlValue(CardState) + "' ");
                 }
             }
             if (ZYHISDAL.PubConstant.IsCloud)
