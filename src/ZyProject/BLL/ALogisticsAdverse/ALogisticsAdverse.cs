@@ -48,7 +48,7 @@ namespace ZYBLL.ALogisticsAdverse
             dtTitle.Columns.Add("TYPE_ID");
             dtTitle.Columns.Add("TYPE_NAME");
             dtTitle.Columns.Add("PARENT_ID");
-            dtTitle.Columns.Add("ALCOUNT");
+            dtTitle.Columns.Add("ALCOUNT", typeof(int));
             dtTitle = SetDataTable(dtTitle, service.ALogisticsData(strWhere, pageType, selectType), "TYPE_NAME", null);
             DataView dv = dtTitle.DefaultView;
             dv.Sort = "ALCOUNT DESC";
