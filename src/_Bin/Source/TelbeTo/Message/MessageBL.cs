@@ -152,7 +152,7 @@ namespace TelbeTo.Message
             string deptId = ("" + hisDataObj.DeptId).Replace("'", "''");
             string classIdList = ToQuotedInList(classIdStr);
             string statusList = ToQuotedInList(status);
-            DataTable dt=dal.GetList(" recode.MESSAGE_CLASS_ID in ("+classIdList+") and  (recode.MESSAGE_STATUS in ("+statusList+") and (recode.USER_SYS_ID='"+userSysId +"' and recode.MESSAGE_TO_TYPE=1)  OR (recode.DEPT_ID ='"+deptId +"' and recode.MESSAGE_TO_TYPE=10) OR (recode.DEPT_ID ='"+deptId +"' and recode.MESSAGE_TO_TYPE=100)  OR recode.MESSAGE_TO_TYPE=1000)   order by recode.CREATE_TIME desc ").Tables[0];
+            DataTable dt=dal.GetList(" recode.MESSAGE_CLASS_ID in ("+classIdList+") and  recode.MESSAGE_STATUS in ("+statusList+") and ((recode.USER_SYS_ID='"+userSysId +"' and recode.MESSAGE_TO_TYPE=1)  OR (recode.DEPT_ID ='"+deptId +"' and recode.MESSAGE_TO_TYPE=10) OR (recode.DEPT_ID ='"+deptId +"' and recode.MESSAGE_TO_TYPE=100)  OR recode.MESSAGE_TO_TYPE=1000)   order by recode.CREATE_TIME desc ").Tables[0];
             return dt;
         }
 
