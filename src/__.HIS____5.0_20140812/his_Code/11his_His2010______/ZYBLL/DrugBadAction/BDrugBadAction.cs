@@ -339,7 +339,7 @@ namespace ZYBLL.DrugBadAction
             if (!string.IsNullOrEmpty(card_no.Trim()) && card_no != "0")
             {
                 dt = drugBll.SelectData(card_no);
-                for (int i = 0; i < dt.Columns.Count; i++)
+                for (int i = 0; dt != null && dt.Rows.Count > 1 && i < dt.Columns.Count; i++)
                 {
                     // 这里只剔除第0和第1行相同的值
                     if (dt.Rows[0][i].Equals(dt.Rows[1][i]))
@@ -350,8 +350,11 @@ namespace ZYBLL.DrugBadAction
                 }
             }
             ajaxSend.AddTextParam("result", "1");
-            ajaxSend.AddTextParam("list", JsonTools.CCSSearch.GetJsonByDataTable(dt));
-            dt.Dispose();
+            ajaxSend.AddTextParam("list", dt == null ? "" : JsonTools.CCSSearch.GetJsonByDataTable(dt));
+            if (dt != null)
+            {
+                dt.Dispose();
+            }
             ajaxSend.Send(response);
         }
         /// <summary>
@@ -416,11 +419,11 @@ namespace ZYBLL.DrugBadAction
                 {
                     if (OverTime == "1")
                     {
-                        sqlPart_two += " and （ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>24 ";
+                        sqlPart_two += " and (ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>24 ";
                     }
                     if (OverTime == "2")
                     {
-                        sqlPart_two += " and （ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>48   ";
+                        sqlPart_two += " and (ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>48   ";
                     }
                 }
                 if (!string.IsNullOrEmpty(UnPassReason) && UnPassReason != "undefined" && UnPassReason != "null")
@@ -681,11 +684,11 @@ namespace ZYBLL.DrugBadAction
             {
                 if (OverTime == "1")
                 {
-                    sbRecord.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>24   ");
+                    sbRecord.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (OverTime == "2")
                 {
-                    sbRecord.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>48   ");
+                    sbRecord.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>48   ");
                 }
             }
             if (!string.IsNullOrEmpty(UnPassReason) && UnPassReason != "undefined" && UnPassReason != "null")
