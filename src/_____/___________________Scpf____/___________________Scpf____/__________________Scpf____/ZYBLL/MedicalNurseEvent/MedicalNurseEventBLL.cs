@@ -607,8 +607,9 @@ namespace ZYBLL.MedicalNurseEvent
                     }
                 }
 
+                return true;
             }
-            return true;
+            return false;
         }
 
         /// <summary>
