@@ -344,7 +344,7 @@ namespace ZYBLL.MedicalNurseEvent
 
                     //添加例次统计
                     DataTable count_Dt = FF.GetCountForEventType(sb.ToString(), type_id, year, whereValue);
-                    childType_Dt = DataTableAddDt(childType_Dt, count_Dt, dt1.Rows[i]["TYPE_NAME"].ToString(), dt1.Rows[i]["PARENT_ID"].ToString(), dt1.Rows[i]["TYPE_ID"].ToString());
+                    childType_Dt = DataTableAddDt(childType_Dt, count_Dt, dt1.Rows[i]["TYPE_NAME"].ToString(), dt1.Rows[i]["PARENT_ID"].ToString(), dt1.Rows[i]["TYPE_ID"].ToString()) ?? childType_Dt;
                     if (childType_Dt != null)
                     {
                         continue;
