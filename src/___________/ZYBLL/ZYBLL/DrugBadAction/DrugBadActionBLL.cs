@@ -59,6 +59,10 @@ namespace ZYBLL.DrugBadAction
                     return false;
                 }
             }
+            else
+            {
+                return false;
+            }
             return true;
         }
 
