@@ -46,6 +46,10 @@ namespace ZYBLL.DrugBadActionNew
                         return false;
                     }
                 }
+                else
+                {
+                    return false;
+                }
                 if (model.EXAMINE_VERIFY_RESULT != Convert.ToDecimal("10"))
                 {
                     if (!AddProcessDataWhenAddCard(model))
