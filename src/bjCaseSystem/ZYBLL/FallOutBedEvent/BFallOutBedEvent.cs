@@ -216,6 +216,8 @@ namespace ZYBLL.FallOutBedEvent
             model.INJURY_LEVEL = ajaxGet.GetTextValue("InjuryLevel");
             model.CONSTRAINTS_USE_OBJECT = ajaxGet.GetTextValue("ConstraintsUseObject");
             model.OTHER_CONSTRAINTS_USE = ajaxGet.GetTextValue("OtherConstraintsUseObject");
+            model.FALL_SCORE_HAD = ajaxGet.GetTextValue("FallScoreHad");
+            model.FALL_SCORE_HAD_TOTAL = ajaxGet.GetTextValue("FallScoreHadTotal");
             model.AUXILIARY_NEANS_OBJECT = ajaxGet.GetTextValue("AuxiliaryNeansObject");
             string result = "notok";
             try
