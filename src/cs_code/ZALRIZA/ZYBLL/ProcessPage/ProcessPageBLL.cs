@@ -313,7 +313,8 @@ namespace ZYBLL.ProcessPage
                             case "FEN":
                             case "CS":
                             case "DER":
-                                messageRecord.MessageContent = drCardInfo["REPORT_DEPT_NAME"].ToString() + "科室，上报的" + model.CARD_NAME + "事件，被退回";
+                                messageRecord.MessageContent = drCardInfo["REPORT_DEPT_NAME"].ToString() + "科室，上报的" + model.CARD_NAME + "事件，分配给"
+                                                       + model.HEAD_PROCESSE_DEPTMENT + "处理";
                                 messageRecord.DeptId = drCardInfo["REPORT_DEPT_CODE"].ToString();
                                 messageRecord.UserSysId = drCardInfo["REPORT_USER_SYS_ID"].ToString();
                                 break;
@@ -357,10 +358,10 @@ namespace ZYBLL.ProcessPage
                         MessageContent = messageRecord.MessageContent;
                         if (!string.IsNullOrEmpty(model.HEAD_PROCESSE_DEPTMENT_ID.Trim()))
                         {
-                            DataRow drHEAD_PROCESSE_DEPTMENT = dal.getHisDeptId(model.HEAD_PROCESSE_DEPTMENT_ID).Tables[0].Rows[0];
-                            if (dal.getHisDeptId(model.HEAD_PROCESSE_DEPTMENT_ID).Tables[0].Rows.Count > 0)
+                            DataSet dsHEAD_PROCESSE_DEPTMENT = dal.getHisDeptId(model.HEAD_PROCESSE_DEPTMENT_ID);
+                            if (dsHEAD_PROCESSE_DEPTMENT.Tables[0].Rows.Count > 0)
                             {
-                                messageRecord.DeptId = drHEAD_PROCESSE_DEPTMENT["DEPT_ID"].ToString();
+                                messageRecord.DeptId = dsHEAD_PROCESSE_DEPTMENT.Tables[0].Rows[0]["DEPT_ID"].ToString();
                             }
                         }
                         messageRecord.UserSysId = "";
@@ -796,7 +797,7 @@ namespace ZYBLL.ProcessPage
                     }
                     else
                     {
-                        PatCode = patCode;
+                        patOutOfHosId = patCode;
                     }
 
                 }
@@ -1620,6 +1621,7 @@ namespace ZYBLL.ProcessPage
                     }
                     break;
                 default:
+                    ds = dal.getSendMessageInfo("", "", "10");
                     break;
             }
             if (ds.Tables[0].Rows.Count > 0)
