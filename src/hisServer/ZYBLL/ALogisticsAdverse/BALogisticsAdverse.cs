@@ -1012,7 +1012,7 @@ namespace ZYBLL.ALogisticsAdverse
             Model.ADMIN_ADVERSE_EVENT modelAdverse = new Model.ADMIN_ADVERSE_EVENT();
             string CardState = ajaxGet.GetTextValue("CardState");
             string permissionId = ajaxGet.GetTextValue("hidPermissionId");
-            var userSysId = ajaxGet.GetTextValue("LoginUserSysId");
+            var userSysId = ajaxGet.GetTextValue("userId");
 
             if (ajaxGet.GetTextValue("pageName") == "ALogistics")
             {
@@ -1212,7 +1212,7 @@ namespace ZYBLL.ALogisticsAdverse
                     }
 
 
-                    if ((_Result && upRes) && ((CardState == "23" && modelAdverse.USER_SYS_ID != userSysId) || CardState=="2"))     //只有专科科长报告不良事件，此部分才执行
+                    if (_Result && ((CardState == "23" && modelAdverse.USER_SYS_ID != userSysId) || (CardState=="2" && upRes)))     //只有专科科长报告不良事件，此部分才执行
                     {
                         addProRes = bll.AddProcessDataWhenAddCard(modelAdverse);
                     }
