@@ -428,8 +428,6 @@ namespace ZYBLL.DrugBadActionNew
                                     }
                                 }
 
-                                drugBadAction.EXAMINE_VERIFY_RESULT = Convert.ToDecimal(ReportCardState.twoVerify);
-
                             }
 
                             updateState = drugBad.UpdateCardState(drugBadAction.CARD_ID, 10, Convert.ToDecimal(drugBadAction.EXAMINE_VERIFY_RESULT), "", "");
@@ -551,12 +549,12 @@ namespace ZYBLL.DrugBadActionNew
                 {
                     if (OverTime == "1")
                     {
-                        conditionstrforPDCDD += " and （ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>24 ";
+                        conditionstrforPDCDD += " and (ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>24 ";
 
                     }
                     if (OverTime == "2")
                     {
-                        conditionstrforPDCDD += " and （ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>48   ";
+                        conditionstrforPDCDD += " and (ROUND(TO_NUMBER(REPORT_DATE - A.EVENT_DATE) * 24 * 60 * 60))/3600>48   ";
 
                     }
                 }
@@ -1102,11 +1100,11 @@ namespace ZYBLL.DrugBadActionNew
             {
                 if (OverTime == "1")
                 {
-                    strbCondition.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>24   ");
+                    strbCondition.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>24   ");
                 }
                 if (OverTime == "2")
                 {
-                    strbCondition.Append(" and （ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>48   ");
+                    strbCondition.Append(" and (ROUND(TO_NUMBER(REPORT_DATE - DRUG_BAD_ACTION_TIME) * 24 * 60 * 60))/3600>48   ");
                 }
             }
 
