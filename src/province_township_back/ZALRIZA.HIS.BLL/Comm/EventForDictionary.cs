@@ -135,6 +135,7 @@ namespace TelbeTo
             OperatorId = operatorId;
             Ip = ip;
             Describe = describe;
+            DataValue = dataDoc;
 
             Init();
         }
