@@ -379,7 +379,7 @@ namespace ZYBLL
 				HttpContext.Current.Response.AppendHeader("Content-Disposition",
 				    "attachment;filename=" + HttpUtility.UrlEncode(fileName, Encoding.UTF8));
 				HttpContext.Current.Response.Clear();
-				HttpContext.Current.Response.BinaryWrite(ms.GetBuffer());
+				HttpContext.Current.Response.BinaryWrite(ms.ToArray());
 				HttpContext.Current.ApplicationInstance.CompleteRequest();
 				ms.Close();
 				ms = null;
@@ -438,7 +438,7 @@ namespace ZYBLL
 				HttpContext.Current.Response.AppendHeader("Content-Disposition",
 					"attachment;filename=" + HttpUtility.UrlEncode(fileName, Encoding.UTF8));
 				HttpContext.Current.Response.Clear();
-				HttpContext.Current.Response.BinaryWrite(ms.GetBuffer());
+				HttpContext.Current.Response.BinaryWrite(ms.ToArray());
 				HttpContext.Current.ApplicationInstance.CompleteRequest();
 				ms.Close();
 				ms = null;
