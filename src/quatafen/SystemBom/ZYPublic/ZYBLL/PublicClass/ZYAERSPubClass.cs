@@ -549,11 +549,11 @@ namespace ZYBLL.PublicClass
                 {
                     if (!string.IsNullOrEmpty(strBeginDate))
                     {
-                        strWhereSql.Append(" AND REPLACE_REPORT_DATE_NAME>=('" + Convert.ToDateTime(strBeginDate).ToString("yyyy-MM-dd HH:mm:ss") + "') ");
+                        strWhereSql.Append(" AND REPLACE_REPORT_DATE_NAME>=to_date('" + Convert.ToDateTime(strBeginDate).ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss') ");
                     }
                     if (!string.IsNullOrEmpty(strEndDate))
                     {
-                        strWhereSql.Append(" AND REPLACE_REPORT_DATE_NAME<('" + Convert.ToDateTime(strEndDate).AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") + "') ");
+                        strWhereSql.Append(" AND REPLACE_REPORT_DATE_NAME<to_date('" + Convert.ToDateTime(strEndDate).AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss') ");
                     }
                 }
                 else if (strDateType == "Month")
