@@ -844,7 +844,7 @@ namespace ZYBLL.SusMedInsBadEvt
             model.REPORT_POSITION = string.IsNullOrEmpty(ajax.GetTextValue("ReportPosition")) == true ? 0 : Convert.ToDecimal(ajax.GetTextValue("ReportPosition"));
             model.REPORT_POSITION_OTHER = ajax.GetTextValue("OtherReporterPostType");
             model.BAN_CI = ajax.GetTextValue("BanCi");
-            model.ISQUALIFIED = Convert.ToInt32(ajax.GetTextValue("isqualified"));
+            model.ISQUALIFIED = string.IsNullOrEmpty(ajax.GetTextValue("isqualified")) == true ? 0 : Convert.ToInt32(ajax.GetTextValue("isqualified"));
             model.SERIOUS_ADVERSE_REACTE = ajax.GetTextValue("SeriousAdverseReactions");
             model.REPORT_TYPE = ajax.GetTextValue("ReportType");
             //家属姓名
