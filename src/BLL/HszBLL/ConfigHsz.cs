@@ -44,6 +44,7 @@ namespace TelbeTo
             }
             catch (Exception ex)
             {
+                configKeyValues = null;
                 System.Threading.Monitor.Exit(lockObj);
                 throw ex;
             }
