@@ -960,7 +960,7 @@ namespace ZYBLL.AdverseTransfusionReacte
             //添加字段用于保存红白区信息
             adverseTransfusionReacte.BAN_CI = ajaxGet.GetTextValue("BanCi");
 
-            adverseTransfusionReacte.ISQUALIFIED = Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));//检查是否合格
+            adverseTransfusionReacte.ISQUALIFIED = string.IsNullOrEmpty(ajaxGet.GetTextValue("isqualified")) ? 0 : Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));//检查是否合格
 
 
             adverseTransfusionReacte.DAGT_OFFER = ajaxGet.GetTextValue("DagtOffer");//血型DAGT--供血者

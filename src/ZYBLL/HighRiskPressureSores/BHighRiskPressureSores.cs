@@ -339,7 +339,7 @@ namespace ZYBLL.HighRiskPressureSores
             model.LAST_UPDATE_DATE = null;
             model.LAST_UPDATE_BY = "";
             model.REPORTER = ajaxGet.GetTextValue("hidLoginUserName");
-            model.ISQUALIFIED = Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
+            model.ISQUALIFIED = string.IsNullOrEmpty(ajaxGet.GetTextValue("isqualified")) ? 0 : Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
             model.INOROUT_PAT = ajaxGet.GetTextValue("codeType");
             model.PAT_BED_CODE = ajaxGet.GetTextValue("PatBedCode");
             model.PAT_NAME = ajaxGet.GetTextValue("PatName");

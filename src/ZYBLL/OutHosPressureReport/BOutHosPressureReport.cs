@@ -409,7 +409,7 @@ namespace ZYBLL.OutHosPressureReport
 
             //上报人
             outHosPressureReport.REPORTER = ajaxGet.GetTextValue("hidLoginUserName");
-            outHosPressureReport.ISQUALIFIED = Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
+            outHosPressureReport.ISQUALIFIED = string.IsNullOrEmpty(ajaxGet.GetTextValue("isqualified")) ? 0 : Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
 
             //患者来源
             outHosPressureReport.INOROUT_PAT = ajaxGet.GetTextValue("codeType");

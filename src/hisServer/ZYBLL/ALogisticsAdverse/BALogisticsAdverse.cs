@@ -302,7 +302,7 @@ namespace ZYBLL.ALogisticsAdverse
                 }
                 modelAdverse.BAN_CI = ajaxGet.GetTextValue("BanCi");
                 modelAdverse.HEAD_NAME = ajaxGet.GetTextValue("HeadName");
-                modelAdverse.ISQUALIFIED = Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
+                modelAdverse.ISQUALIFIED = string.IsNullOrEmpty(ajaxGet.GetTextValue("isqualified")) ? 0 : Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
                 modelAdverse.REPORT_DATE = DateTime.Now;
                 modelAdverse.DATE_TYPE = ajaxGet.GetTextValue("DateType");
                 modelAdverse.EVENT_TOOK_PLACE = ajaxGet.GetTextValue("EventPlaceKind");

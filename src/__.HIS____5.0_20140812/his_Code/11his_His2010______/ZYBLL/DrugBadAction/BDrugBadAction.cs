@@ -1026,7 +1026,7 @@ namespace ZYBLL.DrugBadAction
             model.COMBINED_DRUG_LIST = this.GetCombinedDrugList(ajaxGet);  // 并用药品列表
             model.EXAMINE_VERIFY_RESULT = Convert.ToDecimal(ajaxGet.GetTextValue("CardState")); //报告卡状态
             model.BAN_CI = ajaxGet.GetTextValue("BanCi"); //班次
-            model.ISQUALIFIED = Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
+            model.ISQUALIFIED = string.IsNullOrEmpty(ajaxGet.GetTextValue("isqualified")) ? 0 : Convert.ToInt32(ajaxGet.GetTextValue("isqualified"));
             model.HEAD_NAME = ajaxGet.GetTextValue("headName");
             model.AGE = ajaxGet.GetTextValue("Age");
            
