@@ -1386,7 +1386,7 @@ namespace ZYBLL.AdverseTransfusionReacte
         {
             Model.ADVERSE_TRANSFUSION_REACTER adverseTransfusionReacte = new Model.ADVERSE_TRANSFUSION_REACTER();
             adverseTransfusionReacte.DISCUSS_DEPT = ajaxGet.GetTextValue("DiscussDept");//讨论科室
-            adverseTransfusionReacte.DISCUSS_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate"));//讨论日期
+            adverseTransfusionReacte.DISCUSS_DATE = string.IsNullOrEmpty(ajaxGet.GetTextValue("DiscussDate")) ? (DateTime?)null : Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate"));//讨论日期
             adverseTransfusionReacte.DISCUSS_HOST = ajaxGet.GetTextValue("DiscussHost");//讨论主持人
             adverseTransfusionReacte.DISCUSS_TAKER = ajaxGet.GetTextValue("DiscussTaker");//记录人
             adverseTransfusionReacte.DISCUSS_PARTICIPANTS = ajaxGet.GetTextValue("DiscussParticipants");//参与讨论人员

@@ -1996,7 +1996,7 @@ namespace ZYBLL.DrugBadActionNew
 
             drugAdverseReaction.DISCUSS_DEPT = ajaxGet.GetTextValue("DiscussDept");
 
-            drugAdverseReaction.DISCUSS_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate"));
+            drugAdverseReaction.DISCUSS_DATE = string.IsNullOrEmpty(ajaxGet.GetTextValue("DiscussDate")) ? (DateTime?)null : Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate"));
 
             drugAdverseReaction.DISCUSS_HOST = ajaxGet.GetTextValue("DiscussHost");
 

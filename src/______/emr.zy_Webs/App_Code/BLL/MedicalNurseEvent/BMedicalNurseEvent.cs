@@ -715,7 +715,7 @@ namespace ZYBLL.MedicalNurseEvent
             Model.MEDICAL_ADVERSE_EVENT model = new Model.MEDICAL_ADVERSE_EVENT()
             {
                 DISCUSS_DEPT = ajaxGet.GetTextValue("DiscussDept"),
-                DISCUSS_DATE = Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate")),
+                DISCUSS_DATE = string.IsNullOrEmpty(ajaxGet.GetTextValue("DiscussDate")) ? (DateTime?)null : Convert.ToDateTime(ajaxGet.GetTextValue("DiscussDate")),
                 DISCUSS_HOST = ajaxGet.GetTextValue("DiscussHost"),
                 DISCUSS_TAKER = ajaxGet.GetTextValue("DiscussTaker"),
                 DISCUSS_PARTICIPANTS = ajaxGet.GetTextValue("DiscussParticipants"),
