@@ -163,7 +163,7 @@ namespace ZYBLL.CatheterSlippage
                     if (!IsDept(sDeptCode))
                     {
                         string sProcessWhere = " OR B.CARD_NO IN (SELECT DISTINCT CARD_NO  FROM DATA_PROCESSING_LOG  WHERE (PROCESSE_DEPTMENT_ID = '" + EscapeSql(sDeptCode) + "' OR  HEAD_PROCESSE_DEPTMENT_ID = '" + EscapeSql(sDeptCode) + "' OR  DUTY_DEPTMENT_ID = '" + EscapeSql(sDeptCode) + "')  AND CARD_TYPE >= 2) ";
-                        sqlWhere.Append(" AND (B.REPORT_USER_SYS_ID IN('" + sUserSysId + "')").Append(sProcessWhere).Append(")");
+                        sqlWhere.Append(" AND (B.REPORT_USER_SYS_ID IN('" + EscapeSql(sUserSysId) + "')").Append(sProcessWhere).Append(")");
                     }
                     break;
 
@@ -253,7 +253,7 @@ namespace ZYBLL.CatheterSlippage
                     if (!IsDept(sDeptCode))
                     {
                         string sProcessWhere = " OR A.CARD_NO IN (SELECT DISTINCT CARD_NO  FROM DATA_PROCESSING_LOG  WHERE (PROCESSE_DEPTMENT_ID = '" + EscapeSql(sDeptCode) + "' OR  HEAD_PROCESSE_DEPTMENT_ID = '" + EscapeSql(sDeptCode) + "' OR  DUTY_DEPTMENT_ID = '" + EscapeSql(sDeptCode) + "')  AND CARD_TYPE >= 2) ";
-                        sqlWhere.Append(" AND (A.REPORT_USER_SYS_ID IN('" + sUserSysId + "')").Append(sProcessWhere).Append(")");
+                        sqlWhere.Append(" AND (A.REPORT_USER_SYS_ID IN('" + EscapeSql(sUserSysId) + "')").Append(sProcessWhere).Append(")");
                     }
                     break;
 
