@@ -143,6 +143,8 @@ namespace ZYBLL.Tests
             string[] year = { "select_Type", "0", "query_term", "Year_" + DateTime.Now.Year, "reportDeptName", dept };
             Assert.Equal(Sorted(first, second), Sorted(Found("DrugBadAction", "SearchData", "CARD_NO", year.Concat(new[] { "pageType", "CheckDetail" }).ToArray())));
             Assert.Equal(new[] { first }, Found("DrugBadAction", "SearchData", "CARD_NO", year.Concat(new[] { "pageType", "CheckDetail", "SelectAge", "3" }).ToArray()));
+            //超时上报的筛选：两张都是当时上报的
+            Assert.Empty(Found("DrugBadAction", "SearchData", "CARD_NO", year.Concat(new[] { "pageType", "CheckDetail", "OverTime", "1" }).ToArray()));
 
             //药品明细连同同科室的用药错误卡片及其药品
             string mde = "MDE" + Tag();

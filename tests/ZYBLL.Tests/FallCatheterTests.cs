@@ -217,10 +217,11 @@ namespace ZYBLL.Tests
             AddNurseCard(cardNo);
             Assert.Equal(new[] { cardNo }, CardNos(SearchChildForms("2")));
 
-            Assert.Equal("ok", Result("FallOutBedEventAjax.aspx", "UpdateData", "cardNo", cardNo, "SickbedBrake", "否", "InjuryLevel", "轻度"));
+            Assert.Equal("ok", Result("FallOutBedEventAjax.aspx", "UpdateData", "cardNo", cardNo, "SickbedBrake", "否", "InjuryLevel", "轻度", "FallScoreHadTotal", "45"));
             string reply = Post("FallOutBedEventAjax.aspx", "GetDataByCardNo", "cardNo", cardNo);
             Assert.Equal("1", Site.Value(reply, "result"));
             Assert.Equal("否", (string)Rows(reply, "list").Single()["SICKBED_BRAKE"]);
+            Assert.Equal("45", (string)Rows(reply, "list").Single()["FALL_SCORE_HAD_TOTAL"]);
             Assert.Equal("notok", Result("FallOutBedEventAjax.aspx", "UpdateData", "cardNo", "none"));
             Assert.Equal("0", Site.Value(Post("FallOutBedEventAjax.aspx", "GetDataByCardNo", "cardNo", "none"), "result"));
         }

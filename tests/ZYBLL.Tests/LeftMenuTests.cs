@@ -40,6 +40,8 @@ namespace ZYBLL.Tests
                 Assert.Contains("<h4><i class='iconfont icon-zidian'/>基础数据", menus);
                 Assert.Contains("<a name='GetDictData/DictMaintain.aspx' url = '字典维护' id='1003001001'>字典维护</a>", menus);
                 Assert.Contains("<a name='" + url + "'", menus);
+                //整段菜单是完整的标记
+                Assert.NotEmpty(XDocument.Parse("<ul>" + menus + "</ul>").Root.Elements("li"));
                 Assert.Equal("not", Site.Value(admin, "tree_list"));
                 //普通用户看不到受控菜单；没有下级菜单的组不显示
                 Assert.DoesNotContain(url, Site.Value(Post("GetLeftMenuList", "permision", "1", "userDeptId", deptId, "ParenMenuId", "1003"), "MenuTreeJson"));

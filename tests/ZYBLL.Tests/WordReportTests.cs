@@ -147,6 +147,8 @@ namespace ZYBLL.Tests
             Assert.Equal(2, rows.Count(r => r[4] == "跌倒/坠床"));
             Assert.Contains("由上图可以看出：跌倒/坠床 有2 例。给药错误 有1 例。", text);
             Assert.Contains("从上图表看出，跌倒高发地点是病房,跌倒伤害以轻度伤害为主。", text);
+            Assert.Contains("现将我院" + year + "年第2季度护理不良事件报告统计分析如下", text);
+            Assert.Contains("由事件类型统计来看，跌倒/坠床类事件最多", text);
             //事件类型、科室、级别的饼图和柱状图，跌倒的三个柱状图
             Assert.Equal(6, charts.Count);
             Assert.Equal(new[] { "2", "1" }, Values(charts[0]));
@@ -157,8 +159,8 @@ namespace ZYBLL.Tests
         public void YearReportCountsTheYearCardsBySeriesMonthAndDepartment()
         {
             //五个科室各一种事件类型，科一、诊疗事件最多；护理卡片两个班次
-            Submit("Medical", new DateTime(year, 1, 8, 9, 0, 0), "科一", "1");
-            Submit("Medical", new DateTime(year, 1, 9, 9, 0, 0), "科一", "1");
+            Submit("Medical", new DateTime(year, 1, 8, 9, 0, 0), "科一", "1", "EventGrate", "3");
+            Submit("Medical", new DateTime(year, 1, 9, 9, 0, 0), "科一", "1", "EventGrate", "3");
             Submit("Medical", new DateTime(year, 2, 3, 9, 0, 0), "科三", "3");
             Submit("Nurse", new DateTime(year, 2, 4, 9, 0, 0), "科四", "4", "BanCi", "白班");
             Submit("Nurse", new DateTime(year, 3, 1, 9, 0, 0), "科五", "5", "BanCi", "大夜班");
@@ -173,6 +175,7 @@ namespace ZYBLL.Tests
             //前五位从最多的一行起
             Assert.Contains("上报前五位科室（按上报数从高向低排序）依次为科一,", text);
             Assert.Contains("前五位（按从高向低排序）类型分别是诊疗事件、", text);
+            Assert.Contains("从图5可以看出,Ⅲ级事件数量最多", text);
             //表1：各系列1-12月份
             string[][] months = Cells(document.Tables[0]);
             Assert.Equal(new[] { "1月", "2", "0", "0", "0", "0", "0", "0", "2" }, months[1]);
