@@ -152,10 +152,10 @@ namespace ZYHISDAL.COMM
 
         public bool UpdateSystemUserPower(bool isAnesthesia, bool isBlood, bool isExpensiveMed, bool isPoisonMed, bool isOperation, bool isPrescribe, bool isRegister, string userIdList)
         {
-            return ExecuteSql("UPDATE SYSTEM_USER SET IS_ANESTHESIA = :a, IS_BLOOD = :b, IS_EXPENSIVE_MED = :e, IS_POISON_MED = :p, IS_OPERATION = :o, IS_PRESCRIBE = :pr, IS_REGISTER = :r WHERE instr(',' || :ids || ',', ',' || USERID || ',') > 0",
+            return ExecuteSql("UPDATE SYSTEM_USER SET IS_ANESTHESIA = :a, IS_BLOOD = :b, IS_EXPENSIVE_MED = :e, IS_POISON_MED = :p, IS_OPERATION = :o, IS_PRESCRIBE = :pr, IS_REGISTER = :r WHERE USERID = ANY(:ids)",
                 P("a", Convert.ToInt32(isAnesthesia)), P("b", Convert.ToInt32(isBlood)), P("e", Convert.ToInt32(isExpensiveMed)), P("p", Convert.ToInt32(isPoisonMed)),
                 P("o", Convert.ToInt32(isOperation)), P("pr", Convert.ToInt32(isPrescribe)), P("r", Convert.ToInt32(isRegister)),
-                P("ids", userIdList.Replace("(", "").Replace(")", "").Replace("'", "").Replace(" ", ""))) > 0;
+                P("ids", CardNoList(userIdList.Trim().Trim('(', ')')))) > 0;
         }
 
         public DataSet SelectOneUserPowerInfoByUserSysId(string userSysId)
