@@ -175,5 +175,26 @@ public abstract class AbstractBLL : IBLL{
       catch { }
 
     }
+
+    /// <summary>
+    /// 登录用户（服务器核实的 hisDataObj.UserSysId）的权限ID；查询范围按它定，不信任客户端提交的权限
+    /// </summary>
+    protected string LoginPermissionId {
+      get { return new ZYBLL.ZYAERS.SystemUserForAersBLL(hisDataObj).GetPermissionIdByUserSysId(hisDataObj.UserSysId); }
+    }
+
+    /// <summary>
+    /// 登录用户的工号、姓名（没有时为空串）
+    /// </summary>
+    protected ZYHISModel.User LoginUser {
+      get { return new UserBL(hisDataObj).GetUserFromUserSysId(hisDataObj.UserSysId) ?? new ZYHISModel.User { UserCode = "", UserName = "" }; }
+    }
+
+    /// <summary>
+    /// 登录科室名称（没有时为空串）
+    /// </summary>
+    protected string LoginDeptName {
+      get { ZYHISModel.Department dept = new DepartmentBL(hisDataObj).GetDepartmentById(hisDataObj.DeptId); return dept == null ? "" : dept.DeptName; }
+    }
   }
 }

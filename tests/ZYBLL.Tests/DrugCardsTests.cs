@@ -15,7 +15,7 @@ namespace ZYBLL.Tests
     /// </summary>
     public class DrugCardsTests
     {
-        private readonly string signIn = Site.SignIn();
+        private string signIn = Site.SignIn();
 
         //每个测试用自己的上报人和科室名，查询只看到本测试的卡片
         private readonly string user = "U" + Tag();
@@ -404,11 +404,15 @@ namespace ZYBLL.Tests
             Assert.Equal("1", Site.Value(card, "result"));
             Assert.Equal("剂量错误", (string)Site.Rows(card, "list").Single()["DRUGE_RROR_TYPE"]);
 
-            //报卡人（权限0）的卡片、药剂科等（权限7）上报科室的卡片，新的在前；明天起的查不到；未知权限查不到
+            //报卡人（权限0）的卡片、药剂科等（权限7）上报科室的卡片，新的在前；明天起的查不到；未知权限查不到：权限、报卡人、科室取服务器上的登录用户
+            signIn = Site.SignInAs(user, "0", dept);
             Assert.Equal(new[] { second, first }, Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "0", "LoginUserId", user));
-            Assert.Equal(new[] { second, first }, Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "7", "hidLoginUserCode", "nobody", "hidDeptCode", dept));
             Assert.Empty(Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "0", "LoginUserId", user, "text_begin_date", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")));
-            Assert.Empty(Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "5", "LoginUserId", user));
+            signIn = Site.SignInAs("P" + user, "7", dept);
+            Assert.Equal(new[] { second, first }, Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "7", "hidLoginUserCode", "nobody", "hidDeptCode", dept));
+            signIn = Site.SignInAs("X" + user, "5", dept);
+            Assert.Empty(Found("DrugError", "SearchData", "CARD_NO", "hidPermissionId", "10", "LoginUserId", user));
+            signIn = Site.SignInAs(user, "0", dept);
 
             Assert.Equal("ok", Result("DrugError", "UpdateData", new[] { "cardNo", first }.Concat(DrugErrorCard("张三", "C")).ToArray()));
             Assert.Equal("C", Sql("SELECT ERROR_RANK FROM DRUG_ERROR WHERE CARD_NO = '" + first + "'"));

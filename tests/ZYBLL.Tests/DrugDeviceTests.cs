@@ -179,7 +179,10 @@ namespace ZYBLL.Tests
             //管理者（9、10）按填表日期查询；其他用户只查本科室（填表时的 hidDeptCode）的
             string date = day.ToString("yyyy-MM-dd");
             Assert.Equal(Sorted(first, second), Found("DrugAbuseSurveyList", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "10"));
+            Site.Rights("2", "1003");
             Assert.Equal(new[] { first }, Found("DrugAbuseSurveyList", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "2", "hidDeptCode", "1003"));
+            Assert.Equal(new[] { first }, Found("DrugAbuseSurveyList", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "10"));
+            Site.Rights("10");
 
             Assert.Equal("ok", Result("DrugAbuseSurveyList", "UpdateData", "cardNo", first, "FillFormDate", date, "patName", "钱七改"));
             Assert.Equal("notok", Result("DrugAbuseSurveyList", "UpdateData", "cardNo", "NONE", "patName", "钱七改"));

@@ -15,7 +15,7 @@ namespace ZYBLL.Tests
     /// </summary>
     public class ExportPrintTests
     {
-        private readonly string signIn = Site.SignIn();
+        private string signIn = Site.SignIn();
 
         //每个测试用自己的上报人和患者名
         private readonly string user = "U" + Tag();
@@ -133,6 +133,7 @@ namespace ZYBLL.Tests
 
             //另一页面的查询取而代之
             string fall = Add("FallEventNewAjax.aspx", "AddData", "patName", patName, "ReportDate", today + " 10:00:00", "ReportUserSysId", user, "reportType", "2");
+            signIn = Site.SignInAs(user, "0", "D" + user);
             Post("FallEventNewAjax.aspx", "SearchData", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0", "LoginUserId", user, "excelColumns", "患者/PAT_NAME,卡号/CARD_NO");
             sheet = Export();
             Assert.Equal(new[] { "患者", "卡号" }, Cells(sheet.GetRow(0)));

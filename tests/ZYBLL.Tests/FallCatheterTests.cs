@@ -20,7 +20,7 @@ namespace ZYBLL.Tests
             ZYHISDAL.PubConstant.ConnectionString = Site.ConnectionString;
         }
 
-        private readonly string signIn = Site.SignIn();
+        private string signIn = Site.SignIn();
 
         //每个测试用自己的上报人、科室，查询只看到本测试的卡片
         private readonly string user = "U" + Tag();
@@ -103,12 +103,15 @@ namespace ZYBLL.Tests
             Assert.StartsWith(prefix + DateTime.Today.ToString("yyyyMMdd"), first);
             Assert.Equal("提交不良事件处理单，请质管办初审", Site.Sql("SELECT PROCESSE_OPINION FROM DATA_PROCESSING_LOG WHERE CARD_TYPE = 0 AND CARD_NO = '" + first + "'"));
 
-            //本人（权限0）按上报日期查询，新卡在前；院感环安护理（权限7）的屏蔽查询按上报科室
+            //本人（权限0）按上报日期查询，新卡在前；院感环安护理（权限7）的屏蔽查询按上报科室：权限、本人、科室取服务器上的登录用户
             string[] mine = { "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0", "LoginUserId", user };
+            signIn = Site.SignInAs(user, "0", "D" + user);
             Assert.Equal(new[] { second, first }, CardNos(Json(page, "SearchData", mine)));
             Assert.Empty(Json(page, "SearchData", "text_begin_date", "1900-01-01", "text_end_date", "1900-01-02", "hidPermissionId", "0", "LoginUserId", user));
+            signIn = Site.SignInAs("P" + user, "7", "1003");
             Assert.Contains(first, CardNos(Json(page, "SearchData", "hidPermissionId", "7", "hidDeptCode", "1003")));
             Assert.Contains(first, CardNos(Json(page, "SearchDataPy", "hidPermissionId", "7", "hidDeptCode", "1003")));
+            signIn = Site.SignInAs(user, "0", "D" + user);
 
             Assert.Equal("ok", Result(page, "UpdateData", Reporter("cardNo", first, "patName", "张三丰", field, "卫生间", "reportType", "2")));
             JObject card = (JObject)Rows(Post(page, "GetDataByCardNo", "cardNo", first), "list").Single();
@@ -187,6 +190,7 @@ namespace ZYBLL.Tests
         [Fact]
         public void FallFormsOfNursingCardsAreSubmittedFoundEditedAndVoided()
         {
+            signIn = Site.SignInAs(user, "0", dept);
             string cardNo = Add("FallEventAjax.aspx", "AddFallEventData", "GroundSituation", "湿滑", "FallCost", "3", "InjuryLevel", "轻度");
             Assert.StartsWith("fallEvent" + DateTime.Today.ToString("yyyyMMdd"), cardNo);
             Assert.Empty(SearchChildForms("1"));
@@ -259,9 +263,13 @@ namespace ZYBLL.Tests
 
             //病区（权限0）只看上报科室的卡片，护理部（权限2、9、10、11）看全部
             string[] ward = { "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0", "hidDeptCode", dept };
+            signIn = Site.SignInAs(user, "0", dept);
             Assert.Equal(new[] { second, first }, CardNos(Json(page, "SearchData", ward)));
+            signIn = Site.SignInAs("X" + user, "0", dept + "X");
             Assert.Empty(Json(page, "SearchData", "hidPermissionId", "0", "hidDeptCode", dept + "X"));
+            signIn = Site.SignIn();
             Assert.Contains(first, CardNos(Json(page, "SearchData", "text_begin_date", today, "hidPermissionId", "10")));
+            signIn = Site.SignInAs(user, "0", dept);
 
             Assert.Equal("ok", Result(page, "UpdateData", reporter.Concat(new[] { "cardNo", first, "patName", "张三丰", field, "卫生间" }).ToArray()));
             JObject card = (JObject)Rows(Post(page, "GetDataByCardNo", "cardNo", first), "list").Single();

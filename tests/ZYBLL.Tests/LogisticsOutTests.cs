@@ -19,7 +19,7 @@ namespace ZYBLL.Tests
             ZYHISDAL.PubConstant.ConnectionString = Site.ConnectionString;
         }
 
-        private readonly string signIn = Site.SignIn();
+        private string signIn = Site.SignIn();
 
         //每个测试用自己的上报人和上报科室名，查询与统计只看到本测试的卡片
         private readonly string user = "U" + Tag();
@@ -217,6 +217,8 @@ namespace ZYBLL.Tests
 
         private string[] OfReporter(string[] page, params string[] fields)
         {
+            //权限、报卡人取服务器上的登录用户
+            signIn = Site.SignInAs(user, "0", "D" + user);
             return Found(page[0], "SearchData", new[] { "LoginUserPermision", "0", "LoginUserId", user }.Concat(fields).ToArray());
         }
 

@@ -13,7 +13,7 @@ namespace ZYBLL.Tests
     /// </summary>
     public class MedicalNurseEventPageTests
     {
-        private readonly string signIn = Site.SignIn();
+        private string signIn = Site.SignIn();
 
         //每个测试用自己的上报人、上报科室和上报日期，查询只看到本测试的卡片
         private readonly string user = "U" + Tag();
@@ -272,8 +272,11 @@ namespace ZYBLL.Tests
             Assert.Equal("护士乙", (string)Site.Rows(reply, "list").Single()["USER_NAME"]);
             Assert.Equal("加强培训", (string)Site.Rows(reply, "listNurse").Single()["ANALY_OPION"]);
 
-            //列表：填报人只看到自己的，保存未提交的不列出
+            //列表：填报人（服务器上的登录用户）只看到自己的，保存未提交的不列出
+            signIn = Site.SignInAs(user, "1", "D" + user);
             Assert.Equal(new[] { submitted }, Found("SelectOccupationalExposureInInfectData", "hidPermissionId", "1", "LoginUserSysName", user));
+            Assert.Equal(new[] { submitted }, Found("SelectOccupationalExposureInInfectData", "hidPermissionId", "10"));
+            signIn = Site.SignIn();
             //统计：职业类别取前两个字（3 护理），暴露后超过24小时上报
             string[] year = { "select_Type", "0", "query_type_select", "Year", "query_term", DateTime.Now.Year.ToString(), "reportUserSysId", user };
             Assert.Equal(new[] { saved, submitted }.OrderBy(c => c), Found("SelectOccupationalExposureInInfectData2", year.Concat(new[] { "report_dept_id", "-1", "event_grate", "3" }).ToArray()));

@@ -214,7 +214,7 @@ namespace ZYBLL.Tests
 
             Dictionary<string, int> counts = Counts("GetUrgentImportanceEvent", As(reporter, dept, "0"), "UI,NUI,UNI,NUNI");
             Assert.Equal(new[] { 2, 1, 0, 0 }, new[] { counts["UI"], counts["NUI"], counts["UNI"], counts["NUNI"] });
-            JArray list = Rows(Site.Post("UrgentImportanceAjax.aspx", "SearchDataUI", query, "hidPermissionId", "0", "hidLoginUserSysId", reporter, "hidLoginUserCode", reporter,
+            JArray list = Rows(Site.Post("UrgentImportanceAjax.aspx", "SearchDataUI", Site.SignInAs(reporter, "1", dept), "hidPermissionId", "0", "hidLoginUserSysId", reporter, "hidLoginUserCode", reporter,
                 "hidDeptCode", dept, "CheckType", "UI"));
             Assert.Equal(2, list.Count);
             Assert.Contains(urgent, list.Select(r => (string)r["CARD_NO"]));

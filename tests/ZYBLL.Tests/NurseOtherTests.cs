@@ -20,7 +20,7 @@ namespace ZYBLL.Tests
             ZYHISDAL.PubConstant.ConnectionString = Site.ConnectionString;
         }
 
-        private readonly string query = Site.SignIn();
+        private string query = Site.SignIn();
 
         //每个测试用自己的上报人和科室，查询只看到本测试的卡片
         private readonly string user = "U" + Guid.NewGuid().ToString("N").Substring(0, 12);
@@ -112,13 +112,20 @@ namespace ZYBLL.Tests
             Assert.Contains(otherDept, all);
             Assert.DoesNotContain(unlinked, all);
             //上报人本人、日期
+            //上报人本人、日期：权限、本人、科室取服务器上的登录用户
+            query = Site.SignInAs("U-OTHER", "1", dept + "X");
             Assert.Equal(new[] { otherDept }, search(new[] { "hidPermissionId", "1", "LoginUserId", "U-OTHER" }).Intersect(new[] { recent, older, otherDept }));
+            query = Site.SignInAs(user, "0", dept);
             Assert.Equal(new[] { older, recent }, search(new[] { "hidPermissionId", "0", "LoginUserId", user }));
+            Assert.Equal(new[] { older, recent }, search(new[] { "hidPermissionId", "10" }));
             Assert.Equal(new[] { recent }, search(new[] { "hidPermissionId", "0", "LoginUserId", user, "text_begin_date", DateTime.Now.AddDays(-5).ToString("yyyy-MM-dd") }));
             //科室
+            query = Site.SignInAs("P" + user, "7", dept);
             Assert.Equal(new[] { older, recent }.OrderBy(c => c), search(new[] { "hidPermissionId", "7", "hidDeptCode", dept }).OrderBy(c => c));
             //自定义权限查不到
-            Assert.Empty(search(new[] { "hidPermissionId", "5", "LoginUserId", user }));
+            query = Site.SignInAs("X" + user, "5", dept);
+            Assert.Empty(search(new[] { "hidPermissionId", "10", "LoginUserId", user }));
+            query = Site.SignInAs(user, "0", dept);
 
             Assert.Equal("ok", Result(Post("NurseEventArr", "CancelData", "cardNo", older)));
             Assert.Equal(new[] { recent }, search(new[] { "hidPermissionId", "0", "LoginUserId", user }));
@@ -226,15 +233,19 @@ namespace ZYBLL.Tests
             string[] titles = { "本科" + user, "全院" + user, "指定" + user, "他科" + user };
             Post("UpLoadAnaly", "AddContent", "Titles", titles[0], "ArticleLevel", "Dept", "deptNames", dept);
             Post("UpLoadAnaly", "AddContent", "Titles", titles[1], "ArticleLevel", "All", "deptNames", dept + "X");
-            Post("UpLoadAnaly", "AddContent", "Titles", titles[2], "ArticleLevel", "Dept", "deptNames", dept + "X", "appointDept", user);
+            Post("UpLoadAnaly", "AddContent", "Titles", titles[2], "ArticleLevel", "Dept", "deptNames", dept + "X", "appointDept", dept);
             Post("UpLoadAnaly", "AddContent", "Titles", titles[3], "ArticleLevel", "Dept", "deptNames", dept + "X");
 
+            //本科、指定科室取服务器上的登录科室（名称、ID 同为 dept）
+            query = Site.SignInAs(user, "1", dept);
             string[] seen = Json(Post("UpLoadAnaly", "SearchData", "hidPermissionId", "1", "hidLoginUserDeptName", dept, "hidLoginUserDeptId", user), "list", "TITLE");
             Assert.Equal(titles.Take(3), titles.Intersect(seen));
             //其中按标题、发布科室查询
             string[] mine = { "hidPermissionId", "1", "hidLoginUserDeptName", dept, "hidLoginUserDeptId", user };
             Assert.Equal(new[] { titles[0] }, Json(Post("UpLoadAnaly", "SearchData", mine.Concat(new[] { "title", titles[0] }).ToArray()), "list", "TITLE"));
             Assert.Equal(titles.Skip(1).Take(2), titles.Intersect(Json(Post("UpLoadAnaly", "SearchData", mine.Concat(new[] { "title", user, "DeptName", dept + "X" }).ToArray()), "list", "TITLE")));
+            Assert.Equal(titles.Take(3), titles.Intersect(Json(Post("UpLoadAnaly", "SearchData", "hidPermissionId", "9"), "list", "TITLE")));
+            query = Site.SignIn();
             Assert.Equal(titles, titles.Intersect(Json(Post("UpLoadAnaly", "SearchData", "hidPermissionId", "9"), "list", "TITLE")));
         }
 
@@ -254,9 +265,15 @@ namespace ZYBLL.Tests
             Func<string[], string[]> search = fields => mine.Intersect(Json(Post("UrgentImportance", "SearchDataUI", fields), "list", "CARD_NO")).ToArray();
             Assert.Equal(new[] { urgent, otherDept }, search(new[] { "hidPermissionId", "10", "CheckType", "UI" }));
             Assert.Equal(new[] { notUrgent }, search(new[] { "hidPermissionId", "10", "CheckType", "NUI" }));
+            //本人、科室、权限取服务器上的登录用户
+            query = Site.SignInAs(user, "1", dept);
             Assert.Equal(new[] { urgent, notUrgent }, search(new[] { "hidPermissionId", "1", "hidLoginUserSysId", user }));
+            Assert.Equal(new[] { urgent, notUrgent }, search(new[] { "hidPermissionId", "10" }));
+            query = Site.SignInAs("P" + user, "2", dept + "X");
             Assert.Equal(new[] { otherDept }, search(new[] { "hidPermissionId", "2", "hidDeptCode", dept + "X" }));
+            query = Site.SignInAs("X" + user, "4", dept);
             Assert.Empty(search(new[] { "hidPermissionId", "4", "hidDeptCode", dept }));
+            query = Site.SignIn();
             //护理部托管科室看到全部护理事件
             string[] supervised = new ZYDAL.UrgentImportance.UrgentImportanceDAL().EricUIForMedicalAndNurseEvent("AND A.EMERGENCY='紧急重要事件'", "", user, "4", "1", "", "2;" + user, "", "", "")
                 .Select().Select(r => r["CARD_NO"].ToString()).ToArray();

@@ -163,8 +163,12 @@ namespace ZYBLL.Tests
             Assert.Equal(new[] { other }, Found(Skin, "SearchEventData", With(window, "conversion", "2")));
             Assert.Equal(new[] { mine }, Found(Skin, "SearchEventData", With(window, "assessmentLevel", "高危")));
             Assert.Equal(new[] { mine }, Found(Skin, "SearchEventData", With(window, "personDeptName", "科" + tag)));
-            //护士长（7）看本科室的，其他人看自己上报的；护理模式 3 不限
+            //护士长（7）看本科室的，其他人看自己上报的；护理模式 3 不限：权限、科室、姓名取服务器上的登录用户，不取请求里的
+            Sql("INSERT INTO DEPARTMENT (DEPTID, DEPTNAME, HOSPITALID) VALUES ('" + tag + "', '乙科" + tag + "', '1')");
+            Site.Rights("7", tag);
             Assert.Equal(new[] { other }, Found(Skin, "SearchEventData", With(window, "hidLoginPermissionId", "7", "hidDeptName", "乙科" + tag)));
+            Assert.Equal(new[] { other }, Found(Skin, "SearchEventData", window));
+            Site.Rights("1", "1001", "护士" + tag);
             Assert.Equal(new[] { mine }, Found(Skin, "SearchEventData", With(window, "hidLoginPermissionId", "1", "LoginUserName", "护士" + tag)));
             Assert.Equal(Sorted(mine, other), Found(Skin, "SearchEventData", With(window, "hidLoginPermissionId", "1", "NurseModel", "3")));
 
@@ -197,6 +201,8 @@ namespace ZYBLL.Tests
             Assert.Equal("外科" + tag, (string)transfer["REPORT_DEPT_NAME"]);
             Assert.Equal("转外科手术", (string)transfer["DEPARTMENT_REMARK"]);
             Assert.Equal(Day + " 16:00:00", (string)transfer["TRANSFER_DEPARTMENT_TIME"]);
+            Sql("INSERT INTO DEPARTMENT (DEPTID, DEPTNAME, HOSPITALID) VALUES ('" + tag + "', '外科" + tag + "', '1')");
+            Site.Rights("7", tag);
             Assert.Equal(new[] { cardNo }, Found(Skin, "SearchEventData", "hidLoginPermissionId", "7", "hidDeptName", "外科" + tag));
             Assert.Equal("notok", Result(Skin, "SavetransferDepartment", "cardNo", "NONE" + tag, "transferDepartment", "外科"));
 
@@ -249,7 +255,10 @@ namespace ZYBLL.Tests
 
             string[] window = { "text_begin_date", Day, "text_end_date", Day, "hidPermissionId", "10" };
             Assert.Equal(Sorted(first, second), Found(Page, "SearchData", window));
+            Site.Rights("1", "1003");
             Assert.Equal(new[] { first }, Found(Page, "SearchData", With(window, "hidPermissionId", "1", "hidDeptCode", "1003")));
+            Assert.Equal(new[] { first }, Found(Page, "SearchData", window));
+            Site.Rights("10");
 
             string reply = Post(Page, "GetDataByCardNo", "cardNo", first);
             Assert.Equal("1", Site.Value(reply, "result"));
@@ -284,8 +293,12 @@ namespace ZYBLL.Tests
             string[] window = { "Permission", "10", "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Ulcers, "SearchEventData", window));
             //护理部主任（7）按患者科室，其他人看自己申报的
+            Site.Rights("7", "1003");
             Assert.Equal(new[] { first }, Found(Ulcers, "SearchEventData", With(window, "Permission", "7", "hidLoginUserDeptId", "1003")));
+            Site.Rights("1", "1001", "护士" + tag);
             Assert.Equal(new[] { first }, Found(Ulcers, "SearchEventData", With(window, "Permission", "1", "hidLoginUserName", "护士" + tag)));
+            Assert.Equal(new[] { first }, Found(Ulcers, "SearchEventData", window));
+            Site.Rights("10");
             Assert.Equal(new[] { second }, Found(Ulcers, "SearchEventData", With(window, "personDeptId", "1001")));
 
             //护士长审核签名后为已审核
@@ -329,7 +342,7 @@ namespace ZYBLL.Tests
         private string[] SoreCard(string patName, string patInHosCode)
         {
             return new[] { "CardState", "Submit", "patInHosCode", patInHosCode, "PatName", patName, "PatSex", "男", "ReportDate", Day + " 10:00:00",
-                "hidLoginUserDeptName", "内科", "hidLoginUserDeptId", "1003", "hidLoginUserSysId", "U" + tag, "hidLoginUserName", "管理员", "isqualified", "1",
+                "hidLoginUserDeptName", "内科", "hidLoginUserDeptId", "1003", "hidLoginUserSysId", "1", "hidLoginUserName", "管理员", "isqualified", "1",
                 "BradonSore", "10", "inPatId", "" };
         }
 
@@ -345,8 +358,11 @@ namespace ZYBLL.Tests
 
             string[] window = { "Permission", "2", "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Page, "SearchEventData", window));
+            Site.Rights("1", "1003");
             Assert.Equal(new[] { first }, Found(Page, "SearchEventData", With(window, "Permission", "1", "hidLoginUserDeptId", "1003")));
-            Assert.Equal(Sorted(first, second), Found(Page, "SearchEventData", With(window, "Permission", "0", "hidLoginUserSysId", "U" + tag)));
+            Site.Rights("0");
+            Assert.Equal(Sorted(first, second), Found(Page, "SearchEventData", With(window, "Permission", "0")));
+            Site.Rights("10");
             Assert.Equal(new[] { second }, Found(Page, "SearchEventData", "Permission", "2", "input_xmOrzyh", "B" + tag));
 
             //修改并直接审核通过（3）；审核不通过记下原因和审核人

@@ -24,11 +24,36 @@ namespace ZYBLL.Tests
         /// <summary>
         /// 以管理员登录（LoginAjax.aspx），返回 "&amp;userSysId=..&amp;tsCheck=.." 供之后的请求使用
         /// </summary>
-        public static string SignIn()
+        public static string SignIn(string userCode = "admin")
         {
-            string reply = Post("LoginAjax.aspx", "ExecCheckLogin", "", "userCode", "admin", "password", "123456");
+            Rights("10");
+            string reply = Post("LoginAjax.aspx", "ExecCheckLogin", "", "userCode", userCode, "password", "123456");
             XElement info = XDocument.Parse(reply).Root.Element("info").Element("row");
             return "&userSysId=" + info.Element("sysid").Value + "&tsCheck=" + info.Element("ts").Value;
+        }
+
+        /// <summary>
+        /// 管理员在服务器上的权限（角色）、科室、姓名：查询范围按这些定，不按请求里的字段；SignIn 恢复为 10、1001、管理员
+        /// </summary>
+        public static void Rights(string permissionId, string deptId = "1001", string userName = "管理员")
+        {
+            Sql("INSERT INTO ROLE (ROLEID, ROLENAME) VALUES (" + permissionId + ", '权限" + permissionId + "') ON CONFLICT DO NOTHING;"
+                + " UPDATE SYSTEM_USER SET ROLEID = " + permissionId + ", DEPTID = '" + deptId + "' WHERE USERSYSID = '1';"
+                + " UPDATE USERS SET USERNAME = '" + userName + "' WHERE USERID = '1'");
+        }
+
+        /// <summary>
+        /// 以系统用户 userSysId（工号、姓名同 ID，密码 123456）登录，它在服务器上的权限为 permissionId、科室为 deptId；没有的先建上
+        /// </summary>
+        public static string SignInAs(string userSysId, string permissionId, string deptId)
+        {
+            Sql("INSERT INTO ROLE (ROLEID, ROLENAME) VALUES (" + permissionId + ", '权限" + permissionId + "') ON CONFLICT DO NOTHING;"
+                + " INSERT INTO ROLE_SYSTEM (ROLESYSID, ROLEID, SYSID) SELECT nextval('SEQ_ROLE_SYSTEM'), " + permissionId + ", 1 WHERE NOT EXISTS (SELECT 1 FROM ROLE_SYSTEM WHERE ROLEID = " + permissionId + ");"
+                + " INSERT INTO DEPARTMENT (DEPTID, DEPTNAME, HOSPITALID) VALUES ('" + deptId + "', '" + deptId + "', '1') ON CONFLICT DO NOTHING;"
+                + " INSERT INTO USERS (USERID, USERCODE, USERNAME, PASSWORD) VALUES ('" + userSysId + "', '" + userSysId + "', '" + userSysId + "', 'E10ADC3949BA59ABBE56E057F20F883E') ON CONFLICT (USERID) DO UPDATE SET PASSWORD = EXCLUDED.PASSWORD;"
+                + " INSERT INTO SYSTEM_USER (USERSYSID, USERID, DEPTID, ROLEID) VALUES ('" + userSysId + "', '" + userSysId + "', '" + deptId + "', " + permissionId + ")"
+                + " ON CONFLICT (USERSYSID) DO UPDATE SET DEPTID = EXCLUDED.DEPTID, ROLEID = EXCLUDED.ROLEID");
+            return SignIn(userSysId);
         }
 
         /// <summary>

@@ -66,11 +66,11 @@ namespace ZYBLL.Tests
         }
 
         /// <summary>
-        /// 报卡医生（权限0）查询本人上报的卡片：输血与化妆品卡片的条件字段相同
+        /// 报卡医生（服务器上的登录用户，权限0）查询本人上报的卡片：输血与化妆品卡片的条件字段相同
         /// </summary>
         private string Search(string page, params string[] fields)
         {
-            return Post(page, "SearchEventData", new[] { "Permission", "0", "userSysId", user }.Concat(fields).ToArray());
+            return Site.Post(page, "SearchEventData", Site.SignInAs(user, "0", "D" + user), new[] { "Permission", "0", "userSysId", user }.Concat(fields).ToArray());
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace ZYBLL.ComplaintEvent
             ZYXmlAjaxSend ajaxSend = new ZYXmlAjaxSend();
             bool boolResule = false;
 
-            string uType = ajaxGet.GetTextValue("hidPermissionId");
+            string uType = LoginPermissionId;
 
             COMPLAINT_EVENT model = GetComplaintEventModel(ajaxGet);
 
@@ -448,10 +448,10 @@ namespace ZYBLL.ComplaintEvent
             string text_end_date = ajaxGet.GetTextValue("text_end_date");
 
             //权限信息
-            string userId = SqlText(ajaxGet.GetTextValue("LoginUserId").Trim());
-            string permission = ajaxGet.GetTextValue("LoginUserPermision").Trim();
+            string userId = SqlText(hisDataObj.UserSysId);
+            string permission = LoginPermissionId;
             string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");
-            string HidLoginUserDeptId = SqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+            string HidLoginUserDeptId = SqlText(hisDataObj.DeptId);
 
             //卡片编号
             string cardNo = ajaxGet.GetTextValue("card_no");
@@ -460,7 +460,7 @@ namespace ZYBLL.ComplaintEvent
             //日期选择
             string selectType = ajaxGet.GetTextValue("select_Type");
             //用户工号
-            string userCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
+            string userCode = LoginUser.UserCode;
 
             #region 状态，卡号，上报日期
             if (!string.IsNullOrEmpty(cardState))

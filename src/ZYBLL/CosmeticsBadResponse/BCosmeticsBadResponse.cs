@@ -343,15 +343,15 @@ namespace ZYBLL.CosmeticsBadResponse
             string begin_date = ajaxGet.GetTextValue("text_begin_date");//开始时间
             string end_date = ajaxGet.GetTextValue("text_end_date");//结束时间
 
-            string userSysId = SqlText(ajaxGet.GetTextValue("userSysId"));//用户ID
-            decimal Permission = Convert.ToDecimal(ajaxGet.GetTextValue("Permission"));//权限Id
+            string userSysId = SqlText(hisDataObj.UserSysId);//用户ID
+            decimal Permission = Convert.ToDecimal(LoginPermissionId);//权限Id
             string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");//用户部门名称,目前在此方法中无用
 
-            string userBelongToDeptId = SqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));//用户部门Id
+            string userBelongToDeptId = SqlText(hisDataObj.DeptId);//用户部门Id
 
 
             string reportCardNo_mh = SqlText(ajaxGet.GetTextValue("report_card_no_mh"));//报表卡模糊编码
-            string userCode = ajaxGet.GetTextValue("hidLoginUserCode");//登录人编码
+            string userCode = LoginUser.UserCode;//登录人编码
             string cardState = SqlText(ajaxGet.GetTextValue("CardState"));
 
             #region 报表卡状态条件
@@ -739,7 +739,7 @@ namespace ZYBLL.CosmeticsBadResponse
             string selectValue = configPage.ConfigXmlSelectNode("BasisConfig", "CMRadio");//获取流转配置(0，正常流转，1，强制流转)
             string configValue = configPage.ConfigXmlSelectNode("BasisConfig", "CMDirector");//获取配置(0，团队人，1，药剂科主任，2，医务科主任)
             string SubmitPath = ajaxGet.GetTextValue("SubmitTo");//1,提交到主任人 0,提交到药剂科
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string hidPermissionId = LoginPermissionId;//权限
             string CardState = ajaxGet.GetTextValue("CardState");
 
             //报表卡状态（10 保存但未提交, 11 保存但被退回, 20 未接收, 30 正常接收, 21 未处理超时, 22 处理意见提交）

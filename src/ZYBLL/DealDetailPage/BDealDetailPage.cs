@@ -55,7 +55,7 @@ namespace ZYBLL.DealDetailPage
         {
             ZYXmlAjaxGet zyAjax = new ZYXmlAjaxGet(request);
             ZYXmlAjaxSend zySend = new ZYXmlAjaxSend();
-            string loginSysId = zyAjax.GetTextValue("hidLoginUserSysId");
+            string loginSysId = hisDataObj.UserSysId;
             ZYUtilTools.Transfer trans = new Transfer();
             DealDetailPageBll bll = new DealDetailPageBll(trans, hisDataObj);
             //所有符合条件的用户

@@ -128,8 +128,8 @@ namespace ZYBLL.DrugAbuseSurveyList
            DrugAbuseSurveyListBLL _DrugAbuseSurveyListBLL = new DrugAbuseSurveyListBLL(hisDataObj);
            string _TextBeginDate = _ajaxGet.GetTextValue("text_begin_date");
            string _TextEndDate = _ajaxGet.GetTextValue("text_end_date");
-           string _ddlPerMissionId = _ajaxGet.GetTextValue("hidPermissionId");
-           string _hidDeptCode = _ajaxGet.GetTextValue("hidDeptCode"); //操作员科室编码
+           string _ddlPerMissionId = LoginPermissionId;
+           string _hidDeptCode = hisDataObj.DeptId; //操作员科室编码
            if (_TextBeginDate != "" && _TextBeginDate != null)
            {
                _strWhere.Append(" AND FILL_FORM_DATE>=to_date('" + _TextBeginDate.Replace("'", "''") + " 00:00:00','yyyy-mm-dd hh24:mi:ss') ");

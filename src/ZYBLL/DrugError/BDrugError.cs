@@ -109,10 +109,10 @@ namespace ZYBLL.DrugError
             DrugErrorBLL drugErrorBLL = new DrugErrorBLL(base.hisDataObj);
             string text_begin_date = EscapeSqlValue(ajaxget.GetTextValue("text_begin_date"));
             string text_end_date = EscapeSqlValue(ajaxget.GetTextValue("text_end_date"));
-            string LoginUserPermision = ajaxget.GetTextValue("hidPermissionId");
-            string LoginUserId = EscapeSqlValue(ajaxget.GetTextValue("LoginUserId"));
-            string hidLoginUserCode = ajaxget.GetTextValue("hidLoginUserCode").Trim();
-            string hidLoginUserDeptId = EscapeSqlValue(ajaxget.GetTextValue("hidDeptCode"));
+            string LoginUserPermision = LoginPermissionId;
+            string LoginUserId = EscapeSqlValue(hisDataObj.UserSysId);
+            string hidLoginUserCode = LoginUser.UserCode;
+            string hidLoginUserDeptId = EscapeSqlValue(hisDataObj.DeptId);
 
             //开始日期
             if (text_begin_date != "" && text_begin_date != null)
@@ -402,10 +402,10 @@ namespace ZYBLL.DrugError
             String sHospitalOccurDateB = EscapeSqlValue(ajaxGet.GetTextValue("text_end_date"));
             String cardNo = EscapeSqlValue(ajaxGet.GetTextValue("card_no"));
             String deptName = EscapeSqlValue(ajaxGet.GetTextValue("deptName"));
-            string LoginUserId = EscapeSqlValue(ajaxGet.GetTextValue("LoginUserId").Trim());
-            String LoginUserPermision = ajaxGet.GetTextValue("LoginUserPermision").Trim();
-            String hidLoginUserDeptId = EscapeSqlValue(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            String hidLoginUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
+            string LoginUserId = EscapeSqlValue(hisDataObj.UserSysId);
+            String LoginUserPermision = LoginPermissionId;
+            String hidLoginUserDeptId = EscapeSqlValue(hisDataObj.DeptId);
+            String hidLoginUserCode = LoginUser.UserCode;
      
             //报告时间范围条件
             if (!String.IsNullOrEmpty(sHospitalOccurDateA))

@@ -84,10 +84,10 @@ namespace ZYBLL.EventTypeDetailSearchSC
             EventTypeDetailSearchSCBLL EtypedeBLL = new EventTypeDetailSearchSCBLL(this.hisDataObj);
             string text_begin_date = EscapeSql(xmlGet.GetTextValue("text_begin_date"));
             string text_end_date = EscapeSql(xmlGet.GetTextValue("text_end_date"));
-            string hidPermissionId = xmlGet.GetTextValue("hidPermissionId");
-            string hidLoginUserId = EscapeSql(xmlGet.GetTextValue("LoginUserId"));
-            string hidLoginUserCode = xmlGet.GetTextValue("hidLoginUserCode").Trim();
-            string hidDeptCode = EscapeSql(xmlGet.GetTextValue("hidDeptCode"));
+            string hidPermissionId = LoginPermissionId;
+            string hidLoginUserId = EscapeSql(hisDataObj.UserSysId);
+            string hidLoginUserCode = LoginUser.UserCode;
+            string hidDeptCode = EscapeSql(hisDataObj.DeptId);
 
             if (text_begin_date != "" && text_begin_date != null)
             {
@@ -175,10 +175,10 @@ namespace ZYBLL.EventTypeDetailSearchSC
             EventTypeDetailSearchSCBLL EtypedeBLL = new EventTypeDetailSearchSCBLL(this.hisDataObj);
             string text_begin_date = EscapeSql(xmlGet.GetTextValue("text_begin_date"));
             string text_end_date = EscapeSql(xmlGet.GetTextValue("text_end_date"));
-            string hidPermissionId = xmlGet.GetTextValue("hidPermissionId");
-            string hidLoginUserId = EscapeSql(xmlGet.GetTextValue("LoginUserId"));
-            string hidLoginUserCode = xmlGet.GetTextValue("hidLoginUserCode").Trim();
-            string hidDeptCode = EscapeSql(xmlGet.GetTextValue("hidDeptCode"));
+            string hidPermissionId = LoginPermissionId;
+            string hidLoginUserId = EscapeSql(hisDataObj.UserSysId);
+            string hidLoginUserCode = LoginUser.UserCode;
+            string hidDeptCode = EscapeSql(hisDataObj.DeptId);
 
             if (text_begin_date != "" && text_begin_date != null)
             {
@@ -266,11 +266,11 @@ namespace ZYBLL.EventTypeDetailSearchSC
             EventTypeDetailSearchSCBLL EtypedeBLL = new EventTypeDetailSearchSCBLL(this.hisDataObj);
             string text_begin_date = EscapeSql(xmlGet.GetTextValue("text_begin_date"));
             string text_end_date = EscapeSql(xmlGet.GetTextValue("text_end_date"));
-            string hidPermissionId = xmlGet.GetTextValue("hidPermissionId");
-            string hidLoginUserId = EscapeSql(xmlGet.GetTextValue("LoginUserId"));
-            string hidLoginUserCode = xmlGet.GetTextValue("hidLoginUserCode").Trim();
+            string hidPermissionId = LoginPermissionId;
+            string hidLoginUserId = EscapeSql(hisDataObj.UserSysId);
+            string hidLoginUserCode = LoginUser.UserCode;
             string ReportCardType = EscapeSql(xmlGet.GetTextValue("ReportCardType"));
-            string hidDeptCode = EscapeSql(xmlGet.GetTextValue("hidDeptCode"));
+            string hidDeptCode = EscapeSql(hisDataObj.DeptId);
 
 
             //自控镇痛泵所有需要过滤的类型
@@ -365,10 +365,10 @@ namespace ZYBLL.EventTypeDetailSearchSC
             EventTypeDetailSearchSCBLL EtypedeBLL = new EventTypeDetailSearchSCBLL(this.hisDataObj);
             string text_begin_date = EscapeSql(xmlGet.GetTextValue("text_begin_date"));
             string text_end_date = EscapeSql(xmlGet.GetTextValue("text_end_date"));
-            string hidPermissionId = xmlGet.GetTextValue("hidPermissionId");
-            string hidLoginUserId = EscapeSql(xmlGet.GetTextValue("LoginUserId"));
-            string hidLoginUserCode = xmlGet.GetTextValue("hidLoginUserCode").Trim();
-            string hidDeptCode = EscapeSql(xmlGet.GetTextValue("hidDeptCode"));
+            string hidPermissionId = LoginPermissionId;
+            string hidLoginUserId = EscapeSql(hisDataObj.UserSysId);
+            string hidLoginUserCode = LoginUser.UserCode;
+            string hidDeptCode = EscapeSql(hisDataObj.DeptId);
 
             if (text_begin_date != "" && text_begin_date != null)
             {

@@ -409,10 +409,10 @@ namespace ZYBLL.FallEvent
             string eventType = ajaxGet.GetTextValue("eventType");//事件类型
             string BeginDate = ajaxGet.GetTextValue("text_begin_date");
             string EndDate = ajaxGet.GetTextValue("text_end_date");
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string hidLoginUserSysId = EscapeSqlValue(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string user_code = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
-            string hidDeptCode = EscapeSqlValue(ajaxGet.GetTextValue("hidDeptCode"));
+            string hidPermissionId = LoginPermissionId;
+            string hidLoginUserSysId = EscapeSqlValue(hisDataObj.UserSysId);
+            string user_code = LoginUser.UserCode;
+            string hidDeptCode = EscapeSqlValue(hisDataObj.DeptId);
 
             DataSet listDs = new DataSet();
            

@@ -214,10 +214,10 @@ namespace ZYBLL.FallEventNew
             FallEventNewBLL bllObj = new FallEventNewBLL(hisDataObj);
             string beginTime = EscapeSql(ajaxGet.GetTextValue("text_begin_date"));
             string endTime = EscapeSql(ajaxGet.GetTextValue("text_end_date"));
-            string permissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string loginUserId = EscapeSql(ajaxGet.GetTextValue("LoginUserId"));
-            string loginUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();   //症状护理里面的权限记录在登陆信息表里面HIDDEN
-            string loginUserDeptId = EscapeSql(ajaxGet.GetTextValue("hidDeptCode"));
+            string permissionId = LoginPermissionId;
+            string loginUserId = EscapeSql(hisDataObj.UserSysId);
+            string loginUserCode = LoginUser.UserCode;   //症状护理里面的权限记录在登陆信息表里面HIDDEN
+            string loginUserDeptId = EscapeSql(hisDataObj.DeptId);
 
             #region 查询时间
 
@@ -304,10 +304,10 @@ namespace ZYBLL.FallEventNew
             FallEventNewBLL bllObj = new FallEventNewBLL(hisDataObj);
             string beginTime = EscapeSql(ajaxGet.GetTextValue("text_begin_date"));
             string endTime = EscapeSql(ajaxGet.GetTextValue("text_end_date"));
-            string permissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string loginUserId = EscapeSql(ajaxGet.GetTextValue("LoginUserId"));
-            string loginUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();   //症状护理里面的权限记录在登陆信息表里面HIDDEN
-            string loginUserDeptId = EscapeSql(ajaxGet.GetTextValue("hidDeptCode"));
+            string permissionId = LoginPermissionId;
+            string loginUserId = EscapeSql(hisDataObj.UserSysId);
+            string loginUserCode = LoginUser.UserCode;   //症状护理里面的权限记录在登陆信息表里面HIDDEN
+            string loginUserDeptId = EscapeSql(hisDataObj.DeptId);
             #region 查询时间
 
             if (beginTime != "" && beginTime != null)

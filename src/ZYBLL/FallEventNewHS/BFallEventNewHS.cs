@@ -319,8 +319,8 @@ namespace ZYBLL.FallEventNewHS
 
             string text_begin_date = ajaxGet.GetTextValue("text_begin_date");
             string text_end_date = ajaxGet.GetTextValue("text_end_date");
-            string hidPermissionId=ajaxGet.GetTextValue("hidPermissionId");    //登录用户权限ID
-            string hidDeptCode = ajaxGet.GetTextValue("hidDeptCode");    //登录人科室Id
+            string hidPermissionId=LoginPermissionId;    //登录用户权限ID
+            string hidDeptCode = hisDataObj.DeptId;    //登录人科室Id
 
             //SQL语句拼接
             if (text_begin_date != "" && text_begin_date != null)

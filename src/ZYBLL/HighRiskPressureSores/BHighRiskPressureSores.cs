@@ -229,15 +229,15 @@ namespace ZYBLL.HighRiskPressureSores
             {
                 sb.Append(" and (PAT_NAME like '%"+EscapeSqlValue(xmOrzyh)+"%' or PAT_IN_HOS_CODE like '%"+EscapeSqlValue(xmOrzyh)+"%')");
             }
-            string permissionStr = ajaxGet.GetTextValue("Permission");
+            string permissionStr = LoginPermissionId;
             switch (permissionStr)
             {
                 case "0"://个人
-                    string loginUserSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
+                    string loginUserSysId = hisDataObj.UserSysId;
                     sb.Append(" AND REPORT_USER_SYS_ID='" + EscapeSqlValue(loginUserSysId) + "'");
                     break;
                 case "1"://科室
-                    string loginUserDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
+                    string loginUserDeptId = hisDataObj.DeptId;
                     sb.Append(" AND REPORT_DEPT_ID='" + EscapeSqlValue(loginUserDeptId) + "'");
                     break;
                 case "2"://科室

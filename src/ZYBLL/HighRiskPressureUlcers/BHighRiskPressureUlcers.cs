@@ -403,11 +403,11 @@ namespace ZYBLL.HighRiskPressureUlcers
             string shenhe = ajaxGet.GetTextValue("Shenhe");
             string personDeptName = ajaxGet.GetTextValue("personDeptName");
             string personDeptId = ajaxGet.GetTextValue("personDeptId");
-            string loginUserDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string loginUserSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
+            string loginUserDeptId = hisDataObj.DeptId;
+            string loginUserSysId = hisDataObj.UserSysId;
 
-            string Permission = ajaxGet.GetTextValue("Permission");
-            string hidLoginUserName = ajaxGet.GetTextValue("hidLoginUserName");
+            string Permission = LoginPermissionId;
+            string hidLoginUserName = LoginUser.UserName;
 
             //此处的角色限制根据权限判定    "10"系统管理员(实习)  "7"护理部主任, "2"  5楼服务台人员， "9"系统管理员(正式)
             if (Permission == "10" || Permission == "9" || Permission == "2")

@@ -29,7 +29,7 @@ namespace ZYBLL.MedicalNurseEvent
             ZYXmlAjaxSend xmlAjaxSend = new ZYXmlAjaxSend();
             MEDICAL_ADVERSE_EVENT medicalAdverseEvent = this.GetMedicalAdverseModel(xmlAjaxGet);
             string cardState = xmlAjaxGet.GetTextValue("CardState");
-            string hidPermissionId = xmlAjaxGet.GetTextValue("hidPermissionId");
+            string hidPermissionId = LoginPermissionId;
             ConfigPageBLL configBLL = new ConfigPageBLL(this.hisDataObj);
             string mBasis = configBLL.ConfigXmlSelectNode("BasisConfig", "MeRadio");
             string tBasis = configBLL.ConfigXmlSelectNode("BasisConfig", "TechnicianRadio");

@@ -217,7 +217,7 @@ namespace ZYBLL.MedicalNurseEvent
             ZYBLL.MedicalNurseEvent.MedicalNurseEventBLL MNEBll = new ZYBLL.MedicalNurseEvent.MedicalNurseEventBLL(hisDataObj);
             ZYBLL.ConfigPage.ConfigPageBLL configbll = new ZYBLL.ConfigPage.ConfigPageBLL(hisDataObj);
             string cardState = ajaxGet.GetTextValue("CardState");
-            string strPermissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string strPermissionId = LoginPermissionId;
             string strOIERadio = configbll.ConfigXmlSelectNode("BasisConfig", "OIERadio");
             string strSubmitTo = ajaxGet.GetTextValue("SubmitTo");
             string strOIEDirector = configbll.ConfigXmlSelectNode("BasisConfig", "OIEDirector");
@@ -490,12 +490,12 @@ namespace ZYBLL.MedicalNurseEvent
                 strinBuild.Append(" AND EXAMINE_VERIFY_RESULT IN (3,6) AND L.DUTY_DEPTMENT_ID IS NOT NULL");
             }
             //护理人名
-            string ReportName = ajaxGet.GetTextValue("LoginUserSysName");
+            string ReportName = LoginUser.UserName;
             //登录科室
-            string strPermissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string strPermissionId = LoginPermissionId;
             string LoginDeptName = ajaxGet.GetTextValue("LoginDeptName");
-            string LoginDeptId = ajaxGet.GetTextValue("LoginDeptId");
-            string LoginUserCode = ajaxGet.GetTextValue("LoginUserCode");
+            string LoginDeptId = hisDataObj.DeptId;
+            string LoginUserCode = LoginUser.UserCode;
             if (strPermissionId == "9" || strPermissionId == "10")
             {
                 //所有

@@ -17,7 +17,7 @@ namespace ZYBLL.MedicalNurseEvent
 
             //绑定卡片状态
             string card_state = ajaxGet.GetTextValue("CardState");
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string hidPermissionId = LoginPermissionId;
 
             ZYBLL.ConfigPage.ConfigPageBLL configPageBLL = new ZYBLL.ConfigPage.ConfigPageBLL(hisDataObj);
             //1为医师报告；0为上报本科室护士长

@@ -331,14 +331,14 @@ namespace ZYBLL.MedicalNurseEvent
             }
 
             //是否可以查看全科记录,只有医生填报人权限可见部分记录，其他权限包括护士转报则全科可见
-            string LoginUserSysName = ajaxGet.GetTextValue("LoginUserSysName");
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string LoginUserSysName = LoginUser.UserName;
+            string hidPermissionId = LoginPermissionId;
 
             #region 科室权限处理
 
             string LoginDeptName = ajaxGet.GetTextValue("LoginDeptName");
-            string LoginDeptId = ajaxGet.GetTextValue("LoginDeptId");
-            string LoginUserCode = ajaxGet.GetTextValue("LoginUserCode");//添加职工工号查询过滤
+            string LoginDeptId = hisDataObj.DeptId;
+            string LoginUserCode = LoginUser.UserCode;//添加职工工号查询过滤
 
             if (hidPermissionId == "9" || hidPermissionId == "10")
             {
@@ -522,7 +522,7 @@ namespace ZYBLL.MedicalNurseEvent
             string cardNo = ajaxGet.GetTextValue("card_no");
 
             //当前登陆者工作组权限(权限(7)院感科还是药剂科(2))
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string hidPermissionId = LoginPermissionId;
 
             model.CARD_NO = cardNo;
             MedicalNurseEventBLL mneBLL = new MedicalNurseEventBLL(hisDataObj);

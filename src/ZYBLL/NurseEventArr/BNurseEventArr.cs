@@ -118,10 +118,10 @@ namespace ZYBLL.NurseEventArr
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             NurseEventArrBLL bll = new NurseEventArrBLL(hisDataObj);
 
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");                                                  //权限
-            string LoginUserId = SqlSafe(ajaxGet.GetTextValue("LoginUserId"));                                                      //登录用户编码
-            string hidDeptCode = SqlSafe(ajaxGet.GetTextValue("hidDeptCode"));                                          //登录科室Code
-            string hidLoginUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();                          //登录人Code
+            string hidPermissionId = LoginPermissionId;                                                  //权限
+            string LoginUserId = SqlSafe(hisDataObj.UserSysId);                                                      //登录用户编码
+            string hidDeptCode = SqlSafe(hisDataObj.DeptId);                                          //登录科室Code
+            string hidLoginUserCode = LoginUser.UserCode;                          //登录人Code
 
             string text_begin_date = SqlSafe(ajaxGet.GetTextValue("text_begin_date"));
             string text_end_date = SqlSafe(ajaxGet.GetTextValue("text_end_date"));
@@ -343,10 +343,10 @@ namespace ZYBLL.NurseEventArr
             string text_end_date = SqlSafe(ajaxGet.GetTextValue("text_end_date"));
             string card_no = SqlSafe(ajaxGet.GetTextValue("card_no"));//事件编码
             string deptName = SqlSafe(ajaxGet.GetTextValue("deptName"));
-            string LoginUserId = SqlSafe(ajaxGet.GetTextValue("LoginUserId").Trim());
-            string LoginUserPermision = ajaxGet.GetTextValue("LoginUserPermision").Trim();
-            string hidLoginUserDeptId = SqlSafe(ajaxGet.GetTextValue("hidLoginUserDeptId"));//登录科室Code
-            string hidLoginUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();                          //登录人Code
+            string LoginUserId = SqlSafe(hisDataObj.UserSysId);
+            string LoginUserPermision = LoginPermissionId;
+            string hidLoginUserDeptId = SqlSafe(hisDataObj.DeptId);//登录科室Code
+            string hidLoginUserCode = LoginUser.UserCode;                          //登录人Code
 
             if (!string.IsNullOrEmpty(text_begin_date))
             {

@@ -280,7 +280,7 @@ namespace ZYBLL.OutHosPressureReport
                 sb.Append(" AND EXAMINE_VERIFY  = " + auditState + " ");
             }
             //判断查询的权限
-            string permissionStr = ajaxGet.GetTextValue("Permission");
+            string permissionStr = LoginPermissionId;
             switch (permissionStr)
             {
                 case "2":
@@ -294,13 +294,13 @@ namespace ZYBLL.OutHosPressureReport
                     break;
                 case "1":
                     {
-                        string reportDeptIdReplaStr = EscapeSql(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+                        string reportDeptIdReplaStr = EscapeSql(hisDataObj.DeptId);
                         sb.Append(" AND REPORT_DEPT_ID='" + reportDeptIdReplaStr + "'");
                     }
                     break;
                 case "0":
                     {
-                        string reportUserSysIdReplaStr = EscapeSql(ajaxGet.GetTextValue("hidLoginUserSysId"));
+                        string reportUserSysIdReplaStr = EscapeSql(hisDataObj.UserSysId);
                         sb.Append(" AND REPORT_USER_SYS_ID='" + reportUserSysIdReplaStr + "'");
                     }
                     break;

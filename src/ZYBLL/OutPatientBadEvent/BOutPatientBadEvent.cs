@@ -92,7 +92,7 @@ namespace ZYBLL.OutPatientBadEvent
 
             bool result = false;
             
-            string postType = ajaxGetRequest.GetTextValue("hidPermissionId");
+            string postType = LoginPermissionId;
             
             //不良事件Model
             OUT_PATIENT_BADEVENT badEventModel = GetOutPatientBadEventModel(ajaxGetRequest);
@@ -449,14 +449,14 @@ namespace ZYBLL.OutPatientBadEvent
             }
             string text_begin_date = EscapeSql(ajaxGet.GetTextValue("text_begin_date"));//报表开始时间
             string text_end_date = EscapeSql(ajaxGet.GetTextValue("text_end_date"));//报表结束时间
-            string LoginUserId = EscapeSql(ajaxGet.GetTextValue("LoginUserId").Trim());  //护士用户编号 SSign
-            string LoginUserPermision = ajaxGet.GetTextValue("LoginUserPermision").Trim();  //护士工作角色编码
+            string LoginUserId = EscapeSql(hisDataObj.UserSysId);  //护士用户编号 SSign
+            string LoginUserPermision = LoginPermissionId;  //护士工作角色编码
             string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");  //上报者所在部门ID
-            string hidLoginUserDeptId = EscapeSql(ajaxGet.GetTextValue("hidLoginUserDeptId")); //登陆用户科室ID
+            string hidLoginUserDeptId = EscapeSql(hisDataObj.DeptId); //登陆用户科室ID
             string card_no = EscapeSql(ajaxGet.GetTextValue("card_no"));//制卡号
             string CardState = EscapeSql(ajaxGet.GetTextValue("CardState"));
             string select_Type = ajaxGet.GetTextValue("select_Type");
-            string hidLoginUserCode = EscapeSql(ajaxGet.GetTextValue("hidLoginUserCode").Trim());  //登录用户工号
+            string hidLoginUserCode = EscapeSql(LoginUser.UserCode);  //登录用户工号
             if (!string.IsNullOrEmpty(CardState))
             {
                 if (CardState == "6")

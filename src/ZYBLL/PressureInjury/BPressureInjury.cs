@@ -118,8 +118,8 @@ namespace ZYBLL.PressureInjury
 
             string beginDate = ajaxGet.GetTextValue("text_begin_date");
             string endDate = ajaxGet.GetTextValue("text_end_date");
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string hidDeptCode = ajaxGet.GetTextValue("hidDeptCode");
+            string hidPermissionId = LoginPermissionId;
+            string hidDeptCode = hisDataObj.DeptId;
 
             if (beginDate != "" && beginDate != null)
             {

@@ -468,8 +468,8 @@ namespace ZYBLL.PressureSkinInjury
             ZYBLL.PressureSkinInjury.PressureSkinInjuryBLL bll = new ZYBLL.PressureSkinInjury.PressureSkinInjuryBLL(hisDataObj);
             ZYBLL.ProcessPage.ProcessPageBLL processPageBll = new ZYBLL.ProcessPage.ProcessPageBLL(hisDataObj);
             string personcode = "";
-            string LoginUserCode = ajaxGet.GetTextValue("LoginUserCode");
-            string LoginUserName = ajaxGet.GetTextValue("LoginUserName");
+            string LoginUserCode = LoginUser.UserCode;
+            string LoginUserName = LoginUser.UserName;
             string NurseModel = ajaxGet.GetTextValue("NurseModel");
             //读取ajax的excelColumns的数据
             AbstractSubPage.ExcelColumns = ajaxGet.GetTextValue("excelColumns");
@@ -481,8 +481,8 @@ namespace ZYBLL.PressureSkinInjury
             string beginDate = ajaxGet.GetTextValue("text_begin_date");
             string endDate = ajaxGet.GetTextValue("text_end_date");
             string source = ajaxGet.GetTextValue("source");
-            string loginPermissionId = ajaxGet.GetTextValue("hidLoginPermissionId");
-            string deptName = ajaxGet.GetTextValue("hidDeptName");//当前登录科室名称
+            string loginPermissionId = LoginPermissionId;
+            string deptName = LoginDeptName;//当前登录科室名称
             if (!string.IsNullOrEmpty(beginDate))//开始时间
             {
                 strSql.Append(" AND A.REPORT_DATE>=to_date('" + Convert.ToDateTime(beginDate) + "','yyyy-mm-dd hh24:mi:ss') ");

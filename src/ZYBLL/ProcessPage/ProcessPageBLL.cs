@@ -2182,7 +2182,7 @@ namespace ZYBLL.ProcessPage
             IProcessPage dal = GetDALInstance<IProcessPage>(transfer);
             if (partyState != "")
             {
-                strWhere.Append(" AND T.PERSON_STATE_ID IN (" + partyState + ")");
+                strWhere.Append(" AND T.PERSON_STATE_ID IN ('" + partyState.Replace("'", "''").Replace(",", "','") + "')");
             }
             if (partyDeptId != "")
             {

@@ -210,10 +210,10 @@ namespace ZYBLL.UpLoadAnaly
             UpLoadAnalyBll upLoadBll = new UpLoadAnalyBll(hisDataObj);
 
             #region 权限
-            string PERMISSION_ID = ajaxGet.GetTextValue("hidPermissionId");
+            string PERMISSION_ID = LoginPermissionId;
             string DeptName = ajaxGet.GetTextValue("DeptName");
-            string LoginDept = ajaxGet.GetTextValue("hidLoginUserDeptName");
-            string LoginDeptID = ajaxGet.GetTextValue("hidLoginUserDeptId");
+            string LoginDept = LoginDeptName;
+            string LoginDeptID = hisDataObj.DeptId;
             StringBuilder strWhereBuilder = new StringBuilder();
 
             if (PERMISSION_ID == "") {

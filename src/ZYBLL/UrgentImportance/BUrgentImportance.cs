@@ -75,10 +75,10 @@ namespace ZYBLL.UrgentImportance
             ZYXmlAjaxGet ajaxGet = new ZYXmlAjaxGet(this.request);
             ZYXmlAjaxSend ajaxSend = new ZYXmlAjaxSend();
              //USER_ROLE_ID  查询的权限
-            string PERMISSION_ID = ajaxGet.GetTextValue("hidPermissionId");
-            string strUserId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string strUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
-            string strUserDeptCode = ajaxGet.GetTextValue("hidDeptCode");
+            string PERMISSION_ID = LoginPermissionId;
+            string strUserId = hisDataObj.UserSysId;
+            string strUserCode = LoginUser.UserCode;
+            string strUserDeptCode = hisDataObj.DeptId;
             //处理主任 显示界面判断
             string CheckType = ajaxGet.GetTextValue("CheckType");
             //DEPT_CODE 用户所属科室，显示用户服务科室
