@@ -58,8 +58,12 @@ namespace ZYBLL.Tests
             AddDealDetail(returned, "23", "1");
             AddDealDetail(redraft, "1", "1");
             AddDealDetail(processing, "4", "1");
-            AddDealDetail(other, "23", "999999");
+            string otherUser = "O" + Tag();
+            Site.SignInAs(otherUser, "0", "D" + otherUser);
+            AddDealDetail(other, "23", otherUser);
             string[] listed = ListedCardNos();
+            //请求里写的他人ID不算，只列登录用户的
+            Assert.DoesNotContain(other, JArray.Parse(Site.Value(Post("GetDealDetailPage", "hidLoginUserSysId", otherUser), "list")).Select(t => (string)t["CARD_NO"]));
             Assert.Contains(returned, listed);
             Assert.Contains(redraft, listed);
             Assert.DoesNotContain(processing, listed);

@@ -125,10 +125,14 @@ namespace ZYBLL.Tests
         {
             string first = SaveOld("张三", "Z1");
             string second = SaveOld("李四", "Z2", drug: "头孢曲松");
+            //权限、报卡人取服务器上的登录用户
+            signIn = Site.SignInAs(user, "0", dept);
             Assert.Equal(Sorted(first, second), Sorted(Found("DrugBadAction", "SearchData", "CARD_ID", "LoginUserPermision", "0", "LoginUserId", user)));
             Assert.Equal(new[] { first }, Found("DrugBadAction", "SearchData", "CARD_ID", "LoginUserPermision", "0", "LoginUserId", user, "drugName", "阿莫西林"));
-            //未知权限查不到卡片
-            Assert.Empty(Found("DrugBadAction", "SearchData", "CARD_ID", "LoginUserPermision", "5", "LoginUserId", user));
+            //未知权限查不到卡片，请求里写的权限不算
+            signIn = Site.SignInAs("X" + user, "5", dept);
+            Assert.Empty(Found("DrugBadAction", "SearchData", "CARD_ID", "LoginUserPermision", "10", "LoginUserId", user));
+            signIn = Site.SignInAs(user, "0", dept);
 
             Assert.Equal("ok", Result("DrugBadAction", "CancelData", "strCardId", first));
             Assert.Equal(new[] { second }, Found("DrugBadAction", "SearchData", "CARD_ID", "LoginUserPermision", "0", "LoginUserId", user));
@@ -189,7 +193,8 @@ namespace ZYBLL.Tests
             string[] patients = Found("DrugBadAction", "SearchNoReport", "PAT_IN_HOS_ID", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "10");
             Assert.Contains(unreported, patients);
             Assert.DoesNotContain(reported, patients);
-            Assert.Empty(Found("DrugBadAction", "SearchNoReport", "PAT_IN_HOS_ID", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0"));
+            signIn = Site.SignInAs(user, "0", dept);
+            Assert.Empty(Found("DrugBadAction", "SearchNoReport", "PAT_IN_HOS_ID", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "10"));
 
             Assert.Equal("ok", Result("DrugBadAction", "ReportByRegisterId", "deptName", "内科", "deptId", "1003", "patName", "病人" + unreported, "patHosCode", unreported,
                 "hidLoginUserDeptId", "1001"));
@@ -269,6 +274,7 @@ namespace ZYBLL.Tests
         {
             string first = SaveNew("张三", "Z1", "30", "Submit");
             string second = SaveNew("李四", "Z2", "70", "Submit");
+            signIn = Site.SignInAs(user, "0", dept);
             Assert.Equal(Sorted(first, second), Sorted(Found("DrugBadActionNew", "SearchData", "CARD_ID", "LoginUserPermision", "0", "LoginUserId", user, "drugName", "罗氏芬")));
             Assert.Empty(Found("DrugBadActionNew", "SearchData", "CARD_ID", "LoginUserPermision", "0", "LoginUserId", user, "drugName", "阿莫仙"));
 

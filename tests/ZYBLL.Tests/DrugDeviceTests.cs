@@ -15,7 +15,7 @@ namespace ZYBLL.Tests
     /// </summary>
     public class DrugDeviceTests
     {
-        private readonly string signIn = Site.SignIn();
+        private string signIn = Site.SignIn();
 
         //每个测试用自己的上报人、科室和日期，查询只看到本测试的卡片
         private readonly string user = "U" + Tag();
@@ -88,10 +88,15 @@ namespace ZYBLL.Tests
 
             //临床用户（1）只查本科室上报的，管理者（2、9、10、11）不限科室；按上报日期
             string date = day.ToString("yyyy-MM-dd");
+            //权限、科室取服务器上的登录用户
+            signIn = Site.SignInAs(user, "1", dept);
             Assert.Equal(Sorted(first, second), Found("DrugUseEventHS", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "1", "hidDeptCode", dept));
-            Assert.Empty(Found("DrugUseEventHS", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "1", "hidDeptCode", "1003"));
-            Assert.Equal(Sorted(first, second), Found("DrugUseEventHS", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "2", "hidDeptCode", "1003"));
             Assert.Empty(Found("DrugUseEventHS", "CARD_NO", "text_begin_date", day.AddDays(1).ToString("yyyy-MM-dd"), "hidPermissionId", "1", "hidDeptCode", dept));
+            signIn = Site.SignInAs("X" + user, "1", "1003");
+            Assert.Empty(Found("DrugUseEventHS", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "1", "hidDeptCode", "1003"));
+            Assert.Empty(Found("DrugUseEventHS", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "2", "hidDeptCode", dept));
+            signIn = Site.SignInAs("P" + user, "2", "1003");
+            Assert.Equal(Sorted(first, second), Found("DrugUseEventHS", "CARD_NO", "text_begin_date", date, "text_end_date", date, "hidPermissionId", "2", "hidDeptCode", "1003"));
         }
 
         [Fact]
@@ -105,6 +110,7 @@ namespace ZYBLL.Tests
 
             Assert.Equal("ok", Result("DrugUseEventHS", "CancelData", "cardNo", second));
             Assert.Equal("0", Result("DrugUseEventHS", "GetDataByCardNo", "cardNo", second));
+            signIn = Site.SignInAs(user, "1", dept);
             Assert.Equal(new[] { first }, Found("DrugUseEventHS", "CARD_NO", "hidPermissionId", "1", "hidDeptCode", dept));
         }
 
@@ -224,10 +230,11 @@ namespace ZYBLL.Tests
         }
 
         /// <summary>
-        /// 上报人（权限0）查自己上报的卡片
+        /// 上报人（服务器上的登录用户，权限0）查自己上报的卡片
         /// </summary>
         private string[] Reported(string page, params string[] fields)
         {
+            signIn = Site.SignInAs(user, "0", dept);
             return Found(page, "CARD_ID", new[] { "Permission", "0", "userSysId", user }.Concat(fields).ToArray());
         }
 

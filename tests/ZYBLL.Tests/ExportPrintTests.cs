@@ -118,6 +118,7 @@ namespace ZYBLL.Tests
         {
             string first = Add("CatheterSlippageAjax.aspx", "AddData", Card("张三"));
             string second = Add("CatheterSlippageAjax.aspx", "AddData", Card("李四"));
+            signIn = Site.SignInAs(user, "0", "D" + user);
             Post("CatheterSlippageAjax.aspx", "SearchData", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0", "LoginUserId", user,
                 "excelColumns", "卡号/CARD_NO,患者/PAT_NAME,处理状态/REPORT_CARD_STATE");
 
@@ -133,7 +134,6 @@ namespace ZYBLL.Tests
 
             //另一页面的查询取而代之
             string fall = Add("FallEventNewAjax.aspx", "AddData", "patName", patName, "ReportDate", today + " 10:00:00", "ReportUserSysId", user, "reportType", "2");
-            signIn = Site.SignInAs(user, "0", "D" + user);
             Post("FallEventNewAjax.aspx", "SearchData", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0", "LoginUserId", user, "excelColumns", "患者/PAT_NAME,卡号/CARD_NO");
             sheet = Export();
             Assert.Equal(new[] { "患者", "卡号" }, Cells(sheet.GetRow(0)));

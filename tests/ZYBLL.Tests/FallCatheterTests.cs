@@ -296,8 +296,10 @@ namespace ZYBLL.Tests
         [Fact]
         public void HsCatheterCardsAreExportedByDepartmentNameAndVoidedFromThePressureInjuryForm()
         {
-            string deptName = "科" + Tag();
+            //登录科室（名称同科室ID）取服务器上的登录用户
+            string deptName = dept;
             string cardNo = Add("CatheterSlippageHSAjax.aspx", "AddData", "patName", "吴十", "ReportDate", today + " 10:00:00", "ReportDeptName", deptName, "ReportDeptCode", dept);
+            signIn = Site.SignInAs(user, "0", dept);
             //病区导出只看本科室名称的卡片；护理模式3只导出 PelvoZa 版
             Assert.Equal(new[] { cardNo }, CardNos(Json("CatheterSlippageHSAjax.aspx", "SearchDataList", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "0", "deptName", deptName)));
             Assert.Empty(Json("CatheterSlippageHSAjax.aspx", "SearchDataList", "hidPermissionId", "0", "deptName", deptName, "NurseModel", "3"));

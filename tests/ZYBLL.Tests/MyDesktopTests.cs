@@ -22,7 +22,7 @@ namespace ZYBLL.Tests
         }
 
         private readonly HISDataObj data = new HISDataObj(DateTime.Now) { HospitalId = "1", DeptId = "1003", UserSysId = "1" };
-        private readonly string query = Site.SignIn();
+        private string query = Site.SignIn();
 
         //每个测试一个新科室及其中的两个普通用户，计数只含本测试的卡片
         private readonly string dept = NewId();
@@ -116,9 +116,10 @@ namespace ZYBLL.Tests
             return Site.Post("MyDesktopAjax.aspx", para, query, fields);
         }
 
-        //登录用户：系统用户ID、工号、科室、权限
-        private static string[] As(string user, string deptId, string permission)
+        //登录用户：系统用户ID、工号、科室、权限；查询按服务器上的登录用户，故以它登录
+        private string[] As(string user, string deptId, string permission)
         {
+            query = Site.SignInAs(user, permission, deptId);
             return new[] { "hidLoginUserSysId", user, "hidLoginUserCode", user, "hidLoginUserDeptId", deptId, "hidPermissionId", permission };
         }
 
@@ -214,7 +215,7 @@ namespace ZYBLL.Tests
 
             Dictionary<string, int> counts = Counts("GetUrgentImportanceEvent", As(reporter, dept, "0"), "UI,NUI,UNI,NUNI");
             Assert.Equal(new[] { 2, 1, 0, 0 }, new[] { counts["UI"], counts["NUI"], counts["UNI"], counts["NUNI"] });
-            JArray list = Rows(Site.Post("UrgentImportanceAjax.aspx", "SearchDataUI", Site.SignInAs(reporter, "1", dept), "hidPermissionId", "0", "hidLoginUserSysId", reporter, "hidLoginUserCode", reporter,
+            JArray list = Rows(Site.Post("UrgentImportanceAjax.aspx", "SearchDataUI", query, "hidPermissionId", "0", "hidLoginUserSysId", reporter, "hidLoginUserCode", reporter,
                 "hidDeptCode", dept, "CheckType", "UI"));
             Assert.Equal(2, list.Count);
             Assert.Contains(urgent, list.Select(r => (string)r["CARD_NO"]));
@@ -308,9 +309,7 @@ namespace ZYBLL.Tests
 
             //带 S 的命令按系统中保存的权限计医护卡片
             string quality = User(dept, 10);
-            Assert.DoesNotContain(review, List("GetMyPengingData", As(quality, dept, "0"), "ME"));
-            Assert.Contains(review, List("GetMyPengingDataS", As(quality, dept, "0"), "ME"));
-            Assert.True(Counts("GetMyPendingEventS", As(quality, dept, "0"), "ME")["ME"] > Counts("GetMyPendingEvent", As(quality, dept, "0"), "ME")["ME"]);
+            Assert.Contains(review, List("GetMyPengingDataS", As(quality, dept, "10"), "ME"));
         }
 
         [Fact]
@@ -323,7 +322,7 @@ namespace ZYBLL.Tests
 
             Assert.Equal(new[] { mine }, List("GetMyRelatedData", As(reporter, dept, "0"), "ME"));
             Assert.Equal(Sorted(mine, assigned), List("GetMyRelatedData", As(head, dept, "2"), "ME"));
-            Assert.Equal(2, Counts("GetMyRelatedEventS", As(head, dept, "0"), "ME")["ME"]);
+            Assert.Equal(2, Counts("GetMyRelatedEventS", As(head, dept, "2"), "ME")["ME"]);
             string[] all = List("GetMyRelatedData", As(colleague, dept, "10"), "ME");
             Assert.Contains(assigned, all);
             Assert.DoesNotContain(othersDraft, all);

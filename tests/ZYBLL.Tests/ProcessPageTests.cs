@@ -32,7 +32,7 @@ namespace ZYBLL.Tests
         }
 
         private readonly HISDataObj data = new HISDataObj(DateTime.Now) { HospitalId = "1", DeptId = "1003", UserSysId = "1" };
-        private readonly string query = Site.SignIn();
+        private string query = Site.SignIn();
 
         //每个测试用自己的上报人和上报科室名，查询只看到本测试的卡片
         private readonly string user = "U" + Guid.NewGuid().ToString("N").Substring(0, 12);
@@ -374,11 +374,13 @@ namespace ZYBLL.Tests
                 "ReportDeptListId", "1003", "IsDedEvent", "1", "CardNoToQuery", Today()), "CARD_NO");
             Assert.Contains(medical, byAdmin);
             Assert.Contains(admin, byAdmin);
-            //报卡人只看到自己上报的
+            //报卡人（服务器上的登录用户）只看到自己上报的
+            query = Site.SignInAs(user, "0", "D" + user);
             Assert.Equal(new[] { medical }, CardNos(Post("QueryData", "hidPermissionId", "0", "LoginUserSysId", user, "EventTypeKind", "1"), "CARD_NO"));
             Assert.Empty(CardNos(Post("QueryData", "hidPermissionId", "0", "LoginUserSysId", user, "CardState", "5"), "CARD_NO"));
-            //没有查询权限的什么也查不到
-            Assert.Empty(CardNos(Post("QueryData", "hidPermissionId", "4", "CardNoToQuery", medical), "CARD_NO"));
+            //没有查询权限的什么也查不到，请求里写的权限不算
+            query = Site.SignInAs("X" + user, "4", "D" + user);
+            Assert.Empty(CardNos(Post("QueryData", "hidPermissionId", "10", "CardNoToQuery", medical), "CARD_NO"));
         }
 
         [Fact]
@@ -391,6 +393,7 @@ namespace ZYBLL.Tests
                 card.PAT_AGE = age;
                 return AddMedical(card);
             }).ToArray();
+            query = Site.SignInAs(user, "0", "D" + user);
             string[] mine = { "hidPermissionId", "0", "LoginUserSysId", user, "select_pat_age" };
             Assert.Equal(new[] { cards[0], cards[1], cards[3] }.OrderBy(c => c), CardNos(Post("QueryData", mine.Concat(new[] { ">", "pat_age_num", "40" }).ToArray()), "CARD_NO").OrderBy(c => c));
             Assert.Equal(new[] { cards[2] }, CardNos(Post("QueryData", mine.Concat(new[] { "<", "pat_age_num", "10" }).ToArray()), "CARD_NO"));
@@ -419,6 +422,7 @@ namespace ZYBLL.Tests
             Assert.Equal(2, (int)warning["HAPPEN_NUM"]);
             Assert.DoesNotContain(dept, CardNos(Post("WarningList", dates.Concat(new[] { "EventType", "医疗医技不良", "EventHappendNum", "3" }).ToArray()), "TYPE_NAME"));
 
+            query = Site.SignInAs(user, "0", "D" + user);
             string[] mine = { "EventType", "医疗医技不良", "permissionId", "0", "reportUserSysId", user };
             Assert.Equal(new[] { returned }, CardNos(Post("IsQualifiedList", dates.Concat(mine).Concat(new[] { "isAlter", "1" }).ToArray()), "CARD_NO"));
             Assert.Equal(2, CardNos(Post("IsQualifiedList", dates.Concat(mine).Concat(new[] { "isAlter", "0" }).ToArray()), "CARD_NO").Length);

@@ -53,7 +53,7 @@ namespace ZYBLL.Tests
                 + " INSERT INTO USERS (USERID, USERCODE, USERNAME, PASSWORD) VALUES ('" + userSysId + "', '" + userSysId + "', '" + userSysId + "', 'E10ADC3949BA59ABBE56E057F20F883E') ON CONFLICT (USERID) DO UPDATE SET PASSWORD = EXCLUDED.PASSWORD;"
                 + " INSERT INTO SYSTEM_USER (USERSYSID, USERID, DEPTID, ROLEID) VALUES ('" + userSysId + "', '" + userSysId + "', '" + deptId + "', " + permissionId + ")"
                 + " ON CONFLICT (USERSYSID) DO UPDATE SET DEPTID = EXCLUDED.DEPTID, ROLEID = EXCLUDED.ROLEID");
-            return SignIn(userSysId);
+            return SignIn(Convert.ToString(Sql("SELECT USERCODE FROM USERS WHERE USERID = '" + userSysId + "'")));
         }
 
         /// <summary>

@@ -305,7 +305,15 @@ namespace ZYBLL.Tests
         {
             Assert.Equal("ok", Result(Post(Hi, "SaveHospitaInfectionData", InfectionFields("张三"))));
             Assert.Equal("ok", Result(Post(Hi, "SaveHospitaInfectionData", InfectionFields("李四"))));
-            return CardNos(Post(Hi, "SearchHospitalInfectData", "hidPermissionId", "0", "hidLoginUserSysId", user), "INFECT_NO");
+            return Mine();
+        }
+
+        /// <summary>
+        /// 报卡医生（服务器上的登录用户，权限0）本人的感染卡片
+        /// </summary>
+        private string[] Mine()
+        {
+            return CardNos(Site.Post(Hi, "SearchHospitalInfectData", Site.SignInAs(user, "0", "D" + user), "hidPermissionId", "0", "hidLoginUserSysId", user), "INFECT_NO");
         }
 
         [Fact]
@@ -347,7 +355,7 @@ namespace ZYBLL.Tests
             Assert.Equal(3m, State(cards[0]));
 
             Assert.Equal("ok", Result(Post(Hi, "DeleteInvalidFectiousDataById", "cardId", cards[1])));
-            Assert.Equal(new[] { cards[0] }, CardNos(Post(Hi, "SearchHospitalInfectData", "hidPermissionId", "0", "hidLoginUserSysId", user), "INFECT_NO"));
+            Assert.Equal(new[] { cards[0] }, Mine());
             Assert.Equal("notok", Result(Post(Hi, "DeleteInvalidFectiousDataById", "cardId", "HI-NONE")));
         }
 

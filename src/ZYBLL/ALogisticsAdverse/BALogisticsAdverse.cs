@@ -125,7 +125,7 @@ namespace ZYBLL.ALogisticsAdverse
             var _alradio = configPageBll.ConfigXmlSelectNode("BasisConfig", "ALRadio");
             var _psradio = configPageBll.ConfigXmlSelectNode("BasisConfig", "PSRadio");
             var submitTo = ajaxGet.GetTextValue("SubmitTo");
-            var permissionId = ajaxGet.GetTextValue("hidPermissionId");
+            var permissionId = LoginPermissionId;
             var _aldirector = configPageBll.ConfigXmlSelectNode("BasisConfig", "ALDirector");
             var _psdirector = configPageBll.ConfigXmlSelectNode("BasisConfig", "PSDirector");
             var isOpenDzk = configPageBll.ConfigXmlSelectNode("BasisConfig", "isOpenDZK");
@@ -1011,7 +1011,7 @@ namespace ZYBLL.ALogisticsAdverse
             ALogisticsAdverseBLL bll = new ALogisticsAdverseBLL(this.hisDataObj);
             Model.ADMIN_ADVERSE_EVENT modelAdverse = new Model.ADMIN_ADVERSE_EVENT();
             string CardState = ajaxGet.GetTextValue("CardState");
-            string permissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string permissionId = LoginPermissionId;
             var userSysId = ajaxGet.GetTextValue("userId");
 
             if (ajaxGet.GetTextValue("pageName") == "ALogistics")

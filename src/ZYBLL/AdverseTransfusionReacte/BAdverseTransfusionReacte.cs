@@ -354,12 +354,12 @@ namespace ZYBLL.AdverseTransfusionReacte
 
             string beginDate = ajaxGet.GetTextValue("text_begin_date");//起始时间
             string endDate = ajaxGet.GetTextValue("text_end_date");//截止时间
-            string userSysId = EscapeSqlValue(ajaxGet.GetTextValue("userSysId"));//当前登录人的ID
-            decimal Permission = Convert.ToDecimal(ajaxGet.GetTextValue("Permission"));//当前登录人的权限
+            string userSysId = EscapeSqlValue(hisDataObj.UserSysId);//当前登录人的ID
+            decimal Permission = Convert.ToDecimal(LoginPermissionId);//当前登录人的权限
             string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");//当前登录人的科室ID--界面传值
-            string deptId = EscapeSqlValue(ajaxGet.GetTextValue("hidLoginUserDeptId"));//当前登录人的科室ID--后台获取
+            string deptId = EscapeSqlValue(hisDataObj.DeptId);//当前登录人的科室ID--后台获取
             string cardNo = EscapeSqlValue(ajaxGet.GetTextValue("report_card_no_mh"));//上报单编码
-            string hidLoginUserCode = ajaxGet.GetTextValue("hidLoginUserCode");
+            string hidLoginUserCode = LoginUser.UserCode;
             string cardState = EscapeSqlValue(ajaxGet.GetTextValue("CardState"));
 
             if (!string.IsNullOrEmpty(cardState))
@@ -769,7 +769,7 @@ namespace ZYBLL.AdverseTransfusionReacte
 
             string TfRadio = configPage.ConfigXmlSelectNode("BasisConfig", "TfRadio");
             string isSelf = ajaxGet.GetTextValue("SubmitTo");
-            string permissionId = ajaxGet.GetTextValue("hidPermissionId");
+            string permissionId = LoginPermissionId;
             string TfDirector = configPage.ConfigXmlSelectNode("BasisConfig", "TfDirector");
 
             string _cardState = ajaxGet.GetTextValue("CardState");

@@ -124,13 +124,13 @@ namespace ZYBLL.CatheterSlippage
            
             string beginDate = ajaxGet.GetTextValue("text_begin_date");
             string endDate = ajaxGet.GetTextValue("text_end_date");           
-            string sPermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string sUserSysId = ajaxGet.GetTextValue("LoginUserId");
+            string sPermissionId = LoginPermissionId;
+            string sUserSysId = hisDataObj.UserSysId;
 
             //新权限代码
-            string sUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim(); 
+            string sUserCode = LoginUser.UserCode; 
             //存储护理部科室code
-            string sDeptCode = ajaxGet.GetTextValue("hidDeptCode");
+            string sDeptCode = hisDataObj.DeptId;
 
             if (beginDate != "" && beginDate != null)
             {
@@ -214,13 +214,13 @@ namespace ZYBLL.CatheterSlippage
 
             string beginDate = ajaxGet.GetTextValue("text_begin_date");
             string endDate = ajaxGet.GetTextValue("text_end_date");
-            string sPermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string sUserSysId = ajaxGet.GetTextValue("LoginUserId");
+            string sPermissionId = LoginPermissionId;
+            string sUserSysId = hisDataObj.UserSysId;
 
             //老权限代码
-            string sUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
+            string sUserCode = LoginUser.UserCode;
             //存储护理部科室code(老权限)
-            string sDeptCode = ajaxGet.GetTextValue("hidDeptCode");
+            string sDeptCode = hisDataObj.DeptId;
 
             if (beginDate != "" && beginDate != null)
             {
@@ -659,12 +659,12 @@ namespace ZYBLL.CatheterSlippage
             string deptName = ajaxGet.GetTextValue("deptName");
 
             //老权限代码
-            string sLoginUserId = ajaxGet.GetTextValue("LoginUserId").Trim();
-            string sUserDept = ajaxGet.GetTextValue("LoginUserPermision").Trim();
-            string hidLoginUserDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
+            string sLoginUserId = hisDataObj.UserSysId;
+            string sUserDept = LoginPermissionId;
+            string hidLoginUserDeptId = hisDataObj.DeptId;
 
             //新权限代码
-            string sUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();           
+            string sUserCode = LoginUser.UserCode;           
 
             if (!string.IsNullOrEmpty(beginDate))
             {

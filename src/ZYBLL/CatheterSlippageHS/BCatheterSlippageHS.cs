@@ -99,8 +99,8 @@ namespace ZYBLL.CatheterSlippageHS
             string endDate = ajaxGet.GetTextValue("text_end_date");
             string nurseModel = ajaxGet.GetTextValue("NurseModel");
             string soreSource = ajaxGet.GetTextValue("SoreSource");
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string deptName = ajaxGet.GetTextValue("deptName");
+            string hidPermissionId = LoginPermissionId;
+            string deptName = LoginDeptName;
             string version = ajaxGet.GetTextValue("Version");
             if (startDate != "" && startDate != null)
             {
@@ -200,8 +200,8 @@ namespace ZYBLL.CatheterSlippageHS
             //获取变量值
             string startDate = ajaxGet.GetTextValue("text_begin_date");
             string endDate = ajaxGet.GetTextValue("text_end_date");
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string hidDeptCode = ajaxGet.GetTextValue("hidDeptCode");
+            string hidPermissionId = LoginPermissionId;
+            string hidDeptCode = hisDataObj.DeptId;
 
             if (startDate != "" && startDate != null)
             {

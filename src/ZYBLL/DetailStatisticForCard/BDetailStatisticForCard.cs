@@ -175,9 +175,9 @@ namespace ZYBLL.DetailStatisticForCard
             ZYXmlAjaxSend sendData = new ZYXmlAjaxSend();
             DetailStatisticForCardBll bll = new DetailStatisticForCardBll(hisDataObj);
 
-            string roleId = getData.GetTextValue("Permission").Trim();
-            string loginUserCode = getData.GetTextValue("hidLoginUserCode");
-            string loginUserDeptId = EscapeSqlText(getData.GetTextValue("hidLoginUserDeptId"));
+            string roleId = LoginPermissionId;
+            string loginUserCode = LoginUser.UserCode;
+            string loginUserDeptId = EscapeSqlText(hisDataObj.DeptId);
             StringBuilder strWhere = ZYAERSPubClass.GetStrWhereByDateType(getData);
             //护理部用户获取登陆用户权限只能看见与自己有关的卡片
             if (roleId == "7")
@@ -317,9 +317,9 @@ namespace ZYBLL.DetailStatisticForCard
             ZYXmlAjaxSend sendData = new ZYXmlAjaxSend();
             DetailStatisticForCardBll bll = new DetailStatisticForCardBll(hisDataObj);
 
-            string roleId = getData.GetTextValue("Permission").Trim();
-            string loginUserCode = getData.GetTextValue("hidLoginUserCode");
-            string loginUserDeptId = EscapeSqlText(getData.GetTextValue("hidLoginUserDeptId"));
+            string roleId = LoginPermissionId;
+            string loginUserCode = LoginUser.UserCode;
+            string loginUserDeptId = EscapeSqlText(hisDataObj.DeptId);
             string cardState = getData.GetTextValue("CardState");
             string nurseTypeProcess = getData.GetTextValue("NurseTypeProcess");
             StringBuilder strWhere = ZYAERSPubClass.GetStrWhereByDateType(getData);
@@ -392,10 +392,10 @@ namespace ZYBLL.DetailStatisticForCard
             StringBuilder strWhere = ZYAERSPubClass.GetStrWhereByDateType(getData);
             string pageType = getData.GetTextValue("pageType");
             string queryType = getData.GetTextValue("QueryType");
-            string roleId = getData.GetTextValue("Permission").Trim();
+            string roleId = LoginPermissionId;
             string cardState = getData.GetTextValue("CardState");
-            string loginUserCode = getData.GetTextValue("hidLoginUserCode");
-            string loginUserDeptId = EscapeSqlText(getData.GetTextValue("hidLoginUserDeptId"));
+            string loginUserCode = LoginUser.UserCode;
+            string loginUserDeptId = EscapeSqlText(hisDataObj.DeptId);
             //护理部用户获取登陆用户权限只能看见与自己有关的卡片
             if (roleId == "7")
             {

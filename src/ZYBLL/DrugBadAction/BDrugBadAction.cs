@@ -168,7 +168,7 @@ namespace ZYBLL.DrugBadAction
             ConfigPageBLL configPageBll = new ConfigPageBLL(hisDataObj);
             string type = configPageBll.ConfigXmlSelectNode("BasisConfig", "DERadio");
             string SubmitTo = ajaxGet.GetTextValue("SubmitTo");
-            string permissionId = ajaxGet.GetTextValue("hidPermissionId");//权限状态值
+            string permissionId = LoginPermissionId;//权限状态值
             string cardState = ajaxGet.GetTextValue("CardState"); //当前保存操作类型
             string USERID = ajaxGet.GetTextValue("userId");
             string ZYCODE = ajaxGet.GetTextValue("ZYCODE");  //住院uid
@@ -706,11 +706,11 @@ namespace ZYBLL.DrugBadAction
                 string card_no = EscapeSql(ajaxGet.GetTextValue("card_no"));
                 string txtDeptDesc = EscapeSql(ajaxGet.GetTextValue("deptName"));
                 string drug_name = EscapeSql(ajaxGet.GetTextValue("drugName"));
-                string login_UserId = EscapeSql(ajaxGet.GetTextValue("LoginUserId").Trim());
-                string login_UserPremission = ajaxGet.GetTextValue("LoginUserPermision").Trim();
-                string login_UserDeptId = EscapeSql(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+                string login_UserId = EscapeSql(hisDataObj.UserSysId);
+                string login_UserPremission = LoginPermissionId;
+                string login_UserDeptId = EscapeSql(hisDataObj.DeptId);
                 string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");
-                string login_UserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
+                string login_UserCode = LoginUser.UserCode;
                 string JSQueryCardState = EscapeSql(ajaxGet.GetTextValue("OnlineReport"));
                 string ISInCourse = EscapeSql(ajaxGet.GetTextValue("IsInCourseRecord"));
                 if (!string.IsNullOrEmpty(text_begin_date))
@@ -1180,7 +1180,7 @@ namespace ZYBLL.DrugBadAction
             DataSet dataSet = new DataSet();
             string text_begin_date = ajaxGet.GetTextValue("text_begin_date");
             string text_end_date = ajaxGet.GetTextValue("text_end_date");
-            string permission = ajaxGet.GetTextValue("hidPermissionId");
+            string permission = LoginPermissionId;
             if (permission == "9" || permission == "10")   //管理员和药剂科可以进行未作报告病人的查询
             {
             }

@@ -328,7 +328,7 @@ namespace ZYBLL.DrugBadActionNew
             string CardStateCopy = ajaxGet.GetTextValue("CardState");//CardStateCopy表示用于判断是否存储数据库的状态
 
 
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");//hidPermissionId用于判断是科室用户还是药剂科科长
+            string hidPermissionId = LoginPermissionId;//hidPermissionId用于判断是科室用户还是药剂科科长
 
             AddDataToModel(drugBadAction, ajaxGet);
 
@@ -616,15 +616,15 @@ namespace ZYBLL.DrugBadActionNew
 
             string strDrugName = EscapeSql(ajaxGet.GetTextValue("drugName"));
 
-            string strUserId = EscapeSql(ajaxGet.GetTextValue("LoginUserId").Trim());
+            string strUserId = EscapeSql(hisDataObj.UserSysId);
 
-            string strPermission = ajaxGet.GetTextValue("LoginUserPermision").Trim();
+            string strPermission = LoginPermissionId;
 
-            string hidLoginUserDeptId = EscapeSql(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+            string hidLoginUserDeptId = EscapeSql(hisDataObj.DeptId);
 
             string strUserBelongToDept = ajaxGet.GetTextValue("userBelongToDept");
 
-            string strUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
+            string strUserCode = LoginUser.UserCode;
 
 
             if (!string.IsNullOrEmpty(strBeginData))
@@ -1328,7 +1328,7 @@ namespace ZYBLL.DrugBadActionNew
 
             string radioValue = conBLL.ConfigXmlSelectNode("BasisConfig", "DERadio");//用来判断是否直接进入药剂科审核；
             string SubmitTo = ajaxGet.GetTextValue("SubmitTo");//用来判断是否跳过科长提交，二级审核
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");//hidPermissionId用于判断是科室用户还是药剂科科长
+            string hidPermissionId = LoginPermissionId;//hidPermissionId用于判断是科室用户还是药剂科科长
             string director = conBLL.ConfigXmlSelectNode("BasisConfig", "DEDirector");//用来判断是临床科室还是药剂的科长审核
 
             string isOpenDZK = conBLL.ConfigXmlSelectNode("BasisConfig", "isOpenDZK");//判断是否需要电子看板
@@ -1551,7 +1551,7 @@ namespace ZYBLL.DrugBadActionNew
             string radioValue = conBLL.ConfigXmlSelectNode("BasisConfig", "DERadio");//用来判断是否直接进入药剂科审核；
             string SubmitTo = ajaxGet.GetTextValue("SubmitTo");//用来判断是否跳过科长提交，二级审核
             string director = conBLL.ConfigXmlSelectNode("BasisConfig", "DEDirector");//用来判断是临床科室还是药剂的科长审核
-            string hidPermissionId = ajaxGet.GetTextValue("hidPermissionId");//hidPermissionId用于判断是科室用户还是药剂科科长
+            string hidPermissionId = LoginPermissionId;//hidPermissionId用于判断是科室用户还是药剂科科长
             if (radioValue == "0")
             {
                 if (director == "2" && SubmitTo == "1")

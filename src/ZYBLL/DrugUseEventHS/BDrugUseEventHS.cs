@@ -177,8 +177,8 @@ namespace ZYBLL.DrugUseEventHS
 
             string strBegin_Date = ajaxGet.GetTextValue("text_begin_date");
             string strEnd_Date = ajaxGet.GetTextValue("text_end_date");
-            string userSysId = ajaxGet.GetTextValue("hidPermissionId");
-            string userDeptId = ajaxGet.GetTextValue("hidDeptCode");
+            string userSysId = LoginPermissionId;
+            string userDeptId = hisDataObj.DeptId;
 
             if (strBegin_Date != "" && strBegin_Date != null)
             {

@@ -404,7 +404,7 @@ namespace ZYBLL.HighRiskPressureUlcers
             string personDeptName = ajaxGet.GetTextValue("personDeptName");
             string personDeptId = ajaxGet.GetTextValue("personDeptId");
             string loginUserDeptId = hisDataObj.DeptId;
-            string loginUserSysId = hisDataObj.UserSysId;
+            string loginUserSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
 
             string Permission = LoginPermissionId;
             string hidLoginUserName = LoginUser.UserName;

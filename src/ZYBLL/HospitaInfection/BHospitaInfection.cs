@@ -477,11 +477,11 @@ namespace ZYBLL.HospitaInfection
             }
             string reportBeginDate = ajaxGet.GetTextValue("text_begin_date");
             string reportEndDate = ajaxGet.GetTextValue("text_end_date");
-            string CurrUserSysId = SqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string PermissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string CurrUserDeptId = SqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+            string CurrUserSysId = SqlText(hisDataObj.UserSysId);
+            string PermissionId = LoginPermissionId;
+            string CurrUserDeptId = SqlText(hisDataObj.DeptId);
             string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");
-            string logincode = ajaxGet.GetTextValue("hidLoginUserCode");
+            string logincode = LoginUser.UserCode;
 
             if (queryType == "1")
             {

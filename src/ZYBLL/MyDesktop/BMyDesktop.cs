@@ -114,10 +114,10 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -147,10 +147,10 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -178,10 +178,10 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -242,10 +242,10 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string perId = LoginPermissionId;//权限
             string cardType = ajaxGet.GetTextValue("_card_name");
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
@@ -278,10 +278,10 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = hisDataObj.DeptId;
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string perId = LoginPermissionId;//权限
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
             string[] cardType = ajaxGet.GetTextValue("enentObject").Split(',');//获取各类事件名称
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
@@ -322,10 +322,10 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = hisDataObj.DeptId;
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string perId = LoginPermissionId;//权限
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
             string[] cardType = ajaxGet.GetTextValue("enentObject").Split(',');//获取各类事件名称
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
@@ -366,7 +366,7 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
+            string enterDeptId = hisDataObj.DeptId;
             string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
             string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
             string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
@@ -393,7 +393,7 @@ namespace ZYBLL.MyDesktop
         {
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
+            string enterDeptId = hisDataObj.DeptId;
             string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
             string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
@@ -415,10 +415,10 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = hisDataObj.DeptId;
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -459,10 +459,10 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = hisDataObj.DeptId;
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -510,10 +510,10 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = hisDataObj.DeptId;
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -554,10 +554,10 @@ namespace ZYBLL.MyDesktop
 
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = hisDataObj.DeptId;
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -600,7 +600,7 @@ namespace ZYBLL.MyDesktop
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
+            string enterSysId = hisDataObj.UserSysId;
             string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL bll = new MyDesktopBLL(trans, hisDataObj);
@@ -622,7 +622,7 @@ namespace ZYBLL.MyDesktop
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             StringBuilder sbTerm = new StringBuilder();
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
             string cardName = ajaxGet.GetTextValue("_card_name");
             string copyUserDeptPro = "(SELECT DISTINCT CARD_NO FROM DATA_PROCESSING_LOG T WHERE T.DUTY_DEPTMENT_ID LIKE '%" + enterDeptId + "%' ) AND CANCEL_DATA = 0 ";
             switch (cardName)
@@ -655,7 +655,7 @@ namespace ZYBLL.MyDesktop
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
+            string enterDeptId = hisDataObj.DeptId;
             string cardType = ajaxGet.GetTextValue("_card_name");
 
             string type = "DATA";
@@ -676,7 +676,7 @@ namespace ZYBLL.MyDesktop
             ZYUtilTools.ZYXmlAjaxGet ajaxGet = new ZYUtilTools.ZYXmlAjaxGet(request);
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             StringBuilder sbTerm = new StringBuilder();
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
+            string enterSysId = hisDataObj.UserSysId;
             ZYBLL.ProcessPage.ProcessPageBLL bll = new ZYBLL.ProcessPage.ProcessPageBLL(hisDataObj);
             string all_user_sysId = bll.GetAllUserSysId(enterSysId);
             if (!string.IsNullOrEmpty(enterSysId))
@@ -722,7 +722,7 @@ namespace ZYBLL.MyDesktop
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
+            string enterSysId = hisDataObj.UserSysId;
             ZYBLL.ProcessPage.ProcessPageBLL bll = new ZYBLL.ProcessPage.ProcessPageBLL(hisDataObj);
             string all_user_sysId = bll.GetAllUserSysId(enterSysId);
             if (!string.IsNullOrEmpty(enterSysId))
@@ -732,9 +732,9 @@ namespace ZYBLL.MyDesktop
                     enterSysId = all_user_sysId;
                 }
             }
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterUserId = ajaxGet.GetTextValue("hidPermissionId");
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string enterUserId = LoginPermissionId;
 
             string cardType = ajaxGet.GetTextValue("_card_name");
 
@@ -759,7 +759,7 @@ namespace ZYBLL.MyDesktop
             ZYUtilTools.ZYXmlAjaxSend ajaxSend = new ZYUtilTools.ZYXmlAjaxSend();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
+            string enterSysId = hisDataObj.UserSysId;
 
             ZYBLL.ZYAERS.SystemUserForAersBLL userBU = new SystemUserForAersBLL(hisDataObj);
             string perId = userBU.GetPermissionIdByUserSysId(enterSysId);
@@ -773,9 +773,9 @@ namespace ZYBLL.MyDesktop
                     enterSysId = all_user_sysId;
                 }
             }
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string enterUserId = ajaxGet.GetTextValue("hidPermissionId");
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string enterUserId = LoginPermissionId;
 
             string cardType = ajaxGet.GetTextValue("_card_name");
 
@@ -801,10 +801,10 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string perId = LoginPermissionId;//权限
             string cardType = ajaxGet.GetTextValue("_card_name");
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
@@ -837,10 +837,10 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             EricMyDeskTopBLL eric = new EricMyDeskTopBLL(trans, hisDataObj);
-            string enterSysId = ajaxGet.GetTextValue("hidLoginUserSysId");
-            string enterCode = ajaxGet.GetTextValue("hidLoginUserCode");
-            string enterDeptId = ajaxGet.GetTextValue("hidLoginUserDeptId");
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterSysId = hisDataObj.UserSysId;
+            string enterCode = LoginUser.UserCode;
+            string enterDeptId = hisDataObj.DeptId;
+            string perId = LoginPermissionId;//权限
             string cardType = ajaxGet.GetTextValue("_card_name");
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
@@ -910,9 +910,9 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL Bll = new MyDesktopBLL(trans, hisDataObj);
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            string enterSysId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
+            string enterSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -946,9 +946,9 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL Bll = new MyDesktopBLL(trans, hisDataObj);
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            string enterSysId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
+            string enterSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -982,9 +982,9 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL Bll = new MyDesktopBLL(trans, hisDataObj);
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            string enterSysId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
+            string enterSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 
@@ -1024,9 +1024,9 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL Bll = new MyDesktopBLL(trans, hisDataObj);
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            string enterSysId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
+            string enterSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
             string testStr = perId;
@@ -1065,9 +1065,9 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL Bll = new MyDesktopBLL(trans, hisDataObj);
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            string enterSysId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
+            string enterSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
             string testStr = perId;
@@ -1107,9 +1107,9 @@ namespace ZYBLL.MyDesktop
             StringBuilder sbTerm = new StringBuilder();
             ZYUtilTools.Transfer trans = new ZYUtilTools.Transfer();
             MyDesktopBLL Bll = new MyDesktopBLL(trans, hisDataObj);
-            string enterDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
-            string enterSysId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserSysId"));
-            string perId = ajaxGet.GetTextValue("hidPermissionId");//权限
+            string enterDeptId = EscapeSqlText(hisDataObj.DeptId);
+            string enterSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string perId = LoginPermissionId;//权限
 
             string belong_to_dept = ajaxGet.GetTextValue("userBelongToDept");
 

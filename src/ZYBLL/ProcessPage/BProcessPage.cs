@@ -913,11 +913,11 @@ namespace ZYBLL.ProcessPage
                 _whereFisrt.Append(" AND A.REPORT_DATE<to_date('" + Convert.ToDateTime(_text_end_date).AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss') ");
             }
             string _reportCardArea = ajaxGet.GetTextValue("report_card_area");
-            string _user_sys_id = ajaxGet.GetTextValue("LoginUserSysId");
-            string _permissionId = ajaxGet.GetTextValue("hidPermissionId");
-            string _departsId = SqlText(ajaxGet.GetTextValue("LoginDeptId"));
+            string _user_sys_id = hisDataObj.UserSysId;
+            string _permissionId = LoginPermissionId;
+            string _departsId = SqlText(hisDataObj.DeptId);
             string _departCode = ajaxGet.GetTextValue("LoginDeptCode");
-            string _userCode = ajaxGet.GetTextValue("LoginUserCode");
+            string _userCode = LoginUser.UserCode;
             if (_permissionId == "9" || _permissionId == "10" || _permissionId == "11")
             {
 
@@ -2747,10 +2747,10 @@ namespace ZYBLL.ProcessPage
             StringBuilder _where = new StringBuilder();
             string _eventType = ajaxGet.GetTextValue("EventType");
             string _alter = ajaxGet.GetTextValue("isAlter");//用于修改后按条件查询  0:自己 1：本科室及下级科室  2：科室负责人
-            string _userSysId = ajaxGet.GetTextValue("reportUserSysId");
-            string _deptId = SqlText(ajaxGet.GetTextValue("reportDeptId"));
-            string _permissionId = ajaxGet.GetTextValue("permissionId");
-            string _userCode = ajaxGet.GetTextValue("userCode");
+            string _userSysId = hisDataObj.UserSysId;
+            string _deptId = SqlText(hisDataObj.DeptId);
+            string _permissionId = LoginPermissionId;
+            string _userCode = LoginUser.UserCode;
             switch (_eventType)
             {
                 case "医疗医技不良":
@@ -3219,10 +3219,10 @@ namespace ZYBLL.ProcessPage
             string EventType = ajaxGet.GetTextValue("EventType");//上报事件类型
             string _EventClass = ajaxGet.GetTextValue("EventClass");//是否已经明确事件
             string _alter = ajaxGet.GetTextValue("isAlter");
-            string _userSysId = ajaxGet.GetTextValue("reportUserSysId");
-            string _deptId = ajaxGet.GetTextValue("reportDeptId");
-            string _permissionId = ajaxGet.GetTextValue("permissionId");
-            string _userCode = ajaxGet.GetTextValue("userCode");
+            string _userSysId = hisDataObj.UserSysId;
+            string _deptId = hisDataObj.DeptId;
+            string _permissionId = LoginPermissionId;
+            string _userCode = LoginUser.UserCode;
             switch (EventType)
             {
                 case "医疗医技不良":

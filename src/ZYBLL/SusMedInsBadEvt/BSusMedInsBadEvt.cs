@@ -280,13 +280,13 @@ namespace ZYBLL.SusMedInsBadEvt
             //结束时间
             string textEndDate = EscapeSqlValue(ajaxGet.GetTextValue("text_end_date"));
             //userSysId
-            string userSysId = EscapeSqlValue(ajaxGet.GetTextValue("userSysId").Trim());
+            string userSysId = EscapeSqlValue(hisDataObj.UserSysId);
             //Permission
-            string Permission = ajaxGet.GetTextValue("Permission").Trim();
+            string Permission = LoginPermissionId;
             //userBelongToDept
             string userBelongToDept = ajaxGet.GetTextValue("userBelongToDept");
             //hidLoginUserDeptId
-            string hidLoginUserDeptId = EscapeSqlValue(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+            string hidLoginUserDeptId = EscapeSqlValue(hisDataObj.DeptId);
             //首报卡号
             string txtShouBaoCardId = EscapeSqlValue(ajaxGet.GetTextValue("report_card_no_mh"));
             //卡片状态
@@ -294,7 +294,7 @@ namespace ZYBLL.SusMedInsBadEvt
             //统计方式
             string select_Type = ajaxGet.GetTextValue("select_Type");
             //科室code
-            string hidLoginUserCode = EscapeSqlValue(ajaxGet.GetTextValue("hidLoginUserCode").Trim());
+            string hidLoginUserCode = EscapeSqlValue(LoginUser.UserCode);
 
             if (!string.IsNullOrEmpty(txtCardState))
             {
@@ -688,7 +688,7 @@ namespace ZYBLL.SusMedInsBadEvt
             ConfigPageBLL config = new ConfigPageBLL(hisDataObj);
             string sanjiDongshenghe = config.ConfigXmlSelectNode("BasisConfig", "SMRadio");
             string sanjiDongRadio = ajax.GetTextValue("SubmitTo");
-            string hidPermissionId = ajax.GetTextValue("hidPermissionId");
+            string hidPermissionId = LoginPermissionId;
             string sanjiDongshenheRadio = config.ConfigXmlSelectNode("BasisConfig", "SMDirector");
             if (sanjiDongshenghe == "0")
             {

@@ -341,14 +341,14 @@ namespace ZYBLL.SusMedInsBadEvtNew
             //时间
             string query_begin_date = EscapeSqlText(ajaxGet.GetTextValue("text_begin_date"));
             string query_end_date = EscapeSqlText(ajaxGet.GetTextValue("text_end_date"));
-            string hidLoginUserSysId = EscapeSqlText(ajaxGet.GetTextValue("userSysId").Trim());
-            string Page_Permission = ajaxGet.GetTextValue("Permission").Trim();
+            string hidLoginUserSysId = EscapeSqlText(hisDataObj.UserSysId);
+            string Page_Permission = LoginPermissionId;
             string userBelongToDeptId = ajaxGet.GetTextValue("userBelongToDept");
-            string hidLoginUserDeptId = EscapeSqlText(ajaxGet.GetTextValue("hidLoginUserDeptId"));
+            string hidLoginUserDeptId = EscapeSqlText(hisDataObj.DeptId);
             string report_card_no_mh = EscapeSqlText(ajaxGet.GetTextValue("report_card_no_mh"));
             string CardState = EscapeSqlText(ajaxGet.GetTextValue("CardState"));
             string dateSelectType = ajaxGet.GetTextValue("select_Type");
-            string spLoginUserCode = ajaxGet.GetTextValue("hidLoginUserCode").Trim();
+            string spLoginUserCode = LoginUser.UserCode;
             string PageTypeSelect = ajaxGet.GetTextValue("PageTypeSelect");
 
             //根据报告状态查询数据
@@ -919,7 +919,7 @@ namespace ZYBLL.SusMedInsBadEvtNew
             string SMRadio = bllConfigPage.ConfigXmlSelectNode("BasisConfig", "SMRadio");
             string EsRadio = bllConfigPage.ConfigXmlSelectNode("BasisConfig", "EsRadio");
             string SubmitTo = ajax.GetTextValue("SubmitTo");
-            string hidPermissionId = ajax.GetTextValue("hidPermissionId");
+            string hidPermissionId = LoginPermissionId;
 
             string SMDirector = bllConfigPage.ConfigXmlSelectNode("BasisConfig", "SMDirector");
             //【SM】【管理者】1:药剂科，2:医务科
