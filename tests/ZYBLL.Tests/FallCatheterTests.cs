@@ -108,6 +108,9 @@ namespace ZYBLL.Tests
             signIn = Site.SignInAs(user, "0", "D" + user);
             Assert.Equal(new[] { second, first }, CardNos(Json(page, "SearchData", mine)));
             Assert.Empty(Json(page, "SearchData", "text_begin_date", "1900-01-01", "text_end_date", "1900-01-02", "hidPermissionId", "0", "LoginUserId", user));
+            //他人上报的不列，请求里写的权限不算
+            Add(page, "AddData", new[] { "ReportDate", today + " 10:00:00", "ReportDeptCode", "1003", "ReportUserSysId", "O" + user, "patName", "王五", field, "病房", "reportType", "2" });
+            Assert.Equal(new[] { second, first }, CardNos(Json(page, "SearchData", "text_begin_date", today, "text_end_date", today, "hidPermissionId", "10")));
             signIn = Site.SignInAs("P" + user, "7", "1003");
             Assert.Contains(first, CardNos(Json(page, "SearchData", "hidPermissionId", "7", "hidDeptCode", "1003")));
             Assert.Contains(first, CardNos(Json(page, "SearchDataPy", "hidPermissionId", "7", "hidDeptCode", "1003")));
@@ -195,6 +198,10 @@ namespace ZYBLL.Tests
             Assert.StartsWith("fallEvent" + DateTime.Today.ToString("yyyyMMdd"), cardNo);
             Assert.Empty(SearchChildForms("1"));
             AddNurseCard(cardNo);
+            //请求里写的他人ID不算
+            signIn = Site.SignInAs("O" + user, "0", "D" + user);
+            Assert.Empty(SearchChildForms("1"));
+            signIn = Site.SignInAs(user, "0", dept);
             JObject row = (JObject)SearchChildForms("1").Single();
             Assert.Equal(cardNo, (string)row["CARD_NO"]);
             Assert.Equal("钱七", (string)row["PAT_NAME"]);
@@ -267,6 +274,7 @@ namespace ZYBLL.Tests
             Assert.Equal(new[] { second, first }, CardNos(Json(page, "SearchData", ward)));
             signIn = Site.SignInAs("X" + user, "0", dept + "X");
             Assert.Empty(Json(page, "SearchData", "hidPermissionId", "0", "hidDeptCode", dept + "X"));
+            Assert.Empty(Json(page, "SearchData", "text_begin_date", today, "hidPermissionId", "10", "hidDeptCode", dept));
             signIn = Site.SignIn();
             Assert.Contains(first, CardNos(Json(page, "SearchData", "text_begin_date", today, "hidPermissionId", "10")));
             signIn = Site.SignInAs(user, "0", dept);

@@ -242,6 +242,9 @@ namespace ZYBLL.Tests
                 //报卡人（权限0）查自己的卡片，按流水号、上报日期；统计明细按上报科室，不含保存未提交的
                 Assert.Equal(Sorted(first, second), OfReporter(page, "text_begin_date", Day, "text_end_date", Day));
                 Assert.Equal(new[] { second }, OfReporter(page, "card_no", Site.Sql("SELECT CARD_ID FROM " + page[4] + " WHERE CARD_NO = '" + second + "'").ToString()));
+                //他人上报的不列，请求里写的权限不算
+                Assert.Equal("ok", Site.Value(Post(page[0], page[1], Patient("Submit", "ReportUserSysId", "O" + user)), "result"));
+                Assert.Equal(Sorted(first, second), Found(page[0], "SearchData", "LoginUserPermision", "10", "text_begin_date", Day, "text_end_date", Day));
                 Assert.Equal(new[] { first }, Found(page[0], "SearchData", "pageType", page[3], "report_dept_id", "1003", "select_Type", "0", "reportUserSysId", user, "LoginUserId", user));
             }
         }

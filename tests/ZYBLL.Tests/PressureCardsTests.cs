@@ -399,6 +399,10 @@ namespace ZYBLL.Tests
 
             string[] window = { "Permission", "2", "text_begin_date", Day, "text_end_date", Day };
             Assert.Equal(Sorted(first, second), Found(Page, "SearchEventData", window));
+            //科室用户（1）只看本科室的，请求里写的权限不算
+            Site.Rights("1", "1002");
+            Assert.Empty(Found(Page, "SearchEventData", window));
+            Site.Rights("10");
             //按发生日期
             Assert.Equal(new[] { first }, Found(Page, "SearchEventData", With(window, "DateType", "2")));
             Assert.Equal(new[] { second }, Found(Page, "SearchEventData", With(window, "Position", "足跟")));

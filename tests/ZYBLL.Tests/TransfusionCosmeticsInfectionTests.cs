@@ -240,6 +240,8 @@ namespace ZYBLL.Tests
 
             Assert.Equal(new[] { saved, submitted }, CardNos(Search(Cm)));
             Assert.Equal(new[] { submitted }, CardNos(Search(Cm, "CardState", "2", "report_card_no_mh", submitted.Substring(2))));
+            //他人的卡片查不到，请求里写的权限、用户不算
+            Assert.Empty(CardNos(Site.Post(Cm, "SearchEventData", Site.SignInAs("O" + user, "0", "DO" + user), "Permission", "10", "userSysId", user)));
             //统计查看详细：按月、上报科室、状态
             string[] detail = { "query_type_page", "CheckDetail", "select_Type", "0", "query_type_select", "1", "query_term", DateTime.Now.ToString("yyyy-MM"), "detail_dept_id", "1003" };
             Assert.Contains(submitted, CardNos(Post(Cm, "SearchEventData", detail.Concat(new[] { "DeCardState", "2" }).ToArray())));
