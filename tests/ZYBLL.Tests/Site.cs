@@ -22,7 +22,7 @@ namespace ZYBLL.Tests
         private static readonly Dictionary<string, string> csrfTokens = new Dictionary<string, string>();
 
         /// <summary>
-        /// 以管理员登录（LoginAjax.aspx），返回 "&amp;userSysId=..&amp;tsCheck=.." 供之后的请求使用
+        /// 以工号 userCode（默认管理员）登录（LoginAjax.aspx），返回 "&amp;userSysId=..&amp;tsCheck=.." 供之后的请求使用
         /// </summary>
         public static string SignIn(string userCode = "admin")
         {
