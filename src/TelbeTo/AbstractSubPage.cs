@@ -20,8 +20,9 @@ namespace TelbeTo
 {
     public class AbstractSubPage : System.Web.UI.Page
     {
-        public static string ExcelColumns = string.Empty;
-        public static DataTable ExcelDataTable = null;
+        //最近一次查询的导出数据和列，各会话（用户）各存一份
+        public static string ExcelColumns { get { return HttpContext.Current.Session["ExcelColumns"] as string ?? string.Empty; } set { HttpContext.Current.Session["ExcelColumns"] = value; } }
+        public static DataTable ExcelDataTable { get { return HttpContext.Current.Session["ExcelDataTable"] as DataTable; } set { HttpContext.Current.Session["ExcelDataTable"] = value; } }
         public static DataSet ExcelDataSet = null;
 
         public bool IsOutPutScript { get; set; }

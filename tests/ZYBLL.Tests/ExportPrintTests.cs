@@ -65,6 +65,7 @@ namespace ZYBLL.Tests
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers[HttpRequestHeader.Referer] = Site.Url + "/";
                 client.Headers["x-csrf-token"] = exportToken;
+                client.Headers[HttpRequestHeader.Cookie] = Site.Cookie(signIn);
                 byte[] data = client.UploadData(Site.Url + "/AjaxServer/ExportExcelAjax.aspx?para=" + signIn, Encoding.UTF8.GetBytes("<root/>"));
                 exportToken = client.ResponseHeaders["x-csrf-token"] ?? exportToken;
                 Assert.Equal("application/vnd.ms-excel", client.ResponseHeaders[HttpResponseHeader.ContentType]);
@@ -131,6 +132,12 @@ namespace ZYBLL.Tests
             //同一查询可再次导出，打印也取这份数据
             Assert.Equal(2, Export().LastRowNum);
             Assert.Contains(first, Print("DataHanding"));
+            //他人的查询不影响本用户导出的
+            string mine = signIn;
+            signIn = Site.SignInAs("O" + user, "0", "DO" + user);
+            Post("CatheterSlippageAjax.aspx", "SearchData", "text_begin_date", today, "text_end_date", today, "excelColumns", "卡号/CARD_NO");
+            signIn = mine;
+            Assert.Equal(2, Export().LastRowNum);
 
             //另一页面的查询取而代之
             string fall = Add("FallEventNewAjax.aspx", "AddData", "patName", patName, "ReportDate", today + " 10:00:00", "ReportUserSysId", user, "reportType", "2");

@@ -21,6 +21,20 @@ namespace ZYBLL.Tests
         //各页面、各用户自己的 x-csrf-token
         private static readonly Dictionary<string, string> csrfTokens = new Dictionary<string, string>();
 
+        //各用户的会话 Cookie：导出取本会话最近一次的查询
+        private static readonly Dictionary<string, string> cookies = new Dictionary<string, string>();
+
+        public static string Cookie(string query)
+        {
+            string cookie;
+            return cookies.TryGetValue(UserOf(query), out cookie) ? cookie : "";
+        }
+
+        private static string UserOf(string query)
+        {
+            return query.Split('&').FirstOrDefault(p => p.StartsWith("userSysId=")) ?? "";
+        }
+
         /// <summary>
         /// 以工号 userCode（默认管理员）登录（LoginAjax.aspx），返回 "&amp;userSysId=..&amp;tsCheck=.." 供之后的请求使用
         /// </summary>
@@ -76,8 +90,13 @@ namespace ZYBLL.Tests
                 string key = page + query.Split('&').FirstOrDefault(p => p.StartsWith("userSysId="));
                 string csrfToken;
                 client.Headers["x-csrf-token"] = csrfTokens.TryGetValue(key, out csrfToken) ? csrfToken : "";
+                client.Headers[HttpRequestHeader.Cookie] = Cookie(query);
                 string reply = client.UploadString(Url + "/AjaxServer/" + page + "?para=" + para + query, body.ToString());
                 csrfTokens[key] = client.ResponseHeaders["x-csrf-token"] ?? csrfToken;
+                if (client.ResponseHeaders[HttpResponseHeader.SetCookie] != null)
+                {
+                    cookies[UserOf(query)] = client.ResponseHeaders[HttpResponseHeader.SetCookie].Split(';')[0];
+                }
                 return reply;
             }
         }
