@@ -296,6 +296,9 @@ namespace ZYBLL.Tests
             //修改后仍保存不提交
             Assert.Equal("ok", Result(Old, "ModifyData", new[] { "cardId", draft, "CardState", "SaveNotSubmit" }.Concat(DeviceFields("李四")).ToArray()));
             Assert.Equal(10m, DeviceState(draft));
+            //以 23 修改：记流程
+            Assert.Equal("ok", Result(Old, "ModifyData", new[] { "cardId", draft, "CardState", "23" }.Concat(DeviceFields("李四")).ToArray()));
+            Assert.Equal(1L, Logs(draft));
             Assert.Equal("notok", Result(Old, "ModifyData", new[] { "cardId", "SM-NONE", "CardState", "2" }.Concat(DeviceFields("王五")).ToArray()));
         }
 

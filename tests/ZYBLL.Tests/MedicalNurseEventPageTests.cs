@@ -164,6 +164,11 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Result("UpdateMedicalAdverseEventData", edit));
             Assert.Equal(1L, Logs(cardNo));
             Assert.Equal("notok", Result("UpdateMedicalAdverseEventData", "CARD_NO", "NE-none", "CardState", "2", "tableObjectlength", "0", "SuspectedDrugNum", "0"));
+
+            //上报人以外的登录用户（管理员）以 23 修改：记流程日志
+            string other = Submit("Nurse", "SaveNotSubmit", "病人丙");
+            Assert.Equal("ok", Result("UpdateMedicalAdverseEventData", Merge(edit, new[] { "CARD_NO", other, "CardState", "23" })));
+            Assert.Equal(1L, Logs(other));
         }
 
         [Fact]
@@ -330,6 +335,9 @@ namespace ZYBLL.Tests
             //连续质量改进：再次保存时替换原有的
             Assert.Equal("ok," + cardNo, Result("SaveMedicalTrack", "CARD_NO", cardNo, "SuspectedDrugNum", "2", "AnalyDate0", "2024-05-12", "AnalyOpion0", "意见一", "AnalyOpion1", "意见二"));
             Assert.Equal("ok," + cardNo, Result("SaveMedicalTrack", "CARD_NO", cardNo, "SuspectedDrugNum", "1", "AnalyOpion0", "意见三"));
+            Assert.Equal("意见三", (string)Site.Rows(Post("SearchMedicalTrack", "cardNo", cardNo), "listNurse").Single()["ANALY_OPION"]);
+            //保存失败时原有的不丢
+            Assert.Equal("notok", Result("SaveMedicalTrack", "CARD_NO", cardNo, "SuspectedDrugNum", "2", "AnalyOpion0", "意见四", "AnalyOpion1", new string('长', 4001)));
             Assert.Equal("意见三", (string)Site.Rows(Post("SearchMedicalTrack", "cardNo", cardNo), "listNurse").Single()["ANALY_OPION"]);
         }
 

@@ -226,6 +226,14 @@ namespace ZYBLL.Tests
                 "ReportDeptName", dept, "ReportDeptCode", "1003", "ReportUserSysId", reporter, "ReportUserName", reporter), "result"));
             JToken nurse = List("SummaryStatistics", "GetDeptSummaryStatisticForNurse", Year(year, "CardTypeNurse", "给药类错误上报表", "CardField", "发生错误人员")).Single();
             Assert.Equal(new[] { "1", "1", "" }, Values(nurse, "HSCOUNT", "hsCOUNT", "SXSCOUNT"));
+            //跌倒坠床的步态
+            foreach (string gait in new[] { "正常或卧床不能活动", "双下肢虚弱无力", "正常或卧床不能活动" })
+            {
+                Assert.StartsWith("ok,", Site.Value(Post("FallEventNew", "AddData", "patName", "病人", "Gait", gait, "ReportDate", Day(6).ToString("yyyy-MM-dd HH:mm:ss"),
+                    "ReportDeptName", dept, "ReportDeptCode", "1003", "ReportUserSysId", reporter, "reportType", "2"), "result"));
+            }
+            nurse = List("SummaryStatistics", "GetDeptSummaryStatisticForNurse", Year(year, "CardTypeNurse", "跌倒坠床上报表", "CardField", "步态")).Single();
+            Assert.Equal(new[] { "2", "1", "" }, Values(nurse, "ZCWCBNHDCOUNT", "SXZXRWLCOUNT", "CJHGNZACOUNT"));
         }
 
         [Fact]

@@ -147,6 +147,11 @@ namespace ZYBLL.Tests
             Assert.Equal("ok", Result(Post(Tf, "CancelEventData", "str_cardNo", cardNo)));
             Assert.Equal("notok", Result(Post(Tf, "UpdateAdverseTransfusionReacte", edit.Concat(new[] { "CardState", "2" }).ToArray())));
             Assert.Equal("ok," + cardNo, Result(Post(Tf, "UpdateAdverseTransfusionReacte", edit.Concat(new[] { "CardState", "SaveNotSubmit" }).ToArray())));
+
+            //上报人以外的登录用户以 23 修改：记流程日志
+            edit[1] = AddTransfusion("SaveNotSubmit", "王五", "发热");
+            Assert.Equal("ok," + edit[1], Result(Post(Tf, "UpdateAdverseTransfusionReacte", edit.Concat(new[] { "CardState", "23" }).ToArray())));
+            Assert.Equal("提交不良事件处理单，请及时处理", Opinion(edit[1]));
         }
 
         [Fact]

@@ -105,6 +105,11 @@ namespace ZYBLL.Tests
             //饼图和柱状图
             Assert.Equal(2, charts.Count);
             Assert.All(charts, chart => Assert.Equal(new[] { "0", "0", "2", "0", "0", "1", "0" }, Values(chart)));
+
+            //学历统计的各行为中专、大专、本科及以上
+            Submit("Nurse", day, "内科", "4", "Education", "大专");
+            document = Export("OutWord", new List<XDocument>(), "wordName", "护理不良事件学历统计", "BeginDate", day.ToString("yyyy-MM-dd"), "EndDate", day.ToString("yyyy-MM-dd"));
+            Assert.Equal(new[] { "大专", "1", "100.00%" }, Cells(document.Tables.Single())[2]);
         }
 
         [Fact]

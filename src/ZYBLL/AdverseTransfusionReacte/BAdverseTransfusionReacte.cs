@@ -250,7 +250,7 @@ namespace ZYBLL.AdverseTransfusionReacte
                         #region 提交--保存两个按钮都走的update方法，只有状态为提交或者院长未审批的情况下执行如下方法
                     }
 
-                    if (operateResult && operateResult2 && ((_cardState == "23" && adverseTransfusionReacte.CLINICAL_REPORT_USER_SYS_ID != loginUserId) || _cardState == "2"))
+                    if (operateResult && ((_cardState == "23" && adverseTransfusionReacte.CLINICAL_REPORT_USER_SYS_ID != loginUserId) || (_cardState == "2" && operateResult2)))
                     {
                         operateResult3 = adverseTransfusionReacteBLL.AddProcessDataWhenAddCard(adverseTransfusionReacte);
                     }

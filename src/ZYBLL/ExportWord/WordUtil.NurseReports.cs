@@ -598,9 +598,9 @@ namespace ZYBLL.ExportWord
             XWPFTable tab1 = m_Docx.CreateTable(4, 3);    //创建行列表格
             tab1.Width = 5000;    
             tab1.GetRow(0).GetCell(0).SetText("学历");
-            tab1.GetRow(1).GetCell(0).SetText("1-10");
-            tab1.GetRow(2).GetCell(0).SetText("11-20");
-            tab1.GetRow(3).GetCell(0).SetText("21-30");
+            tab1.GetRow(1).GetCell(0).SetText("中专");
+            tab1.GetRow(2).GetCell(0).SetText("大专");
+            tab1.GetRow(3).GetCell(0).SetText("本科及以上");
             for (int j = 0; j < dataCount; j++)
             {
                 if ((dateTable.Rows[j].ItemArray[2].ToString()) != "")

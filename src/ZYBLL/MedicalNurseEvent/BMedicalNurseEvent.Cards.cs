@@ -618,11 +618,11 @@ namespace ZYBLL.MedicalNurseEvent
                             , 10, Convert.ToDecimal(medicalAdverseEvent.REPORT_CARD_STATE),
                             medicalAdverseEvent.LAST_UPDATE_BY, "", "");
                     }
-                    flagProcessData = flag && flagCardState ? true : false;
+                    flagProcessData = flag && (flagCardState || cardState == "23") ? true : false;
                     string xmlGeRenSysIdNode = MNEBLL.SelectReportUserId(medicalAdverseEvent.CARD_NO).Tables[0].Rows[0]["REPORT_USER_SYS_ID"].ToString();
                     if (flagProcessData)
                     {
-                        if ((cardState == "23" && medicalAdverseEvent.REPORT_USER_SYS_ID != ReportUserSysId) 
+                        if ((cardState == "23" && medicalAdverseEvent.REPORT_USER_SYS_ID != hisDataObj.UserSysId) 
                             || (cardState == "2" && xmlGeRenSysIdNode == ReportUserSysId))
                         {
                             flagProcessData = MNEBLL.AddProcessDataWhenAddCard(medicalAdverseEvent);

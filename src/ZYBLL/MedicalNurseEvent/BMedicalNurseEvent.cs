@@ -163,7 +163,9 @@ namespace ZYBLL.MedicalNurseEvent
         {
             ZYXmlAjaxGet ajaxGet = new ZYXmlAjaxGet(request);
             ZYXmlAjaxSend ajaxSend = new ZYXmlAjaxSend();
-            MedicalNurseEventBLL BLL = new MedicalNurseEventBLL(this.hisDataObj);
+            //删除旧记录和写入新记录在同一事务中
+            ZYUtilTools.Transfer commit = new ZYUtilTools.Transfer();
+            MedicalNurseEventBLL BLL = new MedicalNurseEventBLL(commit, this.hisDataObj);
             Model.OCCUPATION_IN_INFECT model = new Model.OCCUPATION_IN_INFECT();
             model.SUSPECTED_CONTINUOUS_LIST = GetSuspectedContinuousList(ajaxGet);
             model.CARD_NO = ajaxGet.GetTextValue("CARD_NO");
@@ -177,18 +179,20 @@ namespace ZYBLL.MedicalNurseEvent
             try
             {
                 bool flag = BLL.UpdateMedicalTrack(model);
-                if (flag)
+                if (flag && commit.ExecuteAll())
                 {
                     result = "ok,"+model.CARD_NO;
                 }
                 else
                 {
+                    commit.RollbackTran();
                     result = "notok";
                 }
 
             }
             catch (Exception)
             {
+                commit.RollbackTran();
                 result = "notok";
             }
             ajaxSend.AddTextParam("result", result);

@@ -785,7 +785,7 @@ namespace ZYBLL.SummaryStatistics
                     strBuilder.Clear();
                     dtResult = SetDataTable(dtResult, SummaryStatisticsDAL.GetDeptStatisticForFKJJXZCOUNT(sqlWhere + strBuilder.ToString() + strBuilder1.ToString(), QUERY_TYPE), "REPORT_DEPT_ID", sqlWhere);
                 }
-                else if (CardField == "行走辅助")
+                else if (CardField == "步态")
                 {
                     dtResult.Columns.Add("ZCWCBNHDCOUNT");
                     dtResult.Columns.Add("REPORT_DEPT_ID");

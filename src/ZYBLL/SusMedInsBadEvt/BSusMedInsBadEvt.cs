@@ -188,7 +188,7 @@ namespace ZYBLL.SusMedInsBadEvt
                     pd = bll.UpdateCardState(instence.CARD_ID, 10, Convert.ToDecimal(instence.EXAMINE_VERIFY_RESULT), "", "");
                 }
                 //WS日志插入
-                if (pdSm == true && pd == true)
+                if (pdSm == true && (pd == true || CardState == "23"))
                 {
                     if (CardState == "23" || CardState == "2")
                     {
