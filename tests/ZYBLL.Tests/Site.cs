@@ -87,7 +87,7 @@ namespace ZYBLL.Tests
                 client.Encoding = Encoding.UTF8;
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers[HttpRequestHeader.Referer] = Url + "/";
-                string key = page + query.Split('&').FirstOrDefault(p => p.StartsWith("userSysId="));
+                string key = page + UserOf(query);
                 string csrfToken;
                 client.Headers["x-csrf-token"] = csrfTokens.TryGetValue(key, out csrfToken) ? csrfToken : "";
                 client.Headers[HttpRequestHeader.Cookie] = Cookie(query);

@@ -490,12 +490,13 @@ namespace ZYBLL.MedicalNurseEvent
                 strinBuild.Append(" AND EXAMINE_VERIFY_RESULT IN (3,6) AND L.DUTY_DEPTMENT_ID IS NOT NULL");
             }
             //护理人名
-            string ReportName = LoginUser.UserName;
+            ZYHISModel.User loginUser = LoginUser;
+            string ReportName = loginUser.UserName;
             //登录科室
             string strPermissionId = LoginPermissionId;
             string LoginDeptName = ajaxGet.GetTextValue("LoginDeptName");
             string LoginDeptId = hisDataObj.DeptId;
-            string LoginUserCode = LoginUser.UserCode;
+            string LoginUserCode = loginUser.UserCode;
             if (strPermissionId == "9" || strPermissionId == "10")
             {
                 //所有

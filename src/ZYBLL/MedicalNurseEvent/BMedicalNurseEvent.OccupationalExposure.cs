@@ -331,14 +331,15 @@ namespace ZYBLL.MedicalNurseEvent
             }
 
             //是否可以查看全科记录,只有医生填报人权限可见部分记录，其他权限包括护士转报则全科可见
-            string LoginUserSysName = LoginUser.UserName;
+            ZYHISModel.User loginUser = LoginUser;
+            string LoginUserSysName = loginUser.UserName;
             string hidPermissionId = LoginPermissionId;
 
             #region 科室权限处理
 
             string LoginDeptName = ajaxGet.GetTextValue("LoginDeptName");
             string LoginDeptId = hisDataObj.DeptId;
-            string LoginUserCode = LoginUser.UserCode;//添加职工工号查询过滤
+            string LoginUserCode = loginUser.UserCode;//添加职工工号查询过滤
 
             if (hidPermissionId == "9" || hidPermissionId == "10")
             {

@@ -468,8 +468,9 @@ namespace ZYBLL.PressureSkinInjury
             ZYBLL.PressureSkinInjury.PressureSkinInjuryBLL bll = new ZYBLL.PressureSkinInjury.PressureSkinInjuryBLL(hisDataObj);
             ZYBLL.ProcessPage.ProcessPageBLL processPageBll = new ZYBLL.ProcessPage.ProcessPageBLL(hisDataObj);
             string personcode = "";
-            string LoginUserCode = LoginUser.UserCode;
-            string LoginUserName = LoginUser.UserName;
+            ZYHISModel.User loginUser = LoginUser;
+            string LoginUserCode = loginUser.UserCode;
+            string LoginUserName = loginUser.UserName;
             string NurseModel = ajaxGet.GetTextValue("NurseModel");
             //读取ajax的excelColumns的数据
             AbstractSubPage.ExcelColumns = ajaxGet.GetTextValue("excelColumns");
