@@ -239,11 +239,10 @@ namespace TelbeTo
         {
             int result = -1;
             string workstationId = Request.QueryString["workstationId"];
-            if (string.IsNullOrEmpty(workstationId))
+            if (string.IsNullOrEmpty(workstationId) || !int.TryParse(workstationId, out result))
             {
                 return -1;
             }
-            result = int.Parse(workstationId);
             return result;
         }
 

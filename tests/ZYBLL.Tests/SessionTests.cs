@@ -25,6 +25,8 @@ namespace ZYBLL.Tests
         {
             string page = Site.Get("/WebIndex.aspx?userSysId=1&tsCheck=" + SignIn(0));
             Assert.Contains("var ZYCOMMVALUE_USERSYSID=\"1\";var ZYCOMMVALUE_DEPTID=\"1001\";var ZYCOMMVALUE_HOSPITALID=\"1\";", page);
+            //工作站号不是数字时同没有工作站号
+            Assert.Contains("var ZYCOMMVALUE_DEPTID=\"1001\";", Site.Get("/WebIndex.aspx?userSysId=1&workstationId=abc&tsCheck=" + SignIn(0)));
         }
 
         [Fact]
